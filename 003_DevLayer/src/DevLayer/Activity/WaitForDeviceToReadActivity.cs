@@ -1,0 +1,38 @@
+using System;
+
+namespace DevLayer.Activity
+{
+    /// <summary>
+    /// Waits for the device to be read; only the step name differs from the base wait.
+    /// </summary>
+    public class WaitForDeviceToReadActivity : WaitForDeviceActivity
+    {
+        #region Constructors
+
+        public WaitForDeviceToReadActivity(IWaitForDeviceActivityBaseContent activityContent, bool waitForUserInput)
+            : base(activityContent, waitForUserInput)
+        {
+        }
+
+        #endregion Constructors
+
+        #region Properties
+
+        public override string Name => Strings.LocalizedMessage23;
+
+        #endregion Properties
+
+        #region Others
+
+        protected override void ResetActivity()
+        {
+            // Each reset gives a fresh comm proxy and clears any earlier cancel, so a rerun starts
+            // clean.
+            ActivityContent.SetCurrentStep(Enum.GetName(typeof (WaitForDeviceActionActivityStep), WaitForDeviceActionActivityStep.WaitForDeviceToRead));
+            InitializeCommProxy();
+            Canceling = false;
+        }
+
+        #endregion Others
+    }
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// A mutable holder whose text can be replaced after it is created.
+/// </summary>
+internal class TextHolder
+{
+    private string text;
+
+    public string Text
+    {
+        get { return text; }
+        set { text = value; }
+    }
+
+    public TextHolder(string text)
+    {
+        this.text = text;
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using CommLayerInterface;
+using NetworkLayout;
+using Utility;
+
+internal class BrownOutLevelScript : BrownOutScriptBase
+{
+	protected new const ushort FEATURE_MB = 25617;
+
+	protected const byte BROWN_OUT_LEVEL_ADDR = 4;
+
+	protected new const ushort CONTROLS_CMD_MB = 25602;
+
+	protected new const byte TOUCH_AND_DIM_CMD = 117;
+
+	public BrownOutLevelScript(CommLayer.ICommunicationManager commManager)
+	: 
+	base(commManager)
+	{
+	}
+
+	public override List<ushort> UsedMemoryBanks()
+	{
+		return new List<ushort>
+		{
+			25617
+		};
+	}
+
+	protected override void ReadBrownOutLevel(NetworkNode node)
+	{
+		ReadMemoryBank(25617, 4, 1, HandleBrownOutLevelMessage, node);
+	}
+
+	protected override void WriteBrownOutLevel(int brownOutLevel, NetworkNode node)
+	{
+		byte[] array;
+		array = new byte[2];
+		array[0] = (byte)brownOutLevel;
+		// The level is stored in bank 25617 at address 4 first, and the command entry that follows
+		// is written only after it.
+		WriteMemoryBank(25617, 4, array, dummy: false, node);
+		// The same buffer is reused for the command entry: byte 0 becomes the command code 117 and
+		// byte 1 is zeroed, so both bytes are set explicitly.
+		array[0] = 117;
+		array[1] = 0;
+		WriteCommandEntry(25602, 117, array, node, PerformWriteCheck: true);
+	}
+
+	protected void HandleBrownOutLevelMessage(CommunicationMessage message)
+	{
+		AddBrownOutRow(message.Data[0]);
+	}
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Data;
+using CommLayer;
+using CommLayerInterface;
+using NetworkLayout;
+using Utility;
+
+/// <summary>
+/// Adds a bool table for the ignore-toggle-limits switch, kept at address 5 in the same bank as the
+/// brown-out level.
+/// </summary>
+internal class IgnoreToggleLimitsScript : BrownOutLevelScript
+{
+	protected const byte TOUCH_AND_DIM_IGNORE_TOGGLE_LIMITS_CMD = 120;
+
+	protected const byte IGNORE_TOGGLE_LIMITS_LEVEL_ADDR = 5;
+
+	public IgnoreToggleLimitsScript(ICommunicationManager commManager)
+	: 
+	base(commManager)
+	{
+		DataTable dataTable;
+		dataTable = new DataTable(FeatureSet.TouchAndDim.IgnoreToggleLimits);
+		dataTable.Columns.Add(FeatureSet.TouchAndDim.IgnoreToggleLimits, typeof(bool));
+		base.FeatureData.Add(FeatureSet.TouchAndDim.IgnoreToggleLimits, dataTable);
+	}
+
+	/// <summary>
+	/// This runs the read immediately; RequestIgnoreToggleRead is the queued path that also clears
+	/// the table.
+	/// </summary>
+	internal void ReadIgnoreToggleLimits(NetworkNode node)
+	{
+		ReadMemoryBank(25617, 5, 1, HandleIgnoreToggleMessage, node);
+	}
+
+	internal void RequestIgnoreToggleRead(NetworkNode node)
+	{
+		base.FeatureData[FeatureSet.TouchAndDim.IgnoreToggleLimits].Clear();
+		base.QueueAction(() => ReadIgnoreToggleLimits(node), FeatureSet.TouchAndDim.IgnoreToggleLimits, ReadWriteStatus.Read, node);
+	}
+
+	internal void RequestIgnoreToggleWrite(bool ignoreToggleLimits, NetworkNode node)
+	{
+		base.FeatureData[FeatureSet.TouchAndDim.IgnoreToggleLimits].Clear();
+		base.QueueAction(() => WriteIgnoreToggleLimits(ignoreToggleLimits, node), FeatureSet.TouchAndDim.IgnoreToggleLimits, ReadWriteStatus.Write, node);
+	}
+
+	protected virtual void WriteIgnoreToggleLimits(bool ignoreToggleLimits, NetworkNode node)
+	{
+		byte[] array;
+		array = new byte[1];
+		// Convert.ToByte maps true to 1 and false to 0.
+		array[0] = Convert.ToByte(ignoreToggleLimits);
+		WriteMemoryBank(25617, 5, array, dummy: false, node);
+		// Byte 0 is overwritten with command code 120 after the memory write, so the stored value
+		// must go out first.
+		array[0] = 120;
+		WriteCommandEntry(25602, 120, array, node, PerformWriteCheck: true);
+	}
+
+	protected void HandleIgnoreToggleMessage(CommunicationMessage message)
+	{
+		// Any nonzero byte reads as true.
+		AddIgnoreToggleRow(Convert.ToBoolean(message.Data[0]));
+	}
+
+	protected void AddIgnoreToggleRow(bool ignoreToggleLimits)
+	{
+		this.FeatureData[FeatureSet.TouchAndDim.IgnoreToggleLimits].Rows.Add(new object[1]
+		{
+			(object)ignoreToggleLimits
+		});
+	}
+}

@@ -1,0 +1,138 @@
+namespace CapabilitiesModule
+{
+	/// <summary>
+	/// These numbers are not the same as DriverFeature's (for example AloMin is 1 here and 54
+	/// there), so map between the two enums by name.
+	/// </summary>
+	public enum SubCapability
+	{
+		Unknown = 0,
+		AloMin = 1,
+		DiagnosticsLedSubset1 = 2,
+		DiagnosticsLedSubset2 = 3,
+		DiagnosticsLedSubset3 = 4,
+		DiagnosticsLedSubset4 = 5,
+		OemWriteProtection = 6,
+		/// <summary>
+		/// Has a multi-channel write-protection member that DriverFeature lacks; keep it in mind
+		/// when mapping.
+		/// </summary>
+		MultiChannelOemWriteProtection = 7,
+		EcoGeneralSettings = 8,
+		EcoApplicationSettings = 9,
+		EcoFieldTaskTuning = 10,
+		EcoFccSettings = 11,
+		DwellTime = 12,
+		ComBox = 13,
+		/// <summary>
+		/// ComBoxReadOnly has no DriverFeature counterpart, so a feature-to-sub-capability mapping
+		/// needs a special case for it.
+		/// </summary>
+		ComBoxReadOnly = 14,
+		PowerBox = 15,
+		InterfaceSelection = 16,
+		SrPowerSupply = 17,
+		DriverAddressing = 18,
+		ZENMETIX = 19,
+		CodedLightInjector = 20,
+		CodedLightInjectorPwm = 21,
+		Dynadim = 22,
+		LumiStep = 23,
+		CLO = 24,
+		CloLite = 25,
+		LineSwitch = 26,
+		CorridorMode = 27,
+		AmpDim = 28,
+		OneToTenV = 29,
+		/// <summary>
+		/// The ActiLume groups split settings into general, modes, groups, linking and scenes, and
+		/// none of these equals a single DriverFeature value.
+		/// </summary>
+		ActiLumeGeneral = 30,
+		ActiLumeModesGeneral = 31,
+		ActiLumeModesGroup = 32,
+		ActiLumeModeBasedLinking = 33,
+		ActiLumeGroupBasedLinking = 34,
+		ActiLumeScenes = 35,
+		TouchAndDim = 36,
+		EndOfLifeIndication = 37,
+		AdjustableStartupTime = 38,
+		MinDimLevel = 39,
+		CodedLight = 40,
+		ActiLumeWirelessGeneral = 41,
+		ActiLumeWirelessModes = 42,
+		ActiLumeWirelessModesGroup = 43,
+		ActiLumeWirelessScenes = 44,
+		AocPwm = 45,
+		AloPwm = 46,
+		AocAloPwm = 47,
+		EnergyMeter = 48,
+		LightSourceOperatingHours = 49,
+		ResetModulesValuesCommand = 50,
+		SoftwareUpdate = 51,
+		ALO = 52,
+		Emergency = 53,
+		LampSelection = 54,
+		LampBurnIn = 55,
+		QuickLampStart = 56,
+		MTP = 57,
+		AOC = 58,
+		ActiveCooling = 59,
+		DiagnosticsLed = 60,
+		MTPLite = 61,
+		OemTraceability = 62,
+		Dali102 = 63,
+		Dali207 = 64,
+		Dali209 = 65,
+		NtcOnLedSet = 66,
+		PBU2070 = 67,
+		PBU2071 = 68,
+		CodedMains = 69,
+		DriverTemperatureProtection = 70,
+		DtlLock = 71,
+		DtlUnLock = 72,
+		DLODLS = 73,
+		/// <summary>
+		/// OSGLB stands as it is and has no counterpart in DriverFeature.
+		/// </summary>
+		OSGLB = 74,
+		StepDimming = 75,
+		SrRelaySwitchConfiguration = 76,
+		SrLoadSpecification = 77,
+		SrZtvOutputConfiguration = 78,
+		CodedMainsStandaloneReceiverControlOutput = 79,
+		AocMultiChannel = 80,
+		CloMultiChannel = 81,
+		CloDualChannel = 82,
+		CctMultiChannel = 83,
+		DynadimmerDualChannel = 84,
+		DaliPowerSupply = 85,
+		Dali207DC = 86,
+		Dali102DC = 87,
+		MotorControl = 88,
+		DiagnosticsMotorController = 89,
+		SelfContainedEmergencyConfiguration = 90,
+		SelfContainedEmergencyDiagnostics = 91,
+		Dali202 = 92,
+		Lpt = 93,
+		AuxPowerSupply = 94,
+		TunableWhiteAndAOC = 95,
+		FccRed = 96,
+		TxPower = 97,
+		DiiAPart250DeviceIdentification = 98,
+		DiiAPart252ActiveEnergy = 99,
+		DiiAPart252ApparentEnergy = 100,
+		DiiAPart252LoadSideEnergy = 101,
+		DiiAPart253ControlGearDiagnostics = 102,
+		DiiAPart253LightSourceDiagnostics = 103,
+		DiiAPart253LuminaireMaintenance = 104,
+		MultiConfigMode = 105,
+		AocDualChannel = 106,
+		WirelessOccupancySharing = 107,
+		APL = 108,
+		Dali207MC = 109,
+		Dali102MC = 110,
+		UART = 111,
+		Dipswitch = 112
+	}
+}

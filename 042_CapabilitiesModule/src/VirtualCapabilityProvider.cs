@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Only AddCapabilities is virtual. OverrideCapabilityProvider relies on this to swap in its own
+/// entry.
+/// </summary>
+internal class VirtualCapabilityProvider : IItemProvider
+{
+    public List<AddressEntry> __n5af0acca57065538ce20fc86()
+    {
+        return BuildCapabilities();
+    }
+
+    protected List<AddressEntry> BuildCapabilities()
+    {
+        var capabilities = new List<AddressEntry>();
+        AddCapabilities(capabilities);
+        return capabilities;
+    }
+
+    /// <summary>
+    /// An override that does not call base drops this feature, as OverrideCapabilityProvider does.
+    /// </summary>
+    protected virtual void AddCapabilities(List<AddressEntry> capabilityBytes)
+    {
+        capabilityBytes.Add(new AddressEntry(ConstantTable.aaw(10))
+        {
+            Capabilities = new List<DriverFeature>
+            {
+                (DriverFeature)ConstantTable.aaw(106)
+            }
+        });
+    }
+}

@@ -1,0 +1,34 @@
+namespace Utility
+{
+    using Syrovio.OFT.LwDali.Model.ARC2xx;
+    using Syrovio.OFT.LwDali.Model.Features;
+
+    /// <summary>
+    /// Keys for the start-up fade time feature. The identifier and names come from resources.
+    /// </summary>
+    public class StartUpFadeTimeFeatures : BaseFeatures, IFeatures
+    {
+        public string FeatureId
+        {
+            get { return Resources.StartUpFadeTimeFeatureId; }
+        }
+
+        /// <summary>
+        /// Only the level key is defined here. Its range is set wherever the feature is defined.
+        /// </summary>
+        public string StartUpFadeTimeLevel
+        {
+            get { return "StartUpFadeTimeLevel"; }
+        }
+
+        public string LongName
+        {
+            get { return Resources.StartUpFadeTimeFeature_LongName; }
+        }
+
+        public string ShortName
+        {
+            get { return Resources.StartUpFadeTimeFeature_ShortName; }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+
+namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWirelessDefaults
+{
+    /// <summary>
+    /// Zentevik DALI occupancy table for firmware 4_1_13; at present it matches the 4_1_2 table
+    /// entry for entry.
+    /// </summary>
+    public class ActiLumeWirelessModeDaliZentevikDefaults_4_1_13 : IActiLumeWirelessModeDeviceSpecificDefaults
+    {
+        /// <summary>
+        /// The table is rebuilt on every call. An unknown mode throws KeyNotFoundException, and an
+        /// out-of-range group throws IndexOutOfRangeException.
+        /// </summary>
+        public int GetOccupancyMode(int mode, int group)
+        {
+            // Add throws on a duplicate key, so every key below must be distinct.
+            Dictionary<int, int[]> dictionary = new Dictionary<int, int[]>();
+            dictionary.Add(ConstantTable.arr(2), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(4), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(5), CreatePresetModes());
+            dictionary.Add(ConstantTable.arr(8), CreatePresetModes());
+            // This mode is zeroed here, as in 4_1_2, and differs from the OEM table.
+            dictionary.Add(ConstantTable.arr(7), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(10), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(9), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(11), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(12), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(13), new int[ConstantTable.arr(2)]);
+            dictionary.Add(ConstantTable.arr(14), CreatePresetModes());
+            // Adds zeroed arrays for the stepped range; a step that lands on an explicit key would
+            // make Add throw.
+            for (int i = ConstantTable.arr(15); i <= ConstantTable.arr(34); i += ConstantTable.arr(2))
+            {
+                dictionary.Add(i, new int[ConstantTable.arr(2)]);
+            }
+            dictionary.Add(ConstantTable.arr(35), CreatePresetModes());
+            for (int i = ConstantTable.arr(36); i <= ConstantTable.arr(33); i += ConstantTable.arr(2))
+            {
+                dictionary.Add(i, new int[ConstantTable.arr(2)]);
+            }
+            return dictionary[mode][group];
+        }
+
+        /// <summary>
+        /// Each mode gets its own array, with only the first slot set.
+        /// </summary>
+        private static int[] CreatePresetModes()
+        {
+            int[] modes = new int[ConstantTable.arr(2)];
+            modes[ConstantTable.arr(0)] = ConstantTable.arr(2);
+            return modes;
+        }
+    }
+}

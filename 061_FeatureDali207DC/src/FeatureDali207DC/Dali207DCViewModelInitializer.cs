@@ -1,0 +1,24 @@
+using FeatureGenerics;
+using FeatureGenerics.ViewModel;
+using DeviceLayerInterface;
+using DeviceLayerInterface.FeatureProperties;
+using System;
+
+namespace FeatureDali207DC
+{
+  public static class Dali207DCViewModelInitializer
+  {
+    public static void Init(IDeviceProperties properties, FeatureViewModel model)
+    {
+      if (model == null)
+        throw new ArgumentException(FeatureGenericStrings.Validator_ViewModelIsNull);
+      if (!(model is Dali207DCViewModelData viewModelData))
+        throw new InvalidCastException(string.Format(FeatureGenericStrings.Validator_ViewModelTypeIncorrect, (object) model.FeatureId));
+      Dali207DCViewModelInitializer.Spi(properties as IPropertiesDali207DC, viewModelData);
+    }
+
+    private static void Spi(IPropertiesDali207DC properties, Dali207DCViewModelData model)
+    {
+    }
+  }
+}

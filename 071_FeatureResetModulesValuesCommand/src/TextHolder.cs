@@ -1,0 +1,18 @@
+/// <summary>
+/// Simple mutable holder for one string.
+/// </summary>
+internal class TextHolder
+{
+    private string text;
+
+    public string Text
+    {
+        get { return text; }
+        set { text = value; }
+    }
+
+    public TextHolder(string text)
+    {
+        this.text = text;
+    }
+}

@@ -1,0 +1,62 @@
+using FeatureGenerics.DataHandler;
+using FeatureGenerics.Interfaces;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Utility;
+
+#nullable disable
+internal class ZenmetixFeatureConversion : IFeatureConversion
+{
+  /// <summary>
+  /// Only stored formats 1 and 2 are accepted, and a format 2 record cannot be taken back to format
+  /// 1.
+  /// </summary>
+  public bool ConversionPossible(FeatureData data, int targetVersion)
+  {
+    if (data.FeatureVersion > 1 && targetVersion == 1)
+      return false;
+    if (data.FeatureVersion < 1)
+      return false;
+    return data.FeatureVersion <= 2;
+  }
+
+  public void ConvertData(FeatureData data, int targetVersion, List<string> warnings)
+  {
+    // A record already at or above the target format is left untouched.
+    if (data.FeatureVersion >= targetVersion)
+      return;
+    if (data.FeatureVersion == 1 && targetVersion > 1)
+      ZenmetixFeatureConversion.ConvertFrom1(data);
+  }
+
+  private static void ConvertFrom1(FeatureData data)
+  {
+    data.FeatureVersion = 2;
+    FeatureItemData featureItemData = data.ItemData[FeatureSet.Zenmetix.ActiveDimLevel];
+    // The stored value must be a boxed double, or the cast throws. Convert.ToInt32 rounds halves
+    // to even, so 5 becomes 2 and 7 becomes 4.
+    int num1 = Convert.ToInt32((double) featureItemData.FeatureData.Rows[0][FeatureSet.Zenmetix.ActiveDimLevel] * 0.5);
+    FeatureItemData itemData2 = data.ItemData[FeatureSet.Zenmetix.InactiveDimLevel];
+    int num4 = Convert.ToInt32((double) itemData2.FeatureData.Rows[0][FeatureSet.Zenmetix.InactiveDimLevel] * 0.5);
+    // The old entries are removed first so that the keyed Add calls below don't meet the existing
+    // names.
+    data.ItemData.Remove(FeatureSet.Zenmetix.ActiveDimLevel);
+    data.ItemData.Remove(FeatureSet.Zenmetix.InactiveDimLevel);
+    // Each level is rebuilt as a one-row table with an int column.
+    DataTable dataTable1 = new DataTable(FeatureSet.Zenmetix.ActiveDimLevel);
+    dataTable1.Columns.Add(FeatureSet.Zenmetix.ActiveDimLevel, typeof (int));
+    dataTable1.Rows.Add(num1);
+    FeatureItemData itemData1 = new FeatureItemData();
+    itemData1.ItemName = FeatureSet.Zenmetix.ActiveDimLevel;
+    itemData1.FeatureData = dataTable1;
+    data.ItemData.Add(itemData1.ItemName, itemData1);
+    DataTable dataTable2 = new DataTable(FeatureSet.Zenmetix.InactiveDimLevel);
+    dataTable2.Columns.Add(FeatureSet.Zenmetix.InactiveDimLevel, typeof (int));
+    dataTable2.Rows.Add(num4);
+    FeatureItemData itemData3 = new FeatureItemData();
+    itemData3.ItemName = FeatureSet.Zenmetix.InactiveDimLevel;
+    itemData3.FeatureData = dataTable2;
+    data.ItemData.Add(itemData3.ItemName, itemData3);
+  }
+}

@@ -1,0 +1,26 @@
+using System.Printing;
+
+internal class LandscapePrinter2 : LabelPrinter
+{
+    internal LandscapePrinter2(string printerName)
+        : base(printerName)
+    {
+        PrintSettings.DefaultPageSettings.Landscape = false;
+    }
+
+    internal override int HorizontalPadding
+    {
+        get
+        {
+            return 99;
+        }
+    }
+
+    internal override int VerticalPadding
+    {
+        get
+        {
+            return 99;
+        }
+    }
+}

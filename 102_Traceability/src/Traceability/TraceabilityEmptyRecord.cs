@@ -1,0 +1,9 @@
+namespace Traceability
+{
+    /// <summary>
+    /// Marks a log slot that holds no session.
+    /// </summary>
+    public class TraceabilityEmptyRecord : TraceabilityFormRecord
+    {
+    }
+}
