@@ -455,31 +455,31 @@ namespace ActivitiesExecutor
 		{
 			InvokeLoggableEvent(message, level);
 
-			// Only the ActivityStarted purpose is passed by the code shown; each other value
-			// records the matching result in the trace, and an unlisted value throws after the log
-			// event has already fired.
+			// ActivityStarted is passed on start and the others by ActivityDonePurpose; each other
+			// value records the matching result in the trace, and an unlisted value throws after the
+			// log event has already fired.
 			switch (loggingPurpose)
 			{
 				case LoggingPurpose.ActivityStarted:
 					_activityTraceBuilder.LogActivity(CurrentActivity, _currentActivityMetaData.ActivityId);
 					break;
 				case LoggingPurpose.ActivityEndedWithSuccess:
-					_activityTraceBuilder.LogResult(CurrentActivity, global::ActivityTrace.ActivityResult.Success, _currentActivityMetaData.ActivityId);
+					_activityTraceBuilder.LogResult(CurrentActivity, ActivitiesExecutor.ActivityTrace.ActivityResult.Success, _currentActivityMetaData.ActivityId);
 					break;
 				case LoggingPurpose.ActivityEndedWithFailure:
-					_activityTraceBuilder.LogResult(CurrentActivity, global::ActivityTrace.ActivityResult.Failure, _currentActivityMetaData.ActivityId);
+					_activityTraceBuilder.LogResult(CurrentActivity, ActivitiesExecutor.ActivityTrace.ActivityResult.Failure, _currentActivityMetaData.ActivityId);
 					break;
 				case LoggingPurpose.ActivityEndedWithCancel:
-					_activityTraceBuilder.LogResult(CurrentActivity, global::ActivityTrace.ActivityResult.Cancel, _currentActivityMetaData.ActivityId);
+					_activityTraceBuilder.LogResult(CurrentActivity, ActivitiesExecutor.ActivityTrace.ActivityResult.Cancel, _currentActivityMetaData.ActivityId);
 					break;
 				case LoggingPurpose.ActivityEndedWithSkip:
-					_activityTraceBuilder.LogResult(CurrentActivity, global::ActivityTrace.ActivityResult.Skip, _currentActivityMetaData.ActivityId);
+					_activityTraceBuilder.LogResult(CurrentActivity, ActivitiesExecutor.ActivityTrace.ActivityResult.Skip, _currentActivityMetaData.ActivityId);
 					break;
 				case LoggingPurpose.ActivityEndedWithRetry:
-					_activityTraceBuilder.LogResult(CurrentActivity, global::ActivityTrace.ActivityResult.Retry, _currentActivityMetaData.ActivityId);
+					_activityTraceBuilder.LogResult(CurrentActivity, ActivitiesExecutor.ActivityTrace.ActivityResult.Retry, _currentActivityMetaData.ActivityId);
 					break;
 				case LoggingPurpose.ActivityTerminated:
-					_activityTraceBuilder.LogResult(CurrentActivity, global::ActivityTrace.ActivityResult.Terminated, _currentActivityMetaData.ActivityId);
+					_activityTraceBuilder.LogResult(CurrentActivity, ActivitiesExecutor.ActivityTrace.ActivityResult.Terminated, _currentActivityMetaData.ActivityId);
 					break;
 				default:
 					throw new ArgumentException(Strings.LocalizedMessageS);

@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.Features;
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
 
     /// <summary>
     /// Supplies the feature identifier, display names and parameter keys for remote software

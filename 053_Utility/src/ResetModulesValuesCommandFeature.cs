@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.Features;
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
 
     /// <summary>
     /// Keys for the command that resets module values. The identifier and display names are

@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for the self-contained emergency feature: output power, region, self-test timing and

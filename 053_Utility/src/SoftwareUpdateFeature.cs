@@ -1,8 +1,6 @@
 namespace Utility
 {
     using System;
-    using Syrovio.OFT.LwDali.Model.Features;
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
 
     /// <summary>
     /// Keys for the software update feature: page and device state parameters, the device

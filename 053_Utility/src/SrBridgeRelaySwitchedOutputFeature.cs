@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC280;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for the relay switched output feature: the identifier, the names and a single behaviour

@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.Features;
-    using Syrovio.OFT.LwDali.Model.ARC280;
 
     /// <summary>
     /// Keys for the ZTV output feature: curve selection, user curves, dim level and output voltage.

@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC280;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for the power supply feature. It uses the ARC280 model namespace, unlike the ARC2xx

@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for the start-up fade time feature. The identifier and names come from resources.

@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC280;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for step dimming. The mode key selects between the bi-level and tri-level parameters

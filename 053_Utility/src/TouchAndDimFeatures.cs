@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC280;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for touch-and-dim. Enabled and TWEnabled are separate flags with separate keys.

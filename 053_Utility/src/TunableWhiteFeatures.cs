@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for tunable white: cool and warm channel data, colour temperature limits, duty cycles

@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for transmit power: the identifier, the names, the TxPower parameter and its Values

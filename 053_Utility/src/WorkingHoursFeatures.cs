@@ -1,7 +1,5 @@
 namespace Utility
 {
-    using Syrovio.OFT.LwDali.Model.ARC2xx;
-    using Syrovio.OFT.LwDali.Model.Features;
 
     /// <summary>
     /// Keys for working hours. A single Value key is used, not a Values group.

@@ -47,7 +47,11 @@ namespace ActivitiesInterface
         {
             Unknown,
             Info,
-            Error
+            Error,
+            Warning,
+            Debug,
+            Information = Info,
+            Informational = Info
         }
 
        
@@ -58,7 +62,14 @@ namespace ActivitiesInterface
         {
             Log,
             LogAlways,
-            LogFile
+            LogFile,
+            Activity,
+            Automated,
+            Communication,
+            Event,
+            Report,
+            Specific,
+            StackMessage
         }
 
         /// <summary>

@@ -111,9 +111,8 @@ namespace NetworkLayout {
         /// </summary>
         /// <returns>String showing object properties.</returns>
         public override string ToString() {
-            // With a real address the text reads like "5(Lamp v:1.0"; the opening bracket is never
-            // closed.
-            return this.Address is NullAddress ? this.Name + @" v:" + this.Version : this.Address + "(" + this.Name + @" v:" + this.Version;
+            // With a real address the text reads like "5(Lamp v:1.0)".
+            return this.Address is NullAddress ? this.Name + @" v:" + this.Version : this.Address + "(" + this.Name + @" v:" + this.Version + ")";
         }
         #endregion
 

@@ -12,7 +12,8 @@ namespace NetworkLayout
 		/// </summary>
 		Supported = 0,
 		PotentiallyUnsupported,
-		Unsupported
+		Unsupported,
+		August2016
 	}
 
 	/// <summary>
@@ -24,9 +25,13 @@ namespace NetworkLayout
 		/// None is zero, so an unset UidType reads as no identifier.
 		/// </summary>
 		None = 0,
+		Unset = None,
 		ProcessorUid,
 		NfcUid,
+		LumiluxNfc = NfcUid,
 		MacAddress,
-		ConnectedFactoryUuid
+		WirelessControllerMac = MacAddress,
+		ConnectedFactoryUuid,
+		WirelessTag
 	}
 }

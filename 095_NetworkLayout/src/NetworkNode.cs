@@ -28,6 +28,15 @@ namespace NetworkLayout
         #region Constructors
 
         /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="type">The protocol type used to communicate with the node.</param>
+        public NetworkNode(ProtocolType type)
+        {
+            _type = type;
+        }
+
+        /// <summary>
         /// Copy constructor.
         /// </summary>
         /// <param name="node">Network node object.</param>

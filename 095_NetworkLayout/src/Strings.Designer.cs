@@ -225,5 +225,237 @@ namespace NetworkLayout
                 return ResourceManager.GetString("UnitsString", resourceCulture);
             }
         }
+
+        internal static string AddressNotAHex
+        {
+            get
+            {
+                return ResourceManager.GetString("AddressNotAHex", resourceCulture);
+            }
+        }
+
+        internal static string Broadcast
+        {
+            get
+            {
+                return ResourceManager.GetString("Broadcast", resourceCulture);
+            }
+        }
+
+        internal static string DaliVersion
+        {
+            get
+            {
+                return ResourceManager.GetString("DaliVersion", resourceCulture);
+            }
+        }
+
+        internal static string DeviceIdentifier
+        {
+            get
+            {
+                return ResourceManager.GetString("DeviceIdentifier", resourceCulture);
+            }
+        }
+
+        internal static string DmxAddress
+        {
+            get
+            {
+                return ResourceManager.GetString("DmxAddress", resourceCulture);
+            }
+        }
+
+        internal static string Empty
+        {
+            get
+            {
+                return ResourceManager.GetString("Empty", resourceCulture);
+            }
+        }
+
+        internal static string FirmwareVersion
+        {
+            get
+            {
+                return ResourceManager.GetString("FirmwareVersion", resourceCulture);
+            }
+        }
+
+        internal static string groups_prefix
+        {
+            get
+            {
+                return ResourceManager.GetString("groups_prefix", resourceCulture);
+            }
+        }
+
+        internal static string h
+        {
+            get
+            {
+                return ResourceManager.GetString("h", resourceCulture);
+            }
+        }
+
+        internal static string HardwareVersion
+        {
+            get
+            {
+                return ResourceManager.GetString("HardwareVersion", resourceCulture);
+            }
+        }
+
+        internal static string IpAddress
+        {
+            get
+            {
+                return ResourceManager.GetString("IpAddress", resourceCulture);
+            }
+        }
+
+        internal static string NameLower
+        {
+            get
+            {
+                return ResourceManager.GetString("NameLower", resourceCulture);
+            }
+        }
+
+        internal static string NotAvailable
+        {
+            get
+            {
+                return ResourceManager.GetString("NotAvailable", resourceCulture);
+            }
+        }
+
+        internal static string NoValidDMXAdress
+        {
+            get
+            {
+                return ResourceManager.GetString("NoValidDMXAdress", resourceCulture);
+            }
+        }
+
+        internal static string PatchNumber
+        {
+            get
+            {
+                return ResourceManager.GetString("PatchNumber", resourceCulture);
+            }
+        }
+
+        internal static string PhysicalSelection
+        {
+            get
+            {
+                return ResourceManager.GetString("PhysicalSelection", resourceCulture);
+            }
+        }
+
+        internal static string ph
+        {
+            get
+            {
+                return ResourceManager.GetString("ph", resourceCulture);
+            }
+        }
+
+        internal static string pi
+        {
+            get
+            {
+                return ResourceManager.GetString("pi", resourceCulture);
+            }
+        }
+
+        internal static string Port
+        {
+            get
+            {
+                return ResourceManager.GetString("Port", resourceCulture);
+            }
+        }
+
+        internal static string Property
+        {
+            get
+            {
+                return ResourceManager.GetString("Property", resourceCulture);
+            }
+        }
+
+        internal static string Revision
+        {
+            get
+            {
+                return ResourceManager.GetString("Revision", resourceCulture);
+            }
+        }
+
+        internal static string TwelveNumberedCode
+        {
+            get
+            {
+                return ResourceManager.GetString("TwelveNumberedCode", resourceCulture);
+            }
+        }
+
+        internal static string TypeLabel
+        {
+            get
+            {
+                return ResourceManager.GetString("TypeLabel", resourceCulture);
+            }
+        }
+
+        internal static string UniverseNumber
+        {
+            get
+            {
+                return ResourceManager.GetString("UniverseNumber", resourceCulture);
+            }
+        }
+
+        internal static string Unknown
+        {
+            get
+            {
+                return ResourceManager.GetString("Unknown", resourceCulture);
+            }
+        }
+
+        internal static string UnknownAddressType
+        {
+            get
+            {
+                return ResourceManager.GetString("UnknownAddressType", resourceCulture);
+            }
+        }
+
+        internal static string UnknownProtocol
+        {
+            get
+            {
+                return ResourceManager.GetString("UnknownProtocol", resourceCulture);
+            }
+        }
+
+        internal static string Value
+        {
+            get
+            {
+                return ResourceManager.GetString("Value", resourceCulture);
+            }
+        }
+
+        internal static string VersionLower
+        {
+            get
+            {
+                return ResourceManager.GetString("VersionLower", resourceCulture);
+            }
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System.Printing;
 
+namespace PrinterModule;
+
 internal class LandscapePrinter2 : LabelPrinter
 {
     internal LandscapePrinter2(string printerName)

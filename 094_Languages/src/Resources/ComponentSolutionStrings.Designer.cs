@@ -350,5 +350,53 @@ namespace Languages.Resources {
                 return ResourceManager.GetString("Workflow_Configuration_Fail", resourceCulture);
             }
         }
+        
+        internal static string wgCheckDeviceConnection {
+            get {
+                return ResourceManager.GetString("wgCheckDeviceConnection", resourceCulture);
+            }
+        }
+        
+        internal static string wsCorrectWelvilorPasswordInAoc {
+            get {
+                return ResourceManager.GetString("wsCorrectWelvilorPasswordInAoc", resourceCulture);
+            }
+        }
+        
+        internal static string wzReadOtherFile {
+            get {
+                return ResourceManager.GetString("wzReadOtherFile", resourceCulture);
+            }
+        }
+        
+        internal static string xsMulti_OneToolSoftwareBug {
+            get {
+                return ResourceManager.GetString("xsMulti_OneToolSoftwareBug", resourceCulture);
+            }
+        }
+        
+        internal static string xtPowerCycleDevice {
+            get {
+                return ResourceManager.GetString("xtPowerCycleDevice", resourceCulture);
+            }
+        }
+        
+        internal static string xuCheckExportFolder {
+            get {
+                return ResourceManager.GetString("xuCheckExportFolder", resourceCulture);
+            }
+        }
+        
+        internal static string xvConfigureLabelDataDirectory {
+            get {
+                return ResourceManager.GetString("xvConfigureLabelDataDirectory", resourceCulture);
+            }
+        }
+        
+        internal static string xwConfigureLabelDataDirectory {
+            get {
+                return ResourceManager.GetString("xwConfigureLabelDataDirectory", resourceCulture);
+            }
+        }
     }
 }

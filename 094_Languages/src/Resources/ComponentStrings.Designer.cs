@@ -223,6 +223,12 @@ namespace Languages.Resources {
             }
         }
         
+        public static string FeaturesHandler_Activity_LoadProjectFileActivity_CannotConvertFile {
+            get {
+                return ResourceManager.GetString("FeaturesHandler_Activity_LoadProjectFileActivity_CannotConvertFile", resourceCulture);
+            }
+        }
+        
         public static string FeaturesHandler_Activity_LoadProjectFileActivity_ProjectFileNotExist {
             get {
                 return ResourceManager.GetString("FeaturesHandler_Activity_LoadProjectFileActivity_ProjectFileNotExist", resourceCulture);
@@ -259,6 +265,12 @@ namespace Languages.Resources {
             }
         }
         
+        public static string FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileChosenMessage {
+            get {
+                return ResourceManager.GetString("FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileChosenMessage", resourceCulture);
+            }
+        }
+        
         public static string FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileDoesNotExist {
             get {
                 return ResourceManager.GetString("FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileDoesNotExist", resourceCulture);
@@ -268,6 +280,12 @@ namespace Languages.Resources {
         public static string FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileIsNullOrEmpty {
             get {
                 return ResourceManager.GetString("FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileIsNullOrEmpty", resourceCulture);
+            }
+        }
+        
+        public static string FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileNotOpened {
+            get {
+                return ResourceManager.GetString("FeaturesHandler_Activity_SelectFeatureFileActivity_FeatureFileNotOpened", resourceCulture);
             }
         }
         
@@ -330,6 +348,12 @@ namespace Languages.Resources {
         public static string FeaturesHandler_Activity_WriteFeatureDataActivity_NoFeaturesToWrite {
             get {
                 return ResourceManager.GetString("FeaturesHandler_Activity_WriteFeatureDataActivity_NoFeaturesToWrite", resourceCulture);
+            }
+        }
+        
+        public static string FeaturesHandler_InformationStrings_WELVILORInitializationRequired {
+            get {
+                return ResourceManager.GetString("FeaturesHandler_InformationStrings_WELVILORInitializationRequired", resourceCulture);
             }
         }
         

@@ -59,7 +59,7 @@ namespace PrinterModule
                         else if (model == DYMO_TURBO_PRINTER_TYPE)
                             return PrinterType.DymoLabelWriter450Turbo;
                         else if (model == ZEBRA_PRINTER_TYPE)
-                            return PrinterType.DymoLabelWriter450Turbo;
+                            return PrinterType.ZebraPrinter;
                         else
                             return PrinterType.Unknown;
                     }
