@@ -144,6 +144,18 @@ namespace CommLayerInterface
         #endregion Public properties
 
         #region Object overrides
+        /// <summary>
+        /// Compares the same fields as GetHashCode: ChosenValue by value, Items by array reference.
+        /// </summary>
+        public bool Equals(ItemValue other)
+        {
+            if (ReferenceEquals(null, other)) return false;
+            if (ReferenceEquals(this, other)) return true;
+            return string.Equals(Name, other.Name) && string.Equals(Value, other.Value) && ItemType == other.ItemType &&
+                   Equals(ChosenValue, other.ChosenValue) && Equals(Items, other.Items) &&
+                   MaxValue == other.MaxValue && MinValue == other.MinValue && IsValid == other.IsValid;
+        }
+
         public override bool Equals(object obj)
         {
             // A null or a different runtime type is never equal, and the same reference always is.

@@ -30,5 +30,17 @@ namespace DeviceLayerInterface
         public AccessLevelPassword Password { get; private set; }
 
         public bool Custom { get; private set; }
+
+        /// <summary>
+        /// Names of the custom levels the security strategies set.
+        /// </summary>
+        public static class AccessLevelName
+        {
+            public const string OEM = "OEM";
+
+            public const string Kunden = "Kunden";
+
+            public const string None = "None";
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DeviceLayerInterface.FeatureProperties;
-using DeviceLayerInterface.Model;
 
 namespace DeviceLayerInterface
 {

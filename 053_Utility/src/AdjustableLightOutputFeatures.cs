@@ -50,5 +50,13 @@ namespace Utility
         public string AocEnabled {
             get { return "AdjustableLightOutputOccEnabled"; }
         }
+
+        /// <summary>
+        /// Unit of the light output value, a percentage.
+        /// </summary>
+        public string ValueUnitString
+        {
+            get { return "%"; }
+        }
     }
 }

@@ -41,5 +41,75 @@ namespace Utility
         public string ShortName {
             get { return "ShortName"; }
         }
+
+        public string AmplitudeDimming_AD
+        {
+            get { return "AmplitudeDimming_AD"; }
+        }
+
+        public string GetAmpDimDisplayLongName()
+        {
+            return "Amp Dim";
+        }
+
+        public string MinimumDimmingLevel_AE
+        {
+            get { return "MinimumDimmingLevel_AE"; }
+        }
+
+        public string GetMinimumLevelDisplayLongName()
+        {
+            return "Minimum Level";
+        }
+
+        public string MaximumDimmingLevel_AF
+        {
+            get { return "MaximumDimmingLevel_AF"; }
+        }
+
+        public string GetMaximumLevelDisplayLongName()
+        {
+            return "Maximum Level";
+        }
+
+        public string FadeUpTime_AH
+        {
+            get { return "FadeUpTime_AH"; }
+        }
+
+        public string GetFadeUpTimeDisplayLongName()
+        {
+            return "Fade Up Time";
+        }
+
+        public string FadeDownTime_AI
+        {
+            get { return "FadeDownTime_AI"; }
+        }
+
+        public string GetFadeDownTimeDisplayLongName()
+        {
+            return "Fade Down Time";
+        }
+
+        public string DefaultDimLevel_AJ
+        {
+            get { return "DefaultDimLevel_AJ"; }
+        }
+
+        public string GetDefaultDimmingDisplayLongName()
+        {
+            return "Default Dimming";
+        }
+
+        public string DirectOutputDimMode_AK
+        {
+            get { return "DirectOutputDimMode_AK"; }
+        }
+
+        public string GetDirectOutputModeDisplayLongName()
+        {
+            return "Direct Output Mode";
+        }
     }
 }

@@ -37,5 +37,10 @@ namespace Utility
         public string ShortName {
             get { return "ShortName"; }
         }
+
+        public string GetAmpDimLedDisplayLongName()
+        {
+            return "Amp Dim Led";
+        }
     }
 }

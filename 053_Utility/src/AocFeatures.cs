@@ -55,5 +55,20 @@ namespace Utility
             // same as PwmEnabled.
             get { return "AdditionalLightOutputPwmEnabled"; }
         }
+
+        public string GetPwmCtrlDisplayLongName()
+        {
+            return "Pwm Ctrl";
+        }
+
+        public string GetPwmPulseWidthDisplayLongName()
+        {
+            return "Pwm Pulse Width";
+        }
+
+        public string GetPwmPeriodDisplayLongName()
+        {
+            return "Pwm Period";
+        }
     }
 }

@@ -25,5 +25,10 @@ namespace Utility
         public string Values {
             get { return "Values"; }
         }
+
+        public string GetAuxPowerSupplyDisplayLongName()
+        {
+            return "Aux Power Supply";
+        }
     }
 }

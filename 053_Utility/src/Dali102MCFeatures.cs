@@ -153,5 +153,8 @@ namespace Utility
         public string ChannelTwoSettings_MC => "MC_2Ch";
         public string ChannelThreeSettings_MC => "MC_3Ch";
         public string ChannelFourSettings_MC => "MC_4Ch";
+
+        public string GetChannelThreeSettings_MCDisplayLongName() => "Channel Three Settings MC";
+        public string GetChannelFourSettings_MCDisplayLongName() => "Channel Four Settings MC";
     }
 }

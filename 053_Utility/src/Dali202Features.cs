@@ -22,5 +22,13 @@ namespace Utility
         public string LampEmergencyTime => "Lamp emergency time";
         public string LampTotalOperationTime => "Lamp total operation time";
         public string Values => "Values";
+
+        public string EmergencyLevelDisplayLongName => "Emergency Level";
+        public string ProlongTimeDisplayLongName => "Prolong Time";
+        public string FunctionTestIntervalDisplayLongName => "Function Test Interval";
+        public string DurationTestIntervalDisplayLongName => "Duration Test Interval";
+        public string TestExecutionTimeoutDisplayLongName => "Test Execution Timeout";
+        public string LampEmergencyTimeDisplayLongName => "Lamp Emergency Time";
+        public string LampTotalOperationTimeDisplayLongName => "Lamp Total Operation Time";
     }
 }

@@ -13,5 +13,8 @@ namespace Utility
         public string FastFadeTime => "FastFadeTime";
         public string DimmingCurve => "DimmingCurve";
         public string Values => "Values";
+
+        public string GetFastFadeTimeDisplayLongName() => "Fast Fade Time";
+        public string GetDimmingCurveDisplayLongName() => "Dimming Curve";
     }
 }

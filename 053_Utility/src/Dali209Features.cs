@@ -36,5 +36,27 @@ namespace Utility
         public string Scene14Dali209 => "CCT_Scene14";
         public string Scene15Dali209 => "CCT_Scene15";
         public string Values => "Values";
+
+        public string GetPowerOnCCTDisplayLongName() => "Power On CCT";
+        public string GetSystemFailureCCTDisplayLongName() => "System Failure CCT";
+        public string GetCCTCoolestDisplayLongName() => "CCT Coolest";
+        public string GetCCTWarmestDisplayLongName() => "CCT Warmest";
+        public string GetCCTStepDisplayLongName() => "CCT Step";
+        public string GetScene0DisplayLongName() => "Scene 0";
+        public string GetScene1DisplayLongName() => "Scene 1";
+        public string GetScene2DisplayLongName() => "Scene 2";
+        public string GetScene3DisplayLongName() => "Scene 3";
+        public string GetScene4DisplayLongName() => "Scene 4";
+        public string GetScene5DisplayLongName() => "Scene 5";
+        public string GetScene6DisplayLongName() => "Scene 6";
+        public string GetScene7DisplayLongName() => "Scene 7";
+        public string GetScene8DisplayLongName() => "Scene 8";
+        public string GetScene9DisplayLongName() => "Scene 9";
+        public string GetScene10DisplayLongName() => "Scene 10";
+        public string GetScene11DisplayLongName() => "Scene 11";
+        public string GetScene12DisplayLongName() => "Scene 12";
+        public string GetScene13DisplayLongName() => "Scene 13";
+        public string GetScene14DisplayLongName() => "Scene 14";
+        public string GetScene15DisplayLongName() => "Scene 15";
     }
 }

@@ -11,5 +11,7 @@ namespace Utility
         public string LongName => "DiagEmergency";
         public string ShortName => "DiagEmergency";
         public string Values => "Values";
+
+        public string GetLedDiagnosticsDisplayLongName() => "Led Diagnostics";
     }
 }

@@ -10,5 +10,7 @@ namespace Utility
         public string FeatureId => "Diagnostics";
         public string LongName => "Diagnostics";
         public string ShortName => "Diagnostics";
+
+        public string GetDiagnosticsDisplayLongName() => "Diagnostics";
     }
 }

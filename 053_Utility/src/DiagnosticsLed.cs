@@ -11,5 +11,7 @@ namespace Utility
         public string LongName => "DiagAddressing";
         public string ShortName => "DiagAddressing";
         public string Values => "Values";
+
+        public string GetLedDiagnosticsDisplayLongName() => "Led Diagnostics";
     }
 }

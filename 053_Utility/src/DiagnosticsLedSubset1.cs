@@ -11,5 +11,7 @@ namespace Utility
         public string LongName => "DiagVln";
         public string ShortName => "DiagVln";
         public string Values => "Values";
+
+        public string GetLedDiagnosticsDisplayLongName() => "Led Diagnostics";
     }
 }

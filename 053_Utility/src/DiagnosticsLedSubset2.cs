@@ -11,5 +11,7 @@ namespace Utility
         public string LongName => "DiagVout";
         public string ShortName => "DiagVout";
         public string Values => "Values";
+
+        public string GetLedDiagnosticsDisplayLongName() => "Led Diagnostics";
     }
 }

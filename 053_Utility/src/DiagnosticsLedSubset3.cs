@@ -11,5 +11,7 @@ namespace Utility
         public string LongName => "DiagIout";
         public string ShortName => "DiagIout";
         public string Values => "Values";
+
+        public string GetLedDiagnosticsDisplayLongName() => "Led Diagnostics";
     }
 }

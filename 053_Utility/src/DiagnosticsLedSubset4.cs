@@ -11,5 +11,7 @@ namespace Utility
         public string LongName => "DiagPout";
         public string ShortName => "DiagPout";
         public string Values => "Values";
+
+        public string GetLedDiagnosticsDisplayLongName() => "Led Diagnostics";
     }
 }

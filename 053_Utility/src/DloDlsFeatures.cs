@@ -13,5 +13,7 @@ namespace Utility
         public string Values => "Values";
         public string Override => "Override";
         public string Switching => "Switching";
+
+        public string GetSwitchingDisplayLongName() => "Switching";
     }
 }

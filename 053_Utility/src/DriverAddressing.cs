@@ -18,5 +18,7 @@ namespace Utility
         /// </summary>
         public string GroupSize => "Group Size";
         public string GroupAddress => "Group Address";
+
+        public string GetPersonalityDisplayLongName() => "Personality";
     }
 }

@@ -23,5 +23,10 @@ namespace Utility
         public string TMaxStop => "TMax Stop";
         public string TMaxShutdown => "TMax Shutdown";
         public string TemperatureValues => "Temperature Values";
+
+        public string GetStartDimDisplayLongName() => "Start Dim";
+        public string GetStopDimDisplayLongName() => "Stop Dim";
+        public string GetShutDownDisplayLongName() => "Shut Down";
+        public string GetTemperatureValuesDisplayLongName() => "Temperature Values";
     }
 }

@@ -12,5 +12,7 @@ namespace Utility
         public string LongName => "DtlLock";
         public string ShortName => "DtlLock";
         public string Enabled => "Enabled";
+
+        public string Script => "Script";
     }
 }

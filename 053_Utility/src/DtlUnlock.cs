@@ -13,5 +13,8 @@ namespace Utility
         /// </summary>
         public string UnlockCommand => "UnlockCommand";
         public string LockStatus => "LockStatus";
+
+        public string GetUnlockCommandDisplayLongName() => "Unlock Command";
+        public string GetLockStatusDisplayLongName() => "Lock Status";
     }
 }

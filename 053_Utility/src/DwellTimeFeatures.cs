@@ -14,5 +14,7 @@ namespace Utility
         public string Active => "Active";
         public string Values => "Values";
         public string Enabled => "Enabled";
+
+        public string GetActiveDisplayLongName() => "Active";
     }
 }

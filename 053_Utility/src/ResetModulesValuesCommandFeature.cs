@@ -45,5 +45,10 @@ namespace Utility
             get { return Resources.ResetModulesValuesCommandFeature_ShortName; }
         }
         #endregion
+
+        public string ScriptId
+        {
+            get { return "ScriptId"; }
+        }
     }
 }

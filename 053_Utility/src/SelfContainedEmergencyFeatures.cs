@@ -98,5 +98,15 @@ namespace Utility
             get { return "EmBatteryType"; }
         }
         #endregion Paramaters end here
+
+        public string GetEmBatteryCapacityDisplayLongName()
+        {
+            return "Em Battery Capacity";
+        }
+
+        public string GetEmBatteryTypeDisplayLongName()
+        {
+            return "Em Battery Type";
+        }
     }
 }

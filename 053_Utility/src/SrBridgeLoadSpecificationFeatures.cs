@@ -72,5 +72,10 @@ namespace Utility
             get { return "MinimumLampDetectionDimLevelEnabled"; }
         }
         #endregion Parameters
+
+        public string GetMinimumLampDetectionDimLevelEnabledDisplayLongName()
+        {
+            return "Minimum Lamp Detection Dim Level Enabled";
+        }
     }
 }

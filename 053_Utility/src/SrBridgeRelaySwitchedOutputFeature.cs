@@ -31,5 +31,10 @@ namespace Utility
             get { return "RelayBehavior"; }
         }
         #endregion Parameters
+
+        public string GetRelayBehaviorDisplayLongName()
+        {
+            return "Relay Behavior";
+        }
     }
 }

@@ -62,5 +62,15 @@ namespace Utility
             get { return "OutputVoltage"; }
         }
         #endregion Parameters
+
+        public string GetZtvCurveSelectionDisplayLongName()
+        {
+            return "Ztv Curve Selection";
+        }
+
+        public string GetUserSpecifiedCurvesDisplayLongName()
+        {
+            return "User Specified Curves";
+        }
     }
 }

@@ -68,5 +68,25 @@ namespace Utility
             get { return "SrPsuLastGasp"; }
         }
         #endregion Parameters
+
+        public string GetSrPsuCurrentSelectDisplayLongName()
+        {
+            return "Sr Psu Current Select";
+        }
+
+        public string GetSrPsuAutoDisableDisplayLongName()
+        {
+            return "Sr Psu Auto Disable";
+        }
+
+        public string GetSrPsuHeartBeatDisplayLongName()
+        {
+            return "Sr Psu Heart Beat";
+        }
+
+        public string GetSrPsuLastGaspDisplayLongName()
+        {
+            return "Sr Psu Last Gasp";
+        }
     }
 }

@@ -74,5 +74,15 @@ namespace Utility
             get { return "TriLevelLine2ActiveDimLevel"; }
         }
         #endregion Parameters
+
+        public static string StepDimmingLevelCount_BW
+        {
+            get { return "StepDimmingLevelCount_BW"; }
+        }
+
+        public static string GetStepDimmingFeatureCountDisplayLongName()
+        {
+            return "Step Dimming Feature Count";
+        }
     }
 }

@@ -60,5 +60,20 @@ namespace Utility
         {
             get { return "PowerOnCCT"; }
         }
+
+        public string TouchAndDim
+        {
+            get { return "TouchAndDim"; }
+        }
+
+        public string GetTouchAndDimDisplayLongName()
+        {
+            return "Touch And Dim";
+        }
+
+        public string GetTouchAndDimPowerOnCCTDisplayLongName()
+        {
+            return "Touch And Dim Power On CCT";
+        }
     }
 }

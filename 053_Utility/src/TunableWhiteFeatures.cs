@@ -284,5 +284,155 @@ namespace Utility
             get { return "FlexTuneProperties"; }
         }
         #endregion Parameters
+
+        public string GetConfigurationMethodDisplayLongName()
+        {
+            return "Configuration Method";
+        }
+
+        public string GetCoolXLongName()
+        {
+            return "Cool X";
+        }
+
+        public string GetCoolYLongName()
+        {
+            return "Cool Y";
+        }
+
+        public string GetTcPhysicalCoolestLongName()
+        {
+            return "Tc Physical Coolest";
+        }
+
+        public string GetCoolRatedLmLongName()
+        {
+            return "Cool Rated Lm";
+        }
+
+        public string GetCoolRatedCurrentLongName()
+        {
+            return "Cool Rated Current";
+        }
+
+        public string GetWarmXLongName()
+        {
+            return "Warm X";
+        }
+
+        public string GetWarmYLongName()
+        {
+            return "Warm Y";
+        }
+
+        public string GetTcPhysicalWarmestLongName()
+        {
+            return "Tc Physical Warmest";
+        }
+
+        public string GetWarmRatedLmLongName()
+        {
+            return "Warm Rated Lm";
+        }
+
+        public string GetWarmRatedCurrentLongName()
+        {
+            return "Warm Rated Current";
+        }
+
+        public string GetLightOutputOverTcLongName()
+        {
+            return "Light Output Over Tc";
+        }
+
+        public string GetPowerOnTcLongName()
+        {
+            return "Power On Tc";
+        }
+
+        public string GetCoolAOCLongName()
+        {
+            return "Cool AOC";
+        }
+
+        public string GetWarmAOCLongName()
+        {
+            return "Warm AOC";
+        }
+
+        public string GetDutyCyclesLongName()
+        {
+            return "Duty Cycles";
+        }
+
+        public string GetDutyCycleLongName()
+        {
+            return "Duty Cycle";
+        }
+
+        public string GetMirekLongName()
+        {
+            return "Mirek";
+        }
+
+        public string GetTcCoolestName()
+        {
+            return "Tc Coolest";
+        }
+
+        public string GetTcWarmestName()
+        {
+            return "Tc Warmest";
+        }
+
+        public string GetSystemFailureTcName()
+        {
+            return "System Failure Tc";
+        }
+
+        public string GetCoolTcName()
+        {
+            return "Cool Tc";
+        }
+
+        public string GetWarmTcName()
+        {
+            return "Warm Tc";
+        }
+
+        public string GetCoolLedLmName()
+        {
+            return "Cool Led Lm";
+        }
+
+        public string GetWarmLedLmName()
+        {
+            return "Warm Led Lm";
+        }
+
+        public string GetCoolLedAocName()
+        {
+            return "Cool Led Aoc";
+        }
+
+        public string GetWarmLedAocName()
+        {
+            return "Warm Led Aoc";
+        }
+
+        public string GetTcOffsetName()
+        {
+            return "Tc Offset";
+        }
+
+        public string GetTcOffsetValuesName()
+        {
+            return "Tc Offset Values";
+        }
+
+        public string GetFlexTunePropertiesName()
+        {
+            return "Flex Tune Properties";
+        }
     }
 }

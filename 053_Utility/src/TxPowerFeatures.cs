@@ -37,5 +37,10 @@ namespace Utility
         {
             get { return "Values"; }
         }
+
+        public string GetTxPowerName()
+        {
+            return "Tx Power";
+        }
     }
 }

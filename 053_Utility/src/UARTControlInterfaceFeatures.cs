@@ -164,5 +164,25 @@ namespace Utility
             get { return "ChannelSixSettings"; }
         }
         #endregion Paramaters
+
+        public string GetNumberOfActiveChannelsDisplayLongName()
+        {
+            return "Number Of Active Channels";
+        }
+
+        public string GetControlProtocolDisplayLongName()
+        {
+            return "Control Protocol";
+        }
+
+        public string GetFailureDetectionTimeoutDisplayLongName()
+        {
+            return "Failure Detection Timeout";
+        }
+
+        public string GetSlaveAddressDisplayLongName()
+        {
+            return "Slave Address";
+        }
     }
 }

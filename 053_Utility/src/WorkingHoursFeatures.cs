@@ -29,5 +29,13 @@ namespace Utility
         {
             get { return Resources.WorkingHoursFeature_ShortName; }
         }
+
+        /// <summary>
+        /// Mask of the working hours value: the scripts store it as a 32-bit unsigned number.
+        /// </summary>
+        public uint MaxValueToSave
+        {
+            get { return uint.MaxValue; }
+        }
     }
 }

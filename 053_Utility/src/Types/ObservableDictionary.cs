@@ -151,7 +151,7 @@ namespace Utility.Types {
 			// Stops recipients getting NullReferenceExceptions if they try to reference the DictionaryChanged event in an override of OnDictionaryChanged.
 			EventHandler handler = DictionaryChanged;
 			if (handler != null) {
-				handler(this , new EventArgs());			// Notify recipients of change.
+				handler(this , new System.EventArgs());			// Notify recipients of change.
 			}
 		}
 

@@ -200,7 +200,7 @@ namespace Utility.Types
             var listChanged = _listChanged;
             if (listChanged == null)
                 return;
-            listChanged(this, new EventArgs());
+            listChanged(this, new System.EventArgs());
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Utility.Types {
 	/// <see cref = "NestedQueue{TTag, TItem}" /> becoming empty as a result of dequeuing.
 	/// </summary>
 	/// <typeparam name = "TTag">The type of the tag associated with each sub queue within a <see cref = "NestedQueue{TTag, TItem}" /> object.</typeparam>
-	public class SubQueueBecameEmptyEventArgs<TTag> : EventArgs {
+	public class SubQueueBecameEmptyEventArgs<TTag> : System.EventArgs {
 		/// <summary>
 		/// Initializes a new instance of the <see cref = "SubQueueBecameEmptyEventArgs{TTag}" /> class.
 		/// </summary>
