@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 internal class BaseCapabilityProvider : IItemProvider
 {
-    public List<AddressEntry> __n5af0acca57065538ce20fc86()
+    public List<AddressEntry> GetItems()
     {
         return BuildCapabilities();
     }

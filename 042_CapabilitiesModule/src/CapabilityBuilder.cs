@@ -25,7 +25,7 @@ internal class CapabilityBuilder : IItemProvider, IRecordProvider {
         AddPrimaryCapability(propertyData);
         AddSecondaryCapability(propertyData);
         AddMinimalCapability(propertyData);
-        AddTertiaryCapability(propertyData);
+        AddAuxiliaryCapability(propertyData);
         AddCompactCapability(propertyData);
 
         return propertyData;
@@ -40,7 +40,7 @@ internal class CapabilityBuilder : IItemProvider, IRecordProvider {
 
         AddPrimaryCapability(propertyData);
         AddSecondaryCapability(propertyData);
-        AddTertiaryCapability(propertyData);
+        AddAuxiliaryCapability(propertyData);
 
         return propertyData;
     }
@@ -86,7 +86,7 @@ internal class CapabilityBuilder : IItemProvider, IRecordProvider {
         propertyData.Add(secondaryData);
     }
 
-    protected virtual void AddTertiaryCapability(List<BankEntry> propertyData) {
+    protected virtual void AddAuxiliaryCapability(List<BankEntry> propertyData) {
         // Shares its id with the tertiary address entry.
         IndexedBankEntry tertiaryData = new IndexedBankEntry(ConstantTable.aaw(80));
 
@@ -120,7 +120,7 @@ internal class CapabilityBuilder : IItemProvider, IRecordProvider {
         });
     }
 
-    protected virtual void AddTertiaryCapability(List<AddressEntry> capabilityBytes) {
+    protected virtual void AddAuxiliaryCapability(List<AddressEntry> capabilityBytes) {
         capabilityBytes.Add(new AddressEntry(ConstantTable.aaw(80)) {
             Capabilities = new List<DriverFeature> {
                 (DriverFeature)ConstantTable.aaw(53),

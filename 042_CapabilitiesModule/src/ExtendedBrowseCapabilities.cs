@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal class ExtendedBrowseCapabilities : ExtendedProviderBase
+internal class ExtendedBrowseCapabilities : BrowseCapabilityProvider
 {
     /// <summary>
     /// Repeats the five base browse features and adds three more.

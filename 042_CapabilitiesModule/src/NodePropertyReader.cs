@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using CommLayer;
-using CommLayer.DataCollector;
 using CommLayerInterface;
 using NetworkLayout;
 

@@ -237,6 +237,40 @@ namespace Utility
             return crc16CCITT;
         }
 
+        /// <summary>
+        /// Calculates the midpoint of the night that follows the date of <paramref name="midpoint"/>:
+        /// halfway between sunset on that date and the next sunrise, in local clock time of the
+        /// given time zone (one hour later with daylight saving). Latitude and longitude are in
+        /// degrees, north and east positive. Returns false, leaving <paramref name="midpoint"/>
+        /// unchanged, when the sun does not set or does not rise there on that date.
+        /// </summary>
+        public static bool CalculateMidpoint(decimal latitude, decimal longitude, decimal timeZone, ref DateTime midpoint, bool daylightSaving)
+        {
+            var date = midpoint.Date;
+            // Fractional year in radians (NOAA solar calculation), taken at local noon.
+            var gamma = 2 * Math.PI / 365 * (date.DayOfYear - 1);
+            var equationOfTime = 229.18 * (0.000075 + 0.001868 * Math.Cos(gamma) - 0.032077 * Math.Sin(gamma)
+                - 0.014615 * Math.Cos(2 * gamma) - 0.040849 * Math.Sin(2 * gamma));
+            var declination = 0.006918 - 0.399912 * Math.Cos(gamma) + 0.070257 * Math.Sin(gamma)
+                - 0.006758 * Math.Cos(2 * gamma) + 0.000907 * Math.Sin(2 * gamma)
+                - 0.002697 * Math.Cos(3 * gamma) + 0.00148 * Math.Sin(3 * gamma);
+
+            // Hour angle of sunset for the zenith of 90.833 degrees (refraction and solar disc).
+            var latitudeRadians = (double)latitude * Math.PI / 180;
+            var cosHourAngle = Math.Cos(90.833 * Math.PI / 180) / (Math.Cos(latitudeRadians) * Math.Cos(declination))
+                - Math.Tan(latitudeRadians) * Math.Tan(declination);
+            if (cosHourAngle < -1 || cosHourAngle > 1)
+            {
+                return false;
+            }
+
+            // Sunset and the next sunrise lie symmetrically around solar midnight, twelve hours
+            // after solar noon.
+            var solarNoonMinutes = 720 - 4 * (double)longitude - equationOfTime + 60 * (double)timeZone + (daylightSaving ? 60 : 0);
+            midpoint = date.AddMinutes(solarNoonMinutes + 720);
+            return true;
+        }
+
         public static bool IsEven(int number) => (number % 2) == 0;
 
         /// <summary>

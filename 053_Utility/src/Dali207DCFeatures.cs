@@ -23,10 +23,6 @@ namespace Utility
         public string Dali207DCChannelValues => "Dali 207 DC Channel Values";
         public string Values => "Values";
 
-        public string GetChannel1FastFadeTimeDisplayLongName() => "Channel 1 Fast Fade Time";
-        public string GetChannel1DimmingCurveDisplayLongName() => "Channel 1 Dimming Curve";
-        public string GetChannel2FastFadeTimeDisplayLongName() => "Channel 2 Fast Fade Time";
-        public string GetChannel2DimmingCurveDisplayLongName() => "Channel 2 Dimming Curve";
         public string GetChannel1Dali207DCDisplayLongName() => "Channel 1 Dali 207 DC";
         public string GetChannel2Dali207DCDisplayLongName() => "Channel 2 Dali 207 DC";
         public string GetDali207DCChannelValuesDisplayLongName() => "Dali 207 DC Channel Values";

@@ -815,10 +815,9 @@ namespace Utility
             {MultiConfigMode.OneOf209RGBWAF, MultiConfigMode.GetOneOf209RGBWAFModeName()},
             {MultiConfigMode.OneOf209RGBWAFPlusXY, MultiConfigMode.GetOneOf209RGBWAFPlusXYModeName()},
             {MultiConfigMode.OneOf207PlusOneOf209TC, MultiConfigMode.GetOneOf207PlusOneOf209TCModeName()},
-            {Dali207DC.Channel1FastFadeTime, Dali207DC.GetChannel1FastFadeTimeDisplayLongName()},
-            {Dali207DC.Channel1DimmingCurve, Dali207DC.GetChannel1DimmingCurveDisplayLongName()},
-            {Dali207DC.Channel2FastFadeTime, Dali207DC.GetChannel2FastFadeTimeDisplayLongName()},
-            {Dali207DC.Channel2DimmingCurve, Dali207DC.GetChannel2DimmingCurveDisplayLongName()},
+            // Dali207DC's channel fast fade time and dimming curve keys are the same as Dali207's
+            // ("FastFadeTime", "DimmingCurve"), which have their entries above; a second entry per
+            // key would make the type initializer throw.
             {Dali207DC.Channel1Dali207DC, Dali207DC.GetChannel1Dali207DCDisplayLongName()},
             {Dali207DC.Channel2Dali207DC, Dali207DC.GetChannel2Dali207DCDisplayLongName()},
             {Dali207DC.Dali207DCChannelValues, Dali207DC.GetDali207DCChannelValuesDisplayLongName()},

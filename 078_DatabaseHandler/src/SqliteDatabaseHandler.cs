@@ -66,7 +66,7 @@ namespace DatabaseHandler
             // carries the full path.
             if (!File.Exists(databasePath))
             {
-                throw new FileNotFoundException(Strings.LocalizedMessage9, databasePath);
+                throw new FileNotFoundException(Strings.LocalizedMessage10, databasePath);
             }
 
             // The connection string is formatted with the invariant culture so it does not depend
@@ -343,6 +343,7 @@ namespace DatabaseHandler
 
             StringBuilder commandText = new StringBuilder();
             commandText.Append("SELECT d.Id AS DeviceId, ");
+            commandText.Append("p.Id AS ProtocolId, ProtocolNotes, PackageId, ReleaseDate, ");
             commandText.Append("Version, ");
             commandText.Append("VersionNotes, ");
             commandText.Append("Protocol, ");
@@ -435,6 +436,7 @@ namespace DatabaseHandler
 
             StringBuilder commandText = new StringBuilder();
             commandText.Append("SELECT d.Id AS DeviceId, ");
+            commandText.Append("p.Id AS ProtocolId, ProtocolNotes, PackageId, ReleaseDate, ");
             commandText.Append("Version, ");
             commandText.Append("VersionNotes, ");
             commandText.Append("Protocol, ");
@@ -539,6 +541,7 @@ namespace DatabaseHandler
 
             StringBuilder commandText = new StringBuilder();
             commandText.Append("SELECT d.Id AS DeviceId, ");
+            commandText.Append("p.Id AS ProtocolId, ProtocolNotes, PackageId, ");
             commandText.Append("Version, ");
             commandText.Append("VersionNotes, ");
             commandText.Append("Protocol, ");
@@ -631,6 +634,7 @@ namespace DatabaseHandler
 
             StringBuilder commandText = new StringBuilder();
             commandText.Append("SELECT d.Id AS DeviceId, ");
+            commandText.Append("p.Id AS ProtocolId, ProtocolNotes, PackageId, ");
             commandText.Append("Version, ");
             commandText.Append("VersionNotes, ");
             commandText.Append("Protocol, ");
@@ -730,6 +734,7 @@ namespace DatabaseHandler
 
             commandText.Append("SELECT al.Password AS Password, ");
             commandText.Append("al.Id AS LevelId, ");
+            commandText.Append("al.PolicyId AS PolicyId, ");
             commandText.Append("aa.Value AS Policy ");
             commandText.Append("FROM AccessLevels al ");
             commandText.Append("INNER JOIN DeviceSpecificConfigurations ds ");
@@ -1156,7 +1161,7 @@ namespace DatabaseHandler
                     {
                         // Only the first row decides the result. No row means the feature is
                         // treated as unsupported.
-                        isSupported = Convert.ToInt32(dataReader["Value"]) == 1;
+                        isSupported = dataReader["Value"] != DBNull.Value;
                     }
 
                     dataReader.Close();

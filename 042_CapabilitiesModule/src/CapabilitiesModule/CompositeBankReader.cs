@@ -27,7 +27,7 @@ namespace CapabilitiesModule
             _readerList.AddRange(readers);
 
             // On each reader, place a hook on the event
-            _readerList.ForEach((r) => r.aey += OnReaderVersionRead);
+            _readerList.ForEach((r) => r.VersionRead += OnReaderVersionRead);
         }
 
         #region Properties

@@ -37,17 +37,19 @@ namespace Utility.Retry
                 _currentOperation = op;
                 var retryCount = 0;
 
-                /** Reset the synchronization object **/
                 var sync = op.Sync;
-                // Reset before the first call so a signal left from an earlier operation does not
-                // end the wait early.
-                sync.Reset();
 
                 // The method must call Set on the sync, or Wait blocks forever.
                 do
                 {
+                    /** Reset the synchronization object **/
+                    // Reset before every call so a signal left from an earlier operation or an
+                    // earlier try does not end the wait early.
+                    sync.Reset();
+
                     /** Invoke the method with its parameter **/
-                    (op.Method as dynamic)(op.Params);
+                    // The parameters are passed as the method's arguments, one by one.
+                    ((Delegate)op.Method).DynamicInvoke(op.Params);
 
                     /** Wait for the synchronization object until we get a signal **/
                     op.Sync.Wait();

@@ -97,7 +97,7 @@ namespace DatabaseHandler.EcoFactoryLink
             string createSchemaTableQuery = @"create table if not exists " + TABLE_NAME_CPP + @"(
                                     " + LUMINAIRE_COLUMN_NAME + @" text PRIMARY KEY,
                                     " + LUMINAIRE_COLUMN_VERSION + @" text NOT NULL,
-                                    " + LUMINAIRE_COLUMN_TIMESTAMP + @" datetime OT NULL DEFAULT CURRENT_TIMESTAMP)";
+                                    " + LUMINAIRE_COLUMN_TIMESTAMP + @" datetime NOT NULL DEFAULT CURRENT_TIMESTAMP)";
 
             int returnValue = _databaseHandler.ExecuteNonQuery(connection, createSchemaTableQuery);
 
