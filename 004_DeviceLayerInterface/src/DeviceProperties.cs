@@ -46,6 +46,8 @@ namespace DeviceLayerInterface
         IPropertiesTouchAndDim,
         IPropertiesCorridor,
         IPropertiesDali207,
+        IPropertiesDali207DC,
+        IPropertiesDali207MC,
         IPropertiesDali209,
         IPropertiesMultiConfigMode,
         IPropertiesAPL,

@@ -237,5 +237,149 @@ namespace FeatureGenerics {
                 return ResourceManager.GetString(bl.mz(16313), resourceCulture);
             }
         }
+        
+        public static string DataHandler_Error_FeatureDataContainsNoItemData {
+            get {
+                return ResourceManager.GetString("DataHandler_Error_FeatureDataContainsNoItemData", resourceCulture);
+            }
+        }
+        
+        public static string DataHandler_Error_InvalidValuesEntered {
+            get {
+                return ResourceManager.GetString("DataHandler_Error_InvalidValuesEntered", resourceCulture);
+            }
+        }
+        
+        public static string DataHandler_Error_WhileSavingFeatureValues {
+            get {
+                return ResourceManager.GetString("DataHandler_Error_WhileSavingFeatureValues", resourceCulture);
+            }
+        }
+        
+        public static string Exception_CopyUpdateModelClass {
+            get {
+                return ResourceManager.GetString("Exception_CopyUpdateModelClass", resourceCulture);
+            }
+        }
+        
+        public static string Handler_Error_ModelNotValid_NoSave {
+            get {
+                return ResourceManager.GetString("Handler_Error_ModelNotValid_NoSave", resourceCulture);
+            }
+        }
+        
+        public static string MaxMidnightLine {
+            get {
+                return ResourceManager.GetString("MaxMidnightLine", resourceCulture);
+            }
+        }
+        
+        public static string MidnightLine {
+            get {
+                return ResourceManager.GetString("MidnightLine", resourceCulture);
+            }
+        }
+        
+        public static string MinMidnightLine {
+            get {
+                return ResourceManager.GetString("MinMidnightLine", resourceCulture);
+            }
+        }
+        
+        public static string ParameterDescriptionWithIndentation {
+            get {
+                return ResourceManager.GetString("ParameterDescriptionWithIndentation", resourceCulture);
+            }
+        }
+        
+        public static string Scene_LightAndMotionScenesGroup {
+            get {
+                return ResourceManager.GetString("Scene_LightAndMotionScenesGroup", resourceCulture);
+            }
+        }
+        
+        public static string SetDimBehavior_Parameter {
+            get {
+                return ResourceManager.GetString("SetDimBehavior_Parameter", resourceCulture);
+            }
+        }
+        
+        public static string SetDimLevel_Parameter {
+            get {
+                return ResourceManager.GetString("SetDimLevel_Parameter", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_KiloWatts {
+            get {
+                return ResourceManager.GetString("ViewModel_KiloWatts", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_KiloWattsPerHour {
+            get {
+                return ResourceManager.GetString("ViewModel_KiloWattsPerHour", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_MegaWatts {
+            get {
+                return ResourceManager.GetString("ViewModel_MegaWatts", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_MegaWattsPerHour {
+            get {
+                return ResourceManager.GetString("ViewModel_MegaWattsPerHour", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_GigaWatts {
+            get {
+                return ResourceManager.GetString("ViewModel_GigaWatts", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_GigaWattsPerHour {
+            get {
+                return ResourceManager.GetString("ViewModel_GigaWattsPerHour", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_TeraWatts {
+            get {
+                return ResourceManager.GetString("ViewModel_TeraWatts", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_TeraWattsPerHour {
+            get {
+                return ResourceManager.GetString("ViewModel_TeraWattsPerHour", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_PetaWatts {
+            get {
+                return ResourceManager.GetString("ViewModel_PetaWatts", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_PetaWattsPerHour {
+            get {
+                return ResourceManager.GetString("ViewModel_PetaWattsPerHour", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_ExaWatts {
+            get {
+                return ResourceManager.GetString("ViewModel_ExaWatts", resourceCulture);
+            }
+        }
+        
+        public static string ViewModel_ExaWattsPerHour {
+            get {
+                return ResourceManager.GetString("ViewModel_ExaWattsPerHour", resourceCulture);
+            }
+        }
     }
 }

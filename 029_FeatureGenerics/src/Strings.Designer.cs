@@ -93,5 +93,53 @@ namespace FeatureGenerics {
                 return ResourceManager.GetString(bl.mz(14521), resourceCulture);
             }
         }
+        
+        internal static string QkViewTitle {
+            get {
+                return ResourceManager.GetString("QkViewTitle", resourceCulture);
+            }
+        }
+        
+        internal static string UnnamedFeature {
+            get {
+                return ResourceManager.GetString("UnnamedFeature", resourceCulture);
+            }
+        }
+        
+        internal static string Enabled {
+            get {
+                return ResourceManager.GetString("Enabled", resourceCulture);
+            }
+        }
+        
+        internal static string ExceedsMinLength {
+            get {
+                return ResourceManager.GetString("ExceedsMinLength", resourceCulture);
+            }
+        }
+        
+        internal static string ExceedsMaxLength {
+            get {
+                return ResourceManager.GetString("ExceedsMaxLength", resourceCulture);
+            }
+        }
+        
+        internal static string ExceedsMaxOrMinDates {
+            get {
+                return ResourceManager.GetString("ExceedsMaxOrMinDates", resourceCulture);
+            }
+        }
+        
+        internal static string ExceedsMinDate {
+            get {
+                return ResourceManager.GetString("ExceedsMinDate", resourceCulture);
+            }
+        }
+        
+        internal static string ExceedsMaxDate {
+            get {
+                return ResourceManager.GetString("ExceedsMaxDate", resourceCulture);
+            }
+        }
     }
 }

@@ -24,195 +24,195 @@ internal static class PropertyBytesParser
             // deviceProperties unchanged.
             case CapabilitiesMode.Safe:
 
-                deviceProperties.SupportsOemWriteProtection = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf022);
-                deviceProperties.WelvilorPerFeatureSupported = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf075);
+                deviceProperties.SupportsOemWriteProtection = GetProperty(propertiesAsBytes, ConfigurationParameter.SystemOemWriteProtection);
+                deviceProperties.WelvilorPerFeatureSupported = GetProperty(propertiesAsBytes, ConfigurationParameter.WelvilorPerFeatureSupported);
 
                 break;
             default:
 
-                // MinimumDimLevel and MinDimLvl1To10VMin both read Ccf016, so they always hold the
+                // MinimumDimLevel and MinDimLvl1To10VMin both read MinimumDimLevel, so they always hold the
                 // same value.
-                deviceProperties.MinimumDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf016);
-                deviceProperties.MinimumAstValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf012);
-                deviceProperties.MaximumAstValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf013);
-                // Ccf026 and Ccf095 are read together. Their byte lists are joined in that order,
+                deviceProperties.MinimumDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MinimumDimLevel);
+                deviceProperties.MinimumAstValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MinimumAstValue);
+                deviceProperties.MaximumAstValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MaximumAstValue);
+                // StoreSubmbToNvramViaCommandEntry and StoreSubmbToNvramViaSpecificCommandMemorybank are read together. Their byte lists are joined in that order,
                 // so the result depends on which of the two are present.
-                deviceProperties.StoreSubmbToNvram = GetStoreSubmbToNvramProperty(propertiesAsBytes, ConfigurationParameter.Ccf026, ConfigurationParameter.Ccf095);
-                deviceProperties.AutoResetEnergyConsumedEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf093);
-                deviceProperties.FirmwareUpdateUsingUuFileEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf087);
+                deviceProperties.StoreSubmbToNvram = GetStoreSubmbToNvramProperty(propertiesAsBytes, ConfigurationParameter.StoreSubmbToNvramViaCommandEntry, ConfigurationParameter.StoreSubmbToNvramViaSpecificCommandMemorybank);
+                deviceProperties.AutoResetEnergyConsumedEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.AutoResetEnergyConsumed);
+                deviceProperties.FirmwareUpdateUsingUuFileEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.FirmwareUpdateUsingUuFile);
 
-                // Ccf090 is also read into DiagnosticsMaximumNominalCurrent, so both hold the same
+                // MaximumNominalCurrent is also read into DiagnosticsMaximumNominalCurrent, so both hold the same
                 // value.
-                deviceProperties.AocMinCurrent = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf089);
-                deviceProperties.AocMaxCurrent = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf090);
-                deviceProperties.AocEnablingMode = GetAocEnablingMode(propertiesAsBytes, ConfigurationParameter.Ccf119);
-                deviceProperties.MaxLedVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf104);
-                deviceProperties.DimStartStopDelta = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf127);
+                deviceProperties.AocMinCurrent = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MinimumNominalCurrent);
+                deviceProperties.AocMaxCurrent = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MaximumNominalCurrent);
+                deviceProperties.AocEnablingMode = GetAocEnablingMode(propertiesAsBytes, ConfigurationParameter.AocEnablingMode);
+                deviceProperties.MaxLedVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MaximumLedVoltage);
+                deviceProperties.DimStartStopDelta = GetIntProperty(propertiesAsBytes, ConfigurationParameter.DimStartDimStopMtpDelta);
 
-                deviceProperties.ShutdownTemperatureMtpConfigurable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf002);
-                deviceProperties.MinDimLvl1To10VMin = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf016);
-                deviceProperties.HasLedLightEngines = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf111);
-                deviceProperties.Ntc1Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf102);
-                deviceProperties.Ntc2Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf106);
+                deviceProperties.ShutdownTemperatureMtpConfigurable = GetProperty(propertiesAsBytes, ConfigurationParameter.ShutdownTemperatureMtpConfigurable);
+                deviceProperties.MinDimLvl1To10VMin = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MinimumDimLevel);
+                deviceProperties.HasLedLightEngines = GetProperty(propertiesAsBytes, ConfigurationParameter.HasLedLightEngines);
+                deviceProperties.Ntc1Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ntc1Selectable);
+                deviceProperties.Ntc2Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ntc2Selectable);
 
-                deviceProperties.Ntc3Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf108);
-                deviceProperties.Ntc4Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf027);
-                deviceProperties.Ntc5Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf043);
-                deviceProperties.SupportsZentevikTraceability = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf001);
-                deviceProperties.SupportsOemReadoutProtection = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf069);
+                deviceProperties.Ntc3Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ntc3Selectable);
+                deviceProperties.Ntc4Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ntc4Selectable);
+                deviceProperties.Ntc5Selectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ntc5Selectable);
+                deviceProperties.SupportsZentevikTraceability = GetProperty(propertiesAsBytes, ConfigurationParameter.ZentevikTraceability);
+                deviceProperties.SupportsOemReadoutProtection = GetProperty(propertiesAsBytes, ConfigurationParameter.SystemOemReadoutProtection);
 
-                deviceProperties.SupportsOemWriteProtection = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf022);
-                deviceProperties.FeatureSelling = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf074);
-                deviceProperties.WelvilorPerFeatureSupported = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf075);
-                // Ccf042 supplies the low bit and Ccf040 the high bit of a two-bit value.
-                deviceProperties.ShowTimeBased = GetDynadimTimeProperty(propertiesAsBytes, ConfigurationParameter.Ccf042, ConfigurationParameter.Ccf040);
-                deviceProperties.ShowTwBased = GetDynadimTwProperty(propertiesAsBytes, ConfigurationParameter.Ccf036);
+                deviceProperties.SupportsOemWriteProtection = GetProperty(propertiesAsBytes, ConfigurationParameter.SystemOemWriteProtection);
+                deviceProperties.FeatureSelling = GetProperty(propertiesAsBytes, ConfigurationParameter.FeatureSelling);
+                deviceProperties.WelvilorPerFeatureSupported = GetProperty(propertiesAsBytes, ConfigurationParameter.WelvilorPerFeatureSupported);
+                // DynadimTimeBasedBit1 supplies the low bit and DynadimTimeBasedBit2 the high bit of a two-bit value.
+                deviceProperties.ShowTimeBased = GetDynadimTimeProperty(propertiesAsBytes, ConfigurationParameter.DynadimTimeBasedBit1, ConfigurationParameter.DynadimTimeBasedBit2);
+                deviceProperties.ShowTwBased = GetDynadimTwProperty(propertiesAsBytes, ConfigurationParameter.DynadimTw);
 
-                deviceProperties.ShowExtendedFadetime = GetDynadimExtendedFadeTimeProperty(propertiesAsBytes, ConfigurationParameter.Ccf038);
-                deviceProperties.ShowFadeTime = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf031);
-                deviceProperties.ShowOverride = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf071);
-                deviceProperties.DynadimMaxNumberOfScenes = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf056);
-                deviceProperties.MCDynadimNrOfScenes = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf173);
+                deviceProperties.ShowExtendedFadetime = GetDynadimExtendedFadeTimeProperty(propertiesAsBytes, ConfigurationParameter.DynadimExtendedFadeTime);
+                deviceProperties.ShowFadeTime = GetProperty(propertiesAsBytes, ConfigurationParameter.DynadimFadeTime);
+                deviceProperties.ShowOverride = GetProperty(propertiesAsBytes, ConfigurationParameter.DynadimOverride);
+                deviceProperties.DynadimMaxNumberOfScenes = GetIntProperty(propertiesAsBytes, ConfigurationParameter.DynadimMaxNumerOfScenes);
+                deviceProperties.MCDynadimNrOfScenes = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MCDynadimNrOfScenes);
 
-                deviceProperties.LineSwitchShowFadeOptions = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf050);
-                deviceProperties.EmergencyAllowDimmingAvailable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf076);
-                deviceProperties.EmergencyHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf019);
-                deviceProperties.MinDimLvl1To10VCurveSelection = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf006);
-                deviceProperties.MinDimLvl1To10VHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf055);
+                deviceProperties.LineSwitchShowFadeOptions = GetProperty(propertiesAsBytes, ConfigurationParameter.LineSwitchFadeOnOffDelayTime);
+                deviceProperties.EmergencyAllowDimmingAvailable = GetProperty(propertiesAsBytes, ConfigurationParameter.EmergencyAllowDimmingAvailable);
+                deviceProperties.EmergencyHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.EmergencyHasEnabled);
+                deviceProperties.MinDimLvl1To10VCurveSelection = GetProperty(propertiesAsBytes, ConfigurationParameter.ZtvCurveSelection);
+                deviceProperties.MinDimLvl1To10VHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.OneToTenVoltHasEnabled);
 
-                deviceProperties.MinDimLvl1To10VCurvedSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf070);
-                deviceProperties.MinDimLvl1To8VLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf034);
-                deviceProperties.MinDimLvl1To9VLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf044);
-                deviceProperties.MinDimLvl1To8VLogSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf017);
-                deviceProperties.MinDimLvl1To9VReversedLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf113);
+                deviceProperties.MinDimLvl1To10VCurvedSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.OneToTenVoltCurvedSelectable);
+                deviceProperties.MinDimLvl1To8VLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.OneToEightVoltLinearSelectable);
+                deviceProperties.MinDimLvl1To9VLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.OneToNineVoltLinearSelectable);
+                deviceProperties.MinDimLvl1To8VLogSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.OneToEightVoltLogSelectable);
+                deviceProperties.MinDimLvl1To9VReversedLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.OneToNineVoltReversedLinearSelectable);
 
-                deviceProperties.MinDimLvl0To5VReversedLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf114);
-                deviceProperties.HasDimToOff = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf024);
-                deviceProperties.HasFastFade = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf030);
-                deviceProperties.HasDimOffThreshold = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf051);
-                deviceProperties.HasFadeOnFadeOff = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf033);
+                deviceProperties.MinDimLvl0To5VReversedLinearSelectable = GetProperty(propertiesAsBytes, ConfigurationParameter.ZeroToFiveVoltReversedLinearSelectable);
+                deviceProperties.HasDimToOff = GetProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltDimToOff);
+                deviceProperties.HasFastFade = GetProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltFastFade);
+                deviceProperties.HasDimOffThreshold = GetProperty(propertiesAsBytes, ConfigurationParameter.Switchoffthreshold);
+                deviceProperties.HasFadeOnFadeOff = GetProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltFadeOnFadeOffTime);
 
-                deviceProperties.MinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf053);
+                deviceProperties.MinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltMinDimCurrentLevel);
                 // These Has* members are ints read as multi-byte values, not one-byte flags.
-                deviceProperties.HasMinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf041);
-                deviceProperties.HasMinimumMinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf039);
-                deviceProperties.HasMaximumMinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf037);
-                deviceProperties.HasDefaultDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf035);
+                deviceProperties.HasMinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltHasMinDimCurrentLevel);
+                deviceProperties.HasMinimumMinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltMinimumMinDimCurrentLevel);
+                deviceProperties.HasMaximumMinDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltMaximumMinDimCurrentLevel);
+                deviceProperties.HasDefaultDimCurrentLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.OneTo10VoltDefaultMinDimCurrentLevel);
 
-                deviceProperties.ShowNtcOnLedSetWarningOnAocTab = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf078);
-                deviceProperties.ShowAocWarningOnNtcOnLedSetTab = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf079);
-                deviceProperties.LedSetMinResistorValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf080);
-                deviceProperties.LedSetMaxResistorValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf122);
-                deviceProperties.HideEnable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf124);
+                deviceProperties.ShowNtcOnLedSetWarningOnAocTab = GetProperty(propertiesAsBytes, ConfigurationParameter.ShowNtcOnLedSetWarningOnAocTab);
+                deviceProperties.ShowAocWarningOnNtcOnLedSetTab = GetProperty(propertiesAsBytes, ConfigurationParameter.ShowAocWarningOnNtcOnLedSetTab);
+                deviceProperties.LedSetMinResistorValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MinimumLedSetResistorValue);
+                deviceProperties.LedSetMaxResistorValue = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MaximumLedSetResistorValue);
+                deviceProperties.HideEnable = GetProperty(propertiesAsBytes, ConfigurationParameter.DriverTemperatureGuardHideEnable);
 
-                deviceProperties.DtlHideShutdown = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf126);
-                deviceProperties.DtlHideStopDim = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf082);
+                deviceProperties.DtlHideShutdown = GetProperty(propertiesAsBytes, ConfigurationParameter.DriverTemperatureLimitHideLampOff);
+                deviceProperties.DtlHideStopDim = GetProperty(propertiesAsBytes, ConfigurationParameter.DriverTemperatureLimitHideStopDim);
                 // MaxStartDim/TMaxStart, MaxStopDim/TMaxStop and MaxShutDown/TMaxShutdown read the
-                // same parameters, Ccf128, Ccf020 and Ccf092, so each pair always matches.
-                deviceProperties.MaxStartDim = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf128);
-                deviceProperties.MaxStopDim = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf020);
-                deviceProperties.MaxShutDown = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf092);
+                // same parameters, TemperatureMaxStart, TemperatureMaxEnd and TemperatureMaxShutDown, so each pair always matches.
+                deviceProperties.MaxStartDim = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TemperatureMaxStart);
+                deviceProperties.MaxStopDim = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TemperatureMaxEnd);
+                deviceProperties.MaxShutDown = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TemperatureMaxShutDown);
 
-                deviceProperties.TMaxStart = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf128);
-                deviceProperties.TMaxStop = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf020);
-                deviceProperties.TMaxShutdown = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf092);
+                deviceProperties.TMaxStart = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TemperatureMaxStart);
+                deviceProperties.TMaxStop = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TemperatureMaxEnd);
+                deviceProperties.TMaxShutdown = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TemperatureMaxShutDown);
                 // The feature list is always a new list, empty when no feature flag is present and
                 // true.
                 deviceProperties.AvailableInterfaces = GetFeatureList(propertiesAsBytes);
-                deviceProperties.BiMinDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf047);
+                deviceProperties.BiMinDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.BiMinDimLevel);
 
-                deviceProperties.BiMaxDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf049);
-                deviceProperties.TriLine1MinDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf046);
-                deviceProperties.TriLine1MaxDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf052);
-                deviceProperties.TriLine2MinDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf083);
-                deviceProperties.TriLine2MaxDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf054);
+                deviceProperties.BiMaxDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.BiMaxDimLevel);
+                deviceProperties.TriLine1MinDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TriLine1MinDimLevel);
+                deviceProperties.TriLine1MaxDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TriLine1MaxDimLevel);
+                deviceProperties.TriLine2MinDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TriLine2MinDimLevel);
+                deviceProperties.TriLine2MaxDimLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.TriLine2MaxDimLevel);
 
-                deviceProperties.StepDimmingHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf018);
-                // MaxPowerLevel and SrbMaxPowerLimit both read Ccf097.
-                deviceProperties.MaxPowerLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf097);
-                deviceProperties.SrbMaxPowerLimit = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf097);
-                deviceProperties.SrbEnabledFeatures = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf098);
-                deviceProperties.SrbHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf100);
+                deviceProperties.StepDimmingHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.StepDimmingHasEnabled);
+                // MaxPowerLevel and SrbMaxPowerLimit both read SrLoadSpecificationMaxPowerLimit.
+                deviceProperties.MaxPowerLevel = GetIntProperty(propertiesAsBytes, ConfigurationParameter.SrLoadSpecificationMaxPowerLimit);
+                deviceProperties.SrbMaxPowerLimit = GetIntProperty(propertiesAsBytes, ConfigurationParameter.SrLoadSpecificationMaxPowerLimit);
+                deviceProperties.SrbEnabledFeatures = GetProperty(propertiesAsBytes, ConfigurationParameter.SrLoadSpecificationEnabledFeatures);
+                deviceProperties.SrbHasEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.SrLoadSpecificationHasEnabled);
 
-                deviceProperties.MinLampDetectionDimLevelEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf103);
-                // The channel counts from Ccf134 and Ccf107 are also assigned to the UART channel
+                deviceProperties.MinLampDetectionDimLevelEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.MinLampDetectionDimLevelEnabled);
+                // The channel counts from MultiChannelMaxNumberOfChannels and MultiChannelMinNumberOfChannels are also assigned to the UART channel
                 // counts further down.
-                deviceProperties.MultiChannelMaxNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf134);
-                deviceProperties.MultiChannelMinNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf107);
-                deviceProperties.MultiChannelAocMaxCurrentSum = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf115);
-                deviceProperties.MultiChannelAocMinCurrentSum = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf112);
+                deviceProperties.MultiChannelMaxNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelMaxNumberOfChannels);
+                deviceProperties.MultiChannelMinNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelMinNumberOfChannels);
+                deviceProperties.MultiChannelAocMaxCurrentSum = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMaxCurrentSum);
+                deviceProperties.MultiChannelAocMinCurrentSum = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMinCurrentSum);
 
-                deviceProperties.MultiChannelAocMaxCurrentChannel1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf116);
-                deviceProperties.MultiChannelAocMinCurrentChannel1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf118);
-                deviceProperties.MultiChannelAocMaxCurrentChannel2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf117);
-                deviceProperties.MultiChannelAocMinCurrentChannel2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf120);
-                deviceProperties.MultiChannelAocMaxCurrentChannel3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf125);
+                deviceProperties.MultiChannelAocMaxCurrentChannel1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMaxCurrentChannel1);
+                deviceProperties.MultiChannelAocMinCurrentChannel1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMinCurrentChannel1);
+                deviceProperties.MultiChannelAocMaxCurrentChannel2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMaxCurrentChannel2);
+                deviceProperties.MultiChannelAocMinCurrentChannel2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMinCurrentChannel2);
+                deviceProperties.MultiChannelAocMaxCurrentChannel3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMaxCurrentChannel3);
 
-                deviceProperties.MultiChannelAocMinCurrentChannel3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf123);
-                deviceProperties.MultiChannelAocMaxCurrentChannel4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf174);
-                deviceProperties.MultiChannelAocMinCurrentChannel4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf121);
-                deviceProperties.MultiChannelAocMaxCurrentChannel5 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf136);
-                deviceProperties.MultiChannelAocMinCurrentChannel5 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf133);
+                deviceProperties.MultiChannelAocMinCurrentChannel3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMinCurrentChannel3);
+                deviceProperties.MultiChannelAocMaxCurrentChannel4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMaxCurrentChannel4);
+                deviceProperties.MultiChannelAocMinCurrentChannel4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMinCurrentChannel4);
+                deviceProperties.MultiChannelAocMaxCurrentChannel5 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMaxCurrentChannel5);
+                deviceProperties.MultiChannelAocMinCurrentChannel5 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMinCurrentChannel5);
 
-                deviceProperties.MultiChannelAocMaxCurrentChannel6 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf175);
-                deviceProperties.MultiChannelAocMinCurrentChannel6 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf176);
-                deviceProperties.MultiChannelAocEnableHide = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf177);
-                deviceProperties.AocPwmNumberOfPoints = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf178);
-                deviceProperties.AocPwmCurrentPoint1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf179);
+                deviceProperties.MultiChannelAocMaxCurrentChannel6 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMaxCurrentChannel6);
+                deviceProperties.MultiChannelAocMinCurrentChannel6 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocMinCurrentChannel6);
+                deviceProperties.MultiChannelAocEnableHide = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelAocEnableHide);
+                deviceProperties.AocPwmNumberOfPoints = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmNumberOfPoints);
+                deviceProperties.AocPwmCurrentPoint1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmCurrentPoint1);
 
-                deviceProperties.AocPwmPulseWidthPoint1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf180);
-                deviceProperties.AocPwmCurrentPoint2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf142);
-                deviceProperties.AocPwmPulseWidthPoint2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf181);
-                deviceProperties.AocPwmCurrentPoint3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf182);
-                deviceProperties.AocPwmPulseWidthPoint3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf183);
+                deviceProperties.AocPwmPulseWidthPoint1 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmPulseWidthPoint1);
+                deviceProperties.AocPwmCurrentPoint2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmCurrentPoint2);
+                deviceProperties.AocPwmPulseWidthPoint2 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmPulseWidthPoint2);
+                deviceProperties.AocPwmCurrentPoint3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmCurrentPoint3);
+                deviceProperties.AocPwmPulseWidthPoint3 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmPulseWidthPoint3);
 
-                deviceProperties.AocPwmCurrentPoint4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf184);
-                deviceProperties.AocPwmPulseWidthPoint4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf143);
-                deviceProperties.SelfContainedEmergencyBatteryType = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf132);
-                deviceProperties.SelfContainedEmergencyBatteryTypeConfigurable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf109);
+                deviceProperties.AocPwmCurrentPoint4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmCurrentPoint4);
+                deviceProperties.AocPwmPulseWidthPoint4 = GetIntProperty(propertiesAsBytes, ConfigurationParameter.AocPwmPulseWidthPoint4);
+                deviceProperties.SelfContainedEmergencyBatteryType = GetIntProperty(propertiesAsBytes, ConfigurationParameter.SelfContainedEmergencyBatteryType);
+                deviceProperties.SelfContainedEmergencyBatteryTypeConfigurable = GetProperty(propertiesAsBytes, ConfigurationParameter.SelfContainedEmergencyBatteryTypeConfigurable);
                 // Byte properties take the first byte whatever the list's length.
-                deviceProperties.NrOfDmxPersonalities = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf066);
+                deviceProperties.NrOfDmxPersonalities = GetByteProperty(propertiesAsBytes, ConfigurationParameter.NrOfDmxPersonalities);
 
-                deviceProperties.HasSrPsuCurrentSelect = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf057);
-                deviceProperties.HasSrPsuAutoDisable = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf058);
-                deviceProperties.HasSrPsuHeartBeat = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf073);
-                deviceProperties.HasSrPsuLastGasp = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf060);
-                deviceProperties.TouchDimTWEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf059);
+                deviceProperties.HasSrPsuCurrentSelect = GetProperty(propertiesAsBytes, ConfigurationParameter.SrPsuCurrentSelect);
+                deviceProperties.HasSrPsuAutoDisable = GetProperty(propertiesAsBytes, ConfigurationParameter.SrPsuAutoDisable);
+                deviceProperties.HasSrPsuHeartBeat = GetProperty(propertiesAsBytes, ConfigurationParameter.SrPsuHeartBeat);
+                deviceProperties.HasSrPsuLastGasp = GetProperty(propertiesAsBytes, ConfigurationParameter.SrPsuLastGasp);
+                deviceProperties.TouchDimTWEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.TouchAndDimTW);
 
-                deviceProperties.TouchDimEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf062);
-                deviceProperties.AstUnit = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf061);
+                deviceProperties.TouchDimEnabled = GetProperty(propertiesAsBytes, ConfigurationParameter.TouchAndDimEnabled);
+                deviceProperties.AstUnit = GetByteProperty(propertiesAsBytes, ConfigurationParameter.AstUnit);
                 // CCT limits must be exactly two bytes, otherwise ArgumentException.
-                deviceProperties.CctMinimumAoc = GetUshortProperty(propertiesAsBytes, ConfigurationParameter.Ccf185);
-                deviceProperties.CctMaximumAoc = GetUshortProperty(propertiesAsBytes, ConfigurationParameter.Ccf186);
-                deviceProperties.CctLightOutputControlOptions = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf187);
-                deviceProperties.FccRedWirelessInterfaces = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf110);
+                deviceProperties.CctMinimumAoc = GetUshortProperty(propertiesAsBytes, ConfigurationParameter.CctMinimumAoc);
+                deviceProperties.CctMaximumAoc = GetUshortProperty(propertiesAsBytes, ConfigurationParameter.CctMaximumAoc);
+                deviceProperties.CctLightOutputControlOptions = GetByteProperty(propertiesAsBytes, ConfigurationParameter.CctLightOutputControlOptions);
+                deviceProperties.FccRedWirelessInterfaces = GetByteProperty(propertiesAsBytes, ConfigurationParameter.FccRedWirelessInterface);
                 // The cast reinterprets the byte as signed in the default unchecked context, so
                 // 0xF6 gives -10 and 0x05 gives 5. A null stays null.
-                deviceProperties.TxPowerMinimum = (sbyte?)GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf131);
-                deviceProperties.TxPowerMaximum = (sbyte?)GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf135);
+                deviceProperties.TxPowerMinimum = (sbyte?)GetByteProperty(propertiesAsBytes, ConfigurationParameter.TxPowerMinimum);
+                deviceProperties.TxPowerMaximum = (sbyte?)GetByteProperty(propertiesAsBytes, ConfigurationParameter.TxPowerMaximum);
 
-                deviceProperties.DiagnosticsMaximumNominalCurrent = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf090);
-                deviceProperties.MainsStartingVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf129);
-                deviceProperties.MainsNominalLowVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf130);
-                deviceProperties.MainsNominalHighVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf091);
-                deviceProperties.MainsPerformanceLowVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf099);
-                deviceProperties.MainsPerformanceHighVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf077);
-                deviceProperties.DiagnosticsBinSetNumber = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf072);
-                deviceProperties.APLMinPower = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf188);
-                deviceProperties.APLMaxPower = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf189);
-                deviceProperties.FourOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf021);
-                deviceProperties.OneOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf068);
-                deviceProperties.OneOf207PlusOneOf209TC = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf064);
-                deviceProperties.OneOf209RGBWAF = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf085);
-                deviceProperties.OneOf209RGBWAFPlusXY = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf086);
-                deviceProperties.OneOf209TC = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf028);
-                deviceProperties.ThreeOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf023);
-                deviceProperties.TwoOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf063);
-                deviceProperties.TwoOf209TC = GetByteProperty(propertiesAsBytes, ConfigurationParameter.Ccf084);
+                deviceProperties.DiagnosticsMaximumNominalCurrent = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MaximumNominalCurrent);
+                deviceProperties.MainsStartingVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MainsStartingVoltage);
+                deviceProperties.MainsNominalLowVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MainsNominalLowVoltage);
+                deviceProperties.MainsNominalHighVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MainsNominalHighVoltage);
+                deviceProperties.MainsPerformanceLowVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MainsPerformanceLowVoltage);
+                deviceProperties.MainsPerformanceHighVoltage = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MainsPerformanceHighVoltage);
+                deviceProperties.DiagnosticsBinSetNumber = GetIntProperty(propertiesAsBytes, ConfigurationParameter.DiagnosticsBinSetNumber);
+                deviceProperties.APLMinPower = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MinAdjustablePowerLimit);
+                deviceProperties.APLMaxPower = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MaxAdjustablePowerLimit);
+                deviceProperties.FourOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.FourOf207);
+                deviceProperties.OneOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.OneOf207);
+                deviceProperties.OneOf207PlusOneOf209TC = GetByteProperty(propertiesAsBytes, ConfigurationParameter.OneOf207PlusOneOf209TC);
+                deviceProperties.OneOf209RGBWAF = GetByteProperty(propertiesAsBytes, ConfigurationParameter.OneOf209RGBWAF);
+                deviceProperties.OneOf209RGBWAFPlusXY = GetByteProperty(propertiesAsBytes, ConfigurationParameter.OneOf209RGBWAFPlusXY);
+                deviceProperties.OneOf209TC = GetByteProperty(propertiesAsBytes, ConfigurationParameter.OneOf209TC);
+                deviceProperties.ThreeOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.ThreeOf207);
+                deviceProperties.TwoOf207 = GetByteProperty(propertiesAsBytes, ConfigurationParameter.TwoOf207);
+                deviceProperties.TwoOf209TC = GetByteProperty(propertiesAsBytes, ConfigurationParameter.TwoOf209TC);
 
-                // The mask is only assigned when Ccf101 is present, so an absent parameter leaves
+                // The mask is only assigned when LptTestIdMask is present, so an absent parameter leaves
                 // the previous LptTestIdMask in place.
-                if (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf101, out List<byte> lptTestIdMask))
+                if (GetProperty(propertiesAsBytes, ConfigurationParameter.LptTestIdMask, out List<byte> lptTestIdMask))
                 {
                     // Reverse works in place on the list held in propertiesAsBytes, so the
                     // caller's dictionary sees the reversed order too.
@@ -220,19 +220,19 @@ internal static class PropertyBytesParser
                     deviceProperties.LptTestIdMask = lptTestIdMask;
                 }
 
-                // As with the LPT mask, FccRedTestIdMask is left unchanged when Ccf105 is absent.
-                if (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf105, out List<byte> fccRedTestIdMask))
+                // As with the LPT mask, FccRedTestIdMask is left unchanged when FccRedTestIdMask is absent.
+                if (GetProperty(propertiesAsBytes, ConfigurationParameter.FccRedTestIdMask, out List<byte> fccRedTestIdMask))
                 {
                     fccRedTestIdMask.Reverse();
                     deviceProperties.FccRedTestIdMask = fccRedTestIdMask;
                 }
 
-                deviceProperties.UARTMaxNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf134);
-                deviceProperties.UARTMinNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf107);
-                deviceProperties.UniDirectionalModbus = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf190);
-                deviceProperties.BidirectionalModbus = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf191);
-                deviceProperties.DALIOverUART = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf192);
-                deviceProperties.NrOfProgDipswitchSettings = GetIntProperty(propertiesAsBytes, ConfigurationParameter.Ccf096);
+                deviceProperties.UARTMaxNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelMaxNumberOfChannels);
+                deviceProperties.UARTMinNumberOfChannels = GetIntProperty(propertiesAsBytes, ConfigurationParameter.MultiChannelMinNumberOfChannels);
+                deviceProperties.UniDirectionalModbus = GetIntProperty(propertiesAsBytes, ConfigurationParameter.UnidirectionalModbus);
+                deviceProperties.BidirectionalModbus = GetIntProperty(propertiesAsBytes, ConfigurationParameter.BidirectionalModbus);
+                deviceProperties.DALIOverUART = GetIntProperty(propertiesAsBytes, ConfigurationParameter.DALIOverUART);
+                deviceProperties.NrOfProgDipswitchSettings = GetIntProperty(propertiesAsBytes, ConfigurationParameter.NrOfProgDipswitchSettings);
 
                 break;
         }
@@ -247,14 +247,14 @@ internal static class PropertyBytesParser
         var result = new List<string>();
 
         // The switch on bool? matches only true, so both null and false skip the add.
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf015))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisDynadim))
         {
             case true:
                 result.Add(FeatureSet.Dynadim.FeatureId);
                 break;
         }
 
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf011))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisDali))
         {
             case true:
                 // This entry adds a localized string rather than a FeatureSet id.
@@ -262,42 +262,42 @@ internal static class PropertyBytesParser
                 break;
         }
 
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf008))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisOneToTenVolt))
         {
             case true:
                 result.Add(FeatureSet.MinDimLevelOneToTenVolt.FeatureId);
                 break;
         }
 
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf032))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisTouchAndDim))
         {
             case true:
                 result.Add(FeatureSet.TouchAndDim.FeatureId);
                 break;
         }
 
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf005))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisLineSwitch))
         {
             case true:
                 result.Add(FeatureSet.LineSwitch.FeatureId);
                 break;
         }
 
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf007))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisAmpDim))
         {
             case true:
                 result.Add(FeatureSet.AmpDim.FeatureId);
                 break;
         }
 
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf045))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisLumistep))
         {
             case true:
                 result.Add(FeatureSet.LumiStep.FeatureId);
                 break;
         }
 
-        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.Ccf081))
+        switch (GetProperty(propertiesAsBytes, ConfigurationParameter.CisCodedMains))
         {
             case true:
                 result.Add(FeatureSet.CodedMains.FeatureId);
@@ -366,8 +366,8 @@ internal static class PropertyBytesParser
         {
             case 1:
                 // With one byte the source is ambiguous, so key presence decides. This checks
-                // Ccf026 by name rather than the storeToNvramViaCommandEntry argument.
-                switch (propertiesAsBytes.ContainsKey(ConfigurationParameter.Ccf026))
+                // StoreSubmbToNvramViaCommandEntry by name rather than the storeToNvramViaCommandEntry argument.
+                switch (propertiesAsBytes.ContainsKey(ConfigurationParameter.StoreSubmbToNvramViaCommandEntry))
                 {
                     case true:
                         return byteList[0] == 1 ? StoreSubmbToNvram.ViaCommandEntry : StoreSubmbToNvram.NotSupported;

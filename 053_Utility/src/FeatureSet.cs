@@ -614,6 +614,11 @@ namespace Utility
 		#endregion Features
 
 		/// <summary>
+		/// Feature version of features that only exist in version 1, such as the legacy diagnostics.
+		/// </summary>
+		public const int FeatureOnlyFeatureVersion1 = 1;
+
+		/// <summary>
 		/// Maps a setting key to its display long name. The collection initializer calls Add for
 		/// every entry, so two entries with the same key throw ArgumentException. That happens
 		/// while the type is initialized and surfaces as TypeInitializationException on the first

@@ -24,6 +24,9 @@ namespace Utility
             // Returns without changes unless File.Exists reports the path as an existing file.
             if (!File.Exists(fullPath)) return;
 
+            // Mono has no Windows access control lists; there the file keeps the mode its umask gave it.
+            if (Environment.OSVersion.Platform == PlatformID.Unix) return;
+
             var dInfo = new DirectoryInfo(fullPath);
             var dSecurity = dInfo.GetAccessControl();
 

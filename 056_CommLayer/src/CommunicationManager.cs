@@ -419,7 +419,7 @@ namespace CommLayer
         /// </summary>
         private NetworkLayout.NetworkLayout CreateNetworkLayout(CommType type, byte? customRootAddress = null)
         {
-            NetworkLayout.NetworkLayout network = new NetworkLayout.NetworkLayout(ProtocolCommMapper.ToProtocolType(type));
+            NetworkLayout.NetworkLayout network = new NetworkLayout.NetworkLayout(ToProtocolType(type));
 
             switch (type)
             {
@@ -448,8 +448,23 @@ namespace CommLayer
         /// </summary>
         private void SendMessageToNetworkLayerProtocol(NetworkNode node, CommunicationMessage message)
         {
+            CommType communicationType = ToCommType(node.Type);
+
+            if (_protocols.ContainsKey(communicationType))
+            {
+                _protocols[communicationType].SendMessage(message);
+            }
+            else
+            {
+                message.Result = Result.Failure;
+                message.Data = new byte[1];
+            }
+        }
+
+        internal static CommType ToCommType(ProtocolType type)
+        {
             CommType communicationType;
-            switch (node.Type)
+            switch (type)
             {
                 case ProtocolType.DmxNetwork:
                     communicationType = CommType.Dmx;
@@ -471,19 +486,45 @@ namespace CommLayer
                     communicationType = CommType.EmberZNet;
                     break;
 
+                case ProtocolType.Nfc:
+                    communicationType = CommType.NFC;
+                    break;
+
                 // Network types without a mapping are rejected before any layer is looked up.
                 default:
                     throw new ArgumentException(Strings.LocalizedText06);
             }
 
-            if (_protocols.ContainsKey(communicationType))
+            return communicationType;
+        }
+
+        /// <summary>
+        /// The reverse of ToCommType; other channels get TYPE_HOLADIRICKCHEN.
+        /// </summary>
+        internal static ProtocolType ToProtocolType(CommType type)
+        {
+            switch (type)
             {
-                _protocols[communicationType].SendMessage(message);
-            }
-            else
-            {
-                message.Result = Result.Failure;
-                message.Data = new byte[1];
+                case CommType.Dmx:
+                    return ProtocolType.DmxNetwork;
+
+                case CommType.DmxRdm:
+                    return ProtocolType.RdmNetwork;
+
+                case CommType.DALI:
+                    return ProtocolType.DaliNetwork;
+
+                case CommType.DmxProtocol:
+                    return ProtocolType.DmxLightSetNetwork;
+
+                case CommType.EmberZNet:
+                    return ProtocolType.EmberZNetNetwork;
+
+                case CommType.NFC:
+                    return ProtocolType.Nfc;
+
+                default:
+                    return ProtocolType.TYPE_HOLADIRICKCHEN;
             }
         }
 

@@ -16,12 +16,12 @@ namespace DatabaseHandler
         internal const string SqliteVersion = "3";
 
         /// <summary>
-        /// Gets the folder the program runs from, where the device database is shipped; it ends
-        /// with a directory separator.
+        /// Gets the folder this assembly is shipped in, where the build puts the device database;
+        /// it ends with a directory separator.
         /// </summary>
         public string DatabasePath
         {
-            get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar; }
+            get { return Path.GetDirectoryName(new Uri(typeof(SqliteDataAccess).Assembly.CodeBase).LocalPath) + Path.DirectorySeparatorChar; }
         }
 
         /// <summary>

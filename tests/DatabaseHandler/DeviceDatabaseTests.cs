@@ -38,6 +38,8 @@ namespace DatabaseHandlerTests
             Assert.Equal("memory map of LED40 DALI version 2", device.Rows[0]["DataContainerFile"]);
             DatabaseDeviceInfo info = database.GetDeviceInformationByDeviceId(deviceId, true);
             Assert.Equal(("LED40 DALI", "DALI", "929000000401"), (info.Name, info.Protocol, info.TwelveNc));
+            Assert.Equal(deviceId, database.GetDeviceIdByName("LED40 DALI"));
+            Assert.True(database.IsDevicePresent(deviceId));
 
             database.GetDeviceProperties(deviceId, out bool traceability, out bool readoutProtection, out bool firmwareUpdate);
             Assert.Equal((true, false, true), (traceability, readoutProtection, firmwareUpdate));
@@ -117,7 +119,7 @@ namespace DatabaseHandlerTests
             // A second application domain runs from a folder that holds the assemblies but no database.
             string folder = Path.Combine(Path.GetTempPath(), "NoDatabase" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(new Uri(typeof(DeviceDatabaseTests).Assembly.CodeBase).LocalPath), "*.dll"))
             {
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             }

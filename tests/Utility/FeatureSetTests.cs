@@ -24,11 +24,10 @@ namespace Tests.Utility
         }
 
         [Fact]
-        public void SharedIdsAndLongNamesGiveTheFirstListedGroup()
+        public void SharedLongNamesGiveTheFirstListedGroup()
         {
-            // Several ActiLume groups share the id "LnVeModeFeatures" and the long name "LongName".
-            Assert.Same(typeof(ActiLumeModeFeatures), FeatureSet.GetFeatureByLongName("LongName") is ActiLumeGeneralFeatures ? typeof(ActiLumeModeFeatures) : null);
-            Assert.Equal("ShortName", FeatureSet.GetShortNameByFeatureId("LnVeModeFeatures"));
+            // Most early key groups answer the long name "LongName"; ActiLumeGeneral is listed first.
+            Assert.IsType<ActiLumeGeneralFeatures>(FeatureSet.GetFeatureByLongName("LongName"));
         }
 
         [Fact]

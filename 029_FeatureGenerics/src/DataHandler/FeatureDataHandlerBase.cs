@@ -6,7 +6,6 @@ using FeatureGenerics.Interfaces;
 using FeatureGenerics.ViewModel;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
-using static DeviceLayerInterface.Feature_Utils;
 
 namespace FeatureGenerics.DataHandler
 {

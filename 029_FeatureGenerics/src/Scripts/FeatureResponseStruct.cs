@@ -3,7 +3,7 @@ using CommLayerInterface;
 
 namespace FeatureGenerics.Scripts
 {
-    internal class FeatureResponseStruct
+    internal class ActionNode
     {
         private readonly string _featureName;
 
@@ -11,7 +11,7 @@ namespace FeatureGenerics.Scripts
 
         private readonly NetworkNode _node;
 
-        public FeatureResponseStruct(string featureName, ReadWriteStatus readWriteStatus, NetworkNode node)
+        public ActionNode(string featureName, ReadWriteStatus readWriteStatus, NetworkNode node)
         {
             _featureName = featureName;
             _readStatus = readWriteStatus;
@@ -20,7 +20,7 @@ namespace FeatureGenerics.Scripts
 
         internal string FeatureName => _featureName;
 
-        internal ReadWriteStatus ReadStatus => _readStatus;
+        internal ReadWriteStatus ReadWriteStatus => _readStatus;
 
         internal NetworkNode Node => _node;
 
@@ -29,13 +29,13 @@ namespace FeatureGenerics.Scripts
         /// </summary>
         public override bool Equals(object obj)
         {
-            var featureResponseStruct = obj as FeatureResponseStruct;
+            var featureResponseStruct = obj as ActionNode;
             if (featureResponseStruct == null)
             {
                 return false;
             }
 
-            if (FeatureName != featureResponseStruct.FeatureName || ReadStatus != featureResponseStruct.ReadStatus)
+            if (FeatureName != featureResponseStruct.FeatureName || ReadWriteStatus != featureResponseStruct.ReadWriteStatus)
             {
                 return false;
             }
@@ -47,7 +47,7 @@ namespace FeatureGenerics.Scripts
         {
             // Node is left out of the hash, so responses from different nodes for the same feature
             // share a bucket but stay unequal.
-            return FeatureName.GetHashCode() ^ ReadStatus.GetHashCode();
+            return FeatureName.GetHashCode() ^ ReadWriteStatus.GetHashCode();
         }
     }
 }

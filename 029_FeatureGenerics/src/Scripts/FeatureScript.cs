@@ -291,7 +291,7 @@ namespace FeatureGenerics.Scripts
             DataChangedHandler dataChangedHandler = message =>
             {
                 //Needed to set read message status correct incase the success of reading/writing messages
-                _readWriteResult &= message.Result == CommunicationMessage.CommunicationResult.SUCCESS;
+                _readWriteResult &= message.Result == Result.SUCCESS;
 
                 //Invoke function given in read/write
                 function(message);
@@ -415,7 +415,7 @@ namespace FeatureGenerics.Scripts
         private void OnMemoryLockResultChanged(CommunicationMessage message)
         {
             // A failed lock or unlock also marks the whole feature operation as failed.
-            _readWriteResult &= message.Result == CommunicationMessage.CommunicationResult.SUCCESS;
+            _readWriteResult &= message.Result == Result.SUCCESS;
 
             OnCommunicationResultChanged(message);
         }

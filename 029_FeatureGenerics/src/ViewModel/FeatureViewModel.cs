@@ -18,7 +18,7 @@ namespace FeatureGenerics.ViewModel
     {
         protected bool _enabled;
 
-        private readonly ViewModelValidator _validator;
+        private readonly ViewModelValidator _validator = new ViewModelValidator();
         private bool _compareConfiguration;
         private bool _compareEnable;
         

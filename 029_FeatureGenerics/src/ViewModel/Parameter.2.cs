@@ -160,6 +160,16 @@ namespace FeatureGenerics.ViewModel
         {           
             return new Parameter<T>(this);
         }
+
+        /// <summary>
+        /// Equal when other is a Parameter of the same type holding an equal value; limits,
+        /// status and unit are not compared.
+        /// </summary>
+        public override bool Equals(Parameter other)
+        {
+            var p = other as Parameter<T>;
+            return p != null && System.Collections.Generic.EqualityComparer<T>.Default.Equals(_value, p._value);
+        }
         
         public override string ToString()
         {

@@ -64,6 +64,24 @@ namespace FeatureGenerics.ViewModel
 			/// combinations of the above.
 			/// </summary>
 			Any,
+
+			/// <summary>
+			/// Whether the <see cref="Parameter"/> can be edited has changed
+			/// </summary>
+			Enabled,
+
+			/// <summary>
+			/// Whether the <see cref="Parameter"/> is shown has changed
+			/// </summary>
+			Visible,
+
+			// Names the parts give to a change of a parameter's values (a copy, or a child's change
+			// passed on by a composite parameter).
+			Name = Value,
+			ValuesChanged = Value,
+			ReadReady = Value,
+			DataCopied = Value,
+			Copy = Value,
 		}
 
 		/// <summary>

@@ -26,7 +26,7 @@ namespace CommLayer.InterfaceProxy
 
 		public void ResetAllAddresses(NetworkNode rootNode)
 		{
-			var rawProxy = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(rootNode.Type));
+			var rawProxy = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(rootNode.Type));
 
 			if (rawProxy is IAddressing addressing)
             {
@@ -45,7 +45,7 @@ namespace CommLayer.InterfaceProxy
 
         public void ResetAddress(NetworkNode nodeToReset)
         {
-            var rawProxy = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(nodeToReset.Type));
+            var rawProxy = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(nodeToReset.Type));
 
             if (rawProxy is IAddressing addressing)
             {
@@ -60,7 +60,7 @@ namespace CommLayer.InterfaceProxy
 
         public void SetAddress(NetworkNode nodeToSet, NetworkAddress addressToSet)
         {
-            var rawProxy = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(nodeToSet.Type));
+            var rawProxy = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(nodeToSet.Type));
 
             if (rawProxy is IAddressing addressing)
             {

@@ -114,7 +114,7 @@ namespace CommLayer.InterfaceProxy
             header = string.Empty;
             text = string.Empty;
 
-            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as ICommInitialization;
+            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as ICommInitialization;
             if (commInitClass != null)
             {
                 return commInitClass.InitializationRequiresUserAction(node, out header, out text);
@@ -130,7 +130,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public bool InitializationRequired(NetworkNode node)
         {
-            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as ICommInitialization;
+            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as ICommInitialization;
             if (commInitClass != null)
             {
                 return commInitClass.InitializationRequired(node);
@@ -146,7 +146,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public void InitializeCommunication(NetworkNode node, CommLayerInterface.ReadWriteStatus status, bool setFactoryMode = true)
         {
-            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as ICommInitialization;
+            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as ICommInitialization;
             if (commInitClass == null)
             {
                 // A node whose comm type has no initialization handler still raises completion
@@ -188,7 +188,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public bool AbortInitializationSupported(NetworkNode node)
         {
-            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as ICommInitialization;
+            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as ICommInitialization;
             if (commInitClass != null)
             {
                 return commInitClass.AbortInitializationSupported;
@@ -204,7 +204,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public void FinalizeCommunication(NetworkNode node)
         {
-            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as ICommInitialization;
+            ICommInitialization commInitClass = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as ICommInitialization;
             if (commInitClass != null)
             {
                 // Add event handlers.

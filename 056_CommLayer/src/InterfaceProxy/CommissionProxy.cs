@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CommLayerInterface;
 using NetworkLayout;
-using NetworkLayout.Interfaces;
 using Utility;
 
 // ReSharper disable once CheckNamespace

@@ -1,7 +1,6 @@
 using System;
 using CommLayerInterface;
 using NetworkLayout;
-using Utility.Modules.Logging.Configuration;
 
 namespace CommLayer.InterfaceProxy
 {

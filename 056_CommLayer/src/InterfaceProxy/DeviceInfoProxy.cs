@@ -1,7 +1,6 @@
 using System;
 using CommLayerInterface;
 using NetworkLayout;
-using Utility.Modules.Logging.Configuration;
 
 namespace CommLayer.InterfaceProxy
 {
@@ -39,7 +38,7 @@ namespace CommLayer.InterfaceProxy
         {
             // The handler is resolved anew on each call and stored in _deviceInfo, replacing the
             // one from any earlier call.
-            _deviceInfo = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as IDeviceInfo;
+            _deviceInfo = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as IDeviceInfo;
             if (_deviceInfo == null)
             {
                 // No handler for this node type: report failure straight away with an empty
@@ -54,7 +53,7 @@ namespace CommLayer.InterfaceProxy
 
         public void GetDeviceInfo(NetworkNode node)
         {
-            _deviceInfo = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as IDeviceInfo;
+            _deviceInfo = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as IDeviceInfo;
             if (_deviceInfo == null)
             {
                 // Same failure path for device info, with Unspecified type and an empty model

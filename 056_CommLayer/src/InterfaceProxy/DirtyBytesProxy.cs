@@ -19,7 +19,7 @@ namespace CommLayer.InterfaceProxy
 		/// </summary>
 		public bool DirtyBytesSupported(NetworkNode node)
 		{
-			var dirtyByteSupporter = _commManager?.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as IDirtyBytes;
+			var dirtyByteSupporter = _commManager?.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as IDirtyBytes;
 			return dirtyByteSupporter?.DirtyBytesSupported() ?? false;
 		}
 
@@ -29,7 +29,7 @@ namespace CommLayer.InterfaceProxy
 		/// </summary>
 		public Result SetMemorybanksToWrite(NetworkNode node, List<ushort> memorybankIds, List<ushort> writableMemoryBanks)
 		{
-			var dirtyByteSupporter = _commManager?.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as IDirtyBytes;
+			var dirtyByteSupporter = _commManager?.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as IDirtyBytes;
 			if(dirtyByteSupporter != null)
 			{
 				return dirtyByteSupporter.SetMemorybanksToWrite(node, memorybankIds, writableMemoryBanks);

@@ -87,7 +87,7 @@ namespace CommLayer.InterfaceProxy
             // network node, so that the grouping capability
             // of the communication handler can be queried
             ICommHandler commHandler =
-                _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type));
+                _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type));
 
             // The handler found here is kept in _grouping and reused by QueryGroups right after,
             // and by the event callbacks to unsubscribe. Every public method overwrites it.
@@ -145,7 +145,7 @@ namespace CommLayer.InterfaceProxy
             // with the protocol type of the specified
             // device network node
             ICommHandler commHandler =
-                _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(device.Type));
+                _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(device.Type));
 
             _grouping = commHandler as IGrouping;
 
@@ -173,7 +173,7 @@ namespace CommLayer.InterfaceProxy
             // with the protocol type of the specified
             // device network node
             ICommHandler commHandler =
-                _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(device.Type));
+                _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(device.Type));
 
             _grouping = commHandler as IGrouping;
 
@@ -201,7 +201,7 @@ namespace CommLayer.InterfaceProxy
             // with the protocol type of the specified
             // network node
             ICommHandler commHandler =
-                _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type));
+                _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type));
 
             _grouping = commHandler as IGrouping;
 
@@ -237,7 +237,7 @@ namespace CommLayer.InterfaceProxy
             // with the protocol type of the specified
             // node
             ICommHandler commHandler =
-                _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type));
+                _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type));
 
             _grouping = commHandler as IGrouping;
 
@@ -279,7 +279,7 @@ namespace CommLayer.InterfaceProxy
             // with the protocol type of the specified
             // group network nodes
             ICommHandler commHandler =
-                _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(network.Type));
+                _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(network.Type));
 
             _grouping = commHandler as IGrouping;
 
@@ -308,7 +308,7 @@ namespace CommLayer.InterfaceProxy
             // network node, so that the grouping capability
             // of the communication handler can be queried
             ICommHandler commHandler =
-                _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(network.Type));
+                _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(network.Type));
 
             _grouping = commHandler as IGrouping;
 

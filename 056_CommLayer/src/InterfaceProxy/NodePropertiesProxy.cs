@@ -24,7 +24,7 @@ namespace CommLayer.InterfaceProxy
         {
             // The resolved handler is kept so the change handler can later unsubscribe from the
             // same instance; a later call replaces it.
-            _nodeProperties = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as INodeProperties;
+            _nodeProperties = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as INodeProperties;
 
             if (_nodeProperties == null)
             {
@@ -41,7 +41,7 @@ namespace CommLayer.InterfaceProxy
         {
             // This overwrites the stored handler, so a pending change from an earlier read would
             // unsubscribe from this handler instead.
-            _nodeProperties = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) as INodeProperties;
+            _nodeProperties = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as INodeProperties;
 
             if (_nodeProperties == null)
             {
@@ -56,7 +56,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public bool SupportsPropertyReading(NetworkNode node)
         {
-            var handler = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type));
+            var handler = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type));
             if (!(handler is INodeProperties nodeProperties))
             {
                 return false;

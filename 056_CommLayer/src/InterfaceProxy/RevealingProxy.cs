@@ -18,7 +18,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public bool Reveal(NetworkNode node)
         {
-            if (!(_commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type)) is IRevealing revealing))
+            if (!(_commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) is IRevealing revealing))
             {
                 throw new System.ArgumentException("Revealing is not supported.");
             }
@@ -32,7 +32,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public bool SupportsRevealing(NetworkNode node)
         {
-            var handler = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(node.Type));
+            var handler = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type));
             if (!(handler is IRevealing revealingeral))
             {
                 return false;

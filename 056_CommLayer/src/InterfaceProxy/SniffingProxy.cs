@@ -22,7 +22,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public bool StartSniffing(ProtocolType type)
         {
-            _sniffer = _commManager.GetCommunicationHandler(ProtocolCommMapper.ToCommType(type)) as ISniffer;
+            _sniffer = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(type)) as ISniffer;
             if (_sniffer == null)
             {
                 return false;
