@@ -29,10 +29,10 @@ internal class PropertyListBuilder : IRecordProvider {
 
     protected virtual void AddCoreProperties(List<BankEntry> propertyData) {
         // The three arguments are the parameter, the position and the width of the setting.
-        BankEntry primaryProperty = new PropertyEntry(ConstantTable.aaw(15), ConstantTable.aaw(10), ConstantTable.aaw(5));
+        BankEntry primaryProperty = new PropertyEntry((ConfigurationParameter)ConstantTable.aaw(15), ConstantTable.aaw(10), ConstantTable.aaw(5));
         {
-            BankEntry RS = new PropertyEntry(ConstantTable.aaw(12), ConstantTable.aaw(4), ConstantTable.aaw(0));
-            BankEntry RE = new PropertyEntry(ConstantTable.aaw(11), ConstantTable.aaw(7), ConstantTable.aaw(0));
+            BankEntry RS = new PropertyEntry((ConfigurationParameter)ConstantTable.aaw(12), ConstantTable.aaw(4), ConstantTable.aaw(0));
+            BankEntry RE = new PropertyEntry((ConfigurationParameter)ConstantTable.aaw(11), ConstantTable.aaw(7), ConstantTable.aaw(0));
             {
                 // The entries are appended as primary, RE, then RS, which is not the order they
                 // are declared in. Keep this append order if the list order matters.
@@ -45,10 +45,10 @@ internal class PropertyListBuilder : IRecordProvider {
 
     protected virtual void AddBasicOptions(List<BankEntry> propertyData) {
         IndexedBankEntry productOptionsByte1 = new IndexedBankEntry(ConstantTable.aaw(44));
-        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(2), ConstantTable.aaw(30));
-        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(5), ConstantTable.aaw(70));
-        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(0), ConstantTable.aaw(41));
-        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(14), ConstantTable.aaw(39));
+        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(2), (ConfigurationParameter)ConstantTable.aaw(30));
+        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(5), (ConfigurationParameter)ConstantTable.aaw(70));
+        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(0), (ConfigurationParameter)ConstantTable.aaw(41));
+        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(14), (ConfigurationParameter)ConstantTable.aaw(39));
         // The hook runs before the entry is appended, so overrides add their bit options while the
         // entry is not yet in the list. Once it is appended, all of its options are already in
         // place.
@@ -74,14 +74,14 @@ internal class PropertyListBuilder : IRecordProvider {
     /// </summary>
     protected virtual void AddRegionOptions(List<BankEntry> propertyData) {
         IndexedBankEntry productOptionsByte0 = new IndexedBankEntry(ConstantTable.aaw(37));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(2), ConstantTable.aaw(67));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(5), ConstantTable.aaw(62));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(0), ConstantTable.aaw(22));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(14), ConstantTable.aaw(20));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(10), ConstantTable.aaw(27));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(7), ConstantTable.aaw(83));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(31), ConstantTable.aaw(84));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(4), ConstantTable.aaw(85));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(2), (ConfigurationParameter)ConstantTable.aaw(67));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(5), (ConfigurationParameter)ConstantTable.aaw(62));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(0), (ConfigurationParameter)ConstantTable.aaw(22));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(14), (ConfigurationParameter)ConstantTable.aaw(20));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(10), (ConfigurationParameter)ConstantTable.aaw(27));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(7), (ConfigurationParameter)ConstantTable.aaw(83));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(31), (ConfigurationParameter)ConstantTable.aaw(84));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(4), (ConfigurationParameter)ConstantTable.aaw(85));
         propertyData.Add(productOptionsByte0);
     }
 
@@ -107,14 +107,14 @@ internal class RegionOptionsBuilder : DetailOptionsProfile {
     /// </summary>
     protected override void AddRegionOptions(List<BankEntry> propertyData) {
         IndexedBankEntry productOptionsByte0 = new IndexedBankEntry(ConstantTable.aaw(37));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(2), ConstantTable.aaw(67));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(5), ConstantTable.aaw(62));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(0), ConstantTable.aaw(22));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(14), ConstantTable.aaw(20));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(10), ConstantTable.aaw(27));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(7), ConstantTable.aaw(83));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(31), ConstantTable.aaw(84));
-        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(4), ConstantTable.aaw(85));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(2), (ConfigurationParameter)ConstantTable.aaw(67));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(5), (ConfigurationParameter)ConstantTable.aaw(62));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(0), (ConfigurationParameter)ConstantTable.aaw(22));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(14), (ConfigurationParameter)ConstantTable.aaw(20));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(10), (ConfigurationParameter)ConstantTable.aaw(27));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(7), (ConfigurationParameter)ConstantTable.aaw(83));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(31), (ConfigurationParameter)ConstantTable.aaw(84));
+        productOptionsByte0.IndexMap.Add(ConstantTable.aaw(4), (ConfigurationParameter)ConstantTable.aaw(85));
         propertyData.Add(productOptionsByte0);
     }
 }
@@ -127,21 +127,21 @@ internal class ExtendedByte3Options : ProductByte3Options {
         // Calling base first keeps the options from the levels above. Dropping this call would
         // leave only this level's key.
         base.AddByte3Options(productOptionsByte3);
-        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(4), ConstantTable.aaw(52));
+        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(4), (ConfigurationParameter)ConstantTable.aaw(52));
     }
 }
 internal class ProductByte3Options : RegionByte3Options {
     protected override void AddByte3Options(IndexedBankEntry productOptionsByte3) {
         base.AddByte3Options(productOptionsByte3);
-        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(31), ConstantTable.aaw(204));
+        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(31), (ConfigurationParameter)ConstantTable.aaw(204));
     }
 }
 internal class RegionByte3Options : RegionOptionsBuilder {
     protected override void AddByte3Options(IndexedBankEntry productOptionsByte3) {
         base.AddByte3Options(productOptionsByte3);
-        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(14), ConstantTable.aaw(29));
-        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(10), ConstantTable.aaw(50));
-        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(7), ConstantTable.aaw(32));
+        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(14), (ConfigurationParameter)ConstantTable.aaw(29));
+        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(10), (ConfigurationParameter)ConstantTable.aaw(50));
+        productOptionsByte3.IndexMap.Add(ConstantTable.aaw(7), (ConfigurationParameter)ConstantTable.aaw(32));
     }
 }
 internal class ProductByte1Options : PropertyListBuilder {
@@ -149,7 +149,7 @@ internal class ProductByte1Options : PropertyListBuilder {
         // The base hook adds nothing. The call is kept so that options from any intermediate level
         // are still included.
         base.AddByte1Options(productOptionsByte1);
-        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(10), ConstantTable.aaw(49));
+        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(10), (ConfigurationParameter)ConstantTable.aaw(49));
     }
 }
 internal class CurveSelectionOptions : ProductByte1Options {
@@ -157,21 +157,21 @@ internal class CurveSelectionOptions : ProductByte1Options {
         base.AddByte1Options(productOptionsByte1);
         // This follows the key aaw(10) added by ProductByte1Options, so this variant carries both
         // extra byte-1 options.
-        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(7), ConstantTable.aaw(54));
+        productOptionsByte1.IndexMap.Add(ConstantTable.aaw(7), (ConfigurationParameter)ConstantTable.aaw(54));
     }
 
     protected override void AddTrailerProperty(List<BankEntry> propertyData) {
         // This fills the trailer step, which is empty in the base class, so the entry appears
         // after the extra property and before the curve table.
-        BankEntry ceiling_light_line_failure_threshold__INT16_4_2 = new PropertyEntry(ConstantTable.aaw(55), ConstantTable.aaw(80), ConstantTable.aaw(5));
+        BankEntry ceiling_light_line_failure_threshold__INT16_4_2 = new PropertyEntry((ConfigurationParameter)ConstantTable.aaw(55), ConstantTable.aaw(80), ConstantTable.aaw(5));
         propertyData.Add(ceiling_light_line_failure_threshold__INT16_4_2);
     }
 
     protected override void AddCurveProperties(List<BankEntry> propertyData) {
         IndexedBankEntry oneToTenVoltCurveSelectionOptionsByte = new IndexedBankEntry(ConstantTable.aaw(15));
-        oneToTenVoltCurveSelectionOptionsByte.IndexMap.Add(ConstantTable.aaw(2), ConstantTable.aaw(69));
-        oneToTenVoltCurveSelectionOptionsByte.IndexMap.Add(ConstantTable.aaw(5), ConstantTable.aaw(33));
-        oneToTenVoltCurveSelectionOptionsByte.IndexMap.Add(ConstantTable.aaw(0), ConstantTable.aaw(43));
+        oneToTenVoltCurveSelectionOptionsByte.IndexMap.Add(ConstantTable.aaw(2), (ConfigurationParameter)ConstantTable.aaw(69));
+        oneToTenVoltCurveSelectionOptionsByte.IndexMap.Add(ConstantTable.aaw(5), (ConfigurationParameter)ConstantTable.aaw(33));
+        oneToTenVoltCurveSelectionOptionsByte.IndexMap.Add(ConstantTable.aaw(0), (ConfigurationParameter)ConstantTable.aaw(43));
         // The hook runs before the entry is appended, so subclasses extend this table the same way
         // as the byte-1 options.
         AddCurveSelectionOptions(oneToTenVoltCurveSelectionOptionsByte);
@@ -186,16 +186,16 @@ internal class ProductByte2Options : ProductOptionsProfile {
         // The keys from the base profile come first. The four keys added below are appended after
         // them.
         base.AddExtendedOptions(productOptionsByte2);
-        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(0), ConstantTable.aaw(56));
-        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(14), ConstantTable.aaw(57));
-        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(10), ConstantTable.aaw(72));
-        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(7), ConstantTable.aaw(59));
+        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(0), (ConfigurationParameter)ConstantTable.aaw(56));
+        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(14), (ConfigurationParameter)ConstantTable.aaw(57));
+        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(10), (ConfigurationParameter)ConstantTable.aaw(72));
+        productOptionsByte2.IndexMap.Add(ConstantTable.aaw(7), (ConfigurationParameter)ConstantTable.aaw(59));
     }
 
     protected override void AddExtraProperty(List<BankEntry> propertyData) {
         // This fills the extra-property step, which the base builder leaves empty. The entry lands
         // between the legacy and trailer steps.
-        BankEntry RS485_microcontroller_picdem_conformance_verifier_diagnostic_test_eliminator_device_or_friendlification_coordinator_enumeration_of_attribute_of_component_of_entity_in_area_of_vehicle_of_test_suite_of_system_of_test_of_firmware_of_microcontroller_of_board_of_target_of_device_address_code = new PropertyEntry(ConstantTable.aaw(65), ConstantTable.aaw(53), ConstantTable.aaw(5));
+        BankEntry RS485_microcontroller_picdem_conformance_verifier_diagnostic_test_eliminator_device_or_friendlification_coordinator_enumeration_of_attribute_of_component_of_entity_in_area_of_vehicle_of_test_suite_of_system_of_test_of_firmware_of_microcontroller_of_board_of_target_of_device_address_code = new PropertyEntry((ConfigurationParameter)ConstantTable.aaw(65), ConstantTable.aaw(53), ConstantTable.aaw(5));
         propertyData.Add(RS485_microcontroller_picdem_conformance_verifier_diagnostic_test_eliminator_device_or_friendlification_coordinator_enumeration_of_attribute_of_component_of_entity_in_area_of_vehicle_of_test_suite_of_system_of_test_of_firmware_of_microcontroller_of_board_of_target_of_device_address_code);
     }
 }
