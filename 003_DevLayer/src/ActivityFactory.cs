@@ -3,6 +3,7 @@ using CommLayerInterface;
 using CommLayer.InterfaceProxy;
 using NetworkLayout;
 using DevLayer.Activity;
+using DevLayer.Activity.Content;
 
 /// <summary>
 /// Maps an identify-device request to the activity that runs it. Callers subscribe to its events

@@ -47,7 +47,7 @@ internal class DaliDiscoverActivity : ActivityBase
         }
         else
         {
-            _daliDiscoverProxy.ScanByRandomAddressAndCommission((byte)Constants.MulticastAddressAnyDevice);
+            _daliDiscoverProxy.ScanByRandomAddressAndCommission(CommLayerConstants.DaliBroadCastAddress);
         }
     }
 

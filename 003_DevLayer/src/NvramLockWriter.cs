@@ -16,7 +16,7 @@ class NvramLockWriter : StoreHandlerBase
 	private const byte ACTIVATION_STATUCS_ADDR = 0x04;
 	private const byte STORE_TO_EEPROM_COMMAND = 0x01;
 
-	internal override void loadPinFunc(NetworkNode node)
+	internal override void Commence(NetworkNode node)
 	{
 		setPin(node);
 	}

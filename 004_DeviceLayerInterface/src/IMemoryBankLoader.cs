@@ -10,6 +10,11 @@ namespace DeviceLayerInterface
     {
         MemoryLayoutSwitch CurrentMemoryLayout { get; set; }
 
+        /// <summary>
+        /// The active memory layout: the custom one when Custom is selected, else the preferred one.
+        /// </summary>
+        FileHandler.MemoryMap.MemoryMapper MemoryLayout { get; }
+
         void LoadMbFileAsPreferred(string fileContent, bool isEncrypted, MbFileSource source, bool fireEvents = true);
 
         void LoadDefaultMb0();

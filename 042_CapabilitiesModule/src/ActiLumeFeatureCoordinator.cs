@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using CapabilitiesModule;
+using CommLayer;
 using CommLayerInterface;
+using NetworkLayout;
 using Utility;
 
 /// <summary>
@@ -18,6 +20,15 @@ internal class ActiLumeFeatureCoordinator
     private readonly ModeReader _actiLumeModeReader;
     private CancellationToken _cancellationToken;
     internal event EventHandler<EventArgs> FeaturesReady;
+
+    internal ActiLumeFeatureCoordinator(NetworkNode node, ICommunicationManager commManager, Dictionary<CapabilityKey, int> memoryBankVersions,
+                                        CancellationToken cancellationToken, List<DriverFeature> capabilitiesToFilter)
+    {
+        _capabilitiesReader = new CapabilityReader(node, commManager, memoryBankVersions, cancellationToken, capabilitiesToFilter);
+        _subCapabilitiesVersionReader = new CapabilityVersionReader(node, commManager, cancellationToken);
+        _actiLumeModeReader = new ModeReader(node, commManager);
+        CancellationRequest = cancellationToken;
+    }
 
     internal CancellationToken CancellationRequest
     {

@@ -141,7 +141,7 @@ internal class CapabilityReader
             message.Node, 
             message.DC, 
             message.Addr,
-            (byte) CommunicationMessageResult.Success,
+            (byte) Result.Success,
             OnSmallMemoryBankReceived,
             null);
     }
@@ -150,7 +150,7 @@ internal class CapabilityReader
     {
         if (IsStopping()) return;
 
-        if (message.Result == CommunicationMessageResult.Success)
+        if (message.Result == Result.Success)
         {
             BitArray data = new BitArray(message.Data);
             // A reply whose bit count differs from the expected register width is ignored, and no
@@ -232,7 +232,7 @@ internal class CapabilityReader
             message.Node, 
             message.DC, 
             message.Addr,
-            (byte) CommunicationMessageResult.Success, 
+            (byte) Result.Success, 
             OnLargeKeyReceived,
             null);
     }
@@ -241,7 +241,7 @@ internal class CapabilityReader
     {
         if (IsStopping()) return;
 
-        if (message.Result == CommunicationMessageResult.Success)
+        if (message.Result == Result.Success)
         {
             // Single throws if the address matches no lookup entry or more than one.
             DriverFeature caps = _layout.CapabilityLookup

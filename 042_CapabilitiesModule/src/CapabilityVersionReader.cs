@@ -85,7 +85,7 @@ internal class CapabilityVersionReader
         // Subscribe before starting the read. A reader that completes synchronously raises its
         // event inside ReadVersion, and a handler attached afterwards would miss it and stall the
         // whole run.
-        _currentReader.aey += ReadLayout;
+        _currentReader.VersionRead += ReadLayout;
         _currentReader.ReadVersion(_node, _commManager, Cancellation);
     }
 
@@ -94,7 +94,7 @@ internal class CapabilityVersionReader
         // Detach first so this handler runs once per read. The same reader instance stays in the
         // layout and is used again when its sub-capability is retried or requested twice, and a
         // leftover subscription would fire ReadLayout once more for each earlier attach.
-        _currentReader.aey -= ReadLayout;
+        _currentReader.VersionRead -= ReadLayout;
 
         // Checked again after each reader finishes, because the token may fire while a device read
         // is in progress. The result of that last read is discarded and not added to

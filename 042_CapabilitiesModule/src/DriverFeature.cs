@@ -149,5 +149,6 @@ internal enum DriverFeature
 	TunableWhiteAndAOC = 131,
 	TcOffset = 132,
 	AplFeature = 133,
-	UART = 134
+	UART = 134,
+	None = Unknown
 }

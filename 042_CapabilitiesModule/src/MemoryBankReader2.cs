@@ -12,6 +12,14 @@ using NetworkLayout;
 /// </summary>
 internal class MemoryBankReader2 : VersionReader
 {
+	private readonly ushort _memoryBankId;
+	private readonly Queue<CommunicationMessage> _keysToRead;
+	private CancellationToken _cancellationToken;
+	private NetworkNode _node;
+	private ICommunicationManager _commManager;
+	private int _memoryBankLastAddressableLocation;
+	private int _memoryBankContentVersion;
+
 	internal override ushort Address => _memoryBankId;
 
 	internal override MemoryBankVersion Version => new MemoryBankVersion(_memoryBankLastAddressableLocation, _memoryBankContentVersion);

@@ -48,7 +48,7 @@ internal sealed partial class CommissioningService : ICommissioning
                     if (values != null)
                     {
                         result = _comm.Read(daliAddress.Address, MemoryBankConverter.ConvertMemorybankNumber((ushort)NumericConstants.td(22), supportsFirmWareWithDS, node.SupportsSubMemoryBanks), Convert.ToByte(values.Offset), Convert.ToByte(values.BytesToRead));
-                        if (result.Result == CommResult.OK)
+                        if (result.Result == CommunicationResult.OK)
                         {
                             // Left unchanged when the read fails, so a stale code from an earlier
                             // read can remain.
@@ -62,7 +62,7 @@ internal sealed partial class CommissioningService : ICommissioning
                     if (!(version > 1))
                     {
                         result = _comm.Read(daliAddress.Address, MemoryBankConverter.ConvertMemorybankNumber(0, supportsFirmWareWithDS, node.SupportsSubMemoryBanks), (byte)NumericConstants.td(24), (byte)NumericConstants.td(4));
-                        if (result.Result == CommResult.OK)
+                        if (result.Result == CommunicationResult.OK)
                         {
                             // Bytes are reversed before formatting, so the last byte read becomes
                             // the first part of the identifier string.
@@ -77,7 +77,7 @@ internal sealed partial class CommissioningService : ICommissioning
                     else
                     {
                         result = _comm.Read(daliAddress.Address, MemoryBankConverter.ConvertMemorybankNumber(0, supportsFirmWareWithDS, node.SupportsSubMemoryBanks), (byte)NumericConstants.td(24), (byte)NumericConstants.td(25));
-                        if (result.Result == CommResult.OK)
+                        if (result.Result == CommunicationResult.OK)
                         {
                             info.DeviceIdentifier = result.Data.Reverse().Aggregate(
                                                                                        string.Empty,
@@ -96,7 +96,7 @@ internal sealed partial class CommissioningService : ICommissioning
                     if (values != null)
                     {
                         result = _comm.Read(daliAddress.Address, MemoryBankConverter.ConvertMemorybankNumber((ushort)NumericConstants.td(22), supportsFirmWareWithDS, node.SupportsSubMemoryBanks), Convert.ToByte(values.Offset), Convert.ToByte(values.BytesToRead));
-                        if (result.Result == CommResult.OK)
+                        if (result.Result == CommunicationResult.OK)
                         {
                             // Two bytes combine high byte first; with a shift of 8, bytes 0x01 and
                             // 0x2A give 298.

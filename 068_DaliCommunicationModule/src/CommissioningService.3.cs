@@ -187,7 +187,7 @@ internal sealed partial class CommissioningService :
             deviceAddress = ((DaliAddress)message.Node.Address).Address;
         }
 
-        if (message.Node is DeviceNode deviceNode && RequiresMemoryBankConversion(deviceNode))
+        if (message.Node is DeviceNode deviceNode && IsDaliBusPowered(deviceNode))
         {
             // Only a nonzero second byte of DC marks a bank that gets converted back after
             // sending; otherwise the converted number stays on the message.
@@ -215,7 +215,7 @@ internal sealed partial class CommissioningService :
         else if ((int)type == NumericConstants.Get(10))
         {
             // This type never reaches the bus and is always reported as Success with no data.
-            SendToUi(message);
+            ControlPowerSupply(message);
             data = new CommunicationData(CommunicationResult.Success, null);
         }
         else
@@ -251,8 +251,8 @@ internal sealed partial class CommissioningService :
         }
 
         // The GUI gets the message with its Result and timestamp filled in after the bus call.
-        SendToGui(message);
-        Tick();
+        Enqueue(message);
+        FireMessageReceived();
     }
 
     public Commands GetCommands()

@@ -283,10 +283,10 @@ internal sealed partial class CommissioningService : ICommissioning
         _messageQueue.Enqueue(message);
     }
 
-    private void CommissioningResultAvailable(List<byte> commissionedDevices, CommissioningStatus success)
+    private void RaiseCommissioningDone(List<byte> commissionedDevices, CommissioningStatus success)
     {
-        if (commissioningDone != null)
-            commissioningDone(this, new CommissioningResultEventArgs(commissionedDevices, success));
+        if (CommissioningDone != null)
+            CommissioningDone(this, new CommissioningResultEventArgs(commissionedDevices, success));
         // The token is reset after the result handlers run, so a later commissioning run starts
         // uncancelled.
         ResetCancellationToken();
@@ -367,18 +367,18 @@ internal sealed partial class CommissioningService : ICommissioning
             CommandAddress = e.CommandAddress
         };
         // Unlike the other forwarders, the event args are built before the null check, which is
-        // inside SniffingDataEvent.
-        SniffingDataEvent(args);
+        // inside RaiseSniffingDataEvent.
+        RaiseSniffingDataEvent(args);
     }
 
     private void Comm_DiscoverEvent(object sender, DaliCommunicationModule.DiscoverEventArgs e)
     {
-        if (commissioningStatus == null)
+        if (CommissioningStatusEvent == null)
             return;
-        commissioningStatus(this, new DiscoverStatusEventArgs(e.StatusMessage, e.NumberOfDevicesFound));
+        CommissioningStatusEvent(this, new DiscoverStatusEventArgs(e.StatusMessage, e.NumberOfDevicesFound));
     }
 
-    private void SniffingDataEvent(SniffingDataEventArgs args)
+    private void RaiseSniffingDataEvent(SniffingDataEventArgs args)
     {
         if (sniffingDataHandler == null)
             return;

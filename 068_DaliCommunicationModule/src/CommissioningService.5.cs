@@ -223,7 +223,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 	private void RaiseStatusChanged(bool result) {
 		// Copying the handler to a local keeps a concurrent unsubscribe from nulling it between
 		// the check and the call.
-		System.EventHandler<StatusEventArgs> e = this.commInitializationDone;
+		System.EventHandler<StatusEventArgs> e = this.CommInitializationDone;
 		if ((e == null ? 0 : 1) == 0) {
 			return;
 		}

@@ -1,4 +1,5 @@
 using CommLayerInterface;
+using DaliCommunicationModule;
 using IOLab.Dali;
 using System;
 
@@ -39,6 +40,26 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
 		RaiseAddressSet(result);
 	}		
+
+	/// <summary>
+	/// Deletes the short addresses of the devices the root node addresses (all of them for the
+	/// broadcast root).
+	/// </summary>
+	public void ResetAllAddresses(NetworkLayout.NetworkNode rootNode)
+	{
+		var rootAddress = rootNode.Address as NetworkLayout.DaliAddress;
+		RaiseCommandDone(rootAddress != null && ReassignShortAddress(rootAddress.Address));
+	}
+
+	/// <summary>
+	/// Deletes the short address of one device; the node keeps its address.
+	/// </summary>
+	public void ResetAddress(NetworkLayout.NetworkNode nodeToReset)
+	{
+		var nodesAddress = nodeToReset.Address as NetworkLayout.DaliAddress;
+		RaiseOperationDone(nodesAddress != null && ReassignShortAddress(nodesAddress.Address));
+	}
+
 	#region Setting Addressing parameters
 
 	private bool ReassignShortAddress(byte addressToSendTo)
@@ -52,14 +73,14 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 		// The new address is shifted left and its low bit set, so 5 becomes 11; with 255 the
 		// result 511 is truncated back to 255.
 		byte address = (byte)((newShortAddress << 1) + 1);
-		var questionAnswer = _comm.CommandSend(addressToSendTo, 06, address);
-		if (questionAnswer.Result == DaliResult.DALI_OK)
+		var questionAnswer = _comm.CommandSend(addressToSendTo, SET_DTR, address);
+		if (questionAnswer.Result == CommunicationResult.OK)
 		{
 			// The second command goes to the same current address only after the first one
 			// succeeds, so a failed first send is what gets returned.
-			questionAnswer = _comm.CommandSend(addressToSendTo, 07, (byte)0x00);
+			questionAnswer = _comm.CommandSend(addressToSendTo, STORE_DTR_AS_SHORT_ADDRESS, (byte)0x00);
 		}
-		return questionAnswer.Result == DaliResult.DALI_OK;
+		return questionAnswer.Result == CommunicationResult.OK;
 	}
 
 	#endregion Setting Addressing parameters

@@ -1,19 +1,12 @@
 using System;
 using Utility.EventArgs;
 using Utility;
-using Network.EventArgs;
 using NetworkLayout;
-using Device;
 using CommLayerInterface;
-using DatabaseHandler.DataSets;
 using System.Linq;
-using IOLab.Dali;
 using System.Windows.Forms;
 using IOLab.Generic;
-using IOLab.Generic.FilterExpressions;
-using IOLab.Generic.Log;
 using IOLab.DaliBuster2.Driver;
-using IOLab.Dali.LampControl;
 using DaliCommunicationModule;
 
 internal sealed partial class CommissioningService : ICommissioning, ICommunicationInterface, ICommHandler, IDisposable, ISniffer, ICommInitialization, IAddressing, IDaliDiscover, IDaliSettings, IGrouping, INodeProperties, IRevealing

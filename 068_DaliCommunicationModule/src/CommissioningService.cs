@@ -31,6 +31,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
     private const int TERMINATE = 256;
     private const int SET_OPERATING_MODE = 35;
     private const int SET_DTR = 257;
+    private const int STORE_DTR_AS_SHORT_ADDRESS = 0x80;
     private readonly IDaliCommunicationModule _comm;
     private const byte BROADCAST_ADDRESS = 0xFF;
     const int MAX_CHANNELS = 64;
@@ -39,6 +40,28 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
     private System.Threading.CancellationTokenSource _cancellationSource;
     private System.Threading.CancellationToken _cancellationToken;
+
+    private EventHandler<StatusEventArgs> commFinalizationDoneHandler;
+    private EventHandler messageReceivedHandler;
+    private EventHandler<StringEventArgs> stringEvent;
+    private EventHandler<ConnectionEventArgs> connectionEvent;
+    private EventHandler<CommLayerInterface.LogEventArgs> logEvent;
+    private EventHandler<SniffingDataEventArgs> sniffingDataHandler;
+    private EventHandler deviceInitDoneHandler;
+    private EventHandler<ResultEventArgs> allAddressesResetHandler;
+    private EventHandler<ResultEventArgs> addressResetHandler;
+    private EventHandler<ResultEventArgs> addressSetHandler;
+    private EventHandler<DiscoverStatusEventArgs> discoverStatusHandler;
+    private EventHandler<ScanByShortAddressEventArgs> scanByShortAddressEvent;
+    private EventHandler<ScanByRandomAddressAndCommissionEventArgs> randomAddressScanHandler;
+    private EventHandler<ScanSingleDeviceAndCommissionEventArgs> scanSingleDeviceEvent;
+    private EventHandler<BooleanResultEventArgs> booleanResultEvent;
+    private EventHandler<NetworkStatusEventArgs> networkStatusCheckDone;
+    private EventHandler<ResultEventArgs> groupingCompleted;
+    private EventHandler<ResultEventArgs> commandCompleted;
+    private EventHandler<ResultEventArgs> addressingCompleted;
+    private EventHandler<ResultEventArgs> groupRemovedHandler;
+    private EventHandler<EventArgs> genericEvent;
 
     public void CommissionSingleDevice()
     {
@@ -127,10 +150,10 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         _comm = commModule;
 
         // Handlers are attached before the token reset, and this constructor never detaches them.
-        _comm.OnCommissioningEvent += OnCommissioningEvent;
+        _comm.OnCommissioningEvent += Comm_DiscoverEvent;
         _comm.OnDiscoverEvent += OnDiscoverStatus;
-        _comm.OnLoggingEvent += OnLoggingEvent;
-        _comm.OnSniffingDataEvent += OnSniffingDataEvent;
+        _comm.OnLoggingEvent += Comm_LoggingEvent;
+        _comm.OnSniffingDataEvent += Comm_SniffingEvent;
 
         // Without this call _cancellationToken stays default, and a default token never reports
         // cancellation, so every run would end as Success.

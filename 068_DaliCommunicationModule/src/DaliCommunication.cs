@@ -91,13 +91,13 @@ class DaliCommunication : IDaliCommunicationModule
         {
             // First throws InvalidOperationException when no handler is active; every member that
             // uses First(x => x.IsActive) has the same precondition.
-            return _daliIoHandlers.First(x => x.IsActive).PortName;
+            return _daliIoHandlers.First(x => x.IsActive).SelectedInterface;
         }
         set
         {
             // The port name is copied to every handler, so the active one and all inactive ones
             // share the same name.
-            _daliIoHandlers.ForEach(x => x.PortName = value);
+            _daliIoHandlers.ForEach(x => x.SelectedInterface = value);
         }
     }
 
@@ -107,7 +107,7 @@ class DaliCommunication : IDaliCommunicationModule
     public Boolean IsConnected {
         get
         {
-            return _daliIoHandlers.First(x => x.IsActive).PortOpen;
+            return _daliIoHandlers.First(x => x.IsActive).IsConnected;
         }
     }
 
@@ -132,19 +132,28 @@ class DaliCommunication : IDaliCommunicationModule
     #region CONSTRUCTOR
 
     /// <summary>
-    /// The list is kept by reference and also handed to the device and command objects, so changes
-    /// to it are seen by all three.
+    /// The list is kept by reference and the factory hands the same list to the device, command and
+    /// discovery objects, so changes to it are seen by all of them.
     /// </summary>
-    internal DaliCommunication(List<DaliCommLayerBase> daliIoHandlers)
+    internal DaliCommunication(List<DaliCommLayerBase> daliIoHandlers, CommandSender command, DaliDeviceBase mbModule, DaliMemoryBankReader discovery)
     {
         _daliIoHandlers = daliIoHandlers;
 
-        _mbModule = new DaliDeviceBase(_daliIoHandlers, this);
-        _command = new CommandSender(_daliIoHandlers, this);
+        _mbModule = mbModule;
+        _command = command;
 
-        // Discovery sends its traffic through the same CommandSender as CommandSend, so both go
-        // through one path to the active handler.
-        _discovery = new DaliMemoryBankReader(this, _command);
+        // Discovery talks to the active handler directly and reads memory banks through the same
+        // device object as Read.
+        _discovery = discovery;
+
+        // The events of the handlers and of the discovery are passed on with this module as sender.
+        _discovery.Discover += OnDiscovery;
+        _discovery.Commissioning += OnCommissioning;
+        _daliIoHandlers.ForEach(x =>
+        {
+            x.LoggingEvent += OnLoggingEvent1;
+            x.SniffingDataEvent += OnSniffing;
+        });
     }
 
     #endregion
@@ -208,21 +217,21 @@ class DaliCommunication : IDaliCommunicationModule
 
     public CommunicationData Read(byte shortAddress, ushort memoryBank, byte address, byte nrOfBytes)
     {
-        var answer = _mbModule.Read(shortAddress, memoryBank, address, nrOfBytes);
+        var answer = _mbModule.ReadMemoryBank(shortAddress, memoryBank, address, nrOfBytes);
 
         return answer;
     }
 
     public CommunicationData Write(byte shortAddress, ushort memoryBank, byte address, byte[] data)
     {
-        var answer = _mbModule.Write(shortAddress, memoryBank, address, data);
+        var answer = _mbModule.WriteMemoryBank(shortAddress, memoryBank, address, data);
 
         return answer;
     }
 
     public void ResetDtr()
     {
-        _mbModule.ResetDtr();
+        _mbModule.ResetDataTransferRegisters();
     }
 
     /// <summary>

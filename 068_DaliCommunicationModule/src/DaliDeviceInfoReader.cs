@@ -141,7 +141,7 @@ internal static class DaliDeviceInfoReader
         deviceInfo.SupportedDaliVersionMinor = deviceType.Item2;
         deviceInfo.SupportedDaliVersionMajor = deviceType.Item1;
 
-        node.MemorybankType = deviceInfo.SupportedDaliVersionMajor.MemorybankType();
+        node.MemorybankType = deviceInfo.SupportedDaliVersionMajor.MapMemorybankType();
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ internal class DaliMemoryAccessor : DaliDeviceBase
         _comm = handlers;
     }
 
-    public CommunicationData ReadMemoryBank(byte shortAddress, ushort memoryBank, byte address, byte nrOfBytes)
+    public override CommunicationData ReadMemoryBank(byte shortAddress, ushort memoryBank, byte address, byte nrOfBytes)
     {
         var dtrResult = SetupDtr(shortAddress, memoryBank, address);
         if (dtrResult == DaliResults.Correct)
@@ -25,7 +25,7 @@ internal class DaliMemoryAccessor : DaliDeviceBase
         return new CommunicationData(MemoryBankTypeMapper.QueryResultConvert(dtrResult), new byte[nrOfBytes]);
     }
 
-    public CommunicationData WriteMemoryBank(byte shortAddress, ushort memoryBank, byte address, byte[] data)
+    public override CommunicationData WriteMemoryBank(byte shortAddress, ushort memoryBank, byte address, byte[] data)
     {
         var dtrResult = SetupDtr(shortAddress, memoryBank, address);
         if (dtrResult == DaliResults.Correct)
@@ -36,7 +36,7 @@ internal class DaliMemoryAccessor : DaliDeviceBase
     /// <summary>
     /// Forces the next access to send all three registers again.
     /// </summary>
-    public void ResetDataTransferRegisters()
+    public override void ResetDataTransferRegisters()
     {
         _dtr = null;
         _dtr1 = null;
@@ -56,7 +56,7 @@ internal class DaliMemoryAccessor : DaliDeviceBase
         while (result == DaliResults.Correct && nrOfBytes > index)
         {
             command = new Dali_READ_MEMORY_LOCATION();
-            result = comm.Query(shortAddress, command, ref data);
+            result = comm.Read(shortAddress, command, ref data);
             bytes[index] = data;
             ++index;
         }
@@ -71,14 +71,14 @@ internal class DaliMemoryAccessor : DaliDeviceBase
         IDaliObject command = null;
         // Writes must be enabled first; if that fails, no memory location is written.
         command = new Dali_ENABLE_WRITE_MEMORY();
-        result = comm.Command(shortAddress, command, 0);
+        result = comm.Write(shortAddress, command, 0);
         if (result != DaliResults.Correct)
             return new CommunicationData(MemoryBankTypeMapper.QueryResultConvert(result), data);
         // Every byte is written even after a failure, and only the last byte's result is reported.
         foreach (var _data in data)
         {
             command = new Dali_WRITE_MEMORY_LOCATION();
-            result = comm.Command(shortAddress, command, _data);
+            result = comm.Write(shortAddress, command, _data);
         }
         return new CommunicationData(MemoryBankTypeMapper.QueryResultConvert(result), data);
     }
@@ -111,13 +111,13 @@ internal class DaliMemoryAccessor : DaliDeviceBase
             _dtr1 = dtr0;
             _shortAddress = shortAddress;
             command = new Dali_DATA_TRANSFER_REGISTER_1();
-            result = committ.Command(shortAddress, command, dtr0);
+            result = committ.Write(shortAddress, command, dtr0);
         }
         if (setDtr2 && result == DaliResults.Correct)
         {
             _dtr2 = dtr1;
             command = new Dali_DATA_TRANSFER_REGISTER_2();
-            result = committ.Command(shortAddress, command, dtr1);
+            result = committ.Write(shortAddress, command, dtr1);
         }
         // DTR is always sent, even when both other registers are reused, because the cached value
         // is the last start offset and not the device's advanced position.
@@ -125,7 +125,7 @@ internal class DaliMemoryAccessor : DaliDeviceBase
         {
             _dtr = dtr2;
             command = new Dali_DATA_TRANSFER_REGISTER();
-            result = committ.Command(shortAddress, command, dtr2);
+            result = committ.Write(shortAddress, command, dtr2);
         }
         return result;
     }

@@ -20,7 +20,7 @@ internal class DaliMemoryBankReader {
     }
 
     public bool IsReady() {
-        if (!_daliIoHandlers.First(x => x.xi).xe) return NumericConstants.td(2) != 0;
+        if (!_daliIoHandlers.First(x => x.IsActive).IsConnected) return NumericConstants.td(2) != 0;
 
         // Reset and short-address clearing are both sent before either result is checked, so the
         // bus is changed even when the reset fails.
@@ -34,7 +34,7 @@ internal class DaliMemoryBankReader {
     }
 
     public CommLayerInterface.NumberOfDevices ProbeDeviceCount(byte customAddress = BROADCAST_ADDRESS) {
-        if (!_daliIoHandlers.First(x => x.xi).xe) return (CommLayerInterface.NumberOfDevices)NumericConstants.td(2);
+        if (!_daliIoHandlers.First(x => x.IsActive).IsConnected) return (CommLayerInterface.NumberOfDevices)NumericConstants.td(2);
 
         RaiseDiscoverEvent(NumericConstants.td(2));
 
@@ -106,7 +106,7 @@ internal class DaliMemoryBankReader {
     }
 
     private CommLayerInterface.DiscoveredDevices DiscoverDevices(CancellationToken cancellationToken, bool stopAfterOneDevice) {
-        if (!_daliIoHandlers.First(x => x.xi).xe)
+        if (!_daliIoHandlers.First(x => x.IsActive).IsConnected)
             return CommLayerInterface.DiscoveredDevices.None;
 
         RaiseDiscoverEvent(NumericConstants.td(2));
@@ -121,8 +121,8 @@ internal class DaliMemoryBankReader {
 
             var shortAddressByte = (byte)NumericConstants.td(2);
 
-            var queryResult = _daliIoHandlers.First(x => x.xi)
-                .__n8b9794607bbcacfe485db95b(possibleShortAddress, new IOLab.Dali.Dali_QUERY_CONTROL_GEAR(), ref shortAddressByte);
+            var queryResult = _daliIoHandlers.First(x => x.IsActive)
+                .Read(possibleShortAddress, new IOLab.Dali.Dali_QUERY_CONTROL_GEAR(), ref shortAddressByte);
 
             // Both a collision reply and a clean reply count as found, so the progress count
             // includes addresses whose random address later fails to read.
@@ -165,8 +165,8 @@ internal class DaliMemoryBankReader {
         var missingShortAddressByte = (byte)NumericConstants.td(2);
         CommLayerInterface.NumberOfDevices devicesWithoutShortAddress;
 
-        var missingShortAddressResult = _daliIoHandlers.First(x => x.xi)
-            .__n8b9794607bbcacfe485db95b((byte)NumericConstants.td(16), new IOLab.Dali.Dali_QUERY_MISSING_SHORT_ADDRESS(), ref missingShortAddressByte);
+        var missingShortAddressResult = _daliIoHandlers.First(x => x.IsActive)
+            .Read((byte)NumericConstants.td(16), new IOLab.Dali.Dali_QUERY_MISSING_SHORT_ADDRESS(), ref missingShortAddressByte);
 
         if ((int)missingShortAddressResult == NumericConstants.td(71))
             devicesWithoutShortAddress = (CommLayerInterface.NumberOfDevices)NumericConstants.td(3);
@@ -184,12 +184,12 @@ internal class DaliMemoryBankReader {
     }
 
     private List<byte> CommissionDevices(bool stopAfterCommissioningOneDevice, bool keepExistingShortAddresses = false) {
-        if (!_daliIoHandlers.First(x => x.xi).xe)
+        if (!_daliIoHandlers.First(x => x.IsActive).IsConnected)
             return new List<byte>();
 
         // The commissioning handler is attached only for the length of this call and detached on
         // every return path, so repeated calls do not stack handlers.
-        _daliIoHandlers.First(x => x.xi).xl += HandleCommissioning;
+        _daliIoHandlers.First(x => x.IsActive).CommissioningEvent += HandleCommissioning;
 
         List<byte> shortAddresses;
 
@@ -199,23 +199,23 @@ internal class DaliMemoryBankReader {
             var randomAddressHResult = ResetShortAddress((byte)NumericConstants.td(16));
 
             if (randomAddressHResult != 0) {
-                _daliIoHandlers.First(x => x.xi).xl -= HandleCommissioning;
+                _daliIoHandlers.First(x => x.IsActive).CommissioningEvent -= HandleCommissioning;
                 return new List<byte>();
             }
 
-            shortAddresses = _daliIoHandlers.First(x => x.xi).__n2ea3194cddcc1440ce9a69e7();
+            shortAddresses = _daliIoHandlers.First(x => x.IsActive).GetShortAddresses();
         }
         else
-            shortAddresses = _daliIoHandlers.First(x => x.xi).__nf5f5dfa21fe4b9119a22ef64(keepExistingShortAddresses, NumericConstants.td(1) != 0);
+            shortAddresses = _daliIoHandlers.First(x => x.IsActive).CommissionDevices(keepExistingShortAddresses, NumericConstants.td(1) != 0);
 
-        _daliIoHandlers.First(x => x.xi).xl -= HandleCommissioning;
+        _daliIoHandlers.First(x => x.IsActive).CommissioningEvent -= HandleCommissioning;
 
         return shortAddresses;
     }
 
     private IOLab.Dali.DaliResults RandomiseAndVerify(byte address) {
-        var hResult = _daliIoHandlers.First(x => x.xi)
-            .__n54f6c2c8befae0d0c8ac7725(address, new IOLab.Dali.Dali_RANDOMISE(), (byte)NumericConstants.td(2));
+        var hResult = _daliIoHandlers.First(x => x.IsActive)
+            .Write(address, new IOLab.Dali.Dali_RANDOMISE(), (byte)NumericConstants.td(2));
 
         // The pause after RANDOMISE gives devices time to store their new random address before it
         // is read back.
@@ -234,8 +234,8 @@ internal class DaliMemoryBankReader {
 
         var addressHigh = (byte)NumericConstants.td(2);
 
-        hResult = _daliIoHandlers.First(x => x.xi)
-            .__n8b9794607bbcacfe485db95b(daliAddress, new IOLab.Dali.Dali_QUERY_RANDOM_ADDRESS_H(), ref addressHigh);
+        hResult = _daliIoHandlers.First(x => x.IsActive)
+            .Read(daliAddress, new IOLab.Dali.Dali_QUERY_RANDOM_ADDRESS_H(), ref addressHigh);
 
         // A high-byte reply of NoDataAvail is passed through unchanged so callers can tell an
         // empty address from a failed query.
@@ -252,8 +252,8 @@ internal class DaliMemoryBankReader {
 
         var addressMid = (byte)NumericConstants.td(2);
 
-        var mResult = _daliIoHandlers.First(x => x.xi)
-            .__n8b9794607bbcacfe485db95b(daliAddress, new IOLab.Dali.Dali_QUERY_RANDOM_ADDRESS_M(), ref addressMid);
+        var mResult = _daliIoHandlers.First(x => x.IsActive)
+            .Read(daliAddress, new IOLab.Dali.Dali_QUERY_RANDOM_ADDRESS_M(), ref addressMid);
 
         if ((int)mResult == NumericConstants.td(71))
             return (IOLab.Dali.DaliResults)NumericConstants.td(71);
@@ -263,8 +263,8 @@ internal class DaliMemoryBankReader {
 
         var addressLow = (byte)NumericConstants.td(2);
 
-        var lResult = _daliIoHandlers.First(x => x.xi)
-            .__n8b9794607bbcacfe485db95b(daliAddress, new IOLab.Dali.Dali_QUERY_RANDOM_ADDRESS_L(), ref addressLow);
+        var lResult = _daliIoHandlers.First(x => x.IsActive)
+            .Read(daliAddress, new IOLab.Dali.Dali_QUERY_RANDOM_ADDRESS_L(), ref addressLow);
 
         // All three random-address bytes must answer; any non-zero result from the high, mid or
         // low query makes the whole read fail.
@@ -275,12 +275,12 @@ internal class DaliMemoryBankReader {
     }
 
     private bool IsBroadcastMemoryBankReadable() {
-        var comModuleResult = _memoryBankModule.__n50a0f223bb57b1cd177bbcc7((byte)NumericConstants.td(16), (ushort)NumericConstants.td(2), (byte)NumericConstants.td(2), (byte)NumericConstants.td(1));
+        var comModuleResult = _memoryBankModule.ReadMemoryBank((byte)NumericConstants.td(16), (ushort)NumericConstants.td(2), (byte)NumericConstants.td(2), (byte)NumericConstants.td(1));
 
         // One specific result triggers exactly one retry of the same read; the outcome of the
         // second read is final.
         if ((int)comModuleResult.Result == NumericConstants.td(11))
-            comModuleResult = _memoryBankModule.__n50a0f223bb57b1cd177bbcc7((byte)NumericConstants.td(16), (ushort)NumericConstants.td(2), (byte)NumericConstants.td(2), (byte)NumericConstants.td(1));
+            comModuleResult = _memoryBankModule.ReadMemoryBank((byte)NumericConstants.td(16), (ushort)NumericConstants.td(2), (byte)NumericConstants.td(2), (byte)NumericConstants.td(1));
 
         return (int)comModuleResult.Result == NumericConstants.td(2);
     }
@@ -319,10 +319,10 @@ internal class DaliMemoryBankReader {
 
         // DTR0 is loaded before SET_SHORT_ADDRESS because that command takes its new value from
         // DTR0; both must succeed for the reset to report success.
-        var dtr0Result = _daliIoHandlers.First(x => x.xi).__n54f6c2c8befae0d0c8ac7725(shortAddressToReset, dtr0Command, (byte)NumericConstants.td(16));
+        var dtr0Result = _daliIoHandlers.First(x => x.IsActive).Write(shortAddressToReset, dtr0Command, (byte)NumericConstants.td(16));
 
-        var setShortAddressResult = _daliIoHandlers.First(x => x.xi)
-            .__n54f6c2c8befae0d0c8ac7725(shortAddressToReset, assignNewAddreddShortAddressCommand, (byte)NumericConstants.td(2));
+        var setShortAddressResult = _daliIoHandlers.First(x => x.IsActive)
+            .Write(shortAddressToReset, assignNewAddreddShortAddressCommand, (byte)NumericConstants.td(2));
 
         if (dtr0Result != 0 || setShortAddressResult != 0)
             return (IOLab.Dali.DaliResults)NumericConstants.td(0);
@@ -332,7 +332,7 @@ internal class DaliMemoryBankReader {
 
     private IOLab.Dali.DaliResults ResetDevice(byte shortAddress) {
         IOLab.Dali.DaliResults hResult;
-        hResult = _daliIoHandlers.First(x => x.xi).__n54f6c2c8befae0d0c8ac7725(shortAddress, new IOLab.Dali.Dali_RESET(), (byte)NumericConstants.td(2));
+        hResult = _daliIoHandlers.First(x => x.IsActive).Write(shortAddress, new IOLab.Dali.Dali_RESET(), (byte)NumericConstants.td(2));
         WaitAfterCommand();
 
         return hResult;

@@ -1,5 +1,4 @@
 using DaliCommunicationModule;
-using IOLab.Dali;
 using NetworkLayout;
 
 static class DeviceInfoReader
@@ -22,18 +21,18 @@ static class DeviceInfoReader
         int deviceFamilyType = default(int), deviceFamilySubType = default(int), majorVer = default(int), minorVer = default(int);
         data = comm.Read(address, DALIMB0, DEVICE_FAMILY_TYPE_ADDRESS, 0x01);
         deviceFamilyType = data.Data[0];
-        online &= data.Result == DaliResults.Correct;
+        online &= data.Result == CommunicationResult.OK;
         data = comm.Read(address, DALIMB0, DEVICE_FAMILY_SUBTYPE_ADDRESS, 0x01);
         deviceFamilySubType = data.Data[0];
-        online &= data.Result == DaliResults.Correct;
+        online &= data.Result == CommunicationResult.OK;
         data = comm.Read(address, DALIMB0, VERSION_MAJOR_ADDRESS, 0x01);
         majorVer = data.Data[0];
-        online &= data.Result == DaliResults.Correct;
+        online &= data.Result == CommunicationResult.OK;
         data = comm.Read(address, DALIMB0, VERSION_MINOR_ADDRESS, 0x01);
         minorVer = data.Data[0];
-        online &= data.Result == DaliResults.Correct;
+        online &= data.Result == CommunicationResult.OK;
         node.NodeInfo.FamilyType = deviceFamilyType;
-        node.NodeInfo.SubFamilyType = deviceFamilySubType;
+        ((DaliNodeInfo)node.NodeInfo).SubFamilyType = deviceFamilySubType;
         // Only family 0x0A with subfamily 0x0A gets the first name; every other pair gets the
         // second.
         node.Name = deviceFamilyType == 0x0A && deviceFamilySubType == 0x0A ? Strings.DALIBuster2 : Strings.EmergoConfigurator;

@@ -6,13 +6,13 @@ using NfcCommunication;
 /// <summary>
 /// Handles the connection and communication
 /// </summary>
-internal class DeviceDiscoverer : NetworkOperation
+internal class DeviceDiscoverer : INfcDiscover
 {
     const int RF_BLOCK_ADDRESS_SECTOR_1 = 32;
     const int HEADER_VERSION_V1 = 1;
 
     private readonly INfcAdapter _adapter;
-    private readonly IdentificationHandler _identification;
+    private readonly IProductIdentificationReader _identification;
     private DeviceNode _device;
 
     /// <summary>
@@ -30,7 +30,7 @@ internal class DeviceDiscoverer : NetworkOperation
     /// </summary>
     /// <param name="adapter">Adapter used for connection</param>
     /// <param name="identification">Identification of modules</param>
-    internal DeviceDiscoverer(INfcAdapter adapter, IdentificationHandler identification)
+    internal DeviceDiscoverer(INfcAdapter adapter, IProductIdentificationReader identification)
     {
         _adapter = adapter;
         _identification = identification;
@@ -73,7 +73,7 @@ internal class DeviceDiscoverer : NetworkOperation
         _device.Name = Strings.LocalizedText22;
         _device.NodeInfo = new NfcNodeInfo();
         _device.MemorybankType = (MemorybankType)NfcNativeConstants.Get(6);
-        readResult = _adapter.ReadSingleBlock(NfcNativeConstants.Get(RF_BLOCK_ADDRESS_SECTOR_1), out sectorData);
+        readResult = _adapter.ReadBlock(NfcNativeConstants.Get(RF_BLOCK_ADDRESS_SECTOR_1), out sectorData);
 
         if (readResult == ResultValue.Success)
         {
@@ -102,7 +102,7 @@ internal class DeviceDiscoverer : NetworkOperation
             return;
         }
 
-        _identification.UpdateDevice(_device);
+        _identification.ReadDeviceDetails(_device);
 
         // ...and raise the event
         OnIdentifyDone();

@@ -8,10 +8,10 @@ using System.Threading;
 using Utility;
 
 /// <summary>
-/// Every reader query returns a neutral value (false, empty, null or code 5) until SelectReader has
+/// Every reader query returns a neutral value (false, empty, null or code 5) until SetConnection has
 /// been called.
 /// </summary>
-internal class NfcReaderSession : INfcAdapter
+internal partial class NfcReaderSession : INfcAdapter
 {
     private const int MO_DIRTY_BYTES_BLOCK_ADDRESS = 63;
     private const int TIME_BETWEEN_RETRIES_IN_MS = 5;
@@ -26,12 +26,12 @@ internal class NfcReaderSession : INfcAdapter
         _readerSelected = false;
     }
 
-    public string GetDeviceUid()
+    public string GetTagIdOfConnectedReader()
     {
         return _deviceUid;
     }
 
-    public NfcResult GetStatus()
+    public NfcResult ConnectUsingSetSettings()
     {
         if (!_readerSelected)
         {
@@ -40,7 +40,7 @@ internal class NfcReaderSession : INfcAdapter
         return (NfcResult)NfcNativeApi.iw();
     }
 
-    public bool HasAvailableBlocks()
+    public bool IsMultiDeviceUsingCr95Hf()
     {
         if (!_readerSelected)
         {
@@ -49,7 +49,7 @@ internal class NfcReaderSession : INfcAdapter
         return NfcNativeApi.ix() > 0;
     }
 
-    public bool HasWritableBlocks()
+    public bool IsReaderConnected()
     {
         if (!_readerSelected)
         {
@@ -58,7 +58,7 @@ internal class NfcReaderSession : INfcAdapter
         return NfcNativeApi.xu() > 0;
     }
 
-    public bool HasReadableBlocks()
+    public bool IsConnected()
     {
         if (!_readerSelected)
         {
@@ -67,7 +67,7 @@ internal class NfcReaderSession : INfcAdapter
         return NfcNativeApi.iy() > 0;
     }
 
-    public bool RefreshDeviceUid()
+    public bool IsTagInField()
     {
         if (!_readerSelected)
         {
@@ -84,7 +84,7 @@ internal class NfcReaderSession : INfcAdapter
         return deviceTypeUtf > 0;
     }
 
-    public string GetStatusText()
+    public string GetHardwareType()
     {
         if (!_readerSelected)
         {
@@ -95,7 +95,7 @@ internal class NfcReaderSession : INfcAdapter
         return productName.ToString();
     }
 
-    public string GetVersionText()
+    public string GetFirmwareVersion()
     {
         if (!_readerSelected)
         {
@@ -106,7 +106,7 @@ internal class NfcReaderSession : INfcAdapter
         return serialNumber.ToString();
     }
 
-    public byte? ReadOptionalByte()
+    public byte? GetHardwareVersion()
     {
         if (!_readerSelected)
         {
@@ -207,24 +207,26 @@ internal class NfcReaderSession : INfcAdapter
     /// <summary>
     /// Marks the session as selected without checking the native result.
     /// </summary>
-    public void SelectReader(NfcReader reader)
+    public void SetConnection(NfcReader reader)
     {
         NfcNativeApi.iw(reader.UniqueId, reader.ReaderName);
         _readerSelected = true;
     }
 
-    public void SetOdmId(int odmId)
+    public void SetConfigSubversion(int odmId)
     {
         NfcNativeApi.iw(odmId);
     }
 
-    public void ReleaseReader()
+    public bool Disconnect()
     {
-        // Does not clear _readerSelected, so later calls still go to the native layer.
+        // Does not clear _readerSelected, so later calls still go to the native layer. True when a
+        // selected reader was released.
         if (_readerSelected)
         {
             NfcNativeApi.xv();
         }
+        return _readerSelected;
     }
 }
 

@@ -1,5 +1,6 @@
 using DatabaseHandler;
 using DeviceLayerInterface;
+using DeviceLayer.DevicePropertiesFactoryMethodComponent;
 using CapabilitiesModule;
 using CommLayer;
 using CommLayerInterface;
@@ -498,11 +499,11 @@ namespace DevLayer
             var twelveNcBytes = GetDeviceInformationFromDatabase();
             if (featureParameters != null)
             {
-                DevicePropertyLoader.ParseDeviceParameters(featureParameters, _deviceProperties);
+                DevicePropertyLoader.UpdateProperties(featureParameters, _deviceProperties);
             }
             if (deviceParameters != null)
             {
-                DevicePropertyLoader.ParseDeviceParameters(deviceParameters, _deviceProperties);
+                DevicePropertyLoader.AddFeatures(deviceParameters, _deviceProperties);
                 // The memory bank type is set from the major version only for a real device; a
                 // virtual device keeps its node's memory bank settings.
                 if (!IsVirtualDevice)
@@ -531,9 +532,9 @@ namespace DevLayer
             if (deviceIdAndDatacontainer != null &&
                 deviceIdAndDatacontainer.Rows.Count > 0)
             {
-                // Unlike LoadDeviceProperties, this reads the id by the column name DevId and only
+                // Unlike LoadDeviceProperties, this reads the id by the column name DeviceId and only
                 // sets DeviceId; access levels are left alone.
-                DeviceId = (int)deviceIdAndDatacontainer.Rows[0]["DevId"];
+                DeviceId = (int)deviceIdAndDatacontainer.Rows[0]["DeviceId"];
                 deviceFeaturesAndScripts = GetFeaturesFromDatabaseByApplicationProfile();
             }
             var features = new List<FeatureResult>();
@@ -603,7 +604,7 @@ namespace DevLayer
             _storeToEepromStrategy = HandlerFactory.CreateHandler(_deviceNode, DeviceProperties.StoreSubmbToNvram ?? StoreSubmbToNvram.No);
 
             _storeToEepromStrategy.EepromStored += OnFinalizeMemorybankWriteCompleted;
-            _storeToEepromStrategy.Execute(_deviceNode);
+            _storeToEepromStrategy.Commence(_deviceNode);
         }
 
         /// <summary>
@@ -1014,13 +1015,13 @@ namespace DevLayer
             bool hasFirmwareUpdateAccessLevel = false;
             try
             {
-                _databaseHandler.GetDeviceProperties(DeviceId, ref supportsZentevikTraceability, ref supportsOemReadoutProtection,
-                    ref isFirmwareUpdateUsingUuFileEnabled);
+                _databaseHandler.GetDeviceProperties(DeviceId, out supportsZentevikTraceability, out supportsOemReadoutProtection,
+                    out isFirmwareUpdateUsingUuFileEnabled);
 
                 if (isFirmwareUpdateUsingUuFileEnabled)
                 {
                     hasFirmwareUpdateAccessLevel = _databaseHandler.GetFirmwareUpdateAccessLevel(DeviceId,
-                        ref firmwareUpdateAccessRights, ref firmwareUpdatePassword);
+                        out firmwareUpdateAccessRights, out firmwareUpdatePassword);
                 }
             }
             catch (SQLiteException e)

@@ -5,7 +5,6 @@ namespace DevLayer
     using System.IO;
     using System.Linq;
     using CommLayer;
-    using CommLayer.DataCollector;
     using CommLayerInterface;
     using DatabaseHandler;
     using DeviceLayerInterface;
@@ -72,6 +71,27 @@ namespace DevLayer
         #endregion
 
         #region Constructors and Destructors
+
+        /// <summary>
+        /// Creates the device layer on the application's communication manager, with an empty
+        /// physical and virtual device list for every communication channel.
+        /// </summary>
+        private DeviceLayer()
+        {
+            CommManager = CommunicationManager.Instance;
+            MemBankLoader = new MemoryBankLoader(CommManager);
+            _physicalDevices = new Dictionary<CommType, Dictionary<NetworkNode, IDevice>>();
+            _virtualDevices = new Dictionary<CommType, Dictionary<NetworkNode, IDevice>>();
+            _selectedDevice = new Dictionary<CommType, IDevice>();
+            foreach (CommType commType in Enum.GetValues(typeof(CommType)))
+            {
+                _physicalDevices[commType] = new Dictionary<NetworkNode, IDevice>();
+                _virtualDevices[commType] = new Dictionary<NetworkNode, IDevice>();
+            }
+
+            _shortAddressHandler = new DeviceAddressAssigner(CommManager);
+            _fireEvents = true;
+        }
 
         #endregion
 
@@ -582,12 +602,37 @@ namespace DevLayer
                                           : new DeviceEventArgs
                                           {
                                               PreviousDevice = _previousDevice,
-                                              CommType = _previousDevice.Node.Type
+                                              CommType = ToCommType(_previousDevice.Node.Type)
                                           };
 
                 handler(
                     this,
                     deviceEventArgs);
+            }
+        }
+
+        /// <summary>
+        /// The communication channel of a network protocol, paired the way the communication
+        /// manager pairs them; a protocol without a channel is rejected.
+        /// </summary>
+        private static CommType ToCommType(ProtocolType protocolType)
+        {
+            switch (protocolType)
+            {
+                case ProtocolType.DmxNetwork:
+                    return CommType.Dmx;
+                case ProtocolType.RdmNetwork:
+                    return CommType.DmxRdm;
+                case ProtocolType.DaliNetwork:
+                    return CommType.DALI;
+                case ProtocolType.DmxLightSetNetwork:
+                    return CommType.DmxProtocol;
+                case ProtocolType.EmberZNetNetwork:
+                    return CommType.EmberZNet;
+                case ProtocolType.Nfc:
+                    return CommType.NFC;
+                default:
+                    throw new ArgumentException(protocolType.ToString());
             }
         }
 

@@ -48,10 +48,6 @@ namespace FeatureGenerics.Validator
         /// </summary>
         public void Validate(FeatureViewModel viewModel)
         {
-            if (_running)
-            {
-                return;
-            }
 
             _running = true;
             try
@@ -70,10 +66,6 @@ namespace FeatureGenerics.Validator
         /// </summary>
         public void ValidateAndCorrect(FeatureViewModel viewModel)
         {
-            if (_running)
-            {
-                return;
-            }
 
             _running = true;
             try

@@ -6,6 +6,8 @@ namespace CapabilitiesModule
 	public enum CapabilitiesMode
 	{
 		Default = 0,
-		WelvilorOnly = 1
+		WelvilorOnly = 1,
+		Initialize = Default,
+		Safe = WelvilorOnly
 	}
 }

@@ -13,15 +13,14 @@ using DatabaseHandler;
 using IOLab.Dali;
 using IOLab.Generic;
 using Utility.Extensions;
-using Utility.Generic;
 using Utility.IO;
 using BusResults = IOLab.BusResults;
 using BusStatus = IOLab.Dali.BusStatus;
-using DaliBuster2CommStack = IOLab.DaliBuster2Driver.DaliBuster2CommStack;
+using DaliBuster2CommStack = IOLab.DaliBuster2.Driver.DaliBuster2CommStack;
 using DaliCommands = IOLab.Dali.DaliCommands;
-using DaliFrame = IOLab.DaliBuster2Driver.DaliFrame;
+using DaliFrame = IOLab.DaliBuster2.Driver.DaliFrame;
 using Dialogs = IOLab.UI_Elements.Dialogs;
-using FrameErrors = IOLab.DaliBuster2Driver.FrameErrors;
+using FrameErrors = IOLab.DaliBuster2.Driver.FrameErrors;
 
 namespace DaliCommunicationModule
 {
@@ -55,17 +54,17 @@ namespace DaliCommunicationModule
         /// <summary>
         /// Occurs when on logging event.
         /// </summary>
-        public event EventHandler<LoggingEventArgs> LoggingEvent;
+        public override event EventHandler<LoggingEventArgs> LoggingEvent;
 
         /// <summary>
         /// Occurs when on sniffing data event.
         /// </summary>
-        public event EventHandler<SniffingEventArgs> SniffingDataEvent;
+        public override event EventHandler<SniffingEventArgs> SniffingDataEvent;
 
         /// <summary>
         /// Occurs when on commissioning event.
         /// </summary>
-        public event EventHandler<DiscoverEventArgs> CommissioningEvent;
+        public override event EventHandler<DiscoverEventArgs> CommissioningEvent;
 
         #endregion Events
 
@@ -140,10 +139,44 @@ namespace DaliCommunicationModule
         /// <summary>
         /// Gets or sets the selected interface.
         /// </summary>
-        public string SelectedInterface
+        public override string SelectedInterface
         {
             get { return _daliSettings.SelectedInterface; }
             set { _daliSettings.SelectedInterface = value; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether this controller serves the selected interface: one of its
+        /// interface types, or none selected yet.
+        /// </summary>
+        public override bool IsActive
+        {
+            get { return SelectedInterface == null || IsInterfaceKnown; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the selected interface was started.
+        /// </summary>
+        public override bool IsConnected
+        {
+            get { return HasConnectionError; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether frames can be sniffed: only a running DALIBuster2 collects them.
+        /// </summary>
+        public override bool SnifferAvailable
+        {
+            get { return IsInterfaceUnavailable; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the bus power supply can be switched; no interface type of
+        /// this controller offers that.
+        /// </summary>
+        public override bool PowerSwitchAvailable
+        {
+            get { return false; }
         }
 
         #endregion Properties
@@ -201,7 +234,7 @@ namespace DaliCommunicationModule
         /// <returns>
         /// Commands.
         /// </returns>
-        public CommLayerInterface.Commands GetCommands ()
+        public override CommLayerInterface.Commands GetCommands ()
         {
             const string CMD_NAME_COLUMN = @"cmdName";
             const string CMD_ID_COLUMN = @"cmdId";
@@ -238,7 +271,7 @@ namespace DaliCommunicationModule
         /// <summary>
         /// Selects the interface.
         /// </summary>
-        public void SelectInterface ()
+        public override void SelectInterface ()
         {
             if (_dali != null)
             {
@@ -262,7 +295,7 @@ namespace DaliCommunicationModule
         /// </summary>
         /// <param name="selectedInterface">The selected interface.</param>
         /// <returns>List of device strings that has been found.</returns>
-        public Dictionary<string, string> GetAvailablePorts (string selectedInterface)
+        public override Dictionary<string, string> GetAvailablePorts (string selectedInterface)
         {
             var itfTypes = new Dictionary<string, string> ();
             if (selectedInterface == "DALIBUSTER2")
@@ -314,7 +347,7 @@ namespace DaliCommunicationModule
         /// Gets the interface types.
         /// </summary>
         /// <returns>List of device strings that has been found.</returns>
-        public Dictionary<string, string> GetInterfaceTypes ()
+        public override Dictionary<string, string> GetInterfaceTypes ()
         {
             var interfaceTypes = new Dictionary<string, string>
                                      {
@@ -340,7 +373,7 @@ namespace DaliCommunicationModule
         /// <summary>
         /// Connects the selected interface.
         /// </summary>
-        public void ConnectDali ()
+        public override void ConnectDali ()
         {
             var itfTypeStr = _daliSettings == null ? null : _daliSettings.SelectedInterface;
             if (itfTypeStr == null)
@@ -373,7 +406,7 @@ namespace DaliCommunicationModule
         /// <summary>
         /// Disconnects the interface.
         /// </summary>
-        public void DisconnectDali ()
+        public override void DisconnectDali ()
         {
             if (_dali != null)
             {
@@ -395,7 +428,7 @@ namespace DaliCommunicationModule
         /// <returns>
         /// Result of the operation.
         /// </returns>
-        public DaliResults Read (byte shortAddress, IDaliObject cmd, ref byte data)
+        public override DaliResults Read (byte shortAddress, IDaliObject cmd, ref byte data)
         {
             if (_dali == null)
             {
@@ -440,7 +473,7 @@ namespace DaliCommunicationModule
         /// <returns>
         /// Result of the operation.
         /// </returns>
-        public DaliResults Write (byte shortAddress, IDaliObject cmd, byte data)
+        public override DaliResults Write (byte shortAddress, IDaliObject cmd, byte data)
         {
             // Stays at RecvTimeout when no interface is connected, while address and opcode are
             // still written into cmd.
@@ -473,7 +506,7 @@ namespace DaliCommunicationModule
         /// <returns>
         /// TRUE if started.
         /// </returns>
-        public bool StartSniffing ()
+        public override bool StartSniffing ()
         {
             // Prevent starting if done already
             if (IsInterfaceUnavailable)
@@ -495,7 +528,7 @@ namespace DaliCommunicationModule
         /// <summary>
         /// Stops the sniffing.
         /// </summary>
-        public void ResetSniffingState ()
+        public override void ResetSniffingState ()
         {
             // Only clears the flag the worker loop polls. The worker thread detaches and stops the
             // sniffer on its next pass, and this call does not wait for it.
@@ -521,7 +554,7 @@ namespace DaliCommunicationModule
         /// Writes to the DALIBUSTER flash.
         /// </summary>
         /// <param name="on">if set to <c>true</c> [on].</param>
-        public void SetRecordingFlag (bool on)
+        public override void SetRecordingFlag (bool on)
         {
             DaliBuster2CommStack.Instance (GetDaliBusterId ()).WriteUInt32 (31, 0, 25, Convert.ToUInt32 (on));
         }
@@ -530,7 +563,7 @@ namespace DaliCommunicationModule
         /// Get serial number from interface definition string
         /// </summary>
         /// <returns>Serial part of string (or null in case of error)</returns>
-        public string ReadSerialNumber ()
+        public override string ReadSerialNumber ()
         {
             string data;
             var result = DaliBuster2CommStack.Instance (GetDaliBusterId ()).ReadString (11, 0, 0, out data);
@@ -552,7 +585,7 @@ namespace DaliCommunicationModule
         /// </summary>
         /// <param name="id">The identifier.</param>
         /// <returns></returns>
-        public string GetSerialNumberById (int? id = null)
+        public override string GetSerialNumberById (int? id = null)
         {
             var deviceId = id ?? GetDaliBusterId ();
 
@@ -572,7 +605,7 @@ namespace DaliCommunicationModule
         /// Gets the firmware version from interface definition string.
         /// </summary>
         /// <returns>Firmware part of string (or null in case of error)</returns>
-        public string ReadDeviceString ()
+        public override string ReadDeviceString ()
         {
             string data;
             DaliBuster2CommStack.Instance (GetDaliBusterId ()).ReadString (11, 0, 1, out data);
@@ -583,7 +616,7 @@ namespace DaliCommunicationModule
         /// Gets the hardware version from interface definition string.
         /// </summary>
         /// <returns>Interface type part of string (or null in case of error)</returns>
-        public byte? ReadDeviceByte ()
+        public override byte? ReadDeviceByte ()
         {
             var version = 0;
             // A failed read gives 0 rather than null, so the nullable return value is never null.
@@ -601,7 +634,7 @@ namespace DaliCommunicationModule
         /// <param name="keepShortAddress">if set to <c>true</c> [keep short address].</param>
         /// <param name="automatic">if set to <c>true</c> [automatic].</param>
         /// <returns>List with results</returns>
-        public List<byte> CommissionDevices (bool keepShortAddress, bool automatic)
+        public override List<byte> CommissionDevices (bool keepShortAddress, bool automatic)
         {
             var search = new DaliAddress[0];
             var func = new DaliFunctional (_dali);
@@ -623,7 +656,7 @@ namespace DaliCommunicationModule
         /// Searches the devices.
         /// </summary>
         /// <returns></returns>
-        public List<byte> GetShortAddresses ()
+        public override List<byte> GetShortAddresses ()
         {
             DaliAddress[] search;
             try
@@ -645,11 +678,20 @@ namespace DaliCommunicationModule
         /// <returns>
         ///   <c>true</c> if [is mini usb attached]; otherwise, <c>false</c>.
         /// </returns>
-        public bool IsUsbConnected ()
+        public override bool IsUsbConnected ()
         {
             ushort[] ids = { 8406, 3 };
             var connection = new UsbDetector (ids[0], ids[1]);
             return connection.IsConnected ();
+        }
+
+        /// <summary>
+        /// Switches the bus power supply, which none of the interface types of this controller has.
+        /// </summary>
+        /// <param name="on">if set to <c>true</c> [on].</param>
+        public override void SwitchPowerSupply (bool on)
+        {
+            throw new NotSupportedException ("The selected DALI interface has no switchable power supply.");
         }
 
         #endregion Public methods

@@ -786,14 +786,14 @@ namespace NfcCommunication
 
         private void SubscribeCommandEvents()
         {
-            _discover.DiscoveryDone += OnDiscoveryDone;
-            _discover.DiscoverStatusEvent += OnDiscoverStatusEvent;
+            _discover.DiscoverFinished += OnDiscoveryDone;
+            _discover.IdentifyFinished += OnDiscoverStatusEvent;
         }
 
         private void UnsubscribeCommandEvents()
         {
-            _discover.DiscoveryDone -= OnDiscoveryDone;
-            _discover.DiscoverStatusEvent -= OnDiscoverStatusEvent;
+            _discover.DiscoverFinished -= OnDiscoveryDone;
+            _discover.IdentifyFinished -= OnDiscoverStatusEvent;
         }
 
         /// <summary>
@@ -982,7 +982,7 @@ namespace NfcCommunication
         /// <param name = "rootNode">The NetworkNode to start the Discover from</param>
         public void Discover(NetworkNode rootNode)
         {
-            _discover.Discover(rootNode);
+            _discover.ReadDeviceInfo(rootNode);
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace NfcCommunication
             {
                 // Blocks 32 to 63 are read in order. Block 32 + n fills bytes 4n to 4n + 3, so
                 // block 33 fills bytes 4 to 7.
-                var result = _adapter.Read(addressToRead + RF_BLOCK_ADDRESS_SECTOR_1, out byte[] output);
+                var result = _adapter.ReadBlock(addressToRead + RF_BLOCK_ADDRESS_SECTOR_1, out byte[] output);
 
                 if (result != ResultValue.OperationCompleted) return null;
                 // A block of any size other than 4 bytes aborts the read, so a short block never

@@ -1,6 +1,7 @@
 using System.Linq;
 using ActivitiesInterface;
 using CommLayerInterface;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

@@ -1,7 +1,7 @@
 using System;
-using CommLayer.DataCollector;
 using CommLayerInterface;
 using NetworkLayout;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {
@@ -40,7 +40,7 @@ namespace DevLayer.Activity
 		private void ReadDCDone(CommunicationMessage message)
 		{
 			// Any non-success result, including a timeout, is treated as no device found.
-			if (message.Result == CommunicationMessage.ResultType.Success)
+			if (message.Result == Result.Success)
 			{
 				ActivityCompletedSuccessfully();
 			}

@@ -3,6 +3,7 @@ using System.Threading;
 using ActivitiesInterface;
 using CommLayer.InterfaceProxy;
 using NetworkLayout;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {
@@ -48,7 +49,7 @@ namespace DevLayer.Activity
 
         private void DeviceStateChanged(object sender, EventArgs eventArgs)
         {
-            if ((int) ActivityContent.UserAction == (int) ActivityBase.UserActions.Cancel)
+            if ((int) ActivityContent.UserAction == (int) UserAction.Cancel)
             {
                 Canceling = true;
             }

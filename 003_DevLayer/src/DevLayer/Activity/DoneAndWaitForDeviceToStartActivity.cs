@@ -1,5 +1,6 @@
 using System;
 using ActivitiesInterface;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

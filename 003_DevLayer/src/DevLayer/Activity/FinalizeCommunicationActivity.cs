@@ -2,6 +2,7 @@ using CommLayer.InterfaceProxy;
 using CommLayerInterface;
 using DeviceLayerInterface;
 using NetworkLayout;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

@@ -5,6 +5,7 @@ using CommLayer;
 using CommLayer.InterfaceProxy;
 using CommLayerInterface;
 using DeviceLayerInterface;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

@@ -27,7 +27,7 @@ namespace DevLayer.Activity
             if (initFinalizrStatusEventArgs != null && initFinalizrStatusEventArgs.StatusResult == StatusResultValue.MultipleCommunicationDevicesFound && initFinalizrStatusEventArgs.MemoryBankIds.Any())
             {
                 base.InvokeLoggableEvent(string.Format(Strings.LocalizedMessage06, string.Join(", ", initFinalizrStatusEventArgs.MemoryBankIds)), LoggableEventArgs.Levels.Informational, LoggableEventArgs.Type.Automated);
-                FinishAsUnsuccessful(InitializeFinalizeCommunicationActivityStep.CommunicationFinalizationFailure, ExitCode.GenericError, DevLayerResources.FinalizeNfcCommunicationActivity_NFC_or_Computer_Close_to_Each_Other.GetEnglishResourceTextFromResource());
+                FinishAsUnsuccessful(InitializeFinalizeCommunicationActivityStep.CommunicationFinalizationFailure, ExitCode.GenericError, Languages.Languages.GetEnglishResourceTextFromResource(DevLayerResources.FinalizeNfcCommunicationActivity_NFC_or_Computer_Close_to_Each_Other));
                 return;
             }
             // The multiple-devices status is excluded here so a failed result with an empty bank

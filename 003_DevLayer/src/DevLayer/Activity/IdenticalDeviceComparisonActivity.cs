@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {
@@ -90,7 +91,7 @@ namespace DevLayer.Activity
 			// Without user input there is no choice to read, so the result is always Failure.
 			if (WaitForUserInput)
 			{
-				if (_activityContent.UserAction == IdenticalDeviceComparisonUserAction.ACTION_Cancel)
+				if (_activityContent.UserAction == ActivitiesInterface.UserAction.ACTION_Cancel)
 				{
 					InvokeDone(new ActivitiesInterface.CancelPurpose());
 				}

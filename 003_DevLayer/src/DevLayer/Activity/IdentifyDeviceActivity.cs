@@ -10,6 +10,7 @@ using Languages;
 using NetworkLayout;
 using Utility;
 using Utility.EventArgs;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using ActivitiesInterface;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

@@ -4,6 +4,7 @@ using CommLayer.InterfaceProxy;
 using Languages;
 using NetworkLayout;
 using Utility.EventArgs;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using ActivitiesInterface;
 using CommLayer.InterfaceProxy;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity;
 

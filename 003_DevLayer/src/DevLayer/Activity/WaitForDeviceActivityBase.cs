@@ -2,6 +2,7 @@ using ActivitiesInterface;
 using CommLayer;
 using CommLayer.InterfaceProxy;
 using NetworkLayout;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity;
 

@@ -1,4 +1,5 @@
 using System;
+using DevLayer.Activity.Content;
 
 namespace DevLayer.Activity
 {

@@ -107,7 +107,7 @@ namespace DeviceLayer.DevicePropertiesFactoryMethodComponent
         private const string STORE_SUBMB_TO_NVRAM = "StoreSubmbToNvram";
         private const string MIN_DIM_LEVEL = "MinDimLevel";
         private const string DALI_MAJOR_VERSION = "DaliMajorVersion";
-        private const string DALI_MINOR_VERSION = "DaliMajorVersion";
+        private const string DALI_MINOR_VERSION = "DaliMinorVersion";
 
         //DiagnosticsLed
         private const string DIAGNOSTICSLED_NTCR = "NtcR";
@@ -406,8 +406,6 @@ namespace DeviceLayer.DevicePropertiesFactoryMethodComponent
             {
                 deviceProperties.DaliMajorVersion = int.Parse(deviceParameters[DALI_MAJOR_VERSION]);
             }
-            // The key is read as it stands, so whatever value sits under that key also becomes
-            // DaliMinorVersion.
             if (deviceParameters.ContainsKey(DALI_MINOR_VERSION))
             {
                 deviceProperties.DaliMinorVersion = int.Parse(deviceParameters[DALI_MINOR_VERSION]);
