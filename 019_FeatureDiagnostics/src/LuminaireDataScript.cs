@@ -4,7 +4,7 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 internal abstract class LuminaireDataScript : FeatureScript
 {
@@ -51,5 +51,5 @@ internal abstract class LuminaireDataScript : FeatureScript
 
     protected abstract void ReadNode(NetworkNode node);
     protected abstract void WriteNode(byte[] values, NetworkNode node);
-    protected abstract void VerifyResponse(CommunicationMessage message);
+    protected abstract void ProcessReadData(CommunicationMessage message);
 }

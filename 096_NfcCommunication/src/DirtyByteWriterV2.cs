@@ -89,7 +89,7 @@ internal class DirtyByteWriterV2 : DirtyByteWriterBase
 		{
 			//Get information about the memory bank.
 			MemoryBank memoryBankInformation;
-			if (_nfcDataStructureV2.fy(id, out memoryBankInformation))
+			if (_nfcDataStructureV2.TryGetMemoryBank(id, out memoryBankInformation))
 			{
 				indices.Add(memoryBankInformation.Size);
 			}

@@ -90,7 +90,7 @@ internal class DirtyByteWriterV4 : DirtyByteWriterBase
 		{
 			//Get information about the memory bank.
 			MemoryBank memoryBankInformation;
-			if (_nfcDataStructureV4.fy(id, out memoryBankInformation))
+			if (_nfcDataStructureV4.TryGetMemoryBank(id, out memoryBankInformation))
 			{
 				if (memoryBankInformation.SlotIndex != null)
 				{

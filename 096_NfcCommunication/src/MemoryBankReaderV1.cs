@@ -14,7 +14,7 @@ internal sealed class MemoryBankReaderV1 : NfcMemoryBankBase
 		BankBaseAddress = NfcNativeConstants.qy(1);
 	}
 
-	internal override NfcCommunication.CommunicationResult ReadBanksFromDevice(List<ushort> memoryBankIds)
+	internal override NfcCommunication.CommunicationResult WriteBanks(List<ushort> memoryBankIds)
 	{
 		return new NfcCommunication.CommunicationResult(NfcCommunication.ResultValue.Success);
 
@@ -30,7 +30,7 @@ internal sealed class MemoryBankReaderV1 : NfcMemoryBankBase
 		{
 			//Get information about the memory bank.
 			MemoryBank memoryBankInformation;
-			if (_nfcDataStructureV1.fy(id, out memoryBankInformation))
+			if (_nfcDataStructureV1.TryGetMemoryBank(id, out memoryBankInformation))
 			{
 				indices.Add(memoryBankInformation.Size);
 			}

@@ -148,9 +148,9 @@ internal abstract class NfcMemoryBankBase : IDisposable
 
     #region METHODS
 
-    internal abstract CommunicationResult ReadBanksFromDevice(List<UInt16> memoryBankIds);
+    internal abstract CommunicationResult WriteBanks(List<UInt16> memoryBankIds);
 
-    internal abstract CommunicationResult WriteDirtyBytes(IEnumerable<UInt16> memoryBankIds, out List<Int32> indices);
+    internal abstract CommunicationResult GetChainedMemoryBankIndices(IEnumerable<UInt16> memoryBankIds, out List<Int32> indices);
 
     /// <summary>
     /// Handler for WELVILOR Service Reset event
@@ -468,7 +468,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
         List<Int32> indices;
         // The derived class maps the bank IDs to dirty-bit indices. If it fails, its result is
         // returned as is and the cache stays untouched.
-        var writeDirtyBytesResult = this.WriteDirtyBytes(memoryBanksForMultiDotOneDirtyBits, out indices);
+        var writeDirtyBytesResult = this.GetChainedMemoryBankIndices(memoryBanksForMultiDotOneDirtyBits, out indices);
         if (writeDirtyBytesResult.Result != ResultValue.Success)
         {
             return writeDirtyBytesResult;

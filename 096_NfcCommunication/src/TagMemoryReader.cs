@@ -40,17 +40,17 @@ internal abstract partial class TagMemoryReader
 
     protected int MaxSectors { get => _maxSectors; set => _maxSectors = value; }
 
-    protected abstract void Reset();
+    protected abstract void CreateBuffer();
     protected abstract void ReadHeaderBlock(byte[] receivedData);
-    protected abstract void VerifyHeader(byte[] receivedData);
-    protected abstract byte[] RemoveHeaderFromImportedData(byte[] receivedData);
+    protected abstract void ReadLayoutInfo(byte[] receivedData);
+    protected abstract byte[] NormalizePayload(byte[] receivedData);
     protected abstract void StorePayload(byte[] receivedData);
     protected abstract byte[] ApplySectorLimit(byte[] receivedData, int maxNumberOfSector1Mbs);
     protected abstract NfcMemoryBankBase CreateResult(INfcAdapter adapter);
 
     internal NfcMemoryBankBase ReadMemoryBanks(INfcAdapter adapter, byte[] receivedData, int maxNumberOfSector1Mbs)
     {
-        Reset();
+        CreateBuffer();
 
         ReadHeaderBlock(receivedData);
         if (Header.Flags < NfcNativeConstants.Get(4) || Header.Flags > NfcNativeConstants.Get(5))
@@ -58,7 +58,7 @@ internal abstract partial class TagMemoryReader
             throw new NotSupportedException(String.Format(Strings.LocalizedText15));
         }
 
-        VerifyHeader(receivedData);
+        ReadLayoutInfo(receivedData);
         if (Header.Revision > MaxSectors)
         {
             throw new ArgumentException(String.Format(Strings.LocalizedText08));
@@ -74,7 +74,7 @@ internal abstract partial class TagMemoryReader
         var tlvDataWithOutHeader = new byte[lengthOfTLVDataWithHeader];
         try
         {
-            Buffer.BlockCopy(RemoveHeaderFromImportedData(tlvData), NfcNativeConstants.Get(4), tlvDataWithOutHeader, NfcNativeConstants.Get(3), lengthOfTLVDataWithHeader);
+            Buffer.BlockCopy(NormalizePayload(tlvData), NfcNativeConstants.Get(4), tlvDataWithOutHeader, NfcNativeConstants.Get(3), lengthOfTLVDataWithHeader);
         }
         catch (ArgumentOutOfRangeException)
         {

@@ -264,5 +264,68 @@ namespace DevLayer {
                 return ResourceManager.GetString("diagnVerifyDevShortAddrSucceeded", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DeviceLayer_Activity_IdentifyDeviceActivity_NoSupportedDevices.
+        /// </summary>
+        internal static string UI_DEVICECOMBINATIONNOTSUPPORTED {
+            get {
+                return ResourceManager.GetString("UI_DEVICECOMBINATIONNOTSUPPORTED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}: {1}, version {2}.
+        /// </summary>
+        internal static string UI_FOUNDDEVICE {
+            get {
+                return ResourceManager.GetString("UI_FOUNDDEVICE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} device(s) found.
+        /// </summary>
+        internal static string UI_FOUNDDEVICES {
+            get {
+                return ResourceManager.GetString("UI_FOUNDDEVICES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DeviceLayer_Activity_IdentifyDeviceActivity_MultipleDevicesFound.
+        /// </summary>
+        internal static string UI_MOREDEVICESFOUND {
+            get {
+                return ResourceManager.GetString("UI_MOREDEVICESFOUND", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DeviceLayer_Activity_IdentifyDeviceActivity_NoDeviceFound.
+        /// </summary>
+        internal static string UI_NODEVICESFOUND {
+            get {
+                return ResourceManager.GetString("UI_NODEVICESFOUND", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DeviceLayer_Activity_IdentifyDeviceActivity_SupportsWriteProtectionError.
+        /// </summary>
+        internal static string UI_NOERROR {
+            get {
+                return ResourceManager.GetString("UI_NOERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DeviceLayer_Activity_IdentifyDeviceActivity_UnsupportedDevice.
+        /// </summary>
+        internal static string UI_UNKNOWN {
+            get {
+                return ResourceManager.GetString("UI_UNKNOWN", resourceCulture);
+            }
+        }
     }
 }

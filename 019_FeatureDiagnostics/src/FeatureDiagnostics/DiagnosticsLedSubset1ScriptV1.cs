@@ -4,7 +4,6 @@ using NetworkLayout;
 using System;
 using System.Collections.Generic;
 using Utility;
-using Utility.ErrorHandling;
 
 namespace FeatureDiagnostics
 {
@@ -195,7 +194,7 @@ namespace FeatureDiagnostics
                     {
                         DisplayName = DiagnosticsTextResource.MaximumRecordedDriverTemperature,
                         DisplayUnit = DiagnosticsTextResource.Unit.DegreesCelsius,
-                        DriverValue = DiagnosticsUtility.CalculateTemperatureInCelsius(rawT, DriverBeta, DriverR)
+                        DriverValue = DiagnosticsUtility.GetTemperature(rawT, DriverBeta, DriverR)
                     });
                     break;
                 }
@@ -206,7 +205,7 @@ namespace FeatureDiagnostics
                     {
                         DisplayName = DiagnosticsTextResource.MinimumRecordedDriverTemperature,
                         DisplayUnit = DiagnosticsTextResource.Unit.DegreesCelsius,
-                        DriverValue = DiagnosticsUtility.CalculateTemperatureInCelsius(rawT, DriverBeta, DriverR)
+                        DriverValue = DiagnosticsUtility.GetTemperature(rawT, DriverBeta, DriverR)
                     });
                     break;
                 }
@@ -248,7 +247,7 @@ namespace FeatureDiagnostics
             {
                 DisplayName = DiagnosticsTextResource.MaximumRecordedLedModuleTemperature,
                 DisplayUnit = DiagnosticsTextResource.Unit.DegreesCelsius,
-                DriverValue = (long?)DiagnosticsUtility.CalculateTemperatureInCelsius(rawT, LedModuleBeta, LedModuleR)
+                DriverValue = (long?)DiagnosticsUtility.GetTemperature(rawT, LedModuleBeta, LedModuleR)
             });
         }
 
@@ -262,7 +261,7 @@ namespace FeatureDiagnostics
             {
                 DisplayName = DiagnosticsTextResource.MinimumRecordedLedModuleTemperature,
                 DisplayUnit = DiagnosticsTextResource.Unit.DegreesCelsius,
-                DriverValue = (long?)DiagnosticsUtility.CalculateTemperatureInCelsius(rawT, LedModuleBeta, LedModuleR)
+                DriverValue = (long?)DiagnosticsUtility.GetTemperature(rawT, LedModuleBeta, LedModuleR)
             });
         }
 

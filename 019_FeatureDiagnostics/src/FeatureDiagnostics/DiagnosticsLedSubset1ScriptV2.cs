@@ -1,7 +1,6 @@
 using CommLayerInterface;
 using NetworkLayout;
 using Utility;
-using Utility.ErrorHandling;
 
 namespace FeatureDiagnostics
 {

@@ -127,7 +127,7 @@ namespace FeatureDiagnostics
                     {
                         DisplayName = DiagnosticsTextResource.DriverTemperature,
                         DisplayUnit = DiagnosticsTextResource.Unit.DegreesCelsius,
-                        DriverValue = DiagnosticsUtility.gs(driverTemperatureValue, DriverBeta, DriverR)
+                        DriverValue = DiagnosticsUtility.GetTemperature(driverTemperatureValue, DriverBeta, DriverR)
                     });
                     break;
                 case MODULE_TEMPERATURE_ADDR:
@@ -138,7 +138,7 @@ namespace FeatureDiagnostics
                     {
                         DisplayName = DiagnosticsTextResource.LedModuleTemperature,
                         DisplayUnit = DiagnosticsTextResource.Unit.DegreesCelsius,
-                        DriverValue = DiagnosticsUtility.gs(moduleTemperatureValue, LedModuleBeta, LedModuleR)
+                        DriverValue = DiagnosticsUtility.GetTemperature(moduleTemperatureValue, LedModuleBeta, LedModuleR)
                     });
                     break;
                 case MODULE_DIMLEVEL_ADDR:

@@ -97,7 +97,7 @@ namespace FeatureDiagnostics
                     {
                         DisplayName = DiagnosticsTextResource.LedModuleTemperature,
                         DisplayUnit = DiagnosticsTextResource.Unit.DegreesCelsius,
-                        DriverValue = DiagnosticsUtility.gs(adcValue, LedModuleBeta, LedModuleR)
+                        DriverValue = DiagnosticsUtility.GetTemperature(adcValue, LedModuleBeta, LedModuleR)
                     });
                     break;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
-using Utility.Extensions;
 
 namespace FeatureDiagnostics
 {

@@ -13,7 +13,7 @@ namespace FeatureDiagnostics
             DiagnosticsValueSpecification spec)
         {
             var displayFormatProvider = DiagnosticsValueFormatterFactory.CreateFormatter(spec);
-            return displayFormatProvider.Format(value);
+            return displayFormatProvider.FormatTimeValue(value);
         }
 
         /// <summary>
@@ -23,14 +23,14 @@ namespace FeatureDiagnostics
             DiagnosticsValueSpecification spec)
         {
             var displayFormatProvider = DiagnosticsValueFormatterFactory.CreateFormatter(spec);
-            return displayFormatProvider.Format(value);
+            return displayFormatProvider.FormatSingleValue(value);
         }
 
         public static string ConvertBitDiagnosticsValueToDisplayValue(BitDiagnosticsValue value,
             DiagnosticsValueSpecification spec)
         {
             var displayFormatProvider = DiagnosticsValueFormatterFactory.CreateFormatter(spec);
-            return displayFormatProvider.Format(value);
+            return displayFormatProvider.FormatBitValue(value);
         }
     }
 }

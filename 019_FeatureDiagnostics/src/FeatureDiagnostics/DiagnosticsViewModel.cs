@@ -164,6 +164,14 @@ namespace FeatureDiagnostics
         {
         }
 
+        /// <summary>
+        /// A model of another type never compares equal.
+        /// </summary>
+        public override bool EqualsViewModelFromDevice(FeatureViewModel other, bool compareEnable, bool compareConfiguration)
+        {
+            return other is DiagnosticsViewModel && EqualsWithParams(other, compareEnable, compareConfiguration);
+        }
+
         #endregion
     }
 }

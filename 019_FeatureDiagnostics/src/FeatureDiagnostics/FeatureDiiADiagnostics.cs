@@ -35,7 +35,7 @@ namespace FeatureDiagnostics
             switch (scriptId)
             {
                 case "DiiADiagnostics_DiiADiagnosticsRead":
-                    return new FeatureDiagnostics.ControlGearDiagnostics(commManager);
+                    return new DiiADiagnosticsControlGearHandler(commManager);
                 case "DiiADiagnostics_DiiADiagnosticsWrite":
                     return new LightSourceDiagnostics(commManager);
             }

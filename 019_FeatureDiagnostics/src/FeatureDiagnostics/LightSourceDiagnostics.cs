@@ -3,7 +3,6 @@ using FeatureDiagnostics;
 using CommLayerInterface;
 using NetworkLayout;
 using System.Collections.Generic;
-using Utility.Models;
 using static FeatureDiagnostics.DiagnosticsTextResource;
 
 namespace FeatureDiagnostics

@@ -92,6 +92,14 @@ namespace NfcCommunication
         private NfcMemoryBankBase _nfcMemoryBankHandler;
         public event EventHandler<StatusEventArgs> ReadWelvilorCapabilitiesDone;
 
+        internal NfcMemoryManager(INfcAdapter adapter)
+        {
+            _adapter = adapter;
+            _modifiedMemoryBanksInThisWriteSession = new HashSet<ushort>();
+            _multioneDirtyBytesModifiedMemoryBanksInThisWriteSession = new HashSet<ushort>();
+            _failedMemoryBanksInThisWriteSession = new HashSet<ushort>();
+        }
+
         public void InitializeCommunication()
         {
             // The modified-bank set is not reset here. Only WriteDirtyBits empties it.
@@ -254,7 +262,7 @@ namespace NfcCommunication
             CommunicationResult result = new CommunicationResult(ResultValue.OperationCompleted, null);
             if (_nfcMemoryBankHandler != null)
             {
-                result = _nfcMemoryBankHandler.ReadBanksFromDevice(_modifiedMemoryBanksInThisWriteSession.ToList());
+                result = _nfcMemoryBankHandler.WriteBanks(_modifiedMemoryBanksInThisWriteSession.ToList());
             }
             // The set is emptied even when no handler exists. In that case OperationCompleted is
             // returned without touching the tag.
@@ -476,7 +484,7 @@ namespace NfcCommunication
                     // Each chained read uses one indirection from the header byte 3 budget. A zero
                     // length or a used-up budget aborts the whole layout read.
                     if (numberOfBytesToRead < 1 || remainingIndirections-- <= 0) return false;
-                    receivedData = _readMemoryBankDataFromTag((int)RfSectorNumber.Sector1.ToInt(),
+                    receivedData = _readMemoryBankDataFromTag(addressToStartReading,
                         numberOfBytesToRead - 1);
                     bufferedDataStructure = bufferedDataStructure.Concat(receivedData).ToArray();
                 }

@@ -236,5 +236,77 @@ namespace NfcCommunication
                 return Strings.ResourceStore.GetString(StringTable.qv(18168), Strings.resourceCulture);
             }
         }
+
+        internal static string DeviceProperties
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("DeviceProperties", Strings.resourceCulture);
+            }
+        }
+
+        internal static string FirmwareMajorVersion
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("FirmwareMajorVersion", Strings.resourceCulture);
+            }
+        }
+
+        internal static string ManufacturerCode
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("ManufacturerCode", Strings.resourceCulture);
+            }
+        }
+
+        internal static string NfcComm
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("NfcComm", Strings.resourceCulture);
+            }
+        }
+
+        internal static string NfcInterface
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("NfcInterface", Strings.resourceCulture);
+            }
+        }
+
+        internal static string ProperAddress
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("ProperAddress", Strings.resourceCulture);
+            }
+        }
+
+        internal static string ProperDaliAddress
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("ProperDaliAddress", Strings.resourceCulture);
+            }
+        }
+
+        internal static string UidCode
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("UidCode", Strings.resourceCulture);
+            }
+        }
+
+        internal static string ZentevikLcnNfcInterface
+        {
+            get
+            {
+                return Strings.ResourceStore.GetString("ZentevikLcnNfcInterface", Strings.resourceCulture);
+            }
+        }
     }
 }

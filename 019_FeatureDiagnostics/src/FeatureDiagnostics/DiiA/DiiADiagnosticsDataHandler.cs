@@ -51,7 +51,7 @@ namespace FeatureDiagnostics.DiiA
                 values = diiADiagnosticsScript.GetValuesCopy();
 
                 // Applied to the copy before it is handed to the model.
-                DiagnosticsUtility.gs(values);
+                DiagnosticsUtility.UpdateAvailability(values);
 
                 model.Values = values;
             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using FeatureGenerics.ViewModel;
 using Utility;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 namespace FeatureDiagnostics.DiiA
 {

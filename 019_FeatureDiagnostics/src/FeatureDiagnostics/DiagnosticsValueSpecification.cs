@@ -1,4 +1,4 @@
-namespace FileHandler
+namespace FeatureDiagnostics
 {
     /// <summary>
     /// How the diagnostics values of a device are described, which decides how they are shown.
