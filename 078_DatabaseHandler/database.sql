@@ -34,7 +34,8 @@ CREATE TABLE Device (
     DeviceConfigId INTEGER NOT NULL REFERENCES DeviceSpecificConfigurations(Id));
 
 -- Version is the firmware version the gear reports ("2.0" finds 2); Containerfile is the
--- memory-map text of the version (ASCII, stored as a BLOB); TwelveNc is read as a hex string.
+-- memory-map text of the version (ASCII, stored as a BLOB; the XML that FileHandler's MemoryMapper
+-- reads, here memory bank 0 as IEC 62386-102 lays it out); TwelveNc is read as a hex string.
 CREATE TABLE DeviceVersions (
     DeviceId INTEGER NOT NULL REFERENCES Device(Id),
     Version INTEGER NOT NULL,
@@ -172,9 +173,9 @@ INSERT INTO Device VALUES
     (2, 'LED75 NFC', 'LED driver 75 W, NFC programmable', 2, 2);
 
 INSERT INTO DeviceVersions VALUES
-    (1, 2, 'First release', 929000000401, CAST('memory map of LED40 DALI version 2' AS BLOB), 0, 'LED40_DALI_2', 1001, '2021-03-15'),
-    (1, 3, 'Internal test release', 929000000401, CAST('memory map of LED40 DALI version 3' AS BLOB), 1, 'LED40_DALI_3', 1002, '2022-06-01'),
-    (2, 1, 'Education release', 929000000751, CAST('memory map of LED75 NFC version 1' AS BLOB), 2, 'LED75_NFC_1', 2001, '2021-09-30');
+    (1, 2, 'First release', 929000000401, CAST('<MemoryMap BigEndian="true"><DataContainer DC="0" DCName="MB0"><Item Identifier="LastAccessibleAddress" Addr="0x00" Size="1" Count="1"/><Item Identifier="LastAccessibleMemoryBank" Addr="0x02" Size="1" Count="1"/><Item Identifier="Gtin" Addr="0x03" Size="6" Count="1"/><Item Identifier="FirmwareVersion" Addr="0x09" Size="1" Count="2"/><Item Identifier="IdentificationNumber" Addr="0x0B" Size="8" Count="1"/><Item Identifier="HardwareVersion" Addr="0x13" Size="1" Count="2"/></DataContainer></MemoryMap>' AS BLOB), 0, 'LED40_DALI_2', 1001, '2021-03-15'),
+    (1, 3, 'Internal test release', 929000000401, CAST('<MemoryMap BigEndian="true"><DataContainer DC="0" DCName="MB0"><Item Identifier="LastAccessibleAddress" Addr="0x00" Size="1" Count="1"/><Item Identifier="LastAccessibleMemoryBank" Addr="0x02" Size="1" Count="1"/><Item Identifier="Gtin" Addr="0x03" Size="6" Count="1"/><Item Identifier="FirmwareVersion" Addr="0x09" Size="1" Count="2"/><Item Identifier="IdentificationNumber" Addr="0x0B" Size="8" Count="1"/><Item Identifier="HardwareVersion" Addr="0x13" Size="1" Count="2"/></DataContainer></MemoryMap>' AS BLOB), 1, 'LED40_DALI_3', 1002, '2022-06-01'),
+    (2, 1, 'Education release', 929000000751, CAST('<MemoryMap BigEndian="true"><DataContainer DC="0" DCName="MB0"><Item Identifier="LastAccessibleAddress" Addr="0x00" Size="1" Count="1"/><Item Identifier="LastAccessibleMemoryBank" Addr="0x02" Size="1" Count="1"/><Item Identifier="Gtin" Addr="0x03" Size="6" Count="1"/><Item Identifier="FirmwareVersion" Addr="0x09" Size="1" Count="2"/><Item Identifier="IdentificationNumber" Addr="0x0B" Size="8" Count="1"/><Item Identifier="HardwareVersion" Addr="0x13" Size="1" Count="2"/></DataContainer></MemoryMap>' AS BLOB), 2, 'LED75_NFC_1', 2001, '2021-09-30');
 
 INSERT INTO SupportedDriverParameterValues VALUES (1, '10'), (2, '2'), (3, '5');
 
@@ -247,6 +248,20 @@ INSERT INTO SupportedFeatureLevelVisibility VALUES
     (3, 2, 1, 1),
     (4, NULL, 1, 1),
     (5, NULL, 1, 0);
+
+-- LED25 DALI (no package, so no supported-driver list shows it): the device layer's example of a
+-- DALI gear found in the database, with its memory map, device parameters and one access level,
+-- and no features.
+INSERT INTO DeviceSpecificConfigurations VALUES (3, 3, CAST('<Diagnostics Device="LED25 DALI" />' AS BLOB));
+INSERT INTO Device VALUES (3, 'LED25 DALI', 'LED driver 25 W, DALI', 1, 3);
+INSERT INTO DeviceVersions VALUES
+    (3, 1, 'Sample', 929000000251, CAST('<MemoryMap BigEndian="true"><DataContainer DC="0" DCName="MB0"><Item Identifier="Gtin" Addr="0x03" Size="6" Count="1" /></DataContainer><DataContainer DC="1" DCName="MB1"><Item Identifier="OperatingHours" Addr="0x03" Size="2" Count="2" /></DataContainer></MemoryMap>' AS BLOB), 0, NULL, NULL, NULL);
+INSERT INTO SupportedDriverParameterValues VALUES (4, '1');
+INSERT INTO SupportedDriverConfigurations VALUES
+    (4, 3, 'MinDimLevel', 3),
+    (5, 3, 'DaliMajorVersion', 2),
+    (6, 3, 'DaliMinorVersion', 4);
+INSERT INTO AccessLevels VALUES (1, 3, 1, '79:101:109:48:48:50:53');
 
 -- DALI product identification bank 12800 (layout 1.69, the fallback), DALI configuration
 -- tooling bank 52993 (layout 1.0) and NFC product identification bank 25655 (layout 1.56, the

@@ -11,6 +11,11 @@ using Utility;
 /// </summary>
 class AloFeatureNode : AloFeatureScript
 {
+	/// <summary>
+	/// The AOC enabled byte of the last read, kept until the address reply that follows it.
+	/// </summary>
+	private bool _AOC_ENABLED_VALUE;
+
 	#region Constructors
 
 	/// <summary>
@@ -58,7 +63,7 @@ class AloFeatureNode : AloFeatureScript
     /// Store the received information in the feature data here.
     /// </summary>
     /// <param name="message">The message containing the result</param>
-    protected override void HandleAocEnabledMessage (CommLayerInterface.CommunicationMessage message)
+    protected override void HandleAocMessage (CommLayerInterface.CommunicationMessage message)
 	{
         if(message.DC == CodeTable.nc(9))
         {
@@ -106,7 +111,7 @@ class AloFeatureNode : AloFeatureScript
     /// Store the received information in the feature data here.
     /// </summary>
     /// <param name="message">The message containing the result</param>
-    protected override void __n5af0acca57065538ce20fc86 (CommLayerInterface.CommunicationMessage message)
+    protected override void HandlePwmMessage (CommLayerInterface.CommunicationMessage message)
 	{
         // Array.Reverse acts on message.Data itself, so any later reader of this message sees the
         // bytes in reversed order.
@@ -132,7 +137,7 @@ class AloFeatureNode : AloFeatureScript
 	/// <param name="featureEnabled">Whether the PWM output is enabled.</param>
 	/// <param name="pwmWidthValue">The pulse width.</param>
 	/// <param name="node">The Tag we talk to.</param>
-	protected override void WritePwmSettings (bool featureEnabled, int pwmWidthValue, NetworkLayout.NetworkNode node)
+	protected override void ApplyPwmWidth (bool featureEnabled, int pwmWidthValue, NetworkLayout.NetworkNode node)
 	{
             // The device expects little-endian words, so bytes are reversed only on big-endian
             // hosts to keep the wire order fixed.
@@ -183,9 +188,9 @@ class AloFeatureNode : AloFeatureScript
     /// Store the received information in the feature data here.
     /// </summary>
     /// <param name="message">The message containing the result</param>
-    protected override void __n54f6c2c8befae0d0c8ac7725 (CommLayerInterface.CommunicationMessage message)
+    protected override void HandleUpdateMessage (CommLayerInterface.CommunicationMessage message)
 	{
-            // The received layout mirrors what WritePwmSettings builds: period bytes first, then
+            // The received layout mirrors what ApplyPwmWidth builds: period bytes first, then
             // pulse-width bytes with the enable flag in the high byte.
             byte[] resultBytes = message.Data;
             byte[] periodBuffer = new byte[CodeTable.nc(4)];
@@ -228,7 +233,7 @@ class AloFeatureNode : AloFeatureScript
 	/// <param name="enabled">Whether the feature is enabled.</param>
 	/// <param name="value">The value to write.</param>
 	/// <param name="node">The Tag we talk to.</param>
-	protected override void WriteAloSettings (bool enabled, int value, NetworkLayout.NetworkNode node)
+	protected override void SetValue (bool enabled, int value, NetworkLayout.NetworkNode node)
 	{
             byte[] ioDataFields = new byte[CodeTable.nc(4)];
 
@@ -252,7 +257,7 @@ class AloFeatureNode : AloFeatureScript
 	/// <param name="node">The Tag we talk to.</param>
 	protected override void ApplyPwmControl (NetworkLayout.NetworkNode node)
 	{
-            ReadMemoryBank((ushort)CodeTable.nc(7), (byte)CodeTable.nc(6), (byte)CodeTable.nc(6), __n54f6c2c8befae0d0c8ac7725, node);
+            ReadMemoryBank((ushort)CodeTable.nc(7), (byte)CodeTable.nc(6), (byte)CodeTable.nc(6), HandleUpdateMessage, node);
 	}
         #endregion
 
@@ -264,7 +269,7 @@ class AloFeatureNode : AloFeatureScript
 	/// <param name="node">The Tag we talk to.</param>
 	protected override void ApplyValue (NetworkLayout.NetworkNode node)
 	{
-            ReadMemoryBank((ushort)CodeTable.nc(8), (byte)CodeTable.nc(10), (byte)CodeTable.nc(0), __n8b9794607bbcacfe485db95b, node);
+            ReadMemoryBank((ushort)CodeTable.nc(8), (byte)CodeTable.nc(10), (byte)CodeTable.nc(0), HandleValueMessage, node);
 	}
         #endregion
 
@@ -276,7 +281,7 @@ class AloFeatureNode : AloFeatureScript
     /// Store the received information in the feature data here.
     /// </summary>
     /// <param name="message">The message containing the result</param>
-    protected override void __n8b9794607bbcacfe485db95b (CommLayerInterface.CommunicationMessage message)
+    protected override void HandleValueMessage (CommLayerInterface.CommunicationMessage message)
 	{
         // Only a single byte is taken from the payload, and it is stored unchanged.
         byte thOption = message.Data[CodeTable.nc(1)];        
@@ -292,7 +297,7 @@ class AloFeatureNode : AloFeatureScript
 	/// <param name="node">The Tag we talk to.</param>
 	protected override void ApplyEnabled (NetworkLayout.NetworkNode node)
 	{
-            ReadMemoryBank((ushort)CodeTable.nc(8), (byte)CodeTable.nc(6), (byte)CodeTable.nc(0), __nbc07fdc0d074166add6118ab, node);
+            ReadMemoryBank((ushort)CodeTable.nc(8), (byte)CodeTable.nc(6), (byte)CodeTable.nc(0), HandleEnabledMessage, node);
         }
         #endregion
 
@@ -304,7 +309,7 @@ class AloFeatureNode : AloFeatureScript
     /// Store the received information in the feature data here.
     /// </summary>
     /// <param name="message">The message containing the result</param>
-    protected override void __nbc07fdc0d074166add6118ab (CommLayerInterface.CommunicationMessage message)
+    protected override void HandleEnabledMessage (CommLayerInterface.CommunicationMessage message)
 	{
         byte covEnableFlag = message.Data[CodeTable.nc(1)];        
         // Enabled is true only when the flag byte equals this one code; any other byte is stored

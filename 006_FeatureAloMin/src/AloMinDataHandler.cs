@@ -105,7 +105,7 @@ internal class AloMinDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
         switch (featureName)
         {
-            case FeatureSet.AloMin.AloMinValue:
+            case var name when name == FeatureSet.AloMin.AloMinValue:
                 // Read results land in the temp model, not the live one; an empty reply table
                 // throws on Rows[0].
                 AloMinViewModelTemp.AloMinValue.Value = (int)aloMinValueTable.Rows[0][FeatureSet.AloMin.AloMinValue];

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using CommLayer;
 using CommLayerInterface;
@@ -7,6 +8,13 @@ internal class MemoryBankWriter: AloMinScript
 {
     public MemoryBankWriter(ICommunicationManager commManager) : base(commManager) { }
 
+    // The bank, address and read results below are used here and defined nowhere in the tree;
+    // their values are unknown, so reaching one ends the job.
+    private static ushort MemoryBank_Dynamic => throw new NotSupportedException("MemoryBankWriter.MemoryBank_Dynamic");
+    private static byte BlockSize_Dynamic => throw new NotSupportedException("MemoryBankWriter.BlockSize_Dynamic");
+    private static int ReadResult_Done => throw new NotSupportedException("MemoryBankWriter.ReadResult_Done");
+    private static int ReadResult_Locked => throw new NotSupportedException("MemoryBankWriter.ReadResult_Locked");
+
     /// <summary>
     /// Only the dynamic bank is touched by this script.
     /// </summary>
@@ -14,12 +22,12 @@ internal class MemoryBankWriter: AloMinScript
     {
         return new List<ushort>() { MemoryBank_Dynamic };
     }
-    protected override void ReadAcquisition(NetworkNode node)
+    protected override void ReadNode(NetworkNode node)
     {
         ReadMemoryBank(MemoryBank_Dynamic, BlockSize_Dynamic, 1, OnMessageReceived, node);
     }
 
-    protected override void HandleReceivedMessage(CommunicationMessage message)
+    protected override void OnMessageReceived(CommunicationMessage message)
     {
         // Only the first byte is recorded; the read requests a single element.
         byte result = message.Data[0];
@@ -35,12 +43,12 @@ internal class MemoryBankWriter: AloMinScript
         UnlockMemoryBank(MemoryBank_Dynamic, node);
         switch (value)
         {
-            case ReadResult_Done:
+            case var done when done == ReadResult_Done:
             {
                 LockMemoryBank(MemoryBank_Dynamic, node);
                 break;
             }
-            case ReadResult_Locked:
+            case var locked when locked == ReadResult_Locked:
             {
                 // Issue write command to write the memory bank
                 ushort bankId = MemoryBank_Dynamic;

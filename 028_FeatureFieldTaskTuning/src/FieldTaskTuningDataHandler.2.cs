@@ -1,10 +1,7 @@
 using FeatureFieldTaskTuning;
 using FeatureGenerics.Scripts;
 using System.Data;
-using Log = FeatureGenerics.Utility.LibLog.Logger.LoggerExecutionWrapper;
-using LogLevel = FeatureGenerics.Utility.LibLog.Logger.LogLevel;
 using Utility;
-using FeatureGenerics.Configuration;
 
 internal partial class FieldTaskTuningDataHandler
 {
@@ -42,7 +39,7 @@ internal partial class FieldTaskTuningDataHandler
         DataTable featureTable = Script.GetData(featureName);
         switch (featureName)
         {
-            case FeatureSet.FieldTaskTuning.FieldTaskTuningValue:
+            case var _ when featureName == FeatureSet.FieldTaskTuning.FieldTaskTuningValue:
                 // Received values go to the temporary model, not the live one; the first row of
                 // the table must exist.
                 TempModel.FieldTaskTuningValue.Value = featureTable.Rows[0].Field<int>(FeatureSet.FieldTaskTuning.FieldTaskTuningValue);

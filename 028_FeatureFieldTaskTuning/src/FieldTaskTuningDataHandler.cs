@@ -3,7 +3,6 @@ using FeatureGenerics.DataHandler;
 using FeatureGenerics.ViewModel;
 using FeatureFieldTaskTuning;
 using Utility;
-using FeatureGenerics.Configuration;
 using System.Data;
 
 using System.Xml.Serialization;

@@ -18,7 +18,7 @@ class TuningValueWriter : FieldTaskTuningScriptBase
         return new List<ushort>() { (ushort)ConstantLookup.ky(6) };
     }
 
-    protected override void OnReadFieldTaskTuning(NetworkNode node)
+    protected override void ReadFromNode(NetworkNode node)
     {
         ReadMemoryBank((ushort)ConstantLookup.ky(6),
             (byte)ConstantLookup.ky(5),
@@ -43,7 +43,7 @@ class TuningValueWriter : FieldTaskTuningScriptBase
         LockMemoryBank((ushort)ConstantLookup.ky(6), node);
     }
 
-    protected override void HandleMessage(CommunicationMessage message)
+    protected override void SendMessage(CommunicationMessage message)
     {
         // Takes the first byte of the reply, matching the one-byte read requested above.
         var data = (int)message.Data[ConstantLookup.ky(0)];

@@ -28,14 +28,14 @@ internal class QuickLampStartCommandScript : QuickLampStartScriptBase
 
     public override List<ushort> UsedMemoryBanks()
     {
-        return new List<ushort> { (ushort)MemoryBanks.Configuration };
+        return new List<ushort> { FLUO_ZENTEVIK_CONTROLS_DC };
     }
 
     protected override void ReadEnabledFromDevice(NetworkNode node)
     {
         // Reads one byte at the enable offset of the configuration bank.
         ReadMemoryBank(
-            (ushort)MemoryBanks.Configuration, QLS_ENABLE_OFFSET, 0x01,
+            FLUO_ZENTEVIK_CONTROLS_DC, QLS_ENABLE_OFFSET, 0x01,
             QueryQuickLampStartMessageReceived, node);
     }
 

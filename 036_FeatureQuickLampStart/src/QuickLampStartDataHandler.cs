@@ -143,7 +143,7 @@ internal class QuickLampStartDataHandler : FeatureDataHandlerBase, IFileDataHand
         var table = Script.GetData(featureName);
         switch (featureName)
         {
-            case FeatureSet.QuickLampStart.QuickLampStartEnabled:
+            case string name when name == FeatureSet.QuickLampStart.QuickLampStartEnabled:
                 TempModelQuickLampStart.FeatureEnabled =
                     table.Rows[0].Field<bool>(FeatureSet.QuickLampStart.QuickLampStartEnabled);
                 break;

@@ -15,7 +15,7 @@ internal class TxPowerBankDevice : TxPowerScript
         return new List<ushort>() { (ushort)ConstantProvider.kz(4) };
     }
 
-    protected override void ReadData(NetworkNode node)
+    protected override void ReadNodeValues(NetworkNode node)
     {
         // Reads the same bank that UsedMemoryBanks reports, with replies handled by
         // ProcessMessage.
@@ -31,7 +31,7 @@ internal class TxPowerBankDevice : TxPowerScript
         base.LockMemoryBank((ushort)ConstantProvider.kz(4), node);
     }
 
-    protected override void AppendTxPowerRow(CommunicationMessage message)
+    protected override void ProcessMessage(CommunicationMessage message)
     {
         // The first data byte is cast to sbyte so transmit power is recorded signed; a raw byte of
         // 0xFF becomes -1 rather than 255.

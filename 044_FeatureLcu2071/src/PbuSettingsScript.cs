@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using CommLayer;
 using CommLayerInterface;
 
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 using NetworkLayout;
 

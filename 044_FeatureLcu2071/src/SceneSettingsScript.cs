@@ -1,7 +1,7 @@
 using CommLayer;
 using CommLayerInterface;
 
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 using FeatureGenerics;
 using FeatureGenerics.Scripts;

@@ -35,7 +35,7 @@ namespace DatabaseHandlerTests
 
             DataTable device = database.GetDeviceIdAndDataContainerFile("LED40 DALI", "2.0", "");
             int deviceId = (int)device.Rows[0]["DeviceId"];
-            Assert.Equal("memory map of LED40 DALI version 2", device.Rows[0]["DataContainerFile"]);
+            Assert.StartsWith("<MemoryMap", (string)device.Rows[0]["DataContainerFile"]);
             DatabaseDeviceInfo info = database.GetDeviceInformationByDeviceId(deviceId, true);
             Assert.Equal(("LED40 DALI", "DALI", "929000000401"), (info.Name, info.Protocol, info.TwelveNc));
             Assert.Equal(deviceId, database.GetDeviceIdByName("LED40 DALI"));

@@ -982,6 +982,16 @@ namespace DevLayer
         }
 
         /// <summary>
+        /// Language independent DeviceInitializedEvent event
+        /// </summary>
+        private void ReportDeviceInitialized()
+        {
+            var handler = DeviceInitializedEvent;
+            if (handler == null) return;
+            handler(this, new EventArgs());
+        }
+
+        /// <summary>
         /// Language independent FinalizeMemorybankWriteDone event
         /// </summary>
         private void RaiseFinalizeMemorybankWriteDone()

@@ -1,17 +1,7 @@
 using Utility;
 using System;
-using DeviceCommunication.CommunicationLayer;
-using DeviceCommunication;
-using DeviceCommunication.Utilities;
-using DeviceCommunication.InterfaceDefinitions;
 using FeatureGenerics;
-using FeatureGenerics.LocalDatabaseStructure;
-using FeatureGenerics.Diagnostics;
 using FeatureGenerics.ViewModel;
-using FeatureGenerics.DataAccessLayer;
-using Utility.Validators;
-using SchemaVariableDefinitions;
-using SchemaTransactionDefinitions;
 
 
 namespace FeatureAlo

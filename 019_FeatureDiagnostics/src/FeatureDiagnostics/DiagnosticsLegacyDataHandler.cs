@@ -191,7 +191,7 @@ namespace FeatureDiagnostics
             _deviceLayer.SelectedDevice.DiagnosticsReadDone -= SelectedDeviceOnDiagnosticsReadDone;
             // A result other than Success makes the whole read fail, even if finalization
             // succeeds.
-            _communicationStatus &= e.CommunicationMessage.Result == ReadWriteResult.Success;
+            _communicationStatus &= e.CommunicationMessage.Result == CommLayerInterface.Result.Success;
             // Finalization runs even after a failed read, so the communication session is always
             // closed before the report.
             _deviceLayer.SelectedDevice.CommFinalizationDone += SelectedDeviceOnCommFinalizationDone;

@@ -104,7 +104,7 @@ namespace FeatureEcoFactoryLink
         }
 
         /// <summary>
-        /// Both parameters are read-only strings of at most 24 characters with no enable flag.
+        /// Both parameters are strings of at most 24 characters.
         /// </summary>
         public sealed override void InitializeParameterDictionary() =>
             Parameters = new Dictionary<string, Parameter>()
@@ -113,19 +113,13 @@ namespace FeatureEcoFactoryLink
                                  ParameterKeys.LuminaireParameterName,
                                  new Parameter<string>(
                                      ParameterKeys.LuminaireParameterName,
-                                     Strings.LuminaireText,
-                                     isReadOnly: true,
-                                     max: 24,
-                                     hasEnable: false)
+                                     Strings.LuminaireText) { Max = "24" }
                              },
                              {
                                  ParameterKeys.LuminaireVersionParameterName,
                                  new Parameter<string>(
                                      ParameterKeys.LuminaireVersionParameterName,
-                                     Strings.LuminaireVersionText,
-                                     isReadOnly: true,
-                                     max: 24,
-                                     hasEnable: false)
+                                     Strings.LuminaireVersionText) { Max = "24" }
                              }
                          };
 

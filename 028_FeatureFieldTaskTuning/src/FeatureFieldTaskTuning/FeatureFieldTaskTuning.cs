@@ -2,7 +2,6 @@ using CommLayer;
 using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureGenerics;
-using FeatureGenerics.Configuration;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.Scripts;
@@ -11,8 +10,6 @@ using NetworkLayout;
 using System;
 using System.Runtime.ExceptionServices;
 using Utility;
-using Log = FeatureGenerics.Utility.LibLog.Logger.LoggerExecutionWrapper;
-using LogLevel = FeatureGenerics.Utility.LibLog.Logger.LogLevel;
 
 
 namespace FeatureFieldTaskTuning

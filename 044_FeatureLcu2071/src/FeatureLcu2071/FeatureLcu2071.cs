@@ -25,7 +25,7 @@ namespace FeatureLcu2071
         {
             switch (scriptId)
             {
-                case FeatureSet.Lcu2071.Lcu2071Script:
+                case string id when id == FeatureSet.Lcu2071.Lcu2071Script:
                     return new PbuSettingsScript(commManager);
                 default:
                     return null;

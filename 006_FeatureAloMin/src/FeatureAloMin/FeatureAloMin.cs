@@ -1,0 +1,44 @@
+using CommLayer;
+using DeviceLayerInterface;
+using FeatureGenerics.DataHandler;
+using FeatureGenerics.Interfaces;
+using FeatureGenerics.Scripts;
+using FeatureGenerics.ViewModel;
+using NetworkLayout;
+using Utility;
+
+namespace FeatureAloMin
+{
+    /// <summary>
+    /// Plugin entry point for the AloMin feature; hands out its script, view model and data handler.
+    /// </summary>
+    public class FeatureAloMin : IFeaturePlugin
+    {
+        public string FeatureId => FeatureSet.AloMin.FeatureId;
+
+        /// <summary>
+        /// The part holds one script, so it is served for every script ID.
+        /// </summary>
+        public FeatureScript GetScript(string scriptId, ICommunicationManager commManager, object specialParametersObject = null)
+        {
+            return new MemoryBankWriter(commManager);
+        }
+
+        public FeatureViewModel GetViewModel(int featureVersion, string featureId = null, string readableName = null, object specialParametersObject = null)
+        {
+            return new AloMinViewModel(FeatureSet.AloMin.FeatureId, FeatureSet.AloMin.ShortName, featureVersion);
+        }
+
+        /// <summary>
+        /// The device properties hold no AloMin limits, so the view model keeps its own.
+        /// </summary>
+        public void InitializeViewModel(IDeviceProperties properties, FeatureViewModel viewModel, NetworkNode readNode = null)
+        {
+        }
+
+        public FeatureDataHandlerBase GetDataHandler(FeatureViewModel viewModel, IFeatures featureSet = null, PrivilegesData privilegesData = null)
+        {
+            return new AloMinDataHandler(viewModel as AloMinViewModel);
+        }
+    }
+}
