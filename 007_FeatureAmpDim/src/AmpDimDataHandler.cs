@@ -1,7 +1,6 @@
 using FeatureAmpDim;
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.FeatureScriptInterface.Implementation;
 using FeatureGenerics.ViewModel;
 using System.Data;
 using Utility;
@@ -210,7 +209,7 @@ class AmpDimDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
         ExecuteReadWriteFunction((System.Action)(() =>
         {
-            ampdimScript.ReadEnabled(ReadNode);
+            ampdimScript.GetAmpDimStatus(ReadNode);
         }), FeatureSet.AmpDim.Enabled);
     }
 
@@ -230,7 +229,7 @@ class AmpDimDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
         ExecuteReadWriteFunction((System.Action)(() =>
         {
-            ampdimScript.ReadValues(ReadNode);
+            ampdimScript.Amp_Dim_Behavior(ReadNode);
         }), FeatureSet.AmpDim.Values);
     }
 
@@ -256,7 +255,7 @@ class AmpDimDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
         ExecuteReadWriteFunction((System.Action)(() =>
        {
-           ampdimScript.WriteEnabled(enabled, WriteNode);
+           ampdimScript.SetAmpDimStatus(enabled, WriteNode);
        }), FeatureSet.AmpDim.Enabled);
     }
 

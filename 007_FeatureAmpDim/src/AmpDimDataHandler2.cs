@@ -137,7 +137,7 @@ internal class AmpDimDataHandler2 : FeatureDataHandlerBase, IFileDataHandler
     {
         var ampdimScript = (AmpDimFeature)Script;
 
-        ExecuteReadWriteFunction(() => ampdimScript.ReadAmpDimSettings(ReadNode), FeatureSet.AmpDimLed.Values);
+        ExecuteReadWriteFunction(() => ampdimScript.Amp_Dim_Behavior(ReadNode), FeatureSet.AmpDimLed.Values);
 
         return;
     }

@@ -7,6 +7,7 @@ using Utility;
 using NetworkLayout;
 using CommLayerInterface;
 using FeatureGenerics;
+using FeatureAmpDim;
 
 /// <summary>
 /// Device-side handler for the amplitude dimming curve. It validates the four settings, queues
@@ -31,7 +32,7 @@ internal class AmpDimFeature : AmpDimScriptBase
     /// Queue an Action for reading the Amp Dim Led Values
     /// </summary>
     /// <param name="node">Node</param>
-    internal override void SendLedAmpDimScript(NetworkNode node)
+    internal override void Amp_Dim_Behavior(NetworkNode node)
     {
         FeatureData[FeatureSet.AmpDimLed.Values].Clear();
         QueueAction(() => RefreshNodeConfiguration(node), FeatureSet.AmpDimLed.Values, ReadWriteStatus.Reading, node);

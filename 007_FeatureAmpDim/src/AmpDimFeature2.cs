@@ -7,6 +7,7 @@ using NetworkLayout;
 using Utility;
 using CommLayer;
 using FeatureGenerics;
+using FeatureAmpDim;
 
 /// <summary>
 /// Dimming feature that keeps a separate Enabled table beside the values table inherited from
@@ -35,7 +36,7 @@ internal class AmpDimFeature2 : AmpDimScriptBase
 	/// the device.
 	/// </summary>
 	/// <param name="node"></param>
-	internal override void GetAmpDim(NetworkNode node)
+	internal override void Amp_Dim_Behavior(NetworkNode node)
 	{
 		// The table is emptied before queueing, so any row it holds afterwards comes only from
 		// this read's response.

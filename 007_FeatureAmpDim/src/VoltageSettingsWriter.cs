@@ -53,6 +53,6 @@ internal class VoltageSettingsWriter : AmpDimFeature2
 	protected override void HandleEnabledFlagRead(CommunicationMessage message)
 	{
 		// The reply's data byte is turned into a bool, so any nonzero value counts as enabled.
-		dt(Convert.ToBoolean(message.Data[IndexHelper.mr(1)]));
+		DisplayEnabledDimmingSetting(Convert.ToBoolean(message.Data[IndexHelper.mr(1)]));
 	}
 }

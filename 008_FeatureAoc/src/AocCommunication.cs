@@ -26,15 +26,15 @@ internal class AocCommunication : PwmFeatureScript
   (HandleEnabledUpdate), node); base.ReadMemoryBank((ushort)ConstantTable.ol(7), (byte)ConstantTable.ol(9), (byte)ConstantTable.ol(3), (HandleEnabledUpdate), 
   node); return ;
   }
- protected override void __n8b9794607bbcacfe485db95b(NetworkLayout.NetworkNode node)
+ protected override void ApplyValue(NetworkLayout.NetworkNode node)
   {
   base.ReadMemoryBank((ushort)ConstantTable.ol(7), (byte)ConstantTable.ol(9), (byte)ConstantTable.ol(3), (HandleValueUpdate), node); return ;
   }
- protected override void __n54f6c2c8befae0d0c8ac7725(NetworkLayout.NetworkNode node)
+ protected override void ApplyPwm(NetworkLayout.NetworkNode node)
   {
   base.ReadMemoryBank((ushort)ConstantTable.ol(6), (byte)ConstantTable.ol(5), (byte)ConstantTable.ol(5), (HandlePwmUpdate), node);
   }
- protected override void __n5af0acca57065538ce20fc86(bool enabled, NetworkLayout.NetworkNode node)
+ protected override void SetEnabled(bool enabled, NetworkLayout.NetworkNode node)
   {
   var x = (byte)(enabled ? ConstantTable.ol(3) : ConstantTable.ol(1));
   byte[] data = new byte[ConstantTable.ol(0)];
@@ -44,7 +44,7 @@ internal class AocCommunication : PwmFeatureScript
   base.WriteMemoryBank((ushort)ConstantTable.ol(7), (byte)ConstantTable.ol(8), data, node);
   base.LockMemoryBank((ushort)ConstantTable.ol(7), node);
   }
- protected override void WriteCounterValue(int value, NetworkLayout.NetworkNode node)
+ protected override void SetValue(int value, NetworkLayout.NetworkNode node)
   {
   // Convert.ToUInt16 throws OverflowException for values outside 0 to 65535, before the bank is
   // unlocked.

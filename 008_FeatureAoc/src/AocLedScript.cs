@@ -24,12 +24,12 @@ internal class AocLedScript : PwmFeatureScript {
         ReadMemoryBank( ( ushort) ConstantTable.ol(7), ( byte) ConstantTable.ol(9), ( byte) ConstantTable.ol(3), HandleEnabledUpdate, node );
     }
 
-    protected override void readALOAvailableValues(  NetworkLayout . NetworkNode node  )
+    protected override void ApplyValue(  NetworkLayout . NetworkNode node  )
     {
         ReadMemoryBank( ( ushort) ConstantTable.ol(7), ( byte) ConstantTable.ol(9), ( byte) ConstantTable.ol(3), HandleValueUpdate, node );
     }
 
-    protected override void readPWMSettings(  NetworkLayout . NetworkNode node  )
+    protected override void ApplyPwm(  NetworkLayout . NetworkNode node  )
     {
         ReadMemoryBank( ( ushort) ConstantTable.ol(6), ( byte) ConstantTable.ol(5), ( byte) ConstantTable.ol(5), HandlePwmUpdate, node );
     }
@@ -38,7 +38,7 @@ internal class AocLedScript : PwmFeatureScript {
     /// The bank must be unlocked before the write and locked again afterwards. If the lock step is
     /// left out, the bank stays writable.
     /// </summary>
-    protected override void writeALOEnabled(  bool  enabled    , NetworkLayout . NetworkNode node  )
+    protected override void SetEnabled(  bool  enabled    , NetworkLayout . NetworkNode node  )
     {
         byte  byteValue  = (byte) ( enabled ? ConstantTable.ol(3) : ConstantTable.ol(1) ) ;
         UnlockMemoryBank( ( ushort) ConstantTable.ol(7), node );
@@ -48,7 +48,7 @@ internal class AocLedScript : PwmFeatureScript {
         LockMemoryBank( ( ushort) ConstantTable.ol(7), node );
     }
 
-    protected override void WriteValueBank(  int value , NetworkLayout . NetworkNode node  )
+    protected override void SetValue(  int value , NetworkLayout . NetworkNode node  )
     {
         // Convert.ToUInt16 throws OverflowException for a negative value or one above 65535,
         // before the bank is unlocked.

@@ -7,6 +7,11 @@ using Utility;
 internal abstract class PwmFeatureScript : FeatureScript
 {
 	/// <summary>
+	/// The enabled byte of the last flag read, kept until the value reply that follows it.
+	/// </summary>
+	protected bool _enabledValue;
+
+	/// <summary>
 	/// Creates one single-column table per setting, each keyed in FeatureData by the same name as
 	/// its table and column, so later lookups by that name find it; adding a name twice would throw
 	/// from the dictionary add.

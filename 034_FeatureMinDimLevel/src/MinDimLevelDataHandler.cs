@@ -106,7 +106,7 @@ internal class MinDimLevelDataHandler : FeatureDataHandlerBase, IFileDataHandler
         MinDimLevelScript2 minDimLevelScript = (MinDimLevelScript2)Script;
         // The read of the enabled state goes through this script call with ReadNode; its result
         // arrives under the Enabled name.
-        ExecuteReadWriteFunction(() => { minDimLevelScript.WriteEnabledToSprayCanWithFeedback(ReadNode); }, FeatureSet.MinDimLevel.Enabled);
+        ExecuteReadWriteFunction(() => { minDimLevelScript.ApplyNodeState(ReadNode); }, FeatureSet.MinDimLevel.Enabled);
     }
 
 
@@ -117,17 +117,17 @@ internal class MinDimLevelDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // later reads fetch only the level.
         if (!ModelData.HadDeviceParameter)
         {
-            ExecuteReadWriteFunction(() => { minDimLevelScript.ReadPhysicalMinDimLevelInTenthMillimeterFeedback(ReadNode); }, FeatureSet.MinDimLevel.PhysicalMinDimLevel);
+            ExecuteReadWriteFunction(() => { minDimLevelScript.ApplyNodeReset(ReadNode); }, FeatureSet.MinDimLevel.PhysicalMinDimLevel);
         }
         // Runs after the physical-limit read when both happen; each result reaches
         // HandleFeatureDataReceived under its own feature name.
-        ExecuteReadWriteFunction(() => { minDimLevelScript.ReadMinDimLevelInTenthMillimeterFeedback(ReadNode); }, FeatureSet.MinDimLevel.Value);
+        ExecuteReadWriteFunction(() => { minDimLevelScript.ApplyNodeClear(ReadNode); }, FeatureSet.MinDimLevel.Value);
     }
 
     public override void WriteEnabled()
     {
         MinDimLevelScript2 minDimLevelScript = (MinDimLevelScript2)Script;
-        ExecuteReadWriteFunction(() => { minDimLevelScript.ActStateEnabledFeedback(Model.FeatureEnabled, WriteNode); }, FeatureSet.MinDimLevel.Enabled);
+        ExecuteReadWriteFunction(() => { minDimLevelScript.ApplyEnabledState(Model.FeatureEnabled, WriteNode); }, FeatureSet.MinDimLevel.Enabled);
     }
 
     public override void WriteConfiguration()
@@ -135,7 +135,7 @@ internal class MinDimLevelDataHandler : FeatureDataHandlerBase, IFileDataHandler
         MinDimLevelScript2 minDimLevelScript = (MinDimLevelScript2)Script;
         // Assumes MinDimLevelValue is non-null; the value is sent as it stands in Model, without a
         // validity check here.
-        ExecuteReadWriteFunction(() => { minDimLevelScript.SetMinDimLevelInTenthMillimeterFeedback(ModelData.MinDimLevelValue.Value, WriteNode); }, FeatureSet.MinDimLevel.Value);
+        ExecuteReadWriteFunction(() => { minDimLevelScript.ApplyValueState(ModelData.MinDimLevelValue.Value, WriteNode); }, FeatureSet.MinDimLevel.Value);
     }
     #endregion
 

@@ -2,7 +2,7 @@ using System;
 using FeatureGenerics.Scripts;
 using CommLayer;
 using NetworkLayout;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using CommLayerInterface;
 using System.Data;
 using FeatureGenerics;

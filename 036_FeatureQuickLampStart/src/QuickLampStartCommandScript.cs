@@ -28,14 +28,14 @@ internal class QuickLampStartCommandScript : QuickLampStartScriptBase
 
     public override List<ushort> UsedMemoryBanks()
     {
-        return new List<ushort> { FLUO_ZENTEVIK_CONTROLS_DC };
+        return new List<ushort> { (ushort)MemoryBanks.Configuration };
     }
 
     protected override void ReadEnabledFromDevice(NetworkNode node)
     {
         // Reads one byte at the enable offset of the configuration bank.
         ReadMemoryBank(
-            FLUO_ZENTEVIK_CONTROLS_DC, QLS_ENABLE_OFFSET, 0x01,
+            (ushort)MemoryBanks.Configuration, QLS_ENABLE_OFFSET, 0x01,
             QueryQuickLampStartMessageReceived, node);
     }
 

@@ -23,9 +23,9 @@ internal class PrimaryBankAccessor : StartFadeUpTimeScriptBase
         return new List<ushort>() { 0x17 };
     }
 
-    protected override void DoRead(NetworkNode node)
+    protected override void ProcessNode(NetworkNode node)
     {
-        ReadMemoryBank(0x17, offset: (byte)0, length: 0x05, handler: HandleMessage, node: node);
+        ReadMemoryBank(0x17, address: (byte)0, numberOfBytes: 0x05, function: HandleMessage, node: node);
     }
 
     protected override void ProcessNodeValue(int value, NetworkNode node)
@@ -41,12 +41,12 @@ internal class PrimaryBankAccessor : StartFadeUpTimeScriptBase
         // The write sits between unlock and lock, so the order of these three calls matters.
         UnlockMemoryBank(0x17, node);
 
-        WriteMemoryBank(0x17, offset: (byte)0, data: data, node: node);
+        WriteMemoryBank(0x17, address: (byte)0, data: data, node: node);
 
         LockMemoryBank(0x17, node);
     }
 
-    protected override void HandleMessage2(CommunicationMessage message)
+    protected override void HandleMessage(CommunicationMessage message)
     {
         byte[] data = message.Data;
         // Reversing the whole buffer puts its last two bytes, read big-endian, at index 0, so the

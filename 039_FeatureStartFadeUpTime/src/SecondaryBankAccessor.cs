@@ -24,10 +24,10 @@ internal class SecondaryBankAccessor : StartFadeUpTimeScriptBase
     //------------------------------------------------------------------------------------------
     // Read function
     //------------------------------------------------------------------------------------------
-    protected override void DoRead(NetworkNode node)
+    protected override void ProcessNode(NetworkNode node)
     {
         // Five bytes are read, starting at offset 0x10 of bank 0x19.
-        ReadMemoryBank(0x19, offset: 0x10, length: 0x05, handler: HandleMessage, node: node);
+        ReadMemoryBank(0x19, address: 0x10, numberOfBytes: 0x05, function: HandleMessage, node: node);
     }
 
 
@@ -49,7 +49,7 @@ internal class SecondaryBankAccessor : StartFadeUpTimeScriptBase
     }
 
 
-    protected override void HandleMessage2(CommunicationMessage message)
+    protected override void HandleMessage(CommunicationMessage message)
     {
         byte[] data = message.Data;
         // As in the bank 0x17 reader, the value comes from the last two bytes of the reply.

@@ -28,7 +28,7 @@ internal class SecondaryBankWriter: SecondaryBankAccessor
         // The cast wraps out-of-range values instead of throwing.
         byte[] data = Conversion.ToBigEndianByteArray((UInt16)value);
 
-        WriteMemoryBank(0x19, offset: 0x10, data: data, node: node);
+        WriteMemoryBank(0x19, address: 0x10, data: data, node: node);
 
         LockMemoryBank(0x19, node);
     }

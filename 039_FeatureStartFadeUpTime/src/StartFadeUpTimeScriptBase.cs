@@ -25,7 +25,7 @@ internal abstract class StartFadeUpTimeScriptBase : FeatureScript
         // Old rows are cleared before queuing so that results from an earlier run do not mix with
         // the new ones.
         FeatureData[Utility.FeatureSet.StartUpFadeTime.StartUpFadeTimeLevel].Clear();
-        QueueAction(() => ProcessNode(node), Utility.FeatureSet.StartUpFadeTime.StartUpFadeTimeLevel, ReadWriteStatus.Write, node);
+        QueueAction(() => ProcessNode(node), Utility.FeatureSet.StartUpFadeTime.StartUpFadeTimeLevel, ReadWriteStatus.Read, node);
     }
 
     /// <summary>

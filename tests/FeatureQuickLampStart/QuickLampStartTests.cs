@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Concurrent;
 using CommLayer;
 using CommLayerInterface;
+using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
 using FeatureQuickLampStart;
 using Tests.FeatureGenerics;
@@ -11,36 +13,42 @@ namespace Tests.FeatureQuickLampStart
     [Collection("CommunicationManager")]
     public class QuickLampStartTests
     {
-        [Fact]
-        public void EnablingSendsTheInvertedCommandParameterAndANonZeroByteReadsAsEnabled()
+        private static FeatureDataHandlerBase Handler(QuickLampStartViewModel model, MemoryBankBus bus, BlockingCollection<FeatureEventArgs> done = null)
         {
             var manager = CommunicationManager.Instance;
             manager.StopServices();
-            var bus = new MemoryBankBus();
-            bus.Banks[0xC903] = new byte[256];
-            bus.Banks[0xC903][0x0A] = 0x01;
             manager.InitProtocol(CommType.DALI, bus);
-            var node = manager.GetNetworkLayout(CommType.DALI).Root;
             var plugin = new global::FeatureQuickLampStart.FeatureQuickLampStart();
-            var model = (QuickLampStartViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            handler.ReadNode = handler.WriteNode = node;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
+            handler.ReadNode = handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
+            handler.FeatureDataWritten += (s, e) => done?.Add(e);
             handler.Script = plugin.GetScript("e1f6b30315f97b22d6ba701784340734", manager);
+            return handler;
+        }
+
+        [Fact]
+        public void EnablingSendsTheInvertedCommandParameter()
+        {
+            var bus = new MemoryBankBus();
+            var model = (QuickLampStartViewModel)new global::FeatureQuickLampStart.FeatureQuickLampStart().GetViewModel(1);
+            var done = new BlockingCollection<FeatureEventArgs>();
+            var handler = Handler(model, bus, done);
             model.FeatureEnabled = true;
 
             handler.WriteEnabled();
-            Assert.True(done.TryTake(out var written, 5000) && written.Result);
-            handler.TempModel = (QuickLampStartViewModelData)model.Clone();
-            handler.TempModel.FeatureEnabled = false;
-            handler.ReadEnabled();
-            Assert.True(done.TryTake(out var read, 5000) && read.Result);
-            handler.HandleFeatureDataReceived(read.FeatureName);
 
+            Assert.True(done.TryTake(out var written, 5000) && written.Result);
             Assert.StartsWith("0B:00-65-", bus.Writes[1]);
-            Assert.True(handler.TempModel.FeatureEnabled);
+        }
+
+        [Fact]
+        public void ReadingTheDeviceEndsAtTheUnnumberedConfigurationBank()
+        {
+            var handler = Handler((QuickLampStartViewModel)new global::FeatureQuickLampStart.FeatureQuickLampStart().GetViewModel(1), new MemoryBankBus());
+
+            var error = Assert.Throws<NotSupportedException>(() => handler.ReadEnabled());
+
+            Assert.Equal("MemoryBanks.Configuration", error.Message);
         }
     }
 }

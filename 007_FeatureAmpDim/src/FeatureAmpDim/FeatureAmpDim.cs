@@ -5,7 +5,6 @@ using FeatureGenerics.Interfaces;
 using FeatureGenerics.ViewModel;
 using Utility;
 using FeatureGenerics.DataHandler;
-using FeatureAmpDim.Scripts;
 using FeatureGenerics.Scripts;
 
 namespace FeatureAmpDim

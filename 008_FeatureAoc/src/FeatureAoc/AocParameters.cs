@@ -1,3 +1,5 @@
+using static FeatureAoc.FeatureConstants;
+
 namespace FeatureAoc
 {
     /// <summary>

@@ -64,13 +64,18 @@ namespace FeatureAoc
         public enum AocEnablingMode
         {
             Enable,
-            ExternalRSet
+            ExternalRSet,
+            AOC_READONLY,
+            AOC_EDITABLE
         }
         public enum AocDefaultMode
         {
             MinimumValue,
             FixedValue,
-            DefaultValue
+            DefaultValue,
+            AOC_PWM,
+            AOC_ON,
+            AOC_VALUE
         }
 
         public AocViewModelData(string featureId, string readableName, int featureVersion = 1,

@@ -48,6 +48,10 @@ namespace FeatureGenerics.Validator
         /// </summary>
         public void Validate(FeatureViewModel viewModel)
         {
+            if (_running)
+            {
+                return;
+            }
 
             _running = true;
             try
@@ -66,6 +70,10 @@ namespace FeatureGenerics.Validator
         /// </summary>
         public void ValidateAndCorrect(FeatureViewModel viewModel)
         {
+            if (_running)
+            {
+                return;
+            }
 
             _running = true;
             try

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using FeatureGenerics;
 using FeatureGenerics.Scripts;
 using DeviceLayerInterface;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using FeatureGenerics.ViewModel;
 
 namespace FeatureMinDimLevel
@@ -131,7 +131,7 @@ namespace FeatureMinDimLevel
             //Initialize the custom parameter dictionary
             Parameters = new Dictionary<string, Parameter>()
             {               
-                {ParameterKeys.MinDimLevelKey, new Parameter<int>(ParameterKeys.MinDimLevelKey, Strings.MinDimLevelValue, false, MAX_MINDIMLEVEL_VALUE, queueEvents: true) { Unit = FeatureGenericStrings.ViewModel_Percentage } }
+                {ParameterKeys.MinDimLevelKey, new Parameter<int>(ParameterKeys.MinDimLevelKey, Strings.MinDimLevelValue, false, MAX_MINDIMLEVEL_VALUE) { Unit = FeatureGenericStrings.ViewModel_Percentage } }
             };
         }
         #endregion
