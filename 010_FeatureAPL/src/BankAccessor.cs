@@ -4,7 +4,7 @@ internal class BankAccessor : AplScript {
     public override System.Collections.Generic.List<ushort> UsedMemoryBanks() {
         return new System.Collections.Generic.List<ushort>(){(ushort)ConstantTable.le(4)};
     }
-    protected override void __n5af0acca57065538ce20fc86(NetworkLayout.NetworkNode node) {
+    protected override void ProcessNodeRead(NetworkLayout.NetworkNode node) {
         base.ReadMemoryBank((ushort)ConstantTable.le(4), (byte)ConstantTable.le(3), (byte)ConstantTable.le(2), new System.Action<CommLayerInterface.CommunicationMessage>(HandleMessage), node);
     }
     protected override void ProcessNodeWrite(int value, NetworkLayout.NetworkNode node) {
@@ -22,7 +22,7 @@ internal class BankAccessor : AplScript {
         base.WriteMemoryBank((ushort)ConstantTable.le(4), (byte)ConstantTable.le(3), bytes, node);
         base.LockMemoryBank((ushort)ConstantTable.le(4), node);
     }
-    protected override void HandleMessage2(CommLayerInterface.CommunicationMessage message) {
+    protected override void HandleMessage(CommLayerInterface.CommunicationMessage message) {
         byte[] data = message.Data;
         if (System.BitConverter.IsLittleEndian) {
             // Reverses message.Data in place, so the message's own buffer ends up reversed too.

@@ -94,7 +94,7 @@ class AuxPowerSupplyDataHandler : DataHandler.FeatureDataHandlerBase, DataHandle
 
     public override void ReadConfiguration()
     {
-        NetworkNode node = ((DataHandler.INetworkNodeDataHandler)this).NetworkNodeToDeviceMap.CommNode;
+        NetworkNode node = ReadNode;
         var script = (AuxPowerSupplyScript)base.Script;
         base.ExecuteReadWriteFunction(new Action(() => script.QueueReadNode(node)),
             FeatureSet.AuxPowerSupply.Values);
@@ -102,7 +102,7 @@ class AuxPowerSupplyDataHandler : DataHandler.FeatureDataHandlerBase, DataHandle
 
     public override void WriteConfiguration()
     {
-        NetworkNode node = ((DataHandler.INetworkNodeDataHandler)this).NetworkNodeToDeviceMap.CommNode;
+        NetworkNode node = WriteNode;
         // The device setting is exactly one byte.
         byte[] values = new byte[1];
         var script = (AuxPowerSupplyScript)base.Script;

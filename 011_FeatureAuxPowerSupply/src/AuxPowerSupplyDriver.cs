@@ -33,7 +33,7 @@ internal class AuxPowerSupplyDriver : AuxPowerSupplyScript
     /// Adds one row holding only the first data byte; any further bytes in the message are not
     /// stored.
     /// </summary>
-    protected override void StoreAuxSupplyVoltage(CommunicationMessage message)
+    protected override void ProcessMessage(CommunicationMessage message)
     {
         //message.Data[0] contains Aux Power Supply Voltage value
         FeatureData[FeatureSet.AuxPowerSupply.AuxSupplyVoltage].Rows.Add(new object[1] { message.Data[0] });

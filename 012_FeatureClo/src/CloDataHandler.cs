@@ -6,9 +6,6 @@ using FeatureGenerics;
 using FeatureGenerics.ViewModel;
 using System.Collections.Generic;
 using FeatureGenerics.DataHandler;
-using DeviceLayerInterface.DataPoint;
-using DeviceLayerInterface.DataPointGroup;
-using FeatureGenerics.DataPointRuntimeSettings;
 
 /// <summary>
 /// Moves the CLO enabled flag and its schedule of dim level over working hours between the view

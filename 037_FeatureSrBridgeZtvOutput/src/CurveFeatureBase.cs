@@ -4,7 +4,7 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 /// <summary>
 /// Performs the fundemental actions required for an sr bridge to read/write data from a device

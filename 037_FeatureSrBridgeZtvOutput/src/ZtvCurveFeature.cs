@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CommLayer;
 using CommLayerInterface;
 using NetworkLayout;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 internal class ZtvCurveFeature : CurveFeatureBase
 {

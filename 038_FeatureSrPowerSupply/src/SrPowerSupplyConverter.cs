@@ -4,10 +4,11 @@ using Utility;
 using System.Data;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.DataHandler;
-using FeatureSet = Utility.FeatureSet.SrPowerSupply;
 
 class SrPowerSupplyConverter : IFeatureConversion
 {
+    private static SrPowerSupplyFeatures FeatureSet => Utility.FeatureSet.SrPowerSupply;
+
     public bool ConversionPossible(FeatureData data, int targetVersion)
     {
         int featureVersion = data.FeatureVersion;

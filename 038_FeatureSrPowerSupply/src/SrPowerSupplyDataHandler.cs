@@ -1,4 +1,3 @@
-using FeatureGenerics.Convert;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.ViewModel;

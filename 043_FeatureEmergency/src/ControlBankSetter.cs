@@ -9,7 +9,7 @@ internal class ControlBankSetter : DeviceStatusCommand
 {
     internal ControlBankSetter(ICommunicationManager commManager) : base(commManager) {}
 
-    protected override void SendEmergencyLevel(int emergencyLevel, NetworkNode node)
+    protected override void ApplyEmergencyLevel(int emergencyLevel, NetworkNode node)
     {
         // Unlock comes first, before the message is built, and lock follows right after the write.
         UnlockMemoryBank((ushort)DevMemoryBanksMapping.Emergency, node);
@@ -26,7 +26,7 @@ internal class ControlBankSetter : DeviceStatusCommand
         LockMemoryBank((ushort)DevMemoryBanksMapping.Emergency, node);
     }
 
-    protected override void SendDimming(bool dimmingEnabled, NetworkNode node)
+    protected override void ApplyDimmingEnabled(bool dimmingEnabled, NetworkNode node)
     {
         UnlockMemoryBank((ushort)DevMemoryBanksMapping.Emergency, node);
 

@@ -11,7 +11,7 @@ internal class ControlBankWriter : DeviceStatusCommand
     internal ControlBankWriter(ICommunicationManager commManager) : base(commManager)
     {}
 
-    protected override void SendEmergencyLevel(int emergencyLevel, NetworkNode node)
+    protected override void ApplyEmergencyLevel(int emergencyLevel, NetworkNode node)
     {
         byte[] message = new byte[1];
         // Throws OverflowException for levels outside 0 to 255.
@@ -24,7 +24,7 @@ internal class ControlBankWriter : DeviceStatusCommand
         LockMemoryBank((ushort)DevMemoryBanksMapping.Emergency, node);
     }
 
-    protected override void SendDimming(bool dimmingEnabled, NetworkNode node)
+    protected override void ApplyDimmingEnabled(bool dimmingEnabled, NetworkNode node)
     {
         byte[] message = new byte[1];
         // Convert.ToByte(bool) gives 1 or 0, matching the reader's test for 1.

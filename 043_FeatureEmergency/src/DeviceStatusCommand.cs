@@ -38,7 +38,7 @@ internal class DeviceStatusCommand : EmergencyFeatureScript
         ReadMemoryBank((ushort)DevMemoryBanksMapping.Emergency, (byte)EmergencyParams.DimmingEnabled, 1, OnEmergencyDimmingStatus, node);
     }
 
-    protected override void SendEmergencyLevel(int emergencyLevel, NetworkNode node)
+    protected override void ApplyEmergencyLevel(int emergencyLevel, NetworkNode node)
     {
         // Command layout: byte 0 carries the level, byte 1 the offset it targets.
         byte[] packet = new byte[2]
@@ -60,7 +60,7 @@ internal class DeviceStatusCommand : EmergencyFeatureScript
         );
     }
 
-    protected override void SendDimming(bool dimmingEnabled, NetworkNode node)
+    protected override void ApplyDimmingEnabled(bool dimmingEnabled, NetworkNode node)
     {
         byte[] packet = new byte[1]
         {

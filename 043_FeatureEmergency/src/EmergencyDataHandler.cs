@@ -2,7 +2,6 @@ using System.Data;
 using FeatureEmergency;
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.LightingScript;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
 using Utility;
@@ -38,6 +37,39 @@ internal class EmergencyDataHandler : FeatureDataHandlerBase, IFileDataHandler
     public bool IsDataValidForSaving()
     {
         return Model.IsValid;
+    }
+
+    /// <summary>
+    ///     Saves the feature: one single-row table per item, named like the item and its column, as
+    ///     <see cref="SetFeatureData"/> reads them back. An invalid model gives no items.
+    /// </summary>
+    /// <param name="allowSaving">if set to <c>false</c> no items are added.</param>
+    public FeatureData GetFeatureData(bool allowSaving)
+    {
+        var data = new FeatureData(FeatureId, Model.FeatureIdExtension, Model.FeatureVersion);
+        if (!Model.IsValid)
+        {
+            InvokeErrorMessage(string.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, FeatureId), null);
+            return data;
+        }
+
+        if (allowSaving)
+        {
+            AddItem(data, FeatureSet.Emergency.EmergencyLevel, typeof(int), viewModelData.EmergencyLevel.Value);
+            AddItem(data, FeatureSet.Emergency.EmergencyEnabled, typeof(bool), viewModelData.FeatureEnabled);
+            AddItem(data, FeatureSet.Emergency.EmergencyDimmingEnabled, typeof(bool), viewModelData.DimmingEnabled.Value);
+            AddItem(data, FeatureSet.Emergency.EmergencyLevelInArcPower, typeof(bool), viewModelData.LevelInArcPower);
+        }
+
+        return data;
+    }
+
+    private static void AddItem(FeatureData data, string itemName, System.Type type, object value)
+    {
+        var table = new DataTable(itemName);
+        table.Columns.Add(itemName, type);
+        table.Rows.Add(value);
+        data.ItemData.Add(itemName, new FeatureItemData { ItemName = itemName, FeatureData = table });
     }
 
     /// <summary>

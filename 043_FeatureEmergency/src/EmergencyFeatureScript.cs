@@ -9,7 +9,7 @@ using FeatureGenerics.Scripts;
 
 using NetworkLayout;
 
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 /// <summary>
 /// Each setting lives in its own single-column table keyed by its Emergency name. Subclasses supply

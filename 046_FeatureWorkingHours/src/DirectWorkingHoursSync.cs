@@ -20,7 +20,7 @@ internal class DirectWorkingHoursSync : WorkingHoursScript
 	/// </summary>
 	/// <param name="workingHours">The new working hours</param>
 	/// <param name="node">The node</param>
-	public override void ApplyWorkingHours2(int workingHours, NetworkNode node)
+	public override void ApplyWorkingHours(int workingHours, NetworkNode node)
 	{
 		// Range is checked before the stored feature data is cleared, so a rejected value leaves
 		// earlier read results untouched.
@@ -43,7 +43,7 @@ internal class DirectWorkingHoursSync : WorkingHoursScript
 	/// <returns>List of used memory banks</returns>
 	public override List<ushort> UsedMemoryBanks() => new List<ushort>() { (ushort)ConstantTable.lb(5) };
 
-	protected override void FillFeatureUsingRead(NetworkNode node) =>
+	protected override void RequestWorkingHours(NetworkNode node) =>
 		ReadMemoryBank((ushort)ConstantTable.lb(5), (byte)ConstantTable.lb(6), (byte)ConstantTable.lb(4), HandleMessage, node);
 
 	protected override void ApplyWorkingHoursToNode(int workingHours, NetworkNode node)

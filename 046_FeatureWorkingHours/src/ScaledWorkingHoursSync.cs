@@ -20,7 +20,7 @@ internal class ScaledWorkingHoursSync : WorkingHoursScript
 	/// </summary>
 	/// <param name="workingHours">The new working hours</param>
 	/// <param name="node">The node</param>
-	public override void ApplyWorkingHours3(int workingHours, NetworkNode node)
+	public override void ApplyWorkingHours(int workingHours, NetworkNode node)
 	{
 		// Range limits apply to the scaled value, not to the hours the caller passed.
 		var workingHoursInMinutes = workingHours * ConstantTable.lb(7);
@@ -42,7 +42,7 @@ internal class ScaledWorkingHoursSync : WorkingHoursScript
 	/// <returns>List of used memory banks</returns>
 	public override List<ushort> UsedMemoryBanks() => new List<ushort>() { (ushort)ConstantTable.lb(9) };
 
-	protected override void FillFeatureUsingRead(NetworkNode node) =>
+	protected override void RequestWorkingHours(NetworkNode node) =>
 		ReadMemoryBank((ushort)ConstantTable.lb(9), (byte)ConstantTable.lb(10), (byte)ConstantTable.lb(6), HandleMessage, node);
 
 	protected override void ApplyWorkingHoursToNode(int workingHours, NetworkNode node)

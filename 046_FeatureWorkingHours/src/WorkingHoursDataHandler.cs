@@ -1,7 +1,6 @@
 using System.Data;
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.ErrorHandling;
 using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using FeatureWorkingHours;

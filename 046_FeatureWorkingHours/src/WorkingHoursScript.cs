@@ -3,7 +3,6 @@ using System.Linq;
 
 using CommLayer;
 using CommLayerInterface;
-using FeatureGenerics.ErrorHandling;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
 using Utility;

@@ -35,7 +35,7 @@ class StepDimmingFeature : StepDimmingScript
         }, node);
     }
 
-    protected override void FeatureInput_StepDimming(bool enabled, NetworkNode node)
+    protected override void WriteEnabled(bool enabled, NetworkNode node)
     {
         var temp = enabled ? (byte)RowIndex.lq(1) : (byte)RowIndex.lq(0);
         // The bank is unlocked just for this write and locked right after, so it never stays

@@ -24,7 +24,7 @@ internal class MemoryBankClient : LptFeatureScript
     /// Retrieves test time from the node.
     /// </summary>
     /// <param name="node">The node.</param>
-    protected override void GetExecTime_Synchronous(NetworkNode node)
+    protected override void ProcessNode(NetworkNode node)
             => ReadMemoryBank((ushort)ConstantTable.ll(4), (byte)ConstantTable.ll(3), (byte)ConstantTable.ll(5), HandleMessage, node);
 
     /// <summary>
@@ -42,7 +42,7 @@ internal class MemoryBankClient : LptFeatureScript
         byte[] data = new byte[ConstantTable.ll(1)];
         data[ConstantTable.ll(0)] = executionState;
         data[ConstantTable.ll(2)] = testId;
-        // Uses the same bank and ll(3) argument as the read in GetExecTime_Synchronous.
+        // Uses the same bank and ll(3) argument as the read in ProcessNode.
         WriteMemoryBank((ushort)ConstantTable.ll(4), (byte)ConstantTable.ll(3), data, node);
         LockMemoryBank((ushort)ConstantTable.ll(4), node);
     }
@@ -51,7 +51,7 @@ internal class MemoryBankClient : LptFeatureScript
     /// Saves the message data as a row of the LPT values table.
     /// </summary>
     /// <param name="message">The message.</param>
-    protected override void AppendLptRow(CommunicationMessage message)
+    protected override void HandleMessage(CommunicationMessage message)
     {
         // The row has ll(5) cells but only three are set here; the rest stay null.
         object[] row = new object[ConstantTable.ll(5)];

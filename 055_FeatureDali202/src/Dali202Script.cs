@@ -41,7 +41,7 @@ internal class Dali202Script : Dali202FeatureScript
 
     #region Fill data
 
-    protected override void ApplyFirstStep(NetworkNode node)
+    protected override void LoadProlongTime(NetworkNode node)
     {
         ReadMemoryBank(FEATURE_MB, FIRST_ADDRESS, NUMBER_OF_BYTES_FIRST, FillFirstData, node);
     }

@@ -1,6 +1,5 @@
 using CommLayer;
 using CommLayerInterface;
-using CommLayerInterface.EventArgsClasses;
 using DeviceLayerInterface;
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;

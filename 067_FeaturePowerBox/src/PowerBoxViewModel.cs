@@ -1,5 +1,4 @@
 using FeatureGenerics;
-using FeatureGenerics.Attributes;
 using FeatureGenerics.ViewModel;
 using Utility;
 

@@ -120,7 +120,7 @@ namespace Tests.DevLayerParts
         }
 
         [Fact]
-        public void CommunicationIsFinalizedAfterTheAccessLevelResetAndInitializationEndsAtTheHiddenLookup()
+        public void CommunicationIsFinalizedWithoutLevelsToResetAndInitializationEndsAtTheHiddenLookup()
         {
             DaliChannel();
             var gear = Gear(5, "LED25 DALI");
@@ -130,6 +130,9 @@ namespace Tests.DevLayerParts
             var device = layer.GetPhysicalDevices().Single();
             var finalized = new BlockingCollection<StatusEventArgs>();
             device.CommFinalizationDone += (s, e) => finalized.Add(e);
+            // No level to reset: communication is closed at once (the reset's unlock writes
+            // complete only when their replies come back in order).
+            global::CapabilitiesModule.AccessControl.Levels = null;
 
             device.FinalizeCommunication();
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CommLayer;
 using CommLayerInterface;
-using FeatureGenerics.FeatureScript;
 using NetworkLayout;
 using Utility;
 

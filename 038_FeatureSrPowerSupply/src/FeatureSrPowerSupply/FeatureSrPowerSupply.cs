@@ -5,13 +5,14 @@ using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
 using Utility;
-using FeatureSet = Utility.FeatureSet.SrPowerSupply;
 using CommLayer;
 
 namespace FeatureSrPowerSupply
 {
     public class FeatureSrPowerSupply : IFeaturePlugin
     {
+        private static SrPowerSupplyFeatures FeatureSet => Utility.FeatureSet.SrPowerSupply;
+
         public string FeatureId => FeatureSet.FeatureId;
 
         /// <summary>

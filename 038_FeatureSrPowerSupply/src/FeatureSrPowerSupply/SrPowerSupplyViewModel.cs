@@ -1,6 +1,6 @@
 namespace FeatureSrPowerSupply
 {
-    using global::Utility.FeatureSet;
+    using static global::Utility.FeatureSet;
 
     public sealed partial class SrPowerSupplyViewModel : SrPowerSupplyViewModelData
     {

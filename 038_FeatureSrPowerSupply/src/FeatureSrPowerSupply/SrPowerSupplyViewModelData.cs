@@ -1,7 +1,7 @@
 namespace FeatureSrPowerSupply
 {
     using System.Collections.Generic;
-    using global::Utility.FeatureSet;
+    using static global::Utility.FeatureSet;
 
     /// <summary>
     /// Holds the feature's enabled flag, four capability flags saying whether the device supports

@@ -1,4 +1,3 @@
-using FeatureGenerics.View;
 using FeatureGenerics.ViewModel;
 
 namespace FeatureStepDimming;

@@ -2,13 +2,9 @@ using System;
 
 using CommLayer;
 using DeviceLayerInterface;
-using DeviceLayerInterface.ConfigurationFile;
-using DeviceLayerInterface.Exceptions;
-using DeviceLayerInterface.FeatureRequirement;
 
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.Exceptions;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.ViewModel;
 using FeatureGenerics.Scripts;

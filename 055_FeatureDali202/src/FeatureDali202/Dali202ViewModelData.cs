@@ -132,11 +132,11 @@ namespace FeatureDali202
             Parameters = new Dictionary<string, Parameter>
             {
                 { FeatureSet.Dali202.EmergencyLevel, new Parameter<byte>(FeatureSet.Dali202.EmergencyLevel, Strings.ResourceTextTwo, true, (ulong)ConstantProvider.le(4), false) },
-                { FeatureSet.Dali202.ProlongTime, new Parameter<byte>(FeatureSet.Dali202.ProlongTime, Strings.ResourceTextSix, true, (ulong)ConstantProvider.le(4), false) },
-                { FeatureSet.Dali202.FunctionTestInterval, new Parameter<byte>(FeatureSet.Dali202.FunctionTestInterval, Strings.ResourceTextThree, true, (ulong)ConstantProvider.le(4), false) },
-                { FeatureSet.Dali202.DurationTestInterval, new Parameter<byte>(FeatureSet.Dali202.DurationTestInterval, Strings.ResourceTextOne, true, (ulong)ConstantProvider.le(4), false) },
-                { FeatureSet.Dali202.TestExecutionTimeout, new Parameter<byte>(FeatureSet.Dali202.TestExecutionTimeout, Strings.ResourceTextSeven, true, (ulong)ConstantProvider.le(4), false) },
-                { FeatureSet.Dali202.LampEmergencyTime, new Parameter<byte>(FeatureSet.Dali202.LampEmergencyTime, Strings.ResourceTextFour, true, (ulong)ConstantProvider.le(4), false) },
+                { FeatureSet.Dali202.ProlongTime, new Parameter<byte>(FeatureSet.Dali202.ProlongTime, Strings.ResourceTextSeven, true, (ulong)ConstantProvider.le(4), false) },
+                { FeatureSet.Dali202.FunctionTestInterval, new Parameter<byte>(FeatureSet.Dali202.FunctionTestInterval, Strings.ResourceTextFour, true, (ulong)ConstantProvider.le(4), false) },
+                { FeatureSet.Dali202.DurationTestInterval, new Parameter<byte>(FeatureSet.Dali202.DurationTestInterval, Strings.ResourceTextSix, true, (ulong)ConstantProvider.le(4), false) },
+                { FeatureSet.Dali202.TestExecutionTimeout, new Parameter<byte>(FeatureSet.Dali202.TestExecutionTimeout, Strings.ResourceTextOne, true, (ulong)ConstantProvider.le(4), false) },
+                { FeatureSet.Dali202.LampEmergencyTime, new Parameter<byte>(FeatureSet.Dali202.LampEmergencyTime, Strings.ResourceTextThree, true, (ulong)ConstantProvider.le(4), false) },
                 { FeatureSet.Dali202.LampTotalOperationTime, new Parameter<byte>(FeatureSet.Dali202.LampTotalOperationTime, Strings.ResourceTextFive, true, (ulong)ConstantProvider.le(4), false) }
             };
         }

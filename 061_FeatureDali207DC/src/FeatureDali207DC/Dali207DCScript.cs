@@ -1,8 +1,6 @@
 using CommLayer;
 using CommLayerInterface;
 using DeviceLayerInterface;
-using FeatureGenerics.Devices;
-using FeatureGenerics.Messaging;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
 using System.Data;

@@ -1,5 +1,4 @@
 using FeatureGenerics;
-using FeatureGenerics.Utilities;
 using FeatureGenerics.ViewModel;
 using CommLayerInterface;
 

@@ -1,0 +1,66 @@
+namespace FeatureSrPowerSupply
+{
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Strings
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        internal Strings()
+        {
+        }
+
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (object.ReferenceEquals(resourceMan, null))
+                {
+                    resourceMan = new global::System.Resources.ResourceManager("FeatureSrPowerSupply.Strings", typeof(Strings).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get { return resourceCulture; }
+            set { resourceCulture = value; }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Auto disable.
+        /// </summary>
+        internal static string pg => ResourceManager.GetString("pg", resourceCulture);
+
+        /// <summary>
+        ///   Looks up a localized string similar to Current select.
+        /// </summary>
+        internal static string ph => ResourceManager.GetString("ph", resourceCulture);
+
+        /// <summary>
+        ///   Looks up a localized string similar to Heartbeat.
+        /// </summary>
+        internal static string pi => ResourceManager.GetString("pi", resourceCulture);
+
+        /// <summary>
+        ///   Looks up a localized string similar to Last gasp.
+        /// </summary>
+        internal static string pj => ResourceManager.GetString("pj", resourceCulture);
+    }
+}
