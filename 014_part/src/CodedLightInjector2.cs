@@ -34,15 +34,15 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 	}
 
 	/// <summary>
-	/// Each Process method follows the same order: record the bytes, unlock the bank, write, then
+	/// Each Write method follows the same order: record the bytes, unlock the bank, write, then
 	/// lock it again. The bytes are recorded before the write, so they count toward the CRC even if
 	/// the write fails.
 	/// </summary>
-	protected override void ProcessUseRandomData(bool enabled, NetworkNode node)
+	protected override void WriteUseRandomData(bool enabled, NetworkNode node)
 	{
 		byte b = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
 		// Dictionary.Add throws on a duplicate key. Writing the same offset twice without calling
-		// ResetCalculatedCrc in between throws before anything reaches the device.
+		// ApplyDefaults in between throws before anything reaches the device.
 		this._calculateCrc.Add((byte)ConstantTable.pk(9), new List<byte> { b });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
 		byte[] bytes = new byte[ConstantTable.pk(0)];
@@ -56,7 +56,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(10), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleEnabled), node);
 	}
 
-	protected override void ProcessEnabled(bool enabled, NetworkNode node)
+	protected override void WriteEnabled(bool enabled, NetworkNode node)
 	{
 		byte b = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
 		this._calculateCrc.Add((byte)ConstantTable.pk(10), new List<byte> { b });
@@ -72,7 +72,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(16), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleAbsRel), node);
 	}
 
-	protected override void ProcessCodedLightData(byte data, NetworkNode node)
+	protected override void WriteAbsRel(byte data, NetworkNode node)
 	{
 		this._calculateCrc.Add((byte)ConstantTable.pk(16), new List<byte> { data });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
@@ -87,7 +87,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(17), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleDataLength), node);
 	}
 
-	protected override void ProcessCrc(byte data, NetworkNode node)
+	protected override void WriteDataLength(byte data, NetworkNode node)
 	{
 		this._calculateCrc.Add((byte)ConstantTable.pk(17), new List<byte> { data });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
@@ -106,7 +106,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 	/// new List&lt;byte&gt;(data) copies the array, so later changes to the caller's array do not
 	/// alter the recorded CRC input.
 	/// </summary>
-	protected override void ProcessCrcPreloadValue(byte[] data, NetworkNode node)
+	protected override void WriteCodedLightData(byte[] data, NetworkNode node)
 	{
 		// This records the whole array under one key. WriteCrc then includes all of its bytes, in
 		// array order, at this offset's place in the sequence.
@@ -121,7 +121,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(6), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleUseCrc), node);
 	}
 
-	protected override void ProcessIpi(bool enabled, NetworkNode node)
+	protected override void WriteUseCrc(bool enabled, NetworkNode node)
 	{
 		byte b = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
 		this._calculateCrc.Add((byte)ConstantTable.pk(6), new List<byte> { b });
@@ -137,7 +137,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(3), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleCrcPreloadValue), node);
 	}
 
-	protected override void ProcessSymbolRate(byte data, NetworkNode node)
+	protected override void WriteCrcPreloadValue(byte data, NetworkNode node)
 	{
 		this._calculateCrc.Add((byte)ConstantTable.pk(3), new List<byte> { data });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
@@ -152,7 +152,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(7), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleImi), node);
 	}
 
-	protected override void ProcessModulationDepth(byte data, NetworkNode node)
+	protected override void WriteImi(byte data, NetworkNode node)
 	{
 		this._calculateCrc.Add((byte)ConstantTable.pk(7), new List<byte> { data });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
@@ -167,7 +167,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(8), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleIpi), node);
 	}
 
-	protected override void ProcessAbsRel(byte data, NetworkNode node)
+	protected override void WriteIpi(byte data, NetworkNode node)
 	{
 		this._calculateCrc.Add((byte)ConstantTable.pk(8), new List<byte> { data });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
@@ -191,7 +191,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 	/// Array.Reverse works in place, so the caller's array comes back reversed. The reversed order
 	/// is the one both recorded and written.
 	/// </summary>
-	protected override void ProcessCrcPayload(byte[] data, NetworkNode node)
+	protected override void WriteSymbolRate(byte[] data, NetworkNode node)
 	{
 		Array.Reverse(data);
 		this._calculateCrc.Add((byte)ConstantTable.pk(11), new List<byte>(data));
@@ -205,7 +205,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 		base.ReadMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(19), (byte)ConstantTable.pk(0), new Action<CommunicationMessage>(this.HandleModulationDepth), node);
 	}
 
-	protected override void ProcessDataLength(byte data, NetworkNode node)
+	protected override void WriteModulationDepth(byte data, NetworkNode node)
 	{
 		this._calculateCrc.Add((byte)ConstantTable.pk(19), new List<byte> { data });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
@@ -224,7 +224,7 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 	/// Call this before a new series of writes. Otherwise stale entries enter the CRC, and a
 	/// repeated offset makes Dictionary.Add throw.
 	/// </summary>
-	protected override void ResetCalculatedCrc()
+	protected override void ApplyDefaults()
 	{
 		this._calculateCrc = new Dictionary<byte, List<byte>>();
 	}

@@ -18,6 +18,8 @@ internal class ControlsInterfaceSelectionFeature : InterfaceFeatureBase
     private const byte DYNADIMMER_FEATURE_ID = 3;
     private byte _firstInterfacesSetData = 0;
 
+    internal ControlsInterfaceSelectionFeature(CommLayer.ICommunicationManager commManager) : base(commManager) { }
+
     //0-dashboard, 1-gui, 2-can, 3-dig inputs/outputs, 4-lin, 5-j1939, 6-iso, 7-dig inputs(7), 8-unknown, 9-outputs(9), 10-sdl, 11-flexcan1, 12-flexcan2 (dyna controls), 13-ethernet, 14-pwm, 15-unknown, 16-uart1, 17-uart2, 18-uart3, 19-uart4 
     private List<FeatureControlsInterfaceSelection.Interfaces> _selectedInterfaces = new List<FeatureControlsInterfaceSelection.Interfaces>();
 

@@ -31,6 +31,16 @@ internal class ControlsInterfaceSelectionFeature2 : InterfaceFeatureBase
     /// </summary>
     private List<Interfaces> _selectedInterfaces;
 
+    /// <summary>
+    /// The enabled-interfaces byte is entry 7 of the controls capabilities bank, as for
+    /// ControlsInterfaceSelectionFeature, whose table gives the interfaces of its eight bits.
+    /// </summary>
+    internal ControlsInterfaceSelectionFeature2(CommLayer.ICommunicationManager commManager) : base(commManager)
+    {
+        _interfaces = new[] { Interfaces.BackDoor, Interfaces.GUI, Interfaces.CAN, Interfaces.DigitalInputOutput,
+            Interfaces.LIN, Interfaces.J1939, Interfaces.ISO, Interfaces.DigitalInput };
+    }
+
     //-------------------------------------------------------------------------------------------
 
     #region ReprogrammingComponent Methods

@@ -41,6 +41,8 @@ internal class InterfaceSelectionFeature : ControlsInterfaceSelectionFeature
 
    private List<Interfaces> _enabledInterfaces;
 
+   internal InterfaceSelectionFeature(CommLayer.ICommunicationManager commManager) : base(commManager) { }
+
    #endregion
 
    #region Public members
@@ -115,22 +117,22 @@ internal class InterfaceSelectionFeature : ControlsInterfaceSelectionFeature
          .Clear();
 
       if (availableInterfaces.Contains(Interfaces.CodedMains)) {
-         ReadMemoryBank(CODEDMAINS_MB, CODEDMAINS_ENABLED_ADDRESS, 1, ProcessReadResponse, node);
+         ReadMemoryBank(CODEDMAINS_MB, CODEDMAINS_ENABLED_ADDRESS, 1, OnInterfaceStateResponse, node);
       }
       if (availableInterfaces.Contains(Interfaces.ZTV)) {
-         ReadMemoryBank(ZTV_MB, ZTV_ENABLED_ADDRESS, 1, ProcessReadResponse, node);
+         ReadMemoryBank(ZTV_MB, ZTV_ENABLED_ADDRESS, 1, OnInterfaceStateResponse, node);
       }
       if (availableInterfaces.Contains(Interfaces.LineSwitch)) {
-         ReadMemoryBank(LINESWITCH_MB, LINESWITCH_ENABLED_ADDRESS, 1, ProcessReadResponse, node);
+         ReadMemoryBank(LINESWITCH_MB, LINESWITCH_ENABLED_ADDRESS, 1, OnInterfaceStateResponse, node);
       }
       if (availableInterfaces.Contains(Interfaces.AmpliDim)) {
-         ReadMemoryBank(AMPDIM_MB, AMPDIM_ENABLED_ADDRESS, 1, ProcessReadResponse, node);
+         ReadMemoryBank(AMPDIM_MB, AMPDIM_ENABLED_ADDRESS, 1, OnInterfaceStateResponse, node);
       }
       if (availableInterfaces.Contains(Interfaces.Lumistep)) {
-         ReadMemoryBank(LUMISTEP_MB, LUMISTEP_ENABLED_ADDRESS, 1, ProcessReadResponse, node);
+         ReadMemoryBank(LUMISTEP_MB, LUMISTEP_ENABLED_ADDRESS, 1, OnInterfaceStateResponse, node);
       }
       if (availableInterfaces.Contains(Interfaces.Dynadim)) {
-         ReadMemoryBank(DYNADIM_MB, DYNADIM_ENABLED_ADDRESS, 1, ProcessReadResponse, node);
+         ReadMemoryBank(DYNADIM_MB, DYNADIM_ENABLED_ADDRESS, 1, OnInterfaceStateResponse, node);
       }
       // With nothing to read, no Dynadim response arrives to fill the rows. Undefined is added
       // directly instead.
@@ -169,7 +171,7 @@ internal class InterfaceSelectionFeature : ControlsInterfaceSelectionFeature
       }
    }
 
-   protected override void ProcessReadResponse(CommLayerInterface.CommunicationMessage message)
+   protected override void OnInterfaceStateResponse(CommLayerInterface.CommunicationMessage message)
    {
       // Responses are routed by the memory bank they came from, which is the DC field. Banks not
       // listed here are ignored.

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using NetworkLayout;
 using CommLayer;
 using CommLayerInterface;
@@ -17,6 +17,19 @@ internal class CorridorFeature : CorridorLightingController
     private const byte FADE_DELAY_TIME_ADDR = 9;
     private const byte ENABLED_ADDR = 10;
 
+
+    internal new const string FEATURE_NAME = nameof(CorridorFeature);
+
+    /// <summary>
+    /// Versions of the corridor feature data.
+    /// </summary>
+    internal static class DataVersions
+    {
+        internal const int VERSION_1 = 1;
+        internal const int VERSION_2 = 2;
+        internal const int VERSION_3 = 3;
+        internal const int VERSION_4 = 4;
+    }
 
     public CorridorFeature(ICommunicationManager commManager) : base(commManager)
     {

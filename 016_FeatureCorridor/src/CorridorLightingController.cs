@@ -39,6 +39,8 @@ internal class CorridorLightingController : LightingController
 
     public CorridorLightingController(ICommunicationManager commManager) : base(commManager) { }
 
+    internal new const string FEATURE_NAME = nameof(CorridorLightingController);
+
     #endregion
 
     #region Protected Methods

@@ -51,6 +51,11 @@ internal class LightingController : CorridorModeFeature
 
     public LightingController(ICommunicationManager commManager) : base(commManager) { }
 
+    /// <summary>
+    /// The script ID this script is served under.
+    /// </summary>
+    internal const string FEATURE_NAME = nameof(LightingController);
+
     #endregion
 
     #region Public Methods

@@ -25,7 +25,7 @@ namespace FeatureMultiConfigMode
             MultiConfigModeViewModelData multiConfigModeViewModel = viewModel as MultiConfigModeViewModelData;
             if (multiConfigModeViewModel == null)
             {
-                throw new ArgumentException(String.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, typeof(MultiConfigModeModel).ToString()));
+                throw new ArgumentException(String.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, typeof(MultiConfigModeViewModelData).ToString()));
             }
             else
             {
@@ -47,7 +47,7 @@ namespace FeatureMultiConfigMode
             MultiConfigModeViewModelData multiConfigModeViewModel = viewModel as MultiConfigModeViewModelData;
             if (multiConfigModeViewModel == null)
             {
-                throw new ArgumentException(String.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, typeof(MultiConfigModeModel).ToString()));
+                throw new ArgumentException(String.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, typeof(MultiConfigModeViewModelData).ToString()));
             }
             else
             {

@@ -43,13 +43,13 @@ namespace FeatureMultiConfigMode {
             }
         }
         
-        internal static string Text1 {
+        internal static string Parameter_Enable {
             get {
                 return ResourceManager.GetString("Text1", resourceCulture);
             }
         }
         
-        internal static string Text2 {
+        internal static string Parameter_Name {
             get {
                 return ResourceManager.GetString("Text2", resourceCulture);
             }

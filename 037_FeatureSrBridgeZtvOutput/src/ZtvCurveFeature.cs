@@ -55,9 +55,8 @@ internal class ZtvCurveFeature : CurveFeatureBase
         // so 0x20 bytes give one selection and at most 15 full pairs.
         FeatureData[SrBridgeZtvOutput.ZtvCurveSelection].Rows.Add(message.Data[0]);
         var userSpecifiedCurves = new List<Tuple<byte, byte>>();
-        // An even data length leaves a last byte with no partner, and indexing i + 1 would go past
-        // the end.
-        for (var i = 1; i < message.Data.Length; i += 2)
+        // An even data length leaves a last byte with no partner, which is not read.
+        for (var i = 1; i + 1 < message.Data.Length; i += 2)
             userSpecifiedCurves.Add(new Tuple<byte, byte>(message.Data[i], message.Data[i + 1]));
 
         FeatureData[SrBridgeZtvOutput.UserSpecifiedCurves].Rows.Add(userSpecifiedCurves);

@@ -1069,7 +1069,7 @@ internal class Dali102FeatureHandler
 		ExecuteReadWriteFunction(
 			delegate
 			{
-				script.cs(ReadNode);
+				script.InitFeature(ReadNode);
 			},
 			FeatureSet.Dali102.Values
 		);
@@ -1097,10 +1097,8 @@ internal class Dali102FeatureHandler
 		// bytes (10 + 2 + 16 = 28). Each value is identified only by its index, so moving or
 		// inserting an entry shifts every later field.
 		byte[] data = new byte[28];
-		// SystemFailureLevel takes index 0 and PowerOnLevel index 1, which is the reverse of their
-		// order in the file and the model. Keep this order in the block.
-		data[0] = ModelData.SystemFailureLevel.Value;
-		data[1] = ModelData.PowerOnLevel.Value;
+		data[0] = ModelData.PowerOnLevel.Value;
+		data[1] = ModelData.SystemFailureLevel.Value;
 		data[2] = ModelData.MinLevel.Value;
 		data[3] = ModelData.MaxLevel.Value;
 		data[4] = ModelData.FadeRate.Value;
@@ -1134,7 +1132,7 @@ internal class Dali102FeatureHandler
 		ExecuteReadWriteFunction(
 			delegate
 			{
-				daliScript.cs(
+				daliScript.InitFeature(
 					data,
 					WriteNode
 				);

@@ -4,7 +4,6 @@ using CommLayerInterface;
 using CommLayer;
 using Utility;
 using System.Collections.Generic;
-using FeatureDali102.Reductions;
 
 class DaliMemoryBankHandler : DaliScript
 {      
@@ -21,7 +20,7 @@ class DaliMemoryBankHandler : DaliScript
         return new List<ushort> { FEATURE_MB };
     }
 
-    protected override void initBank(NetworkLayout.NetworkNode node)
+    protected override void ReadFeatureValues(NetworkLayout.NetworkNode node)
     {
           // Reads 0x1c (28) bytes starting at offset 4 of the bank, so Data[n] is bank byte 4+n
           // and the highest index used, 27, is the last byte read.
@@ -96,7 +95,7 @@ class DaliMemoryBankHandler : DaliScript
     /// values is written from offset 4, the same start the read uses, so its layout must match the
     /// read layout.
     /// </summary>
-    protected override void ResetConfig(byte[] values, NetworkLayout.NetworkNode node)
+    protected override void ApplyFeatureValues(byte[] values, NetworkLayout.NetworkNode node)
     {
         // The bank is unlocked before the write and locked again after it; if the write fails
         // partway, the lock call is skipped.

@@ -192,9 +192,9 @@ internal abstract class DaliScript : FeatureScript
 
 
 
-		// The read is only queued under the Values key with a Success status and runs later; the
-		// tables stay empty until ReadFeatureValues fills them.
-		QueueAction(() => ReadFeatureValues(node), FeatureSet.Dali102.Values, ReadWriteStatus.Success,
+		// The read is only queued under the Values key and runs later; the tables stay empty until
+		// ReadFeatureValues fills them.
+		QueueAction(() => ReadFeatureValues(node), FeatureSet.Dali102.Values, ReadWriteStatus.Read,
 			node);
 	}
 

@@ -461,7 +461,7 @@ namespace CommLayer
             }
         }
 
-        internal static CommType ToCommType(ProtocolType type)
+        public static CommType ToCommType(ProtocolType type)
         {
             CommType communicationType;
             switch (type)

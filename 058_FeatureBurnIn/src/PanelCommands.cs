@@ -76,7 +76,7 @@ class PanelCommands : BurnInScriptBase
     /// </summary>
     /// <param name="burnInLevel">Burn-in level to write</param>
     /// <param name="node">Node the board sits on</param>
-    protected override void WriteBurnInLevel(int burnInLevel, NetworkLayout.NetworkNode node)
+    protected override void StoreBurnInLevel(int burnInLevel, NetworkLayout.NetworkNode node)
     {
         byte[] commandPayload = new byte[ConstantTable.mo(3)];
         // Convert.ToByte throws OverflowException for a level below 0 or above 255, so no
@@ -95,7 +95,7 @@ class PanelCommands : BurnInScriptBase
     /// </summary>
     /// <param name="burnInTime">Time to spend burning in</param>
     /// <param name="node">Node the board sits on</param>
-    protected override void WriteBurnInTime(int burnInTime, NetworkLayout.NetworkNode node)
+    protected override void StoreBurnInTime(int burnInTime, NetworkLayout.NetworkNode node)
     {
         byte[] commandPayload = new byte[ConstantTable.mo(4)];
         // The time is split into a quotient and a remainder by ConstantTable.mo(13), sent in the
@@ -114,7 +114,7 @@ class PanelCommands : BurnInScriptBase
     /// </summary>
     /// <param name="featureEnabled">Enables or disables the burn-in feature</param>
     /// <param name="node">Node the board sits on</param>
-    protected override void WriteFeatureState(bool featureEnabled, NetworkLayout.NetworkNode node)
+    protected override void StoreBurnInEnabled(bool featureEnabled, NetworkLayout.NetworkNode node)
     {
         byte[] commandPayload = new byte[ConstantTable.mo(1)];
 
@@ -194,7 +194,7 @@ class PanelCommands : BurnInScriptBase
     private void BurnInTimeResponse(CommLayerInterface.CommunicationMessage message)
     {
         // The time is rebuilt as first byte times the same divisor plus second byte, mirroring the
-        // split in WriteBurnInTime, so both must keep using ConstantTable.mo(13) or read-back
+        // split in StoreBurnInTime, so both must keep using ConstantTable.mo(13) or read-back
         // values will not match what was written.
         int burnInTime = message.Data[ConstantTable.mo(0)] * ConstantTable.mo(13) + message.Data[ConstantTable.mo(1)];
 

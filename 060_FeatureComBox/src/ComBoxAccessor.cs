@@ -11,6 +11,16 @@ using System.Linq;
 internal class ComBoxAccessor : ComBoxScript
 {
     /// <summary>
+    /// The script ID the ComBox plugin serves this script under.
+    /// </summary>
+    internal const string FeatureScriptId = "ComBoxAccessor";
+
+    /// <summary>
+    /// The values of the last read, one slot per ComBoxParameters name; -1 until its register answers.
+    /// </summary>
+    private readonly int[] _values;
+
+    /// <summary>
     /// Constructs a new Configuration that interacts with the device using 
     /// the given communication manager. 
     /// </summary>

@@ -10,6 +10,11 @@ using NetworkLayout;
 /// </summary>
 internal class ComBoxDeviceInfoReader : ComBoxReadOnlyScriptBase
 {
+    /// <summary>
+    /// The script ID the read-only ComBox plugin serves this script under.
+    /// </summary>
+    internal const string FeatureScriptId = "ComBoxDeviceInfoReader";
+
     private const byte CTC_ID_ADDRESS = 4;
 
     private const byte COMMERCIAL_DESIGNATION10_NC_ADDRESS = 33;

@@ -4,7 +4,7 @@ using NetworkLayout;
 using System.Collections.Generic;
 using Utility;
 
-internal class EmergencyBatteryHandler : NetworkLayoutFeature {
+internal partial class EmergencyBatteryHandler : NetworkLayoutFeature {
 
     public EmergencyBatteryHandler(ICommunicationManager commManager) : base(commManager) { }
 
@@ -16,7 +16,7 @@ internal class EmergencyBatteryHandler : NetworkLayoutFeature {
         return b;
     }
 
-    protected override void ReadLabelSetFrom(NetworkNode node) {
+    protected override void OnNodeRefreshed(NetworkNode node) {
         base.ReadMemoryBank((ushort)ConstantTable.mn(7), (byte)ConstantTable.mn(5), (byte)ConstantTable.mn(8), HandleMessage, node);
     }
 
@@ -55,7 +55,7 @@ internal class EmergencyBatteryHandler : NetworkLayoutFeature {
     /// Decodes one status block into three tables. The main values row holds state, mode and four
     /// further settings, and battery capacity and battery type each get their own one-value row.
     /// </summary>
-    protected override void ParseStatusMessage(CommunicationMessage message) {
+    protected override void HandleMessage(CommunicationMessage message) {
 
         byte state = message.Data[ConstantTable.mn(1)];
         byte mode = message.Data[ConstantTable.mn(2)];

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Utility;
 using NetworkLayout;
-using DevComponents.UI.ContentManager;
 using CommLayerInterface;
 using ComponentParameters;
 using CommLayer;
@@ -10,7 +9,7 @@ using CommLayer;
 /// <summary>
 /// Reads and writes the IO module area of the DP15 memory bank.
 /// </summary>
-class MemoryBankController : ResetModulesValuesScript
+partial class MemoryBankController : ResetModulesValuesScript
 {
     public MemoryBankController(ICommunicationManager commManager)
        : base(commManager)
@@ -46,7 +45,7 @@ class MemoryBankController : ResetModulesValuesScript
         LockMemoryBank(DP15_Parameters.Bank_Num, node);
     }
 
-    protected override void StoreMessageValues(CommunicationMessage message)
+    protected override void ProcessMessage(CommunicationMessage message)
     {
         Boolean flag;
 

@@ -97,7 +97,7 @@ internal class SrBridgeLoadScript : SrBridgeLoadScriptBase
     /// <summary>
     /// Memory bank used by the feature
     /// </summary>
-    private const ushort FEATURE_MB = 0x9D00;
+    protected const ushort FEATURE_MB = 0x9D00;
 
     /// <summary>
     /// Offset to start of load specification

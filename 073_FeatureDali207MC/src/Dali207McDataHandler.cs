@@ -1,6 +1,5 @@
 using System.Data;
 using System.Linq;
-using FeatureDali102MC;
 using FeatureDali207MC;
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;
@@ -145,30 +144,30 @@ internal class Dali207McDataHandler : FeatureDataHandlerBase, IFileDataHandler
     private DataSet CreateDataSet(Dali207MCViewModelData concreteModel)
     {
         var channel1Settings = new DataTable(FeatureSet.Dali207MC.ChannelOneSettingsMC);
-        channel1Settings.Columns.Add(Dali102MCViewModelData.FastFadeTimeRef, typeof(byte));
-        channel1Settings.Columns.Add(Dali102MCViewModelData.DimmingCurveRef, typeof(byte));
+        channel1Settings.Columns.Add(FeatureSet.Dali207MC.Channel1FastFadeTimeMC, typeof(byte));
+        channel1Settings.Columns.Add(FeatureSet.Dali207MC.Channel1DimmingCurveMC, typeof(byte));
         channel1Settings.Rows.Add(concreteModel.FastFadeTime.Value, concreteModel.DimmingCurve.Value);
 
         var dataSet = new DataSet();
         dataSet.Tables.Add(channel1Settings);
 
         var channel2Settings = new DataTable(FeatureSet.Dali207MC.ChannelTwoSettingsMC);
-        channel2Settings.Columns.Add(Dali102MCViewModelData.FastFadeTimeRef, typeof(byte));
-        channel2Settings.Columns.Add(Dali102MCViewModelData.DimmingCurveRef, typeof(byte));
+        channel2Settings.Columns.Add(FeatureSet.Dali207MC.Channel2FastFadeTimeMC, typeof(byte));
+        channel2Settings.Columns.Add(FeatureSet.Dali207MC.Channel2DimmingCurveMC, typeof(byte));
         channel2Settings.Rows.Add(concreteModel.FastFadeTime2.Value, concreteModel.DimmingCurve2.Value);
         dataSet.Tables.Add(channel2Settings);
 
         var channel3Settings = new DataTable(FeatureSet.Dali207MC.ChannelThreeSettingsMC);
-        channel3Settings.Columns.Add(Dali102MCViewModelData.FastFadeTimeRef, typeof(byte));
-        channel3Settings.Columns.Add(Dali102MCViewModelData.DimmingCurveRef, typeof(byte));
+        channel3Settings.Columns.Add(FeatureSet.Dali207MC.Channel3FastFadeTimeMC, typeof(byte));
+        channel3Settings.Columns.Add(FeatureSet.Dali207MC.Channel3DimmingCurveMC, typeof(byte));
         channel3Settings.Rows.Add(concreteModel.FastFadeTime3.Value, concreteModel.DimmingCurve3.Value);
         dataSet.Tables.Add(channel3Settings);
 
         if (Model.FeatureVersion == 4)
         {
             var channel4Settings = new DataTable(FeatureSet.Dali207MC.ChannelFourSettingsMC);
-            channel4Settings.Columns.Add(Dali102MCViewModelData.FastFadeTimeRef, typeof(byte));
-            channel4Settings.Columns.Add(Dali102MCViewModelData.DimmingCurveRef, typeof(byte));
+            channel4Settings.Columns.Add(FeatureSet.Dali207MC.Channel4FastFadeTimeMC, typeof(byte));
+            channel4Settings.Columns.Add(FeatureSet.Dali207MC.Channel4DimmingCurveMC, typeof(byte));
             channel4Settings.Rows.Add(concreteModel.FastFadeTime4.Value, concreteModel.DimmingCurve4.Value);
             dataSet.Tables.Add(channel4Settings);
         }
@@ -271,7 +270,7 @@ internal class Dali207McDataHandler : FeatureDataHandlerBase, IFileDataHandler
         string[] v4Features =
         {
             FeatureSet.Dali207MC.ChannelOneSettingsMC, FeatureSet.Dali207MC.ChannelTwoSettingsMC,
-            FeatureSet.Dali207MC.ChannelThreeSettingsMC, FeatureSet.Dali102MC.ChannelFourSettings_MC
+            FeatureSet.Dali207MC.ChannelThreeSettingsMC, FeatureSet.Dali207MC.ChannelFourSettingsMC
         };
         return v4Features.All(data.ItemData.ContainsKey);
     }

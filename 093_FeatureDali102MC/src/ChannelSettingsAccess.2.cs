@@ -95,7 +95,7 @@ partial class ChannelSettingsAccess
     /// <summary>
     /// Same unlock, write, lock sequence at the last block address used by this class.
     /// </summary>
-    protected override void OnWriteChannelFive(byte[] values, NetworkNode node)
+    protected override void OnWriteChannelOne(byte[] values, NetworkNode node)
     {
         base.UnlockMemoryBank(FEATURE_MB, node);
         base.WriteMemoryBank(FEATURE_MB, 0x23, values, node);

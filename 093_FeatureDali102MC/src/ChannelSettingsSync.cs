@@ -77,6 +77,25 @@ internal class ChannelSettingsSync : FeatureScriptBase
         WriteMemoryBank(FEATURE_MB, 0x29, values, node);
         LockMemoryBank(FEATURE_MB, node);
     }
+
+    protected override void OnWriteChannelFour(byte[] values, NetworkNode node)
+    {
+        // Channel three, at the offset its read uses.
+        UnlockMemoryBank(FEATURE_MB, node);
+        WriteMemoryBank(FEATURE_MB, 0x2A, values, node);
+        LockMemoryBank(FEATURE_MB, node);
+    }
+
+    /// <summary>
+    /// This script serves three channels: the fourth channel has nothing to write or read.
+    /// </summary>
+    protected override void OnWriteChannelOne(byte[] values, NetworkNode node)
+    {
+    }
+
+    protected override void OnReadChannelFour(NetworkNode node)
+    {
+    }
     #endregion
 
     #region Response Messages

@@ -1,10 +1,5 @@
-using CommLayer.Interface;
-using DeviceLayer.Interface;
 using FeatureDali102MC;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.DataHandler.DeviceFiles.XML;
-using FeatureGenerics.Device;
-using FeatureGenerics.Device.Calculator;
 using FeatureGenerics.ViewModel;
 using System;
 using Utility;

@@ -180,8 +180,8 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
         data2[9] = this.ModelData.ExtendedFadeTimeMultiplier_2.Value;
         data2[10] = this.ModelData.ShortAddress_2.Value;
         data2[11] = this.ModelData.OperatingMode_2.Value;
-        data2[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups_2.Value)[1];
-        data2[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups_2.Value)[0];
+        data2[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups2.Value)[1];
+        data2[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups2.Value)[0];
         data2[14] = this.ModelData.Scene0_2.Value;
         data2[15] = this.ModelData.Scene1_2.Value;
         data2[16] = this.ModelData.Scene2_2.Value;
@@ -218,8 +218,8 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
         data3[9] = this.ModelData.ExtendedFadeTimeMultiplier_3.Value;
         data3[10] = this.ModelData.ShortAddress_3.Value;
         data3[11] = this.ModelData.OperatingMode_3.Value;
-        data3[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups_3.Value)[1];
-        data3[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups_3.Value)[0];
+        data3[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups3.Value)[1];
+        data3[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups3.Value)[0];
         data3[14] = this.ModelData.Scene0_3.Value;
         data3[15] = this.ModelData.Scene1_3.Value;
         data3[16] = this.ModelData.Scene2_3.Value;
@@ -260,8 +260,8 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
             data4[9] = this.ModelData.ExtendedFadeTimeMultiplier_4.Value;
             data4[10] = this.ModelData.ShortAddress_4.Value;
             data4[11] = this.ModelData.OperatingMode_4.Value;
-            data4[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups_4.Value)[1];
-            data4[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups_4.Value)[0];
+            data4[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups4.Value)[1];
+            data4[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups4.Value)[0];
             data4[14] = this.ModelData.Scene0_4.Value;
             data4[15] = this.ModelData.Scene1_4.Value;
             data4[16] = this.ModelData.Scene2_4.Value;

@@ -1,18 +1,8 @@
 using System;
-using FeatureGenerics.Algorithm;
-using FeatureGenerics.BasicMath;
 using FeatureGenerics.DataHandler;
 using System.Data;
 using CommLayer;
-using CommLayer.Abstract;
-using CommLayer.ClientServer;
-using CommLayerInterface.AppLayer;
-using CommLayerInterface.Common;
-using CommLayerInterface.DeviceLayer;
-using CommLayerInterface.NetworkLayer;
 using NetworkLayout;
-using NetworkLayout.BrickProLayout;
-using NetworkLayout.Common;
 using Utility;
 
 internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
@@ -282,7 +272,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 group_bytes[1] = (byte)dali_data.Rows[12][1];
                 group_bytes[0] = (byte)dali_data.Rows[13][1];
                 groups = BitConverter.ToUInt16(group_bytes, 1);
-                TempModelData.GearGroups_2.Value = groups;
+                TempModelData.GearGroups2.Value = groups;
             }
             if ((TempModelData.IsScene0_MC_2 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite) 
             {
@@ -434,7 +424,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 group_bytes[1] = (byte)dali_data.Rows[12][1];
                 group_bytes[0] = (byte)dali_data.Rows[13][1];
                 groups = BitConverter.ToUInt16(group_bytes, 1);
-                TempModelData.GearGroups_3.Value = groups;
+                TempModelData.GearGroups3.Value = groups;
             }
             if ((TempModelData.IsScene0_MC_3 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite)
             {
@@ -588,7 +578,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 group_bytes[1] = (byte)dali_data.Rows[12][1];
                 group_bytes[0] = (byte)dali_data.Rows[13][1];
                 groups = BitConverter.ToUInt16(group_bytes, 1);
-                TempModelData.GearGroups_4.Value = groups;
+                TempModelData.GearGroups4.Value = groups;
             }
             if ((TempModelData.IsScene0_MC_4 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite)
             {

@@ -8,6 +8,7 @@ namespace NetworkLayout
         Enabled = 0,
         Configured,
         Offline,
-        NOT_RESPONDING
+        NOT_RESPONDING,
+        Commissioned
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 using global::Utility;
 using Xunit;
 
-namespace Tests.Utility
+namespace Tests.UtilityParts
 {
     public class AssemblyInfoTests
     {

@@ -3,7 +3,7 @@ using System.Text;
 using global::Utility;
 using Xunit;
 
-namespace Tests.Utility
+namespace Tests.UtilityParts
 {
     public class CalculationTests
     {

@@ -2,7 +2,7 @@ using System;
 using global::Utility;
 using Xunit;
 
-namespace Tests.Utility
+namespace Tests.UtilityParts
 {
     public class ConversionTests
     {

@@ -1,7 +1,7 @@
 using global::Utility;
 using Xunit;
 
-namespace Tests.Utility
+namespace Tests.UtilityParts
 {
     public class FeatureSetTests
     {

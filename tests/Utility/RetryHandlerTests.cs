@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using global::Utility.Retry;
 using Xunit;
 
-namespace Tests.Utility
+namespace Tests.UtilityParts
 {
     public class RetryHandlerTests
     {

@@ -5,7 +5,7 @@ using global::Utility;
 using global::Utility.Types;
 using Xunit;
 
-namespace Tests.Utility
+namespace Tests.UtilityParts
 {
     public class TypesTests
     {

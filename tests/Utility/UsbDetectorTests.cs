@@ -3,7 +3,7 @@ using LibUsbDotNet.DeviceNotify;
 using LibUsbDotNet.DeviceNotify.Info;
 using Xunit;
 
-namespace Tests.Utility
+namespace Tests.UtilityParts
 {
     public class UsbDetectorTests
     {

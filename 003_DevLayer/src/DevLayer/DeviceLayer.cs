@@ -602,37 +602,12 @@ namespace DevLayer
                                           : new DeviceEventArgs
                                           {
                                               PreviousDevice = _previousDevice,
-                                              CommType = ToCommType(_previousDevice.Node.Type)
+                                              CommType = CommunicationManager.ToCommType(_previousDevice.Node.Type)
                                           };
 
                 handler(
                     this,
                     deviceEventArgs);
-            }
-        }
-
-        /// <summary>
-        /// The communication channel of a network protocol, paired the way the communication
-        /// manager pairs them; a protocol without a channel is rejected.
-        /// </summary>
-        private static CommType ToCommType(ProtocolType protocolType)
-        {
-            switch (protocolType)
-            {
-                case ProtocolType.DmxNetwork:
-                    return CommType.Dmx;
-                case ProtocolType.RdmNetwork:
-                    return CommType.DmxRdm;
-                case ProtocolType.DaliNetwork:
-                    return CommType.DALI;
-                case ProtocolType.DmxLightSetNetwork:
-                    return CommType.DmxProtocol;
-                case ProtocolType.EmberZNetNetwork:
-                    return CommType.EmberZNet;
-                case ProtocolType.Nfc:
-                    return CommType.NFC;
-                default:
-                    throw new ArgumentException(protocolType.ToString());
             }
         }
 

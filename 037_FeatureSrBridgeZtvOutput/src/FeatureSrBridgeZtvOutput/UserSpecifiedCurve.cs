@@ -28,10 +28,10 @@ namespace FeatureSrBridgeZtvOutput
 
         private readonly Dictionary<string, Parameter> _parameters = new Dictionary<string, Parameter>();
 
-        private readonly Parameter<byte> _dimLevel;
+        private readonly Parameter<byte> _dimLevel = new Parameter<byte>(FeatureSet.SrBridgeZtvOutput.DimLevel);
         public Parameter<byte> DimLevel => _dimLevel;
 
-        private readonly Parameter<byte> _outputVoltage;
+        private readonly Parameter<byte> _outputVoltage = new Parameter<byte>(FeatureSet.SrBridgeZtvOutput.OutputVoltage, Strings.LocalizedTextOne);
         public Parameter<byte> OutputVoltage => _outputVoltage;
 
         public double OutputVoltageMultiplyFactor { get; set; }

@@ -1,4 +1,3 @@
-using FeatureDali102.Reductions;
 using FeatureGenerics.ViewModel;
 
 namespace FeatureDali102

@@ -213,7 +213,7 @@ namespace FeatureBurnIn
             // Names not listed here are ignored, leaving the temp model unchanged.
             switch (featureName)
             {
-                case FeatureSet.BurnIn.BurnInEnabled:
+                case var name when name == FeatureSet.BurnIn.BurnInEnabled:
                     // Received tables follow the same one-row layout as the file tables, with the
                     // column named after the item.
                     var featureEnabled = (bool)dataTable.Rows[0][FeatureSet.BurnIn.BurnInEnabled];
@@ -224,19 +224,19 @@ namespace FeatureBurnIn
                     if (featureEnabled) InitializeTempModelOnFeatureEnabled();
                     break;
 
-                case FeatureSet.BurnIn.BurnInLevel:
+                case var name when name == FeatureSet.BurnIn.BurnInLevel:
                     DerivedTempModel.BurnInLevel.Value = (int)dataTable.Rows[0][FeatureSet.BurnIn.BurnInLevel];
                     break;
 
-                case FeatureSet.BurnIn.BurnInTime:
+                case var name when name == FeatureSet.BurnIn.BurnInTime:
                     DerivedTempModel.BurnInTime.Value = (int)dataTable.Rows[0][FeatureSet.BurnIn.BurnInTime];
                     break;
 
-                case FeatureSet.BurnIn.DefaultBurnInLevel:
+                case var name when name == FeatureSet.BurnIn.DefaultBurnInLevel:
                     DerivedTempModel.DefaultLevel.Value = (bool)dataTable.Rows[0][FeatureSet.BurnIn.DefaultBurnInLevel];
                     break;
 
-                case FeatureSet.BurnIn.DefaultBurnInTime:
+                case var name when name == FeatureSet.BurnIn.DefaultBurnInTime:
                     DerivedTempModel.DefaultTime.Value = (bool)dataTable.Rows[0][FeatureSet.BurnIn.DefaultBurnInTime];
                     break;
             }

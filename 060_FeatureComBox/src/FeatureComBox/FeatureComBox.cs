@@ -17,7 +17,7 @@ namespace FeatureComBox
     /// Main task for featurePlugin is to assing variables from featureSet to the feature.
     /// />.
     /// </summary>
-    public class FeatureComBox : Interfaces.IFeaturePlugin
+    public class FeatureComBox : FeatureGenerics.Interfaces.IFeaturePlugin
     {
         /// <summary>
         /// String representation of featureId of the current feature.

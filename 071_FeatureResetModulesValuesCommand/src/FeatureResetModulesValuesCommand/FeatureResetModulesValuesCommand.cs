@@ -20,7 +20,7 @@ namespace FeatureResetModulesValuesCommand
             // callers must handle a null script.
             return scriptId switch
             {
-                FeatureSet.ResetModulesValuesCommand.ScriptId => new MemoryBankController(commManager),
+                _ when scriptId == FeatureSet.ResetModulesValuesCommand.ScriptId => new MemoryBankController(commManager),
                 _ => null,
             };
         }

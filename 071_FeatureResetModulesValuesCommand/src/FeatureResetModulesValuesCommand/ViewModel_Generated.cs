@@ -69,8 +69,8 @@ namespace FeatureResetModulesValuesCommand
         {
             var parameters = new Dictionary<string, Parameter>();
 
-            parameters.Add(ParameterKeys.LampUpTimeKey, new Parameter<int>(ParameterKeys.LampUpTimeKey, Strings.LocalizedText, IsRestricted: false, Privileges.LampUpTimeReset, default, LoggingEnable: true) { Unit =  FeatureGenericStrings.ViewModel_Hours});
-            parameters.Add(ParameterKeys.ResetEnabledKey, new Parameter<bool>(ParameterKeys.ResetEnabledKey, "", IsRestricted: false, Privileges.LampUpTimeReset, default, LoggingEnable: true));
+            parameters.Add(ParameterKeys.LampUpTimeKey, new Parameter<int>(ParameterKeys.LampUpTimeKey, Strings.LocalizedText) { Unit =  FeatureGenericStrings.ViewModel_Hours});
+            parameters.Add(ParameterKeys.ResetEnabledKey, new Parameter<bool>(ParameterKeys.ResetEnabledKey, ""));
 
             Parameters = parameters;
         }
@@ -88,8 +88,8 @@ namespace FeatureResetModulesValuesCommand
             #region Default Value Initializations 
 
             HasEnabled = true;
-            ((Parameter<int>)Parameters[ParameterKeys.LampUpTimeKey]).Min = 0.ToUInt64();
-            ((Parameter<int>)Parameters[ParameterKeys.LampUpTimeKey]).Max = 1000000.ToUInt64();
+            ((Parameter<int>)Parameters[ParameterKeys.LampUpTimeKey]).Min = 0;
+            ((Parameter<int>)Parameters[ParameterKeys.LampUpTimeKey]).Max = 1000000;
             ((Parameter<bool>)Parameters[ParameterKeys.ResetEnabledKey]).Value = false;
             ((Parameter<int>)Parameters[ParameterKeys.LampUpTimeKey]).Value = 0;
             

@@ -5,7 +5,6 @@ using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
 using SrBridgeLoadSpecification.Interfaces;
-using System.ComponentModel.Composition;
 using Utility;
 using CommLayer;
 using CommLayerInterface;

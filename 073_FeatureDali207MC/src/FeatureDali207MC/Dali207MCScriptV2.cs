@@ -1,6 +1,5 @@
 using CommLayer;
 using CommLayerInterface;
-using FeatureGenerics.Communication;
 using NetworkLayout;
 using System.Collections.Generic;
 using System.Data;

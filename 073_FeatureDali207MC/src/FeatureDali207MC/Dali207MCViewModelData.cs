@@ -256,110 +256,110 @@ namespace FeatureDali207MC
                 {
                     FeatureSet.Dali207MC.Channel1FastFadeTimeMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel1FastFadeTimeMC,
-                        description: Strings.FADE_TIMES,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel1FastFadeTimeMC,
+                        readableValueName: Strings.FADE_TIMES,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.Channel1DimmingCurveMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel1DimmingCurveMC,
-                        description: Strings.DIMMING_CURVE,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel1DimmingCurveMC,
+                        readableValueName: Strings.DIMMING_CURVE,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.Channel2FastFadeTimeMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel2FastFadeTimeMC,
-                        description: Strings.FADE_TIMES,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel2FastFadeTimeMC,
+                        readableValueName: Strings.FADE_TIMES,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.Channel2DimmingCurveMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel2DimmingCurveMC,
-                        description: Strings.DIMMING_CURVE,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel2DimmingCurveMC,
+                        readableValueName: Strings.DIMMING_CURVE,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.Channel3FastFadeTimeMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel3FastFadeTimeMC,
-                        description: Strings.FADE_TIMES,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel3FastFadeTimeMC,
+                        readableValueName: Strings.FADE_TIMES,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.Channel3DimmingCurveMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel3DimmingCurveMC,
-                        description: Strings.DIMMING_CURVE,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel3DimmingCurveMC,
+                        readableValueName: Strings.DIMMING_CURVE,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.Channel4FastFadeTimeMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel4FastFadeTimeMC,
-                        description: Strings.FADE_TIMES,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel4FastFadeTimeMC,
+                        readableValueName: Strings.FADE_TIMES,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.Channel4DimmingCurveMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.Channel4DimmingCurveMC,
-                        description: Strings.DIMMING_CURVE,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.Channel4DimmingCurveMC,
+                        readableValueName: Strings.DIMMING_CURVE,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.ChannelOneSettingsMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.ChannelOneSettingsMC,
-                        description: Strings.Channel_N_Setting,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.ChannelOneSettingsMC,
+                        readableValueName: Strings.Channel_N_Setting,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.ChannelTwoSettingsMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.ChannelTwoSettingsMC,
-                        description: Strings.Channel_N_Setting,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.ChannelTwoSettingsMC,
+                        readableValueName: Strings.Channel_N_Setting,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.ChannelThreeSettingsMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.ChannelThreeSettingsMC,
-                        description: Strings.Channel_N_Setting,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.ChannelThreeSettingsMC,
+                        readableValueName: Strings.Channel_N_Setting,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
                 {
                     FeatureSet.Dali207MC.ChannelFourSettingsMC,
                     new Parameter<byte>(
-                        name: FeatureSet.Dali207MC.ChannelFourSettingsMC,
-                        description: Strings.Channel_N_Setting,
-                        visible: true,
-                        visibleBits: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
-                        enabled: false)
+                        valueName: FeatureSet.Dali207MC.ChannelFourSettingsMC,
+                        readableValueName: Strings.Channel_N_Setting,
+                        canClip: true,
+                        maskValue: FeatureSet.Channel1FastFadeTimeMCVisibleBits,
+                        checkMaskMinus1: false)
                 },
             };
         }

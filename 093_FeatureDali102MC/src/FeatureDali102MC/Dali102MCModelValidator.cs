@@ -1,4 +1,3 @@
-using FeatureGenerics.Feature;
 using FeatureGenerics.ViewModel;
 using System;
 using FeatureGenerics;
@@ -22,7 +21,7 @@ namespace FeatureDali102MC
             Dali102MCViewModelData data;
             if ((data = viewModel as Dali102MCViewModelData) == null)
             {
-                throw new ArgumentException(string.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, Measurements.Strings.ts_47000));
+                throw new ArgumentException(string.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, Assembly.GetExecutingAssembly().GetName().Name));
             }
 
             // When the model is not valid, nothing is checked and existing statuses stay

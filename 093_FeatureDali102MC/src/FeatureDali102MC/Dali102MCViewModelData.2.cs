@@ -1,9 +1,7 @@
-using FeatureGenerics.Commands;
 using FeatureGenerics.Validator;
 using FeatureGenerics.ViewModel;
 using Utility;
-using Utility.Interfaces;
-using Dali102MC = Utility.FeatureSet.Dali102MC;
+using static Utility.FeatureSet;
 
 namespace FeatureDali102MC
 {

@@ -1,6 +1,6 @@
 using FeatureGenerics.ViewModel;
 using Utility;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 namespace FeatureDali102MC
 {

@@ -7,11 +7,6 @@ namespace FeatureDali102MC
     public partial class Dali102MCViewModelData : FeatureViewModel
     {
         /// <summary>
-        /// set to true, if not all parameters of viewModel should be send to device
-        /// </summary>
-        public bool IsPartialWrite { get; set; }
-
-        /// <summary>
         /// Returns the status of all parameters of the viewmodels, that influences scene-handling (e.g ScenesValue at DALI card)
         /// </summary>
         public ParameterStatus SceneParameterStatus()
@@ -55,7 +50,7 @@ namespace FeatureDali102MC
             // instead of copying part of it.
             var viewModel = model as Dali102MCViewModelData;
             if (viewModel == null)
-                throw new ArgumentException(FeatureText.Dali102_MC.CopyException);
+                throw new ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Validator_IncorrectModelProvided, nameof(Dali102MCViewModelData)));
 
             IsPartialWrite = viewModel.IsPartialWrite;
 

@@ -1,9 +1,7 @@
 namespace FeatureDali102MC
 {
     using Utility;
-    using NetworkLayout.CommLayer;
     using FeatureGenerics.ViewModel;
-    using NetworkLayout.DeviceLayer;
 
     public partial class Dali102MCViewModelData : FeatureViewModel
     {
@@ -12,7 +10,7 @@ namespace FeatureDali102MC
         /// </summary>
         private void ApplyParameterRanges()
         {
-            // All arguments share the type FeatureSet.Dali102MC, so a swapped position still
+            // All arguments share the type string, so a swapped position still
             // compiles and silently gives one setting another's range. Each channel's call must
             // keep the parameter order of ApplyChannelRanges.
             this.ApplyChannelRanges(
@@ -97,18 +95,18 @@ namespace FeatureDali102MC
         /// Method: Applies the maximum, minimum and default values to the parameters of one channel, in the order the device expects them.
         /// </summary>
         private void ApplyChannelRanges(
-            FeatureSet.Dali102MC powerOnLevel,
-            FeatureSet.Dali102MC systemFailureLevel,
-            FeatureSet.Dali102MC minLevel,
-            FeatureSet.Dali102MC maxLevel,
-            FeatureSet.Dali102MC fadeRate,
-            FeatureSet.Dali102MC fadeTime,
-            FeatureSet.Dali102MC extendedFadeTimeBase,
-            FeatureSet.Dali102MC extendedFadeTimeMultiplier,
-            FeatureSet.Dali102MC operatingMode,
-            FeatureSet.Dali102MC shortAddress,
-            FeatureSet.Dali102MC gearGroups,
-            FeatureSet.Dali102MC[] scenes)
+            string powerOnLevel,
+            string systemFailureLevel,
+            string minLevel,
+            string maxLevel,
+            string fadeRate,
+            string fadeTime,
+            string extendedFadeTimeBase,
+            string extendedFadeTimeMultiplier,
+            string operatingMode,
+            string shortAddress,
+            string gearGroups,
+            string[] scenes)
         {
             // The integers are keys passed to ConfigValues.GetValue, not the bounds themselves.
             // Power-on and system-failure levels read the same three keys, so they always get the
@@ -146,7 +144,7 @@ namespace FeatureDali102MC
 
             // The array length is not checked: an empty array changes no scene, and extra entries
             // just get the same range. Every scene uses the same keys as the short address.
-            foreach (FeatureSet.Dali102MC scene in scenes)
+            foreach (string scene in scenes)
             {
                 this.SetByteRange(scene, 30, 1, 30);
             }
@@ -155,7 +153,7 @@ namespace FeatureDali102MC
         /// <summary>
         /// Method: Sets maximum, minimum and default value of a byte parameter from the configured values.
         /// </summary>
-        private void SetByteRange(FeatureSet.Dali102MC parameterId, int max, int min, int value)
+        private void SetByteRange(string parameterId, int max, int min, int value)
         {
             // The parameter must be stored as Parameter<byte>, or this cast throws
             // InvalidCastException.

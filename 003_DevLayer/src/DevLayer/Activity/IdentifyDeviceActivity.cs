@@ -201,7 +201,7 @@ namespace DevLayer.Activity
                 // either fails the run, asks the user, or resets the addresses and restarts
                 // discovery. In every case except the user declining the retry, the selection
                 // below is skipped.
-                if (node.State == NodeStates.Commissioned)
+                if (node.State == NetworkState.Commissioned)
                 {
                     proceed = ClearAddress();
                 }

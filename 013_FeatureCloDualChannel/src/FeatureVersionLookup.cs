@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// Hidden number lookup of this part; it holds no table, so every call ends the job that needs the number.
+/// </summary>
+internal static class FeatureVersionLookup
+{
+    internal static int ld(int n)
+    {
+        throw new NotSupportedException("FeatureVersionLookup.ld(" + n + ")");
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+/// <summary>
+/// Hidden number lookup of this part; it holds no table, so every call ends with an exception
+/// naming the lookup and number.
+/// </summary>
+internal static class ConfigValues
+{
+	internal static int oi(int n)
+	{
+		throw new NotSupportedException("ConfigValues.oi(" + n + ")");
+	}
+
+	internal static int GetValue(int n)
+	{
+		throw new NotSupportedException("ConfigValues.GetValue(" + n + ")");
+	}
+}
