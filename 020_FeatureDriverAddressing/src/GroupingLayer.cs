@@ -1,5 +1,6 @@
 using CommLayer;
 using CommLayerInterface;
+using FeatureDriverAddressing;
 using FeatureGenerics;
 using NetworkLayout;
 using System.Collections.Generic;
@@ -49,7 +50,7 @@ internal class GroupingLayer : DriverAddressingScript
 
     #region Set Data
 
-    protected override void WriteDmxAddressBank(int dmxAddress, NetworkNode node)
+    protected override void SetDmxAddress(int dmxAddress, NetworkNode node)
     {
         // High byte first; e.g. 513 becomes 0x02, 0x01.
         byte[] data = new byte[2] { (byte)((dmxAddress >> 8) & 0xff), (byte)(dmxAddress & 0xff) };

@@ -1,5 +1,6 @@
 using CommLayer;
 using CommLayerInterface;
+using FeatureDriverAddressing;
 using FeatureGenerics;
 using NetworkLayout;
 using System.Collections.Generic;
@@ -58,7 +59,7 @@ internal class PersonalityLayer : GroupingLayer
 
     #region Set Data
 
-    protected override void WriteDmxAddressBank(int dmxAddress, NetworkNode node)
+    protected override void SetDmxAddress(int dmxAddress, NetworkNode node)
     {
         // Splits the address high byte first, e.g. 300 gives 0x01, 0x2C; bits above 16 are
         // dropped.
@@ -70,7 +71,7 @@ internal class PersonalityLayer : GroupingLayer
         LockMemoryBank((ushort)ConstantLookup.me(6), node);
     }
 
-    protected override void SetFeatureData(byte personality, NetworkNode node)
+    protected override void SetPersonality(byte personality, NetworkNode node)
     {
         UnlockMemoryBank((ushort)ConstantLookup.me(6), node);
 

@@ -86,7 +86,7 @@ internal class DtlLockDataHandler : FeatureDataHandlerBase, IFileDataHandler
     {
         switch (featureName)
         {
-            case FeatureSet.DtlLock.Enabled:
+            case var _ when featureName == FeatureSet.DtlLock.Enabled:
                 // Received values go to TempModel, not Model. Row 0 must exist, or the indexer
                 // throws.
                 if (DtlLockTempModel.HasEnabled)

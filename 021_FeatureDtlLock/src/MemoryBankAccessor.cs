@@ -14,7 +14,7 @@ public override List<UInt16> UsedMemoryBanks()
 {
 return new List<UInt16>() { (UInt16)BoolFlags.lj(4) };
 }
-protected override void __n5af0acca57065538ce20fc86(NetworkLayout.NetworkNode node)
+protected override void SetViewModelValues(NetworkLayout.NetworkNode node)
 {
 // Read first byte (It defines lock status).
 base.ReadMemoryBank((UInt16)BoolFlags.lj(4), (Byte)BoolFlags.lj(3), (Byte)BoolFlags.lj(1), new Action<CommLayerInterface.CommunicationMessage>(HandleLockStatusAnswer), node);
@@ -24,7 +24,7 @@ base.ReadMemoryBank((UInt16)BoolFlags.lj(4), (Byte)BoolFlags.lj(3), (Byte)BoolFl
 /// Steps run once each in fixed order: the write only follows the unlock, and the bank is locked
 /// again after it.
 /// </summary>
-protected override void WriteBankByte(byte value, NetworkLayout.NetworkNode node)
+protected override void SetLockValue(byte value, NetworkLayout.NetworkNode node)
 {
 Byte[] buffer = new Byte[BoolFlags.lj(1)];
 int state = 0;

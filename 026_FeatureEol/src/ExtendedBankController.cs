@@ -21,12 +21,12 @@ internal class ExtendedBankController : SecondaryBankController
 
     protected override void ResetNode(NetworkNode node)
     {
-        // The offset must match SetFlashingStatus below, so the value read back is the one that
+        // The offset must match SetNodeEnabled below, so the value read back is the one that
         // was written.
         ReadMemoryBank((ushort)IntegerLookup.lt(10), (byte)IntegerLookup.lt(16), (byte)IntegerLookup.lt(0), HandleMessage, node);
     }
 
-    protected override void SetFlashingStatus(bool enabled, NetworkNode node)
+    protected override void SetNodeEnabled(bool enabled, NetworkNode node)
     {
         byte[] buffer = new byte[IntegerLookup.lt(0)];
         buffer[IntegerLookup.lt(1)] = (byte)(enabled ? IntegerLookup.lt(0) : IntegerLookup.lt(1));

@@ -27,7 +27,7 @@ internal class PrimaryBankController : EolFeatureScript
     protected override void ResetNode(NetworkNode node)
     {
         // The reply goes to HandleMessage. Read offset and length must match where and how
-        // SetFlashingStatus writes, so both stay in step.
+        // SetNodeEnabled writes, so both stay in step.
         ReadMemoryBank((ushort)IntegerLookup.lt(6), (byte)IntegerLookup.lt(8), (byte)IntegerLookup.lt(0), HandleMessage, node);
     }
 
@@ -38,14 +38,14 @@ internal class PrimaryBankController : EolFeatureScript
         ReadMemoryBank((ushort)IntegerLookup.lt(7), (byte)IntegerLookup.lt(9), (byte)IntegerLookup.lt(0), HandleMessageError, node);
     }
 
-    protected override void SetFlashingStatus(bool enabled, NetworkNode node)
+    protected override void SetNodeEnabled(bool enabled, NetworkNode node)
     {
         bool valueToSend = enabled;
         byte[] buffer = new byte[IntegerLookup.lt(0)];
         switch (valueToSend)
         {
             case true:
-                // This encoding must match HandleBoolReply, which reads this same byte value back
+                // This encoding must match HandleMessage, which reads this same byte value back
                 // as enabled.
                 buffer[IntegerLookup.lt(1)] = (byte)IntegerLookup.lt(0);
                 break;
@@ -74,7 +74,7 @@ internal class PrimaryBankController : EolFeatureScript
     }
 
     // Response handlers
-    protected override void HandleBoolReply(CommunicationMessage message)
+    protected override void HandleMessage(CommunicationMessage message)
     {
         bool value = (message.Data[IntegerLookup.lt(1)] == IntegerLookup.lt(0));
         AddEnabledRow(value);

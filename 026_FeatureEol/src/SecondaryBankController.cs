@@ -36,10 +36,10 @@ internal class SecondaryBankController : EolFeatureScript
     }
 
 
-    protected override void SetFlashingStatus(bool enabled, NetworkNode node)
+    protected override void SetNodeEnabled(bool enabled, NetworkNode node)
     {
         byte[] buffer = new byte[IntegerLookup.lt(2)];
-        // This uses the same enabled and disabled encoding that HandleBoolReply decodes with its
+        // This uses the same enabled and disabled encoding that HandleMessage decodes with its
         // mask.
         buffer[IntegerLookup.lt(1)] = (byte)(enabled ? IntegerLookup.lt(0) : IntegerLookup.lt(1));
         // The second byte is a fixed value sent with every flashing-status command.
@@ -60,7 +60,7 @@ internal class SecondaryBankController : EolFeatureScript
     }
 
     // Response handlers
-    protected override void HandleBoolReply(CommunicationMessage message)
+    protected override void HandleMessage(CommunicationMessage message)
     {
         // The mask tests only the selected bits, so other bits in the reply byte do not affect the
         // result.

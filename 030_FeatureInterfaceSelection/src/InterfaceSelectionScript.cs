@@ -6,7 +6,6 @@ using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureGenerics;
 using FeatureGenerics.Scripts;
-using FeatureGenerics.Layouts;
 using FeatureGenerics.ViewModel;
 using FeatureInterfaceSelection;
 using Utility;

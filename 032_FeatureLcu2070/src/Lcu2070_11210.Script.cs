@@ -1,11 +1,9 @@
 using CommLayer;
 using CommLayerInterface;
 using NetworkLayout;
-using NetworkLayout.PerformanceData;
 using System;
 using System.Collections.Generic;
 using Utility;
-using Utility.Logging;
 
 internal class MemoryBankSettingsScript : SettingsScriptBase
 {
@@ -17,7 +15,7 @@ internal class MemoryBankSettingsScript : SettingsScriptBase
     private const int STORE_PBU_SETTINGS_PARAM = 0x1;
 
     private const byte GROUP_VALUES_OFFSET = 2;
-    private const byte GROUP_VALUES_LENGTH = 2;
+    private const byte GROUP_VALUES_LENGTH = 5;
 
     public MemoryBankSettingsScript(ICommunicationManager commManager) : base(commManager)
     {

@@ -52,11 +52,11 @@ internal class IgnoreToggleLimitsScript : BrownOutLevelScript
 		array = new byte[1];
 		// Convert.ToByte maps true to 1 and false to 0.
 		array[0] = Convert.ToByte(ignoreToggleLimits);
-		WriteMemoryBank(25617, 5, array, dummy: false, node);
+		WriteMemoryBank(25617, 5, array, node);
 		// Byte 0 is overwritten with command code 120 after the memory write, so the stored value
 		// must go out first.
 		array[0] = 120;
-		WriteCommandEntry(25602, 120, array, node, PerformWriteCheck: true);
+		WriteCommandEntry(25602, 120, array, node, lockMembank: true);
 	}
 
 	protected void HandleIgnoreToggleMessage(CommunicationMessage message)

@@ -1,9 +1,5 @@
 using System;
 using FeatureGenerics;
-using FeatureGenerics.Conditions;
-using FeatureGenerics.ConditionsNew;
-using FeatureGenerics.Conditions.Base;
-using FeatureGenerics.ConditionsNew.Condition;
 using FeatureGenerics.ViewModel;
 using DeviceLayerInterface.FeatureProperties;
 using FeatureTouchAndDim;

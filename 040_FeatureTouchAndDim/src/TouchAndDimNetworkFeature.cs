@@ -4,10 +4,9 @@
 using CommLayer;
 using System;
 using System.Data;
-using FeatureGenerics.Feature;
 using Utility;
 using NetworkLayout;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using CommLayerInterface;
 
 #endregion

@@ -282,12 +282,12 @@ internal class ActiLumeWirelessModeDataHandler : FeatureDataHandlerBase, IFileDa
         }
     }
 
-    private List<ActiLumeWirelessModeGroupData> GetGroupModelData()
+    private List<FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData> GetGroupModelData()
     {
-        var list = new List<ActiLumeWirelessModeGroupData>();
+        var list = new List<FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData>();
         foreach (var item in ModelData.GroupData.Parameters)
         {
-            var data = new ActiLumeWirelessModeGroupData
+            var data = new FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData
             {
                 OccupancyMode = item.OccupancyMode.Value
             };

@@ -4,15 +4,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlTypes;
 using System.Linq;
-using FeatureActiLume.Command;
 using FeatureActiLume.Scripts;
 using FeatureActiLume.ViewModel;
 using FeatureGenerics;
-using FeatureGenerics.Command;
-using FeatureGenerics.FeatureCore;
 using NetworkLayout;
-using NetworkLayout.Device;
-using Utility.Comm;
 using Utility;
 
 /// <summary>

@@ -9,7 +9,7 @@ internal class AdditionalInfoValidator : ParameterValidator, IAdditionalInfoVali
     /// Set the validation property in the model.
     /// </summary>
     /// <param name="model">The model to perform validations on.</param>
-    public void ValidateAdditionalInfo(OemTraceabilityViewModelData model)
+    public void ValidateModel(OemTraceabilityViewModelData model)
     {
         // The additional info field is passed to ValidateMaxAcVoltage, which sets the field's
         // validation state on the model.

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 class FeatureConverter : IFeatureConversion
 {

@@ -18,7 +18,7 @@ internal class IdentificationNumberValidator : ParameterValidator, IAdditionalIn
   /// </summary>
   /// <param name="model">The view model object.</param>
   /// <remarks>The additional info, service tag, luminaire designation and Luminaire ID parameters are validated.</remarks>
-  public void ValidateIdentificationNumber(OemTraceabilityViewModelData model)
+  public void ValidateModel(OemTraceabilityViewModelData model)
   {
     // Additional info is checked against its maximum, while service tag and designation below are
     // checked against their minimum.

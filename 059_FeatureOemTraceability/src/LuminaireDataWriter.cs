@@ -11,7 +11,7 @@ internal class LuminaireDataWriter : ParameterValidator, IAdditionalInfoValidato
   /// </summary>
   /// <param name="model">The view model.</param>
   /// <remarks>The luminaire identification, manufacturer name, style and date of manufacture parameters are validated.</remarks>
-  public void ApplyLuminaireFields(OemTraceabilityViewModelData model)
+  public void ValidateModel(OemTraceabilityViewModelData model)
   {
     ValidateMinAcVoltage(model.LuminaireIdentification);
     ValidateMinAcVoltage(model.LuminaireManufacturerName);

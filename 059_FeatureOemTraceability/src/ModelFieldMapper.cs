@@ -10,7 +10,7 @@ internal class ModelFieldMapper : ParameterValidator, IAdditionalInfoValidator
     /// Each model parameter is checked in turn, and results are kept on the parameter's status
     /// rather than returned.
     /// </summary>
-    public void WriteOemFields(OemTraceabilityViewModelData model)
+    public void ValidateModel(OemTraceabilityViewModelData model)
     {
         ValidateMaxAcVoltage(model.AdditionalInfo);
         ValidateMinAcVoltage(model.LuminaireColor);

@@ -6,7 +6,7 @@ internal class OemTraceabilityBinder : ParameterValidator, IAdditionalInfoValida
     /// Every parameter gets its Status and StatusMessage from its validator. The date is validated
     /// against the format identifier only when a fixed date was entered.
     /// </summary>
-    public void ProcessParameters(OemTraceabilityViewModelData model)
+    public void ValidateModel(OemTraceabilityViewModelData model)
     {
         ValidateMaxAcVoltage(model.AdditionalInfo);
         ValidateMinAcVoltage(model.LuminaireColor);

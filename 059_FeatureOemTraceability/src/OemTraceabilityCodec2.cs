@@ -14,7 +14,7 @@ internal class OemTraceabilityCodec2 : OemTraceabilityEncoder
     /// <summary>
     /// Parses a hex string into the model
     /// </summary>
-    public override void __n5af0acca57065538ce20fc86(string input, OemTraceabilityViewModelData model)
+    public override void ImportText(string input, OemTraceabilityViewModelData model)
     {
         // Hex text goes through the same reader as raw bytes, so both imports place fields at
         // identical offsets.

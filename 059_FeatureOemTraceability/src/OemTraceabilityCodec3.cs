@@ -6,7 +6,7 @@ using Utility;
 
 internal class OemTraceabilityCodec3 : OemTraceabilityEncoder
 {
-    public override void ProcessString(string input,
+    public override void ImportText(string input,
                                        OemTraceabilityViewModelData model)
     {
         // Throws on input that is not valid hex before the model is touched, so a bad string

@@ -11,7 +11,7 @@ internal class OemTraceabilityEncoder : OemFieldCodec
     /// Parses hex text into bytes and decodes them with the same routine as ImportBytes, so both
     /// inputs fill the model the same way.
     /// </summary>
-    public override void __n5af0acca57065538ce20fc86(string input, OemTraceabilityViewModelData model)
+    public override void ImportText(string input, OemTraceabilityViewModelData model)
     {
         byte[] inputBytes = Conversion.ParseHexStringToByteArray(input);
         ReadPayload(inputBytes, model);

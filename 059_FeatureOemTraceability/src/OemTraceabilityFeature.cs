@@ -2,9 +2,8 @@ using System.Data;
 using CommLayer;
 using CommLayerInterface;
 using NetworkLayout;
-using Utility;
 using FeatureGenerics.Scripts;
-using OemTraceability = Utility.FeatureSet.OemTraceability;
+using static Utility.FeatureSet;
 
 /// <summary>
 /// Base for device-specific traceability features: derived classes supply the reset and write steps

@@ -8,7 +8,7 @@ internal class OemTraceabilityVisitor : ParameterValidator,
     /// Every parameter's status is refreshed on each visit, so no earlier error message is left
     /// behind.
     /// </summary>
-    public void VisitParameters(OemTraceabilityViewModelData model)
+    public void ValidateModel(OemTraceabilityViewModelData model)
     {
         ValidateMaxAcVoltage(model.AdditionalInfo);
         ValidateMinAcVoltage(model.LuminaireColor);

@@ -2,7 +2,6 @@ using System.Linq;
 using Feature.OemOption.GC_DaliDatConfiguration;
 using FeatureGenerics;
 using FeatureGenerics.ViewModel;
-using FeatureOption.Diagnostics.GC_DaliConfiguration.View;
 
 internal class ParameterValidator
 {
@@ -329,7 +328,7 @@ internal class ParameterValidator
     /// Additional validation after overriding the range
     /// </summary>
     /// <param name="parameter"></param>
-    protected void ValidateDeviceUniqueID(Parameter<string> parameter)
+    protected void ValidateMinAcVoltage(Parameter<string> parameter)
     {
         // Only the character rule applies here, so an empty ID is accepted and no length is
         // checked.
@@ -345,7 +344,7 @@ internal class ParameterValidator
         }
     }
 
-    protected void ValidateManufacturingBatchID(Parameter<string> parameter)
+    protected void ValidateMaxAcVoltage(Parameter<string> parameter)
     {
         if (ContainsOnlyValidCharacters(parameter.Value))
         {
@@ -401,7 +400,7 @@ internal class ParameterValidator
         }
         switch (formatIdentifier)
         {
-            case DaliConfigHelper.GCDD_EntireDateFormat:
+            case var entireDateFormat when entireDateFormat == DaliConfigHelper.GCDD_EntireDateFormat:
                 return CheckDayDateFormat(completeDate);
             default:
                 // An empty date is accepted for every format other than GCDD_EntireDateFormat.

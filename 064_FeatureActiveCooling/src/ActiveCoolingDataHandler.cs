@@ -94,11 +94,11 @@ class ActiveCoolingDataHandler : FeatureDataHandlerBase, IFileDataHandler
         var activeCoolingScript = (ActiveCoolingScript)Script;
         // Each read is a separate call tagged with its feature name, which
         // HandleFeatureDataReceived uses to route the reply.
-        ExecuteReadWriteFunction(() => { activeCoolingScript.GetBeta(ReadNode); }, FeatureSet.ActiveCooling.Beta);
-        ExecuteReadWriteFunction(() => { activeCoolingScript.GetResistance(ReadNode); }, FeatureSet.ActiveCooling.Resistance);
-        ExecuteReadWriteFunction(() => { activeCoolingScript.GetStartPoint(ReadNode); }, FeatureSet.ActiveCooling.StartPoint);
-        ExecuteReadWriteFunction(() => { activeCoolingScript.GetMaxPoint(ReadNode); }, FeatureSet.ActiveCooling.MaxPoint);
-        ExecuteReadWriteFunction(() => { activeCoolingScript.GetMinLevel(ReadNode); }, FeatureSet.ActiveCooling.MinLevel);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.GetBetaData(ReadNode); }, FeatureSet.ActiveCooling.Beta);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.GetResistanceData(ReadNode); }, FeatureSet.ActiveCooling.Resistance);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.GetStartPointData(ReadNode); }, FeatureSet.ActiveCooling.StartPoint);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.GetMaxPointData(ReadNode); }, FeatureSet.ActiveCooling.MaxPoint);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.GetMinLevelData(ReadNode); }, FeatureSet.ActiveCooling.MinLevel);
     }
     public override void WriteConfiguration()
     {
@@ -109,12 +109,12 @@ class ActiveCoolingDataHandler : FeatureDataHandlerBase, IFileDataHandler
         var fanStartLevel = Data.Schedule.FanStartLevel.Value;
         // Beta and resistance are read from the device but never written back here; only the start
         // point, max point and minimum level are sent, in that order.
-        ExecuteReadWriteFunction(() => { activeCoolingScript.SetStartPoint(fanRStartTemp, fanStartLevel, WriteNode); }, FeatureSet.ActiveCooling.StartPoint);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.SetStartPointData(fanRStartTemp, fanStartLevel, WriteNode); }, FeatureSet.ActiveCooling.StartPoint);
         var fanRMaxTemp = Data.Schedule.RFanMaxTemperature.Value;
         var fanMaxLevel = Data.Schedule.FanMaxLevel.Value;
-        ExecuteReadWriteFunction(() => { activeCoolingScript.SetMaxPoint(fanRMaxTemp, fanMaxLevel, WriteNode); }, FeatureSet.ActiveCooling.MaxPoint);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.SetMaxPointData(fanRMaxTemp, fanMaxLevel, WriteNode); }, FeatureSet.ActiveCooling.MaxPoint);
         var fanMinLevel = Data.Schedule.FanMinLevel.Value;
-        ExecuteReadWriteFunction(() => { activeCoolingScript.SetMinLevel(fanMinLevel, WriteNode); }, FeatureSet.ActiveCooling.MinLevel);
+        ExecuteReadWriteFunction(() => { activeCoolingScript.SetMinLevelData(fanMinLevel, WriteNode); }, FeatureSet.ActiveCooling.MinLevel);
     }
     public override void HandleFeatureDataReceived(string featureName)
     {

@@ -11,6 +11,12 @@ using NetworkLayout;
 class FanController : ActiveCoolingScript
 {
     /// <summary>
+    /// The last fan temperature and level replies; a level reply adds both as one point.
+    /// </summary>
+    private int _fanTemp;
+    private int _fanLevel;
+
+    /// <summary>
     /// Constructor
     /// </summary>
     /// <param name="commManager"> Reference to communication manager warpper class</param>
@@ -53,21 +59,21 @@ class FanController : ActiveCoolingScript
     /// Function to read the fan level and fan temp
     /// </summary>
     /// <param name="node">The device node. uses the device Unique ID to identify and differentiate between different devices.</param>
-    protected override void ReadMemoryBanksFanHwTempTest(NetworkNode node)
+    protected override void PollStartPoint(NetworkNode node)
     {
         // Read memory banks
-        ReadMemoryBank((ushort)Banks.ACTIVE_COOLING, (byte)PCBA_Addrs.FAN_TEMP, (byte)MemoryConstants.TWO_BYTES_ACCESS, MemoryBankReadFanTempAndLevel, node);
+        ReadMemoryBank((ushort)Banks.ACTIVE_COOLING, (byte)PCBA_Addrs.FAN_TEMP, (byte)MemoryConstants.TWO_BYTES_ACCESS, ProcessFanMessage, node);
         // The temperature read is issued before the level read because the shared callback only
         // pushes to the UI when the level reply arrives, and it uses whatever temperature was last
         // stored.
-        ReadMemoryBank((ushort)Banks.ACTIVE_COOLING, (byte)PCBA_Addrs.EEPROM_FAN_LEVEL, (byte)MemoryConstants.SINGLE_BYTE_ACCESS, MemoryBankReadFanTempAndLevel, node);
+        ReadMemoryBank((ushort)Banks.ACTIVE_COOLING, (byte)PCBA_Addrs.EEPROM_FAN_LEVEL, (byte)MemoryConstants.SINGLE_BYTE_ACCESS, ProcessFanMessage, node);
     }
 
     /// <summary>
     /// Function to read the fan temp and fan level
     /// </summary>
     /// <param name="node">The device node. uses the device Unique ID to identify and differentiate between different devices.</param>
-    protected override void ReadMemoryBankEEPROMFanLevel(NetworkNode node)
+    protected override void PollMaxPoint(NetworkNode node)
     {
         // Read memory banks
         ReadMemoryBank((ushort)Banks.ACTIVE_COOLING, (byte)PCBA_Addrs.FRAM_FAN_TEMP, (byte)MemoryConstants.TWO_BYTES_ACCESS, ProcessAlternateFanMessage, node);
@@ -83,7 +89,7 @@ class FanController : ActiveCoolingScript
     protected override void PollFanLevelStatus(NetworkNode node)
     {
         // Read memory bank
-        ReadMemoryBank((ushort)Banks.ACTIVE_COOLING, (byte)PCBA_Addrs.FRAM_FAN_LEVEL, (byte)MemoryConstants.SINGLE_BYTE_ACCESS, MemoryBankReadFanLevel, node);
+        ReadMemoryBank((ushort)Banks.ACTIVE_COOLING, (byte)PCBA_Addrs.FRAM_FAN_LEVEL, (byte)MemoryConstants.SINGLE_BYTE_ACCESS, ProcessMessage, node);
     }
 
     /// <summary>
@@ -92,7 +98,7 @@ class FanController : ActiveCoolingScript
     /// <param name="fanTemp">The device fan temp value</param>
     /// <param name="fanLevel">The device fan level value</param>
     /// <param name="node">The device node. uses the device Unique ID to identify and differentiate between different devices.</param>
-    protected override void WriteFanConfiguration(int fanTemp, int fanLevel, NetworkNode node)
+    protected override void WriteStartPoint(int fanTemp, int fanLevel, NetworkNode node)
     {
         // Both conversions run before the unlock, so a fan level outside 0 to 255 throws an
         // OverflowException while the bank is still locked and nothing has been written.
@@ -129,7 +135,7 @@ class FanController : ActiveCoolingScript
     /// <param name="fanTemp">The device fan temp value</param>
     /// <param name="fanLevel">The device fan level value</param>
     /// <param name="node">The device node. uses the device Unique ID to identify and differentiate between different devices.</param>
-    protected override void WriteFanConfigurationLegacy(int fanTemp, int fanLevel, NetworkNode node)
+    protected override void WriteMaxPoint(int fanTemp, int fanLevel, NetworkNode node)
     {
         // As in WriteFanConfiguration, the conversions come first so that out-of-range input
         // throws before the bank is unlocked.
@@ -163,7 +169,7 @@ class FanController : ActiveCoolingScript
     /// </summary>
     /// <param name="fanLevel">The device fan level value</param>
     /// <param name="node">The device node. uses the device Unique ID to identify and differentiate between different devices.</param>
-    protected override void WriteFanLevel(int fanLevel, NetworkNode node)
+    protected override void WriteMinLevel(int fanLevel, NetworkNode node)
     {
         // A level outside 0 to 255 throws here, before the unlock, so the bank is not left open.
         byte newValue = Convert.ToByte(fanLevel);
@@ -212,7 +218,7 @@ class FanController : ActiveCoolingScript
                 _fanLevel = message.Data[(byte)MemoryConstants.DATA_ARRAY_LOW_BYTE_LOCATION];
 
                 // Update fan temp and level on the UI
-                CallUI_FanTemp(_fanTemp, _fanLevel);
+                AddMaxPointData(_fanTemp, _fanLevel);
                 // The UI gets the newly read level together with the most recently stored
                 // temperature. If no temperature reply has arrived yet, that is the field's
                 // earlier value.
@@ -225,7 +231,7 @@ class FanController : ActiveCoolingScript
     /// Parse the device fan temp value and call UI to update.
     /// </summary>
     /// <param name="message">The read memory bank the reply.</param>
-    protected override void ProcessFanStatusMessage(CommunicationMessage message)
+    protected override void ProcessFanMessage(CommunicationMessage message)
     {
         // Get the correct message with correct memory bank and addr, this callback is also trigger for fan level
         foreach (byte addr in new byte[]{ (byte)PCBA_Addrs.FAN_TEMP })
@@ -252,7 +258,7 @@ class FanController : ActiveCoolingScript
                 _fanLevel = message.Data[(byte)MemoryConstants.DATA_ARRAY_LOW_BYTE_LOCATION];
 
                 // Update fan temp and level on the UI
-                CallUI_FanLevel(_fanTemp, _fanLevel);
+                AddStartPointData(_fanTemp, _fanLevel);
                 break;
             }
         }
@@ -262,10 +268,10 @@ class FanController : ActiveCoolingScript
     /// Parse the device fan level value and call UI to update.
     /// </summary>
     /// <param name="message">The read memory bank the reply.</param>
-    protected override void MemoryBankReadFanLevel(CommunicationMessage message)
+    protected override void ProcessMessage(CommunicationMessage message)
     {
         // Only one byte is read for the FRAM fan level, so the value is always between 0 and 255.
-        CallUI_FanLevel((int)message.Data[(byte)MemoryConstants.DATA_ARRAY_LOW_BYTE_LOCATION]);
+        AddMinPointData((int)message.Data[(byte)MemoryConstants.DATA_ARRAY_LOW_BYTE_LOCATION]);
     }
 
     #endregion
@@ -280,7 +286,7 @@ class FanController : ActiveCoolingScript
         // reversed order used when writing. For example, 0x01 and 0x2C give 300.
         int fanTemp = (message.Data[(byte)MemoryConstants.DATA_ARRAY_LOW_BYTE_LOCATION] << 8) +
                       message.Data[(byte)MemoryConstants.DATA_ARRAY_HIGH_BYTE_LOCATION];
-        CallUI_FanTemp(fanTemp);
+        AddBetaPointData(fanTemp);
     }
 
     /// <summary>
@@ -293,7 +299,7 @@ class FanController : ActiveCoolingScript
         // read with two-byte access.
         int fanLevel = (message.Data[(byte)MemoryConstants.DATA_ARRAY_LOW_BYTE_LOCATION] << 8) +
                        message.Data[(byte)MemoryConstants.DATA_ARRAY_HIGH_BYTE_LOCATION];
-        CallUI_PcbaFanLevel(fanLevel);
+        AddResistancePointData(fanLevel);
     }
     #endregion
 

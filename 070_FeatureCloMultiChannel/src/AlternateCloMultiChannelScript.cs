@@ -4,7 +4,6 @@ using Utility;
 using System;
 using System.Collections.Generic;
 using CommLayerInterface;
-using static Utility.ExtensionMethods;
 
 // ReSharper disable once CheckNamespace
 // ReSharper disable once InconsistentNaming

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CommLayer;
 using CommLayerInterface;
-using DeviceLayer.DeviceLayerInterface;
 using NetworkLayout;
 using Utility;
 
@@ -45,7 +44,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// The process to read the current state of the FCC mode.
     /// </summary>
     /// <param name="node">Node that is to be targeted.</param>
-    protected override void ReadFccEnabledProcess(NetworkNode node)
+    protected override void GetFccFromMasterDevice(NetworkNode node)
     {
         // Each field is read as one byte at its own offset within bank 0x1030.
         ReadMemoryBank(0x1030, (byte)MemoryOffsets.FccEnableFlag, 0x01, HandleFccEnabledResponse, node);
@@ -55,7 +54,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// Callback to read the FCC enabled status from the device.
     /// </summary>
     /// <param name="message">The message from the device with the data.</param>
-    protected override void OnFccEnabledReceived(CommunicationMessage message)
+    protected override void HandleFccEnabledResponse(CommunicationMessage message)
     {
         // Only the exact value 0x01 counts as enabled. Any other byte is shown as disabled.
         var enabled = message.Data[0] == 0x01;
@@ -72,7 +71,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// </summary>
     /// <param name="enabledFcc">If the fcc should be enabled or disabled.</param>
     /// <param name="node">Node that is to be targeted.</param>
-    protected override void SetFccEnabledProcess(bool enabledFcc, NetworkNode node)
+    protected override void WriteFccEnabled(bool enabledFcc, NetworkNode node)
     {
         byte enable = enabledFcc ? (byte)1 : (byte)0;
         // The cache is updated before the write is sent. A later checksum therefore already
@@ -85,7 +84,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// Reads the FCC test ID from the device.
     /// </summary>
     /// <param name="node">Node that is to be targeted.</param>
-    protected override void ReadFccTestIdProcess(NetworkNode node)
+    protected override void GetFccTestIdMasterFeatureByte(NetworkNode node)
     {
         ReadMemoryBank(0x1030, (byte)MemoryOffsets.FccTestId, 0x01, HandleFccTestIdResponse, node);
     }
@@ -94,7 +93,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// Callback to read the FCC test ID from the device.
     /// </summary>
     /// <param name="message">The message from the device which contains the data.</param>
-    protected override void OnFccTestIdReceived(CommunicationMessage message)
+    protected override void HandleFccTestIdResponse(CommunicationMessage message)
     {
         _writeValuesForCrcCalculation[(byte)MemoryOffsets.FccTestId] = message.Data[0];
         AddFccTestIdRow(message.Data[0]);
@@ -105,7 +104,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// </summary>
     /// <param name="fccTestId">The FCC test ID to set.</param>
     /// <param name="node">Node that is to be targeted.</param>
-    protected override void SetFccTestId(byte fccTestId, NetworkNode node)
+    protected override void WriteFccTestId(byte fccTestId, NetworkNode node)
     {
         // The cache is updated before the write so the next checksum reflects the new test ID.
         _writeValuesForCrcCalculation[(byte)MemoryOffsets.FccTestId] = fccTestId;
@@ -124,7 +123,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// Callback for the read operation of the ZigBee channel.
     /// </summary>
     /// <param name="message">Communication message received from the device.</param>
-    protected override void OnZigbeeChannelReceived(CommunicationMessage message)
+    protected override void HandleFccZigbeeChannelResponse(CommunicationMessage message)
     {
         _writeValuesForCrcCalculation[(byte)MemoryOffsets.ZigBeeChannel] = message.Data[0];
         AddFccZigbeeChannelRow(message.Data[0]);
@@ -135,7 +134,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// </summary>
     /// <param name="zigbeeChannel">ZigBee channel.</param>
     /// <param name="node">Node that is to be targeted.</param>
-    protected override void SetZigbeeChannel(byte zigbeeChannel, NetworkNode node)
+    protected override void WriteFccZigbeeChannel(byte zigbeeChannel, NetworkNode node)
     {
         // The channel byte is cached and written as given. No range check is applied here.
         _writeValuesForCrcCalculation[(byte)MemoryOffsets.ZigBeeChannel] = zigbeeChannel;
@@ -155,7 +154,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// Callback for the read operation of the TX power.
     /// </summary>
     /// <param name="message">Communication message received from the device.</param>
-    protected override void OnTxPowerReceived(CommunicationMessage message)
+    protected override void HandleFccTxPowerResponse(CommunicationMessage message)
     {
 
         _writeValuesForCrcCalculation[(byte)MemoryOffsets.TxPowerRequestOrConfiguration] = message.Data[0];
@@ -167,7 +166,7 @@ internal class LightDeviceConfiguration : FccFeatureScript
     /// </summary>
     /// <param name="txPower">The new TX power value.</param>
     /// <param name="node">Node that is to be targeted.</param>
-    protected override void SetTxPowerProcess(byte txPower, NetworkNode node)
+    protected override void WriteFccTxPowerChannelToMaster(byte txPower, NetworkNode node)
     {
         // The power byte is cached and written as given. No range check is applied here.
         _writeValuesForCrcCalculation[(byte)MemoryOffsets.TxPowerRequestOrConfiguration] = txPower;

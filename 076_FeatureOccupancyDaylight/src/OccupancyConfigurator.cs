@@ -5,6 +5,8 @@ using NetworkLayout;
 
 internal class OccupancyConfigurator : OccupancyDaylightScriptBase {
 
+	private DaylightSettings _occupancyDaylightData;
+
 	internal OccupancyConfigurator(ICommunicationManager commManager) : base(commManager) {}
 	
 	
@@ -19,7 +21,7 @@ internal class OccupancyConfigurator : OccupancyDaylightScriptBase {
 		};
 	}
 	
-	protected override void __n5af0acca57065538ce20fc86(NetworkNode node) {
+	protected override void InterpretReadMessage(NetworkNode node) {
 		// A fresh settings object clears both received markers, so one read cycle never mixes
 		// values from an earlier node or an earlier read.
 		_occupancyDaylightData = new DaylightSettings ();
@@ -40,7 +42,7 @@ internal class OccupancyConfigurator : OccupancyDaylightScriptBase {
 		
 		byte[] values = new byte[ConstantProvider.nq(7)];
 		// The (byte) casts keep only the low 8 bits, so 300 is written as 44. These indices must
-		// match the ones read back in OnMessageReceived.
+		// match the ones read back in HandleMessage.
 		values [ConstantProvider.nq(2)] = (byte)holdTime;
 		values [ConstantProvider.nq(0)] = (byte)prolongTime;
 		values [ConstantProvider.nq(1)] = (byte)graceFading;
@@ -70,7 +72,7 @@ internal class OccupancyConfigurator : OccupancyDaylightScriptBase {
  	/// The two banks may arrive in any order. Each reply fills only its own half, and a message
  	/// from any other bank changes nothing.
  	/// </summary>
- 	protected override void OnMessageReceived(CommunicationMessage message) {
+ 	protected override void HandleMessage(CommunicationMessage message) {
 		int holdTime = 0, prolongTime = 0, graceFading = 0, backgroundLightLevel = 0;
 		bool ledIndicator = false, occupancy = false, daylightBasedControl = false;
 

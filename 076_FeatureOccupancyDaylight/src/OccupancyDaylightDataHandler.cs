@@ -227,7 +227,7 @@ internal class OccupancyDaylightDataHandler : FeatureDataHandlerBase, IFileDataH
         var table = Script.GetData(featureName);
         switch (featureName)
         {
-            case FeatureSet.OccupancyDaylight.Values:
+            case var _ when featureName == FeatureSet.OccupancyDaylight.Values:
                 TempModel.HoldTime.Value =
                     table.Rows[0].Field<int>(FeatureSet.OccupancyDaylight.HoldTime);
                 prolongTime =
@@ -253,11 +253,11 @@ internal class OccupancyDaylightDataHandler : FeatureDataHandlerBase, IFileDataH
                 // Validate call.
                 TempModel.Validate();
                 break;
-            case FeatureSet.OccupancyDaylight.OccupancyMode:
+            case var _ when featureName == FeatureSet.OccupancyDaylight.OccupancyMode:
                 TempModel.OccupancyMode.Value =
                     table.Rows[0].Field<byte>(FeatureSet.OccupancyDaylight.OccupancyMode);
                 break;
-            case FeatureSet.OccupancyDaylight.EcoLevel:
+            case var _ when featureName == FeatureSet.OccupancyDaylight.EcoLevel:
                 TempModel.EcoLevel.Value =
                     table.Rows[0].Field<byte>(FeatureSet.OccupancyDaylight.EcoLevel);
                 break;

@@ -42,7 +42,7 @@ internal abstract class OccupancyDaylightScriptBase : FeatureScript
         // The table is emptied before the read is queued, so the table shows only what the queued
         // read adds.
         FeatureData[FeatureSet.OccupancyDaylight.Values].Clear();
-        QueueAction(() => InterpretReadMessage(node), FeatureSet.OccupancyDaylight.Values, ReadWriteStatus.Success, node);
+        QueueAction(() => InterpretReadMessage(node), FeatureSet.OccupancyDaylight.Values, ReadWriteStatus.Read, node);
     }
 
     internal void QueueSettingsApply(int holdTime, int prolongTime, int graceFading, int backgroundLightLevel, bool ledIndicator, bool occupancy, bool daylightBasedControl, NetworkNode node)
@@ -73,9 +73,9 @@ internal abstract class OccupancyDaylightScriptBase : FeatureScript
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, StringTable.GetString(23314), StringTable.GetString(23353)));
         }
 
-        // The request is queued as Pending with the checked values captured in the closure;
+        // The request is queued as a write with the checked values captured in the closure;
         // ApplySettings runs later, when the queue reaches it.
-        QueueAction(() => ApplySettings(holdTime, prolongTime, graceFading, backgroundLightLevel, ledIndicator, occupancy, daylightBasedControl, node), FeatureSet.OccupancyDaylight.Values, ReadWriteStatus.Pending, node);
+        QueueAction(() => ApplySettings(holdTime, prolongTime, graceFading, backgroundLightLevel, ledIndicator, occupancy, daylightBasedControl, node), FeatureSet.OccupancyDaylight.Values, ReadWriteStatus.Write, node);
     }
 
     /// <summary>

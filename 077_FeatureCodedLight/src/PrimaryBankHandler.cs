@@ -22,7 +22,7 @@ internal class PrimaryBankHandler : CodedLightScript
         return banks;
     }
 
-    protected override void __n5af0acca57065538ce20fc86(NetworkNode node)
+    protected override void ReadEnabled(NetworkNode node)
     {
         base.ReadMemoryBank((ushort)ConstantPool.kq(4), (byte)ConstantPool.kq(5), (byte)ConstantPool.kq(0), new Action<CommunicationMessage>(SendMessage), node);
     }
@@ -44,7 +44,7 @@ internal class PrimaryBankHandler : CodedLightScript
     /// Reads the flag byte of the reply and masks it before comparing, so other bits in that byte
     /// don't affect the result.
     /// </summary>
-    protected override void OnMessageReceived(CommunicationMessage message)
+    protected override void SendMessage(CommunicationMessage message)
     {
         bool enabled = (message.Data[ConstantPool.kq(1)] & ConstantPool.kq(3)) > ConstantPool.kq(1);
         AppendEnabledRow(enabled);

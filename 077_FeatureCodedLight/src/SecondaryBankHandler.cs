@@ -21,7 +21,7 @@ internal class SecondaryBankHandler : PrimaryBankHandler
         return banks;
     }
 
-    protected override void __n5af0acca57065538ce20fc86(NetworkNode node)
+    protected override void ReadEnabled(NetworkNode node)
     {
         base.ReadMemoryBank((ushort)ConstantPool.kq(7), (byte)ConstantPool.kq(8), (byte)ConstantPool.kq(0), new Action<CommunicationMessage>(SendMessage), node);
     }
@@ -45,7 +45,7 @@ internal class SecondaryBankHandler : PrimaryBankHandler
     /// <summary>
     /// Unlike the base, this compares the whole flag byte for equality rather than masking it.
     /// </summary>
-    protected override void OnMessageReceived(CommunicationMessage message)
+    protected override void SendMessage(CommunicationMessage message)
     {
         bool enabled = message.Data[ConstantPool.kq(1)] == ConstantPool.kq(0);
         AppendEnabledRow(enabled);

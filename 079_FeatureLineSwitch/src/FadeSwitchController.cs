@@ -27,7 +27,7 @@ internal class FadeSwitchController : FadeSwitchFeature
     /// <param name="inactiveLevel">The inactive level.</param>
     /// <param name="polarity">The polarity.</param>
     /// <param name="node">The network node where to write on.</param>
-    protected override void ApplyLevelSettings(int activeLevel, int inactiveLevel, int polarity, NetworkNode node)
+    protected override void ApplyLevels(int activeLevel, int inactiveLevel, int polarity, NetworkNode node)
     {
         // The bank is unlocked before the writes and locked again after them. Each write between
         // the two calls depends on the unlock.
@@ -102,7 +102,7 @@ internal class FadeSwitchController : FadeSwitchFeature
     /// Read from network node before really checking the result.
     /// </summary>
     /// <param name="node">The network node.</param>
-    protected override void ReadOnOffSwitching(NetworkNode node)
+    protected override void ReadLineSwitchSetting(NetworkNode node)
     {
         // The flag is read from the same bank and address that WriteLineSwitchCommand writes to.
         ReadMemoryBank((ushort)ConstantTable.oi(9), (byte)ConstantTable.oi(25), 1, response => HandleReadResponse(response), node);
@@ -123,7 +123,7 @@ internal class FadeSwitchController : FadeSwitchFeature
     /// <param name="node">The network node</param>
     protected override void RequestLineSwitchStatus(NetworkNode node)
     {
-        // Polarity is read from a different bank than the one ApplyLevelSettings writes to.
+        // Polarity is read from a different bank than the one ApplyLevels writes to.
         ReadMemoryBank((ushort)ConstantTable.oi(26), (byte)ConstantTable.oi(1), 1, response => HandleLevelResponse(response), node);
     }
     #endregion

@@ -12,6 +12,13 @@ using Utility;
 /// </summary>
 internal partial class FadeSwitchFeature : LineSwitchFeature
 {
+	/// <summary>
+	/// Fade values of the replies received so far; a row is added once the fade-off time arrives.
+	/// </summary>
+	private int _fadeOnTime;
+	private int _switchOffDelayTime;
+	private int _fadeOffTime;
+
 	#region Construction
 	/// <summary>
 	/// Initializes a new instance of the <see cref="FadeSwitchFeature"/> class.

@@ -13,11 +13,11 @@ internal class LevelMemoryWriter : LineSwitchScript
     }
 
     /// <summary>
-    /// Reports the single bank that ApplyLevels2 unlocks, writes and locks.
+    /// Reports the single bank that ApplyLevels unlocks, writes and locks.
     /// </summary>
     public override List<ushort> UsedMemoryBanks() => new List<ushort> { (ushort)ConstantTable.oi(9) };
 
-    protected override void ApplyLevels2(Int32 activeLevel, Int32 inactiveLevel, Int32 polarity, NetworkNode node)
+    protected override void ApplyLevels(Int32 activeLevel, Int32 inactiveLevel, Int32 polarity, NetworkNode node)
     {
         Byte[] lineSwitchLevelData = new Byte[ConstantTable.oi(12)];
 

@@ -91,7 +91,7 @@ internal class LineSwitchDataHandler : FeatureDataHandlerBase, IFileDataHandler
             FeatureData = dtValues
         };
 
-        dtValues.Rows.Add(vm.HighVoltageLevel.Value, vm.LowVoltageLevel.Value);
+        dtValues.Rows.Add(vm.LowVoltageLevel.Value, vm.HighVoltageLevel.Value);
         data.ItemData.Add(valuesData.ItemName, valuesData);
 
         // Fade values

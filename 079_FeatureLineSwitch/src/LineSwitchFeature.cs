@@ -39,7 +39,7 @@ internal class LineSwitchFeature : LineSwitchScript
     /// This command entry orders its fields differently from the memory-bank layout in
     /// LevelMemoryWriter, so keep each layout as it is when editing either.
     /// </summary>
-    protected override void WriteCommandLevels(Int32 activeLevel, Int32 inactiveLevel, Int32 polarity, NetworkNode node)
+    protected override void ApplyLevels(Int32 activeLevel, Int32 inactiveLevel, Int32 polarity, NetworkNode node)
     {
         Byte[] lineSwitchLevelData = new Byte[ConstantTable.oi(12)];
 

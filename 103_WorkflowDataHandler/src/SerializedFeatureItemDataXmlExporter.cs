@@ -14,7 +14,7 @@ namespace WorkflowDataHandler
 
     public void Export(List<SerializedFeatureItemData> serializedFeatureItemDatas, string exportFilePath)
     {
-      if (!Utility.String.IsValidFilePath(exportFilePath))
+      if (!Utility.Extensions.StringExtensions.IsValidFilePath(exportFilePath))
         throw new ArgumentException(Strings.wrongExportFileNameFormat);
 
       CreateNewSaveDocument();
@@ -147,7 +147,7 @@ namespace WorkflowDataHandler
           // part's first letter is raised.
           if (!char.IsDigit(name[0]))
           {
-            firstLetter = Utility.String.ToUpperFirstLetter(part);
+            firstLetter = Utility.Extensions.StringExtensions.ToUpperFirstLetter(part);
           }
           sb.Append(firstLetter);
         }

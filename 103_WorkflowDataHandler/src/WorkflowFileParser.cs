@@ -46,7 +46,7 @@ namespace WorkflowDataHandler
 
             // Throws if any key survived translation, so a misspelt key fails the whole file
             // instead of being ignored.
-            ThrowErrorIfUnrecognisedParameterExists();
+            ThrowErrorIfUnrecognisedParameterExists(fileLocation);
         }
 
         private void TranslateLegacyParameters()
@@ -58,22 +58,22 @@ namespace WorkflowDataHandler
 
             if (_settings.ContainsKey(VERIFY))
             {
-                WriteAndVerify = ParseBoolean(_settings[VERIFY]);
+                WriteAndVerify = ParseBoolean(VERIFY);
                 _settings.Remove(VERIFY);
             }
             if (_settings.ContainsKey(IDENTIFY_ALWAYS))
             {
-                IdentifyAlways = ParseBoolean(_settings[IDENTIFY_ALWAYS]);
+                IdentifyAlways = ParseBoolean(IDENTIFY_ALWAYS);
                 _settings.Remove(IDENTIFY_ALWAYS);
             }
             if (_settings.ContainsKey(MULTIPLE_DEVICE_CONFIGURING))
             {
-                MultipleDeviceConfiguring = ParseBoolean(_settings[MULTIPLE_DEVICE_CONFIGURING]);
+                MultipleDeviceConfiguring = ParseBoolean(MULTIPLE_DEVICE_CONFIGURING);
                 _settings.Remove(MULTIPLE_DEVICE_CONFIGURING);
             }
             if (_settings.ContainsKey(COMMISSION_ALL))
             {
-                CommissionAll = ParseBoolean(_settings[COMMISSION_ALL]);
+                CommissionAll = ParseBoolean(COMMISSION_ALL);
                 _settings.Remove(COMMISSION_ALL);
             }
             // Only the three exact values below are valid. Each one sets exactly one of the three
@@ -100,25 +100,25 @@ namespace WorkflowDataHandler
                     NoCheckDeviceNameAnd12NC = true;
                 }
                 else
-                    throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, checkDeviceModelValue));
+                    throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, CHECK_DEVICE_MODEL, CHECK_DEVICE_MODEL + LINE_DIVIDER + checkDeviceModelValue, checkDeviceModelValue));
                 _settings.Remove(CHECK_DEVICE_MODEL);
             }
             if (_settings.ContainsKey(DALI_FACTORY_NEW))
             {
-                DaliFactoryNew = ParseBoolean(_settings[DALI_FACTORY_NEW]);
+                DaliFactoryNew = ParseBoolean(DALI_FACTORY_NEW);
                 _settings.Remove(DALI_FACTORY_NEW);
             }
             // The presence of this key turns the output on; there is no separate on or off entry.
             // The value has already been lowercased with the rest of the line.
             if (_settings.ContainsKey(ECO_FACTORYLINK_OUTPUT_LOCATION))
             {
-                EcoFactoryLinkEnabled = ParseBoolean(TRUE);
+                EcoFactoryLinkEnabled = true;
                 EcoFactoryLinkOutputLocation = _settings[ECO_FACTORYLINK_OUTPUT_LOCATION];
                 _settings.Remove(ECO_FACTORYLINK_OUTPUT_LOCATION);
             }
             if (_settings.ContainsKey(CHECK_DEVICE_PRESENT))
             {
-                CheckDevicePresent = ParseBoolean(_settings[CHECK_DEVICE_PRESENT]);
+                CheckDevicePresent = ParseBoolean(CHECK_DEVICE_PRESENT);
                 _settings.Remove(CHECK_DEVICE_PRESENT);
             }
         }
@@ -126,14 +126,14 @@ namespace WorkflowDataHandler
         /// <summary>
         /// Lists every leftover key:value pair, one per line, in the error message.
         /// </summary>
-        private void ThrowErrorIfUnrecognisedParameterExists()
+        private void ThrowErrorIfUnrecognisedParameterExists(string fileLocation)
         {
             if (_settings.Count > 0)
             {
                 var stringBuilder = new StringBuilder(string.Empty);
                 foreach (var setting in _settings)
                     stringBuilder.Append(string.Format("{0}:{1}{2}", setting.Key, setting.Value, Environment.NewLine));
-                throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_TooManyFieldsInFile, stringBuilder));
+                throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_TooManyFieldsInFile, stringBuilder, fileLocation));
             }
         }
 
@@ -141,13 +141,14 @@ namespace WorkflowDataHandler
         /// Only the exact lowercase strings are accepted. Mixed case in the file still passes
         /// because each line is lowercased when it is read.
         /// </summary>
-        private bool ParseBoolean(string boolean)
+        private bool ParseBoolean(string key)
         {
+            var boolean = _settings[key];
             if (boolean == TRUE)
                 return true;
             if (boolean == FALSE)
                 return false;
-            throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, boolean));
+            throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, key, key + LINE_DIVIDER + boolean, boolean));
         }
 
         /// <summary>
@@ -162,7 +163,7 @@ namespace WorkflowDataHandler
                 sr = new StreamReader(fileLocation);
                 string line;
                 while ((line = sr.ReadLine()) != null)
-                    OrganiseIntoSettings(line);
+                    OrganiseIntoSettings(line, fileLocation);
             }
             catch (FileNotFoundException e)
             {
@@ -187,7 +188,7 @@ namespace WorkflowDataHandler
         /// Turns one line into a key and value. Blank lines and comment lines are skipped; anything
         /// else must be exactly key=value.
         /// </summary>
-        private void OrganiseIntoSettings(string line)
+        private void OrganiseIntoSettings(string line, string fileLocation)
         {
             // The whole line is lowercased, values included, so keys match in any case and "True"
             // reads as "true".
@@ -207,7 +208,7 @@ namespace WorkflowDataHandler
             // A value that itself contains '=' gives three parts and is rejected. For example,
             // "a=b=c" fails here.
             if (splitLine.Length != 2)
-                throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidLineInFile, fixedLine));
+                throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidLineInFile, fixedLine, fileLocation));
 
             var key = splitLine[0].Trim();
             var value = splitLine[1].Trim();
@@ -215,7 +216,7 @@ namespace WorkflowDataHandler
             // Whitespace around '=' is allowed, but an empty key or value is not. For example,
             // "dalifactorynew = " is rejected.
             if (string.IsNullOrEmpty(key) || string.IsNullOrEmpty(value))
-                throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidParameterInFile, fixedLine));
+                throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidParameterInFile, fixedLine, fileLocation));
 
             // Add throws on a repeated key, so the same setting given twice makes the file
             // invalid.

@@ -19,6 +19,7 @@ namespace Tests.FeatureSelfContainedEmergency
             var handler = (IFileDataHandler)plugin.GetDataHandler(model);
             model.EmDurationTestInterval.Value = 24;
             model.EmRegion.Value = (byte)Region.NewZealand;
+            model.EmSelfTestMode.Value = (byte)SelfTestMode.Visual;
             model.EmBatteryType.Value = (byte)BatteryType.Nimh;
             model.EmBatteryCapacity.Value = (byte)BatteryCapacity.NineHoursForLfp;
 
@@ -27,7 +28,6 @@ namespace Tests.FeatureSelfContainedEmergency
             model.EmBatteryType.Value = (byte)BatteryType.Lfp;
             model.EmBatteryCapacity.Value = (byte)BatteryCapacity.NineHoursForLfp;
             model.Validate();
-            foreach (var p in model.Parameters) System.Console.WriteLine("DBG " + p.Key + " " + p.Value.IsValid + " " + p.Value.StatusMessage);
             FeatureData saved = handler.GetFeatureData(true);
             model.EmRegion.Value = (byte)Region.Australia;
             var loaded = (SelfContainedEmergencyViewModelData)handler.SetFeatureData(saved, true, true);

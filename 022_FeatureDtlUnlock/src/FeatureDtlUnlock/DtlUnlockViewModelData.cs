@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using FeatureGenerics.ViewModel;
 using FeatureGenerics;
-using FeatureGenerics.Validator.ViewModelValidator;
-using Utility.FeatureSet;
+using static FeatureGenerics.Validator.ViewModelValidator;
+using static Utility.FeatureSet;
 using Utility;
-using Utility.DeviceLayout;
 
 namespace FeatureDtlUnlock
 {
@@ -63,7 +62,7 @@ namespace FeatureDtlUnlock
         public override void Copy(FeatureViewModel model)
         {
             DtlUnlockViewModelData ascModel = model as DtlUnlockViewModelData;
-            if (ascModel == null) throw new ArgumentException(FeatureSet.FeatureName.DtlUnlock + " のコピー対象が不正です。");
+            if (ascModel == null) throw new ArgumentException(FeatureSet.DtlUnlock.FeatureId + " のコピー対象が不正です。");
 
             base.Copy(model);
 

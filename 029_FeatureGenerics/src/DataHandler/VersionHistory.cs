@@ -25,6 +25,8 @@ namespace FeatureGenerics.DataHandler
     /// </summary>
     public class FeatureData
     {
+        public const int VERSION_ZERO = 0;
+
         private string[] _itemKeys;
 
         private FeatureItemData[] _itemValues;

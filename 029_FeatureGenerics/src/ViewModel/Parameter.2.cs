@@ -34,6 +34,8 @@ namespace FeatureGenerics.ViewModel
             _message = param.StatusMessage;
         }
 
+        public T Default { get; set; }
+
         public delegate void UpdateBoundariesForOtherParameter();
         public UpdateBoundariesForOtherParameter UpdateBoundaries { get; set; }
 

@@ -1,5 +1,3 @@
-using FeatureGenerics.DataModel;
-using FeatureGenerics.Presentation.Context;
 using FeatureGenerics.ViewModel;
 using System.Windows;
 using Utility;

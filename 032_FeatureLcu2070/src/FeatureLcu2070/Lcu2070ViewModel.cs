@@ -1,5 +1,3 @@
-using CommLayer.Hwc;
-using FeatureGenerics.Attributes;
 using FeatureGenerics.Validator;
 using FeatureGenerics.ViewModel;
 using System;
@@ -122,6 +120,11 @@ namespace FeatureLcu2070
         public Parameter<byte> YellowGroupSettings
         {
             get { return (Parameter<byte>)Parameters[FeatureSet.Lcu2070.YellowGroupSettings]; }
+        }
+
+        internal static string GetViewModelClassName()
+        {
+            return nameof(Lcu2070ViewModel);
         }
 
         public override object Clone()

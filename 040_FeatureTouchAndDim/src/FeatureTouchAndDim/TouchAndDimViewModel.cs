@@ -4,7 +4,7 @@
 
 using FeatureGenerics.ViewModel;
 
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 using Utility;
 using NetworkLayout;

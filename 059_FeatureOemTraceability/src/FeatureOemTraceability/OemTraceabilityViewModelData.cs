@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using FeatureGenerics;
 using FeatureGenerics.ViewModel;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using FeatureGenerics.Validator;
 
 namespace FeatureOemTraceability
@@ -254,33 +254,33 @@ namespace FeatureOemTraceability
         {
             Dictionary<string, Parameter> parameterDictionary = new Dictionary<string, Parameter>
             {
-                { OemTraceability.OemGtin, new Parameter<string>(OemTraceability.OemGtin, Strings.ViewModel_HexType, canRead: false, rebootMask: (ulong)ViewModelRebootMask.NotSet, isEditable: false) },
+                { OemTraceability.OemGtin, new Parameter<string>(OemTraceability.OemGtin, Strings.ViewModel_HexType, canClip: false, maskValue: (ulong)ViewModelRebootMask.NotSet, checkMaskMinus1: false) },
                 { OemTraceability.UseDeviceUid, new Parameter<bool>(OemTraceability.UseDeviceUid, string.Empty) },
                 { OemTraceability.LuminaireDateOfManufacture, new Parameter<string>(OemTraceability.LuminaireDateOfManufacture, string.Empty) { Unit = FeatureGenericStrings.ViewModel_YYWW } },
                 { OemTraceability.UseDynamicDateIndicator, new Parameter<bool>(OemTraceability.UseDynamicDateIndicator, string.Empty) },
                 { OemTraceability.LuminaireManufacturerName, new Parameter<string>(OemTraceability.LuminaireManufacturerName, string.Empty) },
                 { OemTraceability.LuminaireStyle, new Parameter<string>(OemTraceability.LuminaireStyle, string.Empty) },
-                { OemTraceability.OemIdentificationNumber, new Parameter<string>(OemTraceability.OemIdentificationNumber, Strings.ViewModel_HexType, canRead: false, ulong.MaxValue, isEditable: false) },
+                { OemTraceability.OemIdentificationNumber, new Parameter<string>(OemTraceability.OemIdentificationNumber, Strings.ViewModel_HexType, canClip: false, ulong.MaxValue, checkMaskMinus1: false) },
                 { OemTraceability.FormatIdentifier, new Parameter<ushort>(OemTraceability.FormatIdentifier, Strings.ViewModel_AsciiType) },
                 { OemTraceability.AdditionalInfo, new Parameter<string>(OemTraceability.AdditionalInfo, Strings.ViewModel_DecimalType) },
                 { OemTraceability.LuminaireColor, new Parameter<string>(OemTraceability.LuminaireColor, Strings.ViewModel_AsciiType) },
 
-                { OemTraceability.NominalInputPower, new Parameter<int>(OemTraceability.NominalInputPower, string.Empty, canRead: false) { Unit = FeatureGenericStrings.ViewModel_Watts} },
-                { OemTraceability.MinAcMainsVoltage, new Parameter<int>(OemTraceability.MinAcMainsVoltage, string.Empty, canRead: false) { Unit = FeatureGenericStrings.ViewModel_Volts} },
-                { OemTraceability.MaxAcMainsVoltage, new Parameter<int>(OemTraceability.MaxAcMainsVoltage, string.Empty, canRead: false) { Unit = FeatureGenericStrings.ViewModel_Volts} },
-                { OemTraceability.PowerMinDimLevel, new Parameter<int>(OemTraceability.PowerMinDimLevel, string.Empty, canRead: false) {Unit = FeatureGenericStrings.ViewModel_Watts} },
-                { OemTraceability.InputPowerAtNominalInputPower, new Parameter<int>(OemTraceability.InputPowerAtNominalInputPower, string.Empty, canRead: false) {Unit = FeatureGenericStrings.ViewModel_Percentage} },
-                { OemTraceability.InputPowerAtPhysicalMinLevel, new Parameter<int>(OemTraceability.InputPowerAtPhysicalMinLevel, string.Empty, canRead: false) {Unit = FeatureGenericStrings.ViewModel_Percentage } },
-                { OemTraceability.DaliDimLevelPfZeroDotNine, new Parameter<int>(OemTraceability.DaliDimLevelPfZeroDotNine, string.Empty, canRead: false) },
-                { OemTraceability.DaliDimLevelPfZeroDotEight, new Parameter<int>(OemTraceability.DaliDimLevelPfZeroDotEight, string.Empty, canRead: false) },
-                { OemTraceability.DaliDimLevelPfZeroDotSeven, new Parameter<int>(OemTraceability.DaliDimLevelPfZeroDotSeven, string.Empty, canRead: false) },
-                { OemTraceability.LuminaireLightSource, new Parameter<int>(OemTraceability.LuminaireLightSource, string.Empty, canRead: false) },
-                { OemTraceability.LuminaireColorCode, new Parameter<int>(OemTraceability.LuminaireColorCode, Strings.ViewModel_AsciiType, canRead: false) },
-                { OemTraceability.NominalLightOutput, new Parameter<int>(OemTraceability.NominalLightOutput, string.Empty, canRead: false) {Unit = FeatureGenericStrings.ViewModel_Lumens} },
-                { OemTraceability.Cct, new Parameter<int>(OemTraceability.Cct, string.Empty, canRead: false, isEditable: true) {Unit = FeatureGenericStrings.ViewModel_Kelvin} },
+                { OemTraceability.NominalInputPower, new Parameter<int>(OemTraceability.NominalInputPower, string.Empty, canClip: false) { Unit = FeatureGenericStrings.ViewModel_Watts} },
+                { OemTraceability.MinAcMainsVoltage, new Parameter<int>(OemTraceability.MinAcMainsVoltage, string.Empty, canClip: false) { Unit = FeatureGenericStrings.ViewModel_Volts} },
+                { OemTraceability.MaxAcMainsVoltage, new Parameter<int>(OemTraceability.MaxAcMainsVoltage, string.Empty, canClip: false) { Unit = FeatureGenericStrings.ViewModel_Volts} },
+                { OemTraceability.PowerMinDimLevel, new Parameter<int>(OemTraceability.PowerMinDimLevel, string.Empty, canClip: false) {Unit = FeatureGenericStrings.ViewModel_Watts} },
+                { OemTraceability.InputPowerAtNominalInputPower, new Parameter<int>(OemTraceability.InputPowerAtNominalInputPower, string.Empty, canClip: false) {Unit = FeatureGenericStrings.ViewModel_Percentage} },
+                { OemTraceability.InputPowerAtPhysicalMinLevel, new Parameter<int>(OemTraceability.InputPowerAtPhysicalMinLevel, string.Empty, canClip: false) {Unit = FeatureGenericStrings.ViewModel_Percentage } },
+                { OemTraceability.DaliDimLevelPfZeroDotNine, new Parameter<int>(OemTraceability.DaliDimLevelPfZeroDotNine, string.Empty, canClip: false) },
+                { OemTraceability.DaliDimLevelPfZeroDotEight, new Parameter<int>(OemTraceability.DaliDimLevelPfZeroDotEight, string.Empty, canClip: false) },
+                { OemTraceability.DaliDimLevelPfZeroDotSeven, new Parameter<int>(OemTraceability.DaliDimLevelPfZeroDotSeven, string.Empty, canClip: false) },
+                { OemTraceability.LuminaireLightSource, new Parameter<int>(OemTraceability.LuminaireLightSource, string.Empty, canClip: false) },
+                { OemTraceability.LuminaireColorCode, new Parameter<int>(OemTraceability.LuminaireColorCode, Strings.ViewModel_AsciiType, canClip: false) },
+                { OemTraceability.NominalLightOutput, new Parameter<int>(OemTraceability.NominalLightOutput, string.Empty, canClip: false) {Unit = FeatureGenericStrings.ViewModel_Lumens} },
+                { OemTraceability.Cct, new Parameter<int>(OemTraceability.Cct, string.Empty, canClip: false, checkMaskMinus1: true) {Unit = FeatureGenericStrings.ViewModel_Kelvin} },
 
-                { OemTraceability.Cri, new Parameter<int>(OemTraceability.Cri, string.Empty, canRead: false) },
-                { OemTraceability.DistributionType, new Parameter<int>(OemTraceability.DistributionType, string.Empty, canRead: false) },
+                { OemTraceability.Cri, new Parameter<int>(OemTraceability.Cri, string.Empty, canClip: false) },
+                { OemTraceability.DistributionType, new Parameter<int>(OemTraceability.DistributionType, string.Empty, canClip: false) },
                 { OemTraceability.LightDistribution, new Parameter<string>(OemTraceability.LightDistribution, string.Empty) },
                 { OemTraceability.IndependentOccupancySensorPresent, new Parameter<bool>(OemTraceability.IndependentOccupancySensorPresent, string.Empty) },
                 { OemTraceability.ZenmetixDevicePresent, new Parameter<bool>(OemTraceability.ZenmetixDevicePresent, string.Empty) },
@@ -289,7 +289,7 @@ namespace FeatureOemTraceability
                 { OemTraceability.LuminaireIdentification, new Parameter<string>(OemTraceability.LuminaireIdentification, string.Empty) },
                 { OemTraceability.OemName, new Parameter<string>(OemTraceability.OemName, string.Empty) },
                 { OemTraceability.CustomerStockingNumber, new Parameter<string>(OemTraceability.CustomerStockingNumber, string.Empty) },
-                { OemTraceability.LampCurrentAt100ArcPower, new Parameter<int>(OemTraceability.LampCurrentAt100ArcPower, string.Empty, canRead: false) },
+                { OemTraceability.LampCurrentAt100ArcPower, new Parameter<int>(OemTraceability.LampCurrentAt100ArcPower, string.Empty, canClip: false) },
                 { OemTraceability.FreeUseCharacters, new Parameter<string>(OemTraceability.FreeUseCharacters, string.Empty) }
             };
 

@@ -67,6 +67,13 @@ namespace FeatureActiveCooling
 
         public ActiveCoolingSchedule() : base("Temperature 1", "")
         {
+            // The five settings are made here under the names of their keys; the copy
+            // constructor clones those of its source instead.
+            _fanMinLevel = new Parameter<int>("Fan minimum level");
+            _fanStartLevel = new Parameter<int>("Fan starting level");
+            _fanMaxLevel = new Parameter<int>("Fan max level");
+            _rFanStartTemperature = new Parameter<int>("Fan start temperature");
+            _rFanMaxTemperature = new Parameter<int>("Fan max temperature");
             AddParameters();
             RegisterParameterEvents();
         }
@@ -146,7 +153,7 @@ namespace FeatureActiveCooling
 
             // The combined status is recomputed after clipping, because clipping can change each
             // parameter's own status.
-            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
         }
 
         public override void Validate()
@@ -156,7 +163,7 @@ namespace FeatureActiveCooling
                 parameter.Validate();
             }
 
-            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
         }
 
         /// <summary>

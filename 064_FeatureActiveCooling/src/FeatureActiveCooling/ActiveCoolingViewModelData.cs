@@ -145,8 +145,8 @@ namespace FeatureActiveCooling
             Parameters = new Dictionary<string, Parameter>
             {
                 {ActiveCoolingParameters.Schedule, new ActiveCoolingSchedule()},
-                {ActiveCoolingParameters.Betavalue,          new Parameter<int>(ActiveCoolingParameters.Betavalue, DefaultValues.TempSensorBetaValueDefault, DefaultValues.TempSensorBetaMin, DefaultValues.TempSensorBetaMax, !DefaultValues.IsReadOnly){Unit = FeatureGenericStrings.ViewModel_Kelvin}},
-                {ActiveCoolingParameters.Resistancevalue,          new Parameter<int>(ActiveCoolingParameters.Resistancevalue, DefaultValues.ResistanceValue, DefaultValues.GlobalMinControlledDevice, DefaultValues.GlobalMaxControlledDevice, !DefaultValues.IsReadOnly){Unit = FeatureGenericStrings.ViewModel_Ohm}},
+                {ActiveCoolingParameters.Betavalue,          new Parameter<int>(ActiveCoolingParameters.Betavalue){Value = DefaultValues.TempSensorBetaValueDefault, Min = DefaultValues.TempSensorBetaMin, Max = DefaultValues.TempSensorBetaMax, Unit = FeatureGenericStrings.ViewModel_Kelvin}},
+                {ActiveCoolingParameters.Resistancevalue,          new Parameter<int>(ActiveCoolingParameters.Resistancevalue){Value = DefaultValues.ResistanceValue, Min = DefaultValues.GlobalMinControlledDevice, Max = DefaultValues.GlobalMaxControlledDevice, Unit = FeatureGenericStrings.ViewModel_Ohm}},
             };
         }
 

@@ -1,6 +1,4 @@
-using FeatureGenerics.Utils;
 using Utility;
-using static Utility.ExtensionMethods;
 using FeatureGenerics.ViewModel;
 
 namespace FeatureCloMultiChannel {

@@ -49,7 +49,7 @@ namespace FeatureCloMultiChannel
         {
             StepValue = model.StepValue;
             ValidateModelDelegate = ScheduleValidation.ValidateSchedules;
-            CorrectModelDelegate = model.CorrectModelDelegate;
+            CorrectModelDelegate = ScheduleValidation.NormalizeSchedules;
             InitializeParameterDictionary();
             ((Parameter<int>)NumberOfActiveChannels).Copy(model.NumberOfActiveChannels);
             MaxDimLevel = model.MaxDimLevel;
@@ -138,7 +138,7 @@ namespace FeatureCloMultiChannel
             {
                 { 
                     CLOMultiChannelParameters.NumberOfActiveChannels, 
-                    new Parameter<int>(CLOMultiChannelParameters.NumberOfActiveChannels, String.Empty, (int)MIN_NUMBER_CHANNELS_SUPPORTED, (int)MAX_NUMBER_CHANNELS_SUPPORTED, (int)DEFAULT_MAX_NUMBER_ACTIVE_CHANNELS) 
+                    new Parameter<int>(CLOMultiChannelParameters.NumberOfActiveChannels, String.Empty) { Min = (int)MIN_NUMBER_CHANNELS_SUPPORTED, Max = (int)MAX_NUMBER_CHANNELS_SUPPORTED, Value = (int)DEFAULT_MAX_NUMBER_ACTIVE_CHANNELS } 
                 }, 
                 { 
                     Utility.FeatureSet.CloMultiChannel.ChannelOneSettings, 

@@ -7,7 +7,7 @@ using FeatureGenerics.ViewModel;
 using NetworkLayout;
 using System;
 using Utility;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 namespace FeatureCloMultiChannel
 {

@@ -24,8 +24,8 @@ internal abstract class LineSwitchScript : FeatureScript
     protected LineSwitchScript(CommLayer.ICommunicationManager commManager) : base(commManager)
     {
         var valuesFs = new System.Data.DataTable(FeatureSet.LineSwitch.Values);
-        valuesFs.Columns.Add("BrightnessLevel", typeof(int));
-        valuesFs.Columns.Add("PowerState", typeof(int));
+        valuesFs.Columns.Add(FeatureSet.LineSwitch.HighVoltageLevel, typeof(int));
+        valuesFs.Columns.Add(FeatureSet.LineSwitch.LowVoltageLevel, typeof(int));
         FeatureData.Add(FeatureSet.LineSwitch.Values, valuesFs);
 
         var MinDimLevelFs = new System.Data.DataTable(FeatureSet.LineSwitch.MinDimLevel);
@@ -87,7 +87,7 @@ internal abstract class LineSwitchScript : FeatureScript
     }
     void UpdateDeviceValues(int activeLevel, int inactiveLevel, int polarity)
     {
-        // Rows are always ordered BrightnessLevel, then PowerState. With inverse polarity the
+        // Rows are always ordered HighVoltageLevel, then LowVoltageLevel. With inverse polarity the
         // active and inactive levels are swapped back, so the high level comes first.
         if (polarity == Constants.POLARITY_NORMAL)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FeatureActiLume.ViewModelDefaults;
-using Utility.Locator;
 
 namespace FeatureActiLume.ViewModel
 {

@@ -1,6 +1,5 @@
 using FeatureActiLume.ViewModelDefaults;
 using FeatureGenerics;
-using FeatureGenerics.FeatureConstants;
 using FeatureGenerics.ViewModel;
 using System;
 using System.Collections.Generic;

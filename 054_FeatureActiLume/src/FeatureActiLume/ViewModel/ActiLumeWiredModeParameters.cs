@@ -1,4 +1,3 @@
-using FeatureGenerics.FeatureConstants;
 
 namespace FeatureActiLume.ViewModel
 {

@@ -1,4 +1,3 @@
-using FeatureGenerics.Enums;
 
 namespace FeatureActiLume.ViewModel
 {

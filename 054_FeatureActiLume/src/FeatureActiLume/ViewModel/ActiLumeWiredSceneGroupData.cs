@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DeviceLayerInterface.Properties;
 using FeatureGenerics;
 using FeatureGenerics.ViewModel;
 

@@ -5,7 +5,6 @@ namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWired
     using global::System.Data;
     using global::System.Diagnostics;
     using global::System.Linq;
-    using global::FeatureGenerics.FeatureDefaults.IFeatureDefaults;
     
     /// <summary>
     /// Defines the <see cref="ActiLumeWiredModeDaliZentevikDefaults_2_0" />.

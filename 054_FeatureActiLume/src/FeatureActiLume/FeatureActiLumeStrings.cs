@@ -1,0 +1,6 @@
+namespace FeatureActiLume
+{
+    internal static class FeatureActiLumeStrings
+    {
+    }
+}

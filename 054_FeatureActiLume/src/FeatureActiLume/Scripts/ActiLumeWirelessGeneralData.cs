@@ -1,0 +1,6 @@
+namespace FeatureActiLume.Scripts
+{
+    public class ActiLumeWirelessGeneralData
+    {
+    }
+}

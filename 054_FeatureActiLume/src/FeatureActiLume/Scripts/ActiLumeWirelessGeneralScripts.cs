@@ -1,0 +1,6 @@
+namespace FeatureActiLume.Scripts
+{
+    internal static class ActiLumeWirelessGeneralScripts
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FeatureActiLume
+{
+    internal class Strings
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults
+{
+    /// <summary>
+    /// The defaults one device type and firmware version gives the wireless ActiLume mode settings, per mode and group.
+    /// </summary>
+    public interface IActiLumeWirelessModeDeviceSpecificDefaults
+    {
+        int GetOccupancyMode(int mode, int group);
+    }
+}

@@ -1,0 +1,11 @@
+namespace WorkflowDataHandler
+{
+    /// <summary>
+    /// Export formats of SerializedFeatureItemDataExporterFactory.
+    /// </summary>
+    public enum FileFormat
+    {
+        CSV,
+        XML
+    }
+}
