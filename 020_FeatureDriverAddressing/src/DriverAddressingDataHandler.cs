@@ -104,9 +104,9 @@ using Utility;
 
 			// Try to convert the data to the expected version
 			IFeatureConversion featureVersionConverter = new DriverAddressingConverter();
-			// Equal versions pass here only for 1 to 2 or 2 to 1 pairs; data already at the model
-			// version is refused, since ConversionPossible returns false for it.
-			if (featureVersionConverter.ConversionPossible(data, version))
+			// Versions 1 and 2 convert into each other; data already at the model version needs
+			// no conversion, and ConvertData leaves it untouched.
+			if (data.FeatureVersion == version || featureVersionConverter.ConversionPossible(data, version))
 			{
 				List<string> warnings = new List<string>();
 				try

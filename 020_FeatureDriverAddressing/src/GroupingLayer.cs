@@ -19,6 +19,11 @@ internal class GroupingLayer : DriverAddressingScript
     {
     }
 
+    /// <summary>
+    /// Group size from the size reply, kept until the group address reply makes the row.
+    /// </summary>
+    private int _groupSize;
+
     #region Protocol
 
     #region Memory Banks

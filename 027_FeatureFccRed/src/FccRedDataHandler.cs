@@ -122,14 +122,14 @@ internal class FccRedDataHandler : FeatureDataHandlerBase ,IFileDataHandler
     public override void ReadConfiguration()
     {
 
-        var script = Script;
+        var script = (DeviceBase)Script;
         ExecuteReadWriteFunction(() => { script.ReadValues(ReadNode); }, FeatureSet.FccRed.Values);
 
     }
 
     public override void WriteConfiguration()
     {
-        var script = Script;
+        var script = (DeviceBase)Script;
         // Device block layout: state, test id, interface, channel, light level, then a checksum
         // byte.
         byte[] values = new byte[6];
@@ -142,7 +142,7 @@ internal class FccRedDataHandler : FeatureDataHandlerBase ,IFileDataHandler
         // before it and be included in the Take count.
         values[5] = Calculation.CalculateCheckSum(values.Take(5).ToArray());
 
-        ExecuteReadWriteFunction(() => { script.WriteValues(values, WriteNode); }, FeatureSet.FccRed.Values);
+        ExecuteReadWriteFunction(() => { script.WriteFrtTestId(values, WriteNode); }, FeatureSet.FccRed.Values);
 
 
     }

@@ -13,9 +13,9 @@ internal class FeatureDataDevice : DeviceBase
         return new List<ushort> { (ushort)IndexResolver.md(13) };
     }
 
-    protected override void ReadFeaturesFromNode(NetworkNode node)
+    protected override void OnAsyncReadValues(NetworkNode node)
     {
-        ReadMemoryBank((ushort)IndexResolver.md(13), (byte)IndexResolver.md(5), (byte)IndexResolver.md(6), OnReadConfigurationDataResponse, node);
+        ReadMemoryBank((ushort)IndexResolver.md(13), (byte)IndexResolver.md(5), (byte)IndexResolver.md(6), OnVirtualDataRead, node);
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ internal class FeatureDataDevice : DeviceBase
     /// Each feature is read from a fixed byte of the response, so message.Data must be long enough
     /// to hold every index used here.
     /// </summary>
-    protected override void StoreFeatureValues(CommLayerInterface.CommunicationMessage message)
+    protected override void OnVirtualDataRead(CommLayerInterface.CommunicationMessage message)
     {
         AddFeatureRow(Utility.FeatureSet.FccRed.FRTExecutionState, message.Data[IndexResolver.md(0)]);
 

@@ -40,10 +40,9 @@ internal class BrownOutLevelScript : BrownOutScriptBase
 		// The level is stored in bank 25617 at address 4 first, and the command entry that follows
 		// is written only after it.
 		WriteMemoryBank(25617, 4, array, node);
-		// The same buffer is reused for the command entry: byte 0 becomes the command code 117 and
-		// byte 1 is zeroed, so both bytes are set explicitly.
-		array[0] = 117;
-		array[1] = 0;
+		// The command entry gets its own buffer, command code 117 and a zero byte: the level write
+		// above may still be queued and holds the first one.
+		array = new byte[] { 117, 0 };
 		WriteCommandEntry(25602, 117, array, node, lockMembank: true);
 	}
 

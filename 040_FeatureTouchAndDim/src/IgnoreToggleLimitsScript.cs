@@ -53,9 +53,9 @@ internal class IgnoreToggleLimitsScript : BrownOutLevelScript
 		// Convert.ToByte maps true to 1 and false to 0.
 		array[0] = Convert.ToByte(ignoreToggleLimits);
 		WriteMemoryBank(25617, 5, array, node);
-		// Byte 0 is overwritten with command code 120 after the memory write, so the stored value
-		// must go out first.
-		array[0] = 120;
+		// The command entry gets its own buffer holding command code 120: the memory write above
+		// may still be queued and holds the first one.
+		array = new byte[] { 120 };
 		WriteCommandEntry(25602, 120, array, node, lockMembank: true);
 	}
 

@@ -253,7 +253,7 @@ class TouchAndDimDataHandler : FeatureDataHandlerBase, IFileDataHandler
         TouchAndDimFeature script = Script as TouchAndDimFeature;
         if (script != null)
         {
-            ExecuteReadWriteFunction(() => script.QueueWrite(Model.FeatureEnabled, ReadNode), FeatureSet.TouchAndDim.Enabled);
+            ExecuteReadWriteFunction(() => script.QueueWrite(Model.FeatureEnabled, WriteNode), FeatureSet.TouchAndDim.Enabled);
         }
     }
 

@@ -4,7 +4,6 @@ using DeviceLayerInterface;
 using DeviceLayerInterface.FeatureProperties;
 using FeatureAocMultiChannel;
 using FeatureGenerics;
-using FeatureGenerics.Tools;
 using FeatureGenerics.ViewModel;
 
 static class AocMultiChannelBinder

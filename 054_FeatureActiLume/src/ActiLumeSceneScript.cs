@@ -97,7 +97,7 @@ internal class ActiLumeSceneScript : FeatureScript
   internal void QueueChannelWrites(Int32 sceneNumber, NetworkNode node)
   {
     var actions = new List<Action>();
-    const string key = FeatureSet.ActiLumeScene.Values;
+    string key = FeatureSet.ActiLumeScene.Values;
 
     // Reads always cover MaxGroups channels, whatever the functionality flag, so the table ends up
     // with one row per channel.
@@ -156,7 +156,7 @@ internal class ActiLumeSceneScript : FeatureScript
     }
 
     // The table is cleared before writing, so after a write it holds no rows until the next read.
-    const string key = FeatureSet.ActiLumeScene.Values;
+    string key = FeatureSet.ActiLumeScene.Values;
 
     // Clear existing values for device and scene number
     FeatureData[key].Clear();
@@ -192,7 +192,7 @@ internal class ActiLumeSceneScript : FeatureScript
   /// </summary>
   internal void QueueSceneCommand(Int32 sceneNumber, NetworkNode node)
   {
-    const string key = FeatureSet.ActiLumeScene.Values;
+    string key = FeatureSet.ActiLumeScene.Values;
 
     QueueAction(() =>
     {
@@ -320,7 +320,7 @@ internal class ActiLumeSceneScript : FeatureScript
   /// <param name="actiLumeSceneData">The parsed data to add.</param>
   private void AddParsedValues(ActiLumeSceneData actiLumeSceneData)
   {
-    const string key = FeatureSet.ActiLumeScene.Values;
+    string key = FeatureSet.ActiLumeScene.Values;
     // Add parsed data to the datatable
     FeatureData[key].Rows.Add(actiLumeSceneData.GroupDimLevel, actiLumeSceneData.GroupEnableDaylight, actiLumeSceneData.GroupOverrideDaylight);
   }

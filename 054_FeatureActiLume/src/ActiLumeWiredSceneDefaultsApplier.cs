@@ -47,8 +47,8 @@ internal static class ActiLumeWiredSceneDefaultsApplier
 
         string platformName = networkNode.Name;
         string firmwareVersion = deviceNode.Version;
-        FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.IActiLumeWiredDefaults specificDefaults =
+        FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.IActiLumeWiredSceneDeviceSpecificDefaults specificDefaults =
             FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWiredDefaults.ActiLumeWiredSceneDefaultsFactory.GetDefaults(platformName, firmwareVersion);
-        model.SetActiLumeWiredSpecificDefaults(specificDefaults);
+        model.SetDefaults(specificDefaults);
     }
 }

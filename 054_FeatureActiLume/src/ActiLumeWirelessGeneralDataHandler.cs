@@ -13,15 +13,15 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 
 	public bool IsDataValidForSaving()
 	{
-		return ((FeatureGenerics.ViewModel.FeatureViewModelData)base.Model).IsValid;
+		return ((FeatureGenerics.ViewModel.FeatureViewModel)base.Model).IsValid;
 	}
 
 	public FeatureGenerics.DataHandler.FeatureData GetFeatureData(bool allowSaving)
 	{
-		FeatureGenerics.DataHandler.FeatureData featureData = new FeatureGenerics.DataHandler.FeatureData(base.FeatureId, ((FeatureGenerics.ViewModel.FeatureViewModelData)base.Model).FeatureIdExtension, ((FeatureGenerics.ViewModel.FeatureViewModelData)base.Model).FeatureVersion);
+		FeatureGenerics.DataHandler.FeatureData featureData = new FeatureGenerics.DataHandler.FeatureData(base.FeatureId, ((FeatureGenerics.ViewModel.FeatureViewModel)base.Model).FeatureIdExtension, ((FeatureGenerics.ViewModel.FeatureViewModel)base.Model).FeatureVersion);
 		// An invalid model still yields a FeatureData with id, extension and version but no items,
 		// after raising an error message.
-		if (!((FeatureGenerics.ViewModel.FeatureViewModelData)base.Model).IsValid)
+		if (!((FeatureGenerics.ViewModel.FeatureViewModel)base.Model).IsValid)
 		{
 			base.InvokeErrorMessage(string.Format(FeatureGenerics.FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, (object)base.FeatureId), null);
 			return featureData;
@@ -58,7 +58,7 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 		{
 			// The loaded values go into a clone of the current model, so the live model is left
 			// unchanged and the caller receives a separate object.
-			FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData actiLumeWirelessGeneralViewModelData = (FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData)((FeatureGenerics.ViewModel.FeatureViewModelData)base.Model).Clone();
+			FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData actiLumeWirelessGeneralViewModelData = (FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData)((FeatureGenerics.ViewModel.FeatureViewModel)base.Model).Clone();
 			featureItemData = data.ItemData[Utility.FeatureSet.ActiLumeWirelessGeneral.Values];
 			// The burn-in item is looked up without a ContainsKey check; only the values item is
 			// checked, so data that has values but no burn-in item throws here.
@@ -70,7 +70,7 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 			actiLumeWirelessGeneralViewModelData.SetpointCorrectionFactor.Value = featureItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.SetpointCorrectionFactor);
 			actiLumeWirelessGeneralViewModelData.OccupancyModeOverride.Value = featureItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.OccupancyModeOverride);
 			actiLumeWirelessGeneralViewModelData.BurnIn.Value = featureItemData2.FeatureData.Rows[0].Field<bool>(Utility.FeatureSet.ActiLumeWirelessGeneral.BurnIn);
-			((FeatureGenerics.ViewModel.FeatureViewModelData)actiLumeWirelessGeneralViewModelData).Validate();
+			((FeatureGenerics.ViewModel.FeatureViewModel)actiLumeWirelessGeneralViewModelData).Validate();
 			return (FeatureGenerics.ViewModel.FeatureViewModel)(object)actiLumeWirelessGeneralViewModelData;
 		}
 		base.InvokeErrorMessage(string.Format(FeatureGenerics.FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, (object)base.FeatureId), null);

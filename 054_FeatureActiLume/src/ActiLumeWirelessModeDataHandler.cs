@@ -205,11 +205,11 @@ internal class ActiLumeWirelessModeDataHandler : FeatureDataHandlerBase, IFileDa
 
 		switch (featureName)
 		{
-			case FeatureSet.ActiLumeWirelessMode.GeneralValues:
+			case var name when name == FeatureSet.ActiLumeWirelessMode.GeneralValues:
 				this.LoadGeneralData(data, this.TempModelData);
 				break;
 
-			case FeatureSet.ActiLumeWirelessMode.GroupValues:
+			case var name when name == FeatureSet.ActiLumeWirelessMode.GroupValues:
 				this.LoadGroupData(data, this.TempModelData);
 				break;
 		}

@@ -34,7 +34,7 @@ internal class TemperatureProtectionBase : TemperatureProtectionFeature
     /// The bank is unlocked before the write and locked again after it, so the flag write sits
     /// between the two calls.
     /// </summary>
-    protected override void StateUpdate(bool enabled, NetworkNode node)
+    protected override void ApplyEnabledState(bool enabled, NetworkNode node)
     {
         var state = (byte)(enabled ? ConstantHelper.mm(1) : ConstantHelper.mm(0));
 
@@ -48,7 +48,7 @@ internal class TemperatureProtectionBase : TemperatureProtectionFeature
     }
 
     /// <summary>
-    /// Reads the settings block at the same bank and offset that SaveDimSettings writes, so the two
+    /// Reads the settings block at the same bank and offset that ApplyTemperatureValues writes, so the two
     /// must change together.
     /// </summary>
     protected override void ApplyStopState(NetworkNode node)
@@ -68,7 +68,7 @@ internal class TemperatureProtectionBase : TemperatureProtectionFeature
     /// under another setting. Throws KeyNotFoundException if any of the four settings is missing
     /// from values.
     /// </summary>
-    protected override void SaveDimSettings(Dictionary<string, byte> values, NetworkNode node)
+    protected override void ApplyTemperatureValues(Dictionary<string, byte> values, NetworkNode node)
     {
         var dataToWrite = new byte[ConstantHelper.mm(2)];
 
@@ -97,7 +97,7 @@ internal class TemperatureProtectionBase : TemperatureProtectionFeature
     }
 
     /// <summary>
-    /// Adds one row per setting, taken from the same positions SaveDimSettings writes.
+    /// Adds one row per setting, taken from the same positions ApplyTemperatureValues writes.
     /// </summary>
     private void ValuesReceived(CommunicationMessage message)
     {

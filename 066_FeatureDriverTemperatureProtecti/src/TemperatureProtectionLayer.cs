@@ -34,7 +34,7 @@ internal class TemperatureProtectionLayer : TemperatureProtectionBase
     /// <summary>
     /// Same unlock, write, lock order as the base, applied to this variant's bank.
     /// </summary>
-    protected override void StateUpdate(bool enabled, NetworkNode node)
+    protected override void ApplyEnabledState(bool enabled, NetworkNode node)
     {
         var state = (byte)(enabled ? ConstantHelper.mm(1) : ConstantHelper.mm(0));
 
@@ -48,7 +48,7 @@ internal class TemperatureProtectionLayer : TemperatureProtectionBase
     }
 
     /// <summary>
-    /// Reads the settings block that SaveDimSettings writes, at the same offset and with the same
+    /// Reads the settings block that ApplyTemperatureValues writes, at the same offset and with the same
     /// layout.
     /// </summary>
     protected override void ApplyStopState(NetworkNode node)
@@ -68,7 +68,7 @@ internal class TemperatureProtectionLayer : TemperatureProtectionBase
     /// <summary>
     /// The packed layout has no filler bytes. Positions must match ValuesReceived.
     /// </summary>
-    protected override void SaveDimSettings(Dictionary<string, byte> values, NetworkNode node)
+    protected override void ApplyTemperatureValues(Dictionary<string, byte> values, NetworkNode node)
     {
         var dataToWrite = new byte[ConstantHelper.mm(5)];
 
@@ -91,7 +91,7 @@ internal class TemperatureProtectionLayer : TemperatureProtectionBase
     }
 
     /// <summary>
-    /// Positions mirror SaveDimSettings in this class, not the base layout.
+    /// Positions mirror ApplyTemperatureValues in this class, not the base layout.
     /// </summary>
     private void ValuesReceived(CommunicationMessage message)
     {

@@ -3,7 +3,7 @@ using System.Configuration;
 using FeatureDriverTemperatureProtection;
 using FeatureGenerics;
 using FeatureGenerics.ViewModel;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 /// <summary>
 /// DriverTemperatureProtection feature viewmodel validation code

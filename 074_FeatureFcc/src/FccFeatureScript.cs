@@ -16,7 +16,7 @@ internal abstract class FccFeatureScript : FeatureScript
     /// <summary>
     /// Enumeration for allowable light level at device
     /// </summary>
-    private enum LightLevelRange : byte
+    protected enum LightLevelRange : byte
     {
         LowestLightLevel = 0x00,
         /// <summary>
@@ -54,7 +54,7 @@ internal abstract class FccFeatureScript : FeatureScript
     /// <summary>
     /// Enumeration for zigbee channel at master feature devices
     /// </summary>
-    private enum ZigbeeChannelRange : byte
+    protected enum ZigbeeChannelRange : byte
     {
         /// <summary>
         /// These bounds are the IEEE 802.15.4 2.4 GHz channels and are checked inclusively.
@@ -148,6 +148,29 @@ internal abstract class FccFeatureScript : FeatureScript
     /// </summary>
     /// <param name="node"></param>
     protected abstract void GetFccTestIdMasterFeatureByte(NetworkNode node);
+
+    /// <summary>
+    /// Set FccTestId to Device
+    /// </summary>
+    /// <param name="fccTestId"></param>
+    /// <param name="node"></param>
+    internal void SetFccTestId(int fccTestId, NetworkNode node)
+    {
+        var fccTestIdByte = ConvertToByte(fccTestId, nameof(fccTestId));
+
+        // Only the four test kinds are accepted; the check runs before the Clear, so a rejected
+        // test id leaves the table's rows untouched.
+        if (!IsAllEnum((FccTestKind)fccTestIdByte, FccTestKind.ModulatedTest, FccTestKind.UnmodulatedTest,
+                FccTestKind.ReceiveOnlyTest, FccTestKind.LightOutputTest))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange,
+                                                  nameof(fccTestId),
+                                                  $"{(int)FccTestKind.ModulatedTest} - {(int)FccTestKind.LightOutputTest}"));
+        }
+
+        FeatureData[FeatureSet.Fcc.TestId].Clear();
+        QueueAction(() => WriteFccTestId(fccTestIdByte, node), FeatureSet.Fcc.TestId, ReadWriteStatus.Write, node);
+    }
 
     /// <summary>
     /// Reply the FccTestId frame

@@ -11,6 +11,28 @@ using Utility;
 internal class LightDeviceConfiguration : FccFeatureScript
 {
     /// <summary>
+    /// Channel and light level limits of the test mode: the ranges the script accepts.
+    /// </summary>
+    internal const byte ZigBeeMinChannel = (byte)ZigbeeChannelRange.LowestZigbeeChannel;
+    internal const byte ZigBeeMaxChannel = (byte)ZigbeeChannelRange.HighestZigbeeChannel;
+    internal const byte LightLevel_Min = (byte)LightLevelRange.LowestLightLevel;
+    internal const byte LightLevelMax = (byte)LightLevelRange.HighestLightLevel;
+
+    /// <summary>
+    /// The default channel and the transmit power levels of the test mode. No file holds their
+    /// numbers, so reading one ends the job with a NotSupportedException naming it.
+    /// </summary>
+    internal static byte ZigBeeDefaultChannel => throw new System.NotSupportedException("LightDeviceConfiguration.ZigBeeDefaultChannel");
+    internal static byte LowTxPower => throw new System.NotSupportedException("LightDeviceConfiguration.LowTxPower");
+    internal static byte HighTxPower => throw new System.NotSupportedException("LightDeviceConfiguration.HighTxPower");
+    internal static byte TxPowerMax => throw new System.NotSupportedException("LightDeviceConfiguration.TxPowerMax");
+
+    /// <summary>
+    /// The last value of each test-mode field, keyed by its memory offset.
+    /// </summary>
+    private readonly Dictionary<byte, byte> _writeValuesForCrcCalculation;
+
+    /// <summary>
     /// Initializes a new instance of the <see cref="LightDeviceConfiguration"/> class using the specified communication manager.
     /// </summary>
     /// <param name="commManager">Communication manager for the communication with the device.</param>

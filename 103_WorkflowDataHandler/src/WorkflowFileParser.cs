@@ -100,7 +100,7 @@ namespace WorkflowDataHandler
                     NoCheckDeviceNameAnd12NC = true;
                 }
                 else
-                    throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, CHECK_DEVICE_MODEL, CHECK_DEVICE_MODEL + LINE_DIVIDER + checkDeviceModelValue, checkDeviceModelValue));
+                    throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, CHECK_DEVICE_MODEL, CHECK_DEVICE_MODEL + LINE_DIVIDER + checkDeviceModelValue, checkDeviceModelValue, string.Empty));
                 _settings.Remove(CHECK_DEVICE_MODEL);
             }
             if (_settings.ContainsKey(DALI_FACTORY_NEW))
@@ -148,7 +148,7 @@ namespace WorkflowDataHandler
                 return true;
             if (boolean == FALSE)
                 return false;
-            throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, key, key + LINE_DIVIDER + boolean, boolean));
+            throw new ArgumentException(string.Format(Languages.Resources.WorkflowStrings.WorkflowFileParser_InvalidArguments, key, key + LINE_DIVIDER + boolean, boolean, string.Empty));
         }
 
         /// <summary>

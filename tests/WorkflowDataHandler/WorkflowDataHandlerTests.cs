@@ -95,7 +95,7 @@ namespace Tests.WorkflowDataHandlerTests
             var cases = new Dictionary<string, string[]>
             {
                 { "Invalid line a=b=c in file ", new[] { "a=b=c" } },
-                { "Invalid parameter in line dalifactorynew = of file ", new[] { "dalifactorynew = " } },
+                { "Invalid parameter in line dalifactorynew = of file ", new[] { "dalifactorynew =" } },
                 { "Invalid parameter arguments in command: yes", new[] { "daliverify=yes" } },
                 { "Invalid parameter arguments in command: maybe", new[] { "checkdevicemodel=maybe" } },
                 { "Too many parameters in line dalispeed:fast", new[] { "dalispeed=fast" } },
@@ -178,7 +178,7 @@ namespace Tests.WorkflowDataHandlerTests
             doc.Load(file);
             Assert.Equal("2", doc.SelectSingleNode("/Datalogging/@Version").Value);
             Assert.Equal("LED25", doc.SelectSingleNode("/Datalogging/Device/DeviceInfo/DeviceName").InnerText);
-            Assert.Equal("80", doc.SelectSingleNode("/Datalogging/Device/Features/Lamp/Dim/Level").InnerText);
+            Assert.Equal("80", doc.SelectSingleNode("/Datalogging/Device/Features/Feature/Lamp/Dim/Level").InnerText);
             Assert.Null(doc.SelectSingleNode("//BusName")); // the log leaves out bus names
             Assert.Equal("DALI", doc.SelectSingleNode("//ConfigurationData/Protocol").InnerText);
             Assert.Equal("Passed", doc.SelectSingleNode("//ConfigurationData/ConfigurationResult").InnerText);

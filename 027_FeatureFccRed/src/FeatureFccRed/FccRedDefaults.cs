@@ -47,6 +47,25 @@ namespace FeatureFccRed
         public const int LIGHT_LEVEL_MIN = 0;
         public const int LIGHT_LEVEL_MAX = 100;
 
+        /// <summary>
+        /// Limits and defaults of the view model's parameters, as the properties of the view model
+        /// data's other copy set them: full byte range for the execution state and test id,
+        /// ZigBee to BLE for the interface, the lowest ZigBee to the highest BLE channel, and the
+        /// light level range. No interface is known to be supported until the device reports it.
+        /// </summary>
+        public const byte FRT_Execution_State = 0xFF;
+        public const byte FRT_Test_ID = 0x00;
+        public const byte FRT_Test_ID_MAX = 0xFF;
+        public const byte FRT_Wireless_Interface = INTERFACE_ZIGBEE;
+        public const byte FRT_Wireless_Interface_MAX = INTERFACE_BLE;
+        public const byte FRT_Channel_ID = ZIGBEE_CHANNEL_MIN;
+        public const byte FRT_Channel_ID_MIN = ZIGBEE_CHANNEL_MIN;
+        public const byte FRT_Channel_ID_MAX_PHYGFSK = BLE_CHANNEL_MAX;
+        public const byte LightLevel = LIGHT_LEVEL_MIN;
+        public const byte LightLevel_Min = LIGHT_LEVEL_MIN;
+        public const byte LightLevel_Max = LIGHT_LEVEL_MAX;
+        public const byte SUPPORTED_WIRELESS_INTERFACES = 0;
+
         
         /// <summary>
         /// Test ids begin at 0x01; 0x00, the default FrtTestId, has no entry here.

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using DeviceLayerInterface;
 using DeviceLayerInterface.FeatureProperties;
-using DeviceLayerInterface.Exceptions;
 using FeatureGenerics;
 using NetworkLayout;
 using Utility;
 using CommLayer;
 using System.Security.Principal;
-using FeatureGenerics.Logging;
 using FeatureGenerics.ViewModel;
-using DeviceLayerInterface.FeatureProperties.Feature;
-using DeviceLayerInterface.FeatureProperties.ScriptProperties;
 using FeatureGenerics.Scripts;
-using FeatureGenerics.Tools;
 
 namespace FeatureAocMultiChannel
 {

@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using FeatureGenerics.Validator;
 using FeatureGenerics.ViewModel;
 using Utility;
-using FeatureSet = Utility.FeatureSet.AocMultiChannel;
 
 namespace FeatureAocMultiChannel
 {
     public class AocMultiChannelViewModelData : FeatureViewModel
     {
+        private static AocMultiChannelFeatures FeatureSet => Utility.FeatureSet.AocMultiChannel;
+
         private const int MIN_NUMBER_CHANNELS_SUPPORTED = 1;
         private const int MAX_NUMBER_CHANNELS_SUPPORTED = 6;
         private const int DEFAULT_MAX_NUMBER_ACTIVE_CHANNELS = 2;

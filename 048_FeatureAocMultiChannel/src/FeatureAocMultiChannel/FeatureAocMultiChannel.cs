@@ -3,7 +3,6 @@ using DeviceLayerInterface;
 using FeatureGenerics;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.Scripts;
-using FeatureGenerics.Tools;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;

@@ -75,6 +75,11 @@ namespace FeatureFcc
         #region Public Properties
 
         /// <summary>
+        /// Whether the test mode may be edited; a new model starts enabled only when it is.
+        /// </summary>
+        public bool IsEditable { get; set; }
+
+        /// <summary>
         /// Gets the TestId parameter of the Fcc test,
         /// </summary>
         public Parameter<int> TestId => (Parameter<int>)Parameters[FeatureSet.Fcc.TestId];
@@ -190,35 +195,23 @@ namespace FeatureFcc
                 {
                     FeatureSet.Fcc.TestId,
                     new Parameter<int>(FeatureSet.Fcc.TestId, //ID
-                        Strings.TestIdName, //Label
-                        parameterIsViewEnabled: true, //IsViewEnabled
-                        ReadWriteAccessLevel,// Read Write Access
-                        IsEditable)
+                        Strings.TestIdName) //Label
 
                 },
                 {
                     FeatureSet.Fcc.ZigBeeChannel,
                     new Parameter<int>( FeatureSet.Fcc.ZigBeeChannel, //ID
-                        Strings.ZigBeeChannelName, //Label
-                        parameterIsViewEnabled: true, //IsViewEnabled
-                        ReadWriteAccessLevel, // Read Write Access
-                        IsEditable)
+                        Strings.ZigBeeChannelName) //Label
                 },
                 {
                     FeatureSet.Fcc.TxPower,
                     new Parameter<int>(FeatureSet.Fcc.TxPower, //ID
-                        Strings.TxPowerName, //Label
-                        parameterIsViewEnabled: true, //IsViewEnabled
-                        ReadWriteAccessLevel,// Read Write Access
-                        IsEditable)
+                        Strings.TxPowerName) //Label
                 },
                 {
                     FeatureSet.Fcc.LightLevel,
                     new Parameter<int>( FeatureSet.Fcc.LightLevel, //ID
-                        Strings.LightLevelName, //Label
-                        parameterIsViewEnabled: true, //IsViewEnabled
-                        ReadWriteAccessLevel, // Read Write Access
-                        IsEditable)
+                        Strings.LightLevelName) //Label
                 },
             };
         }

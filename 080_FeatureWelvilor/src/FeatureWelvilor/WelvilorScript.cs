@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using CommLayer;
 using CommLayerInterface;
-using FeatureGenerics.Extensions;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
 using Utility;

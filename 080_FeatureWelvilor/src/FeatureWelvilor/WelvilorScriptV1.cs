@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using CommLayer;
 using CommLayerInterface;
-using FeatureGenerics.Extensions;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
 using Utility;

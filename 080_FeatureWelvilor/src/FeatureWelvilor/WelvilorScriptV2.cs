@@ -44,6 +44,19 @@ namespace FeatureWelvilor
         internal virtual List<FeatureMap> FeatureMaps2 { get { return enabledOffsets; } }
         internal virtual List<FeatureMap> MultiChannelFeatureMaps2 { get { return enabledMultiChannelOffsets; } }
 
+        /// <summary>
+        /// Registers the table the enabled features are read into. No file of the project holds the
+        /// bit layout of this version's banks, so both maps start empty.
+        /// </summary>
+        public WelvilorScriptV2(CommLayer.ICommunicationManager commManager) : base(commManager)
+        {
+            var enabledFeatures = new DataTable(Utility.FeatureSet.Welvilor.EnabledFeatures);
+            enabledFeatures.Columns.Add(Utility.FeatureSet.Welvilor.EnabledFeatures, typeof(List<string>));
+            FeatureData.Add(Utility.FeatureSet.Welvilor.EnabledFeatures, enabledFeatures);
+            enabledOffsets = new List<FeatureMap>();
+            enabledMultiChannelOffsets = new List<FeatureMap>();
+        }
+
         #region api
         /// <summary>
         /// Returns a list of memory banks that are used within the console scripting
@@ -113,7 +126,7 @@ namespace FeatureWelvilor
 
         protected override void WritePasswordData(byte[] password, NetworkNode node, bool allowEnabledWrite)
         {
-            WritePasswordValues(password: password, node: node, memoryBank: PWD_MB, dataLength: PWD_DATA_LENGTH);
+            WritePasswordValues(password: password, node: node, pwdMemorybank: PWD_MB, pwdAddress: PWD_ADDRESS);
         }
 
         /// <summary>
@@ -319,7 +332,7 @@ namespace FeatureWelvilor
             int[] bitIndices;
             int bitIndex;
             // Failed replies are ignored, so the multi-channel read never adds a row on error.
-            if (message.Result == CommunicationResult.Success)
+            if (message.Result == Result.Success)
             {
                 List<string> features = new List<string>();
                 BitArray receivedBitArray = new BitArray(message.Data);
@@ -380,6 +393,17 @@ namespace FeatureWelvilor
                 Indexes = indexes;
                 FeatureIds = featureIds;
             }
+
+            /// <summary>
+            /// Bit positions of the features the later versions add. No file of the project holds
+            /// them, so reaching one ends with an exception naming it.
+            /// </summary>
+            internal static int DimmingType => throw new NotSupportedException("WelvilorScriptV2.FeatureMap.DimmingType");
+            internal static int StepDimming => throw new NotSupportedException("WelvilorScriptV2.FeatureMap.StepDimming");
+            internal static int DriverTemperatureProtection => throw new NotSupportedException("WelvilorScriptV2.FeatureMap.DriverTemperatureProtection");
+            internal static int AuxPowerSupply => throw new NotSupportedException("WelvilorScriptV2.FeatureMap.AuxPowerSupply");
+            internal static int TunableWhite => throw new NotSupportedException("WelvilorScriptV2.FeatureMap.TunableWhite");
+            internal static int Dipswitch => throw new NotSupportedException("WelvilorScriptV2.FeatureMap.Dipswitch");
 
             internal int[] Indexes { get; set; }
 

@@ -149,35 +149,35 @@ namespace FeatureWelvilor
             {
                 {
                     ParameterNames.Password0Name,
-                    new Parameter<string>(ParameterNames.Password0Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Password0Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 },
                 {
                     ParameterNames.Password1Name,
-                    new Parameter<string>(ParameterNames.Password1Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Password1Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 },
                 {
                     ParameterNames.Password2Name,
-                    new Parameter<string>(ParameterNames.Password2Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Password2Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 },
                 {
                     ParameterNames.Password3Name,
-                    new Parameter<string>(ParameterNames.Password3Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Password3Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 },
                 {
                     ParameterNames.Verify0Name,
-                    new Parameter<string>(ParameterNames.Verify0Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Verify0Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 },
                 {
                     ParameterNames.Verify1Name,
-                    new Parameter<string>(ParameterNames.Verify1Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Verify1Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 },
                 {
                     ParameterNames.Verify2Name,
-                    new Parameter<string>(ParameterNames.Verify2Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Verify2Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 },
                 {
                     ParameterNames.Verify3Name,
-                    new Parameter<string>(ParameterNames.Verify3Name, string.Empty, IsPassword: true, (ulong) SecuredStorageGroups.Security, false)
+                    new Parameter<string>(ParameterNames.Verify3Name, string.Empty, canClip: true, (ulong) SecuredStorageGroups.Security, false)
                 }
             };
         }

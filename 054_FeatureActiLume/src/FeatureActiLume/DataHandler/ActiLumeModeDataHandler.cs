@@ -221,7 +221,7 @@ namespace FeatureActiLume.DataHandler
             if (this.ModelData.FullFunctionality == true)
             {
                 ExecuteReadWriteFunction(() =>
-                modeScript.ApplyGroupSettings(this.GetLinkingValueList(this.ModelData.ModeBasedLinkingValues), this.ModelData.Mode, this.WriteNode), FeatureSet.ActiLumeMode.ModeBasedLinking);
+                modeScript.ApplyModeBasedLinking(this.GetLinkingValueList(this.ModelData.ModeBasedLinkingValues), this.ModelData.Mode, this.WriteNode), FeatureSet.ActiLumeMode.ModeBasedLinking);
             }
 
             ExecuteReadWriteFunction(() =>

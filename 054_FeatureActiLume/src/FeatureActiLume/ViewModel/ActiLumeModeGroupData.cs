@@ -188,7 +188,7 @@ namespace FeatureActiLume.ViewModel
 
          // The combined status is recomputed only after all parameters are clipped, so it reflects
          // the final values.
-         _status = ViewModelUtility.GetCombinedStatus(_groupModeValues.Values.ToList(), out _message);
+         _status = ViewModelUtility.GetCombinedStatus(_groupModeValues.Values.ToList(), ref _message);
       }
 
       /// <summary>
@@ -202,7 +202,7 @@ namespace FeatureActiLume.ViewModel
          }
          // Same as Clip: every parameter is validated first, then their statuses are merged into
          // this group's status and message.
-         _status = ViewModelUtility.GetCombinedStatus(_groupModeValues.Values.ToList(), out _message);
+         _status = ViewModelUtility.GetCombinedStatus(_groupModeValues.Values.ToList(), ref _message);
       }
 
       /// <summary>

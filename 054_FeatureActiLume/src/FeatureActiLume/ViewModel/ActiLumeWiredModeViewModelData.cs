@@ -6,7 +6,6 @@ using FeatureGenerics.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Strings = FeatureActiLume.FeatureActiLumeStrings;
 
 namespace FeatureActiLume.ViewModel
 {

@@ -1,6 +1,0 @@
-namespace FeatureActiLume
-{
-    internal static class FeatureActiLumeStrings
-    {
-    }
-}

@@ -1,0 +1,71 @@
+using System.Collections.Concurrent;
+using CommLayer;
+using CommLayerInterface;
+using FeatureGenerics.DataHandler;
+using FeatureGenerics.Scripts;
+using FeatureTouchAndDim;
+using Tests.FeatureGenerics;
+using Xunit;
+
+namespace Tests.FeatureTouchAndDim
+{
+    [Collection("CommunicationManager")]
+    public class TouchAndDimTests
+    {
+        [Fact]
+        public void BrownOutLevelAndToggleLimitsAreWrittenAndReadBack()
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            var bus = new MemoryBankBus();
+            manager.InitProtocol(CommType.DALI, bus);
+            var plugin = new global::FeatureTouchAndDim.FeatureTouchAndDim();
+            var model = (TouchAndDimViewModelData)plugin.GetViewModel(2);
+            var handler = plugin.GetDataHandler(model);
+            handler.ReadNode = handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
+            var done = new BlockingCollection<FeatureEventArgs>();
+            handler.FeatureDataWritten += (s, e) => done.Add(e);
+            handler.FeatureDataReceived += (s, e) => done.Add(e);
+            handler.Script = plugin.GetScript("ResourceStrings.GetString(18950)", manager);
+            model.UseLastKnownLevel.Value = false;
+            model.BrownOutLevel.Value = 40;
+            model.IgnoreToggleLimits.Value = true;
+
+            handler.WriteConfiguration();
+            for (int i = 0; i < 2; i++) Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            handler.TempModel = (TouchAndDimViewModelData)plugin.GetViewModel(2);
+            handler.ReadConfiguration();
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(done.TryTake(out var read, 5000) && read.Result);
+                handler.HandleFeatureDataReceived(read.FeatureName);
+            }
+
+            var temp = (TouchAndDimViewModelData)handler.TempModel;
+            Assert.Equal(new byte[] { 40, 1 }, new[] { bus.Banks[25617][4], bus.Banks[25617][5] });
+            Assert.Equal(40, temp.BrownOutLevel.Value);
+            Assert.False(temp.UseLastKnownLevel.Value);
+            Assert.True(temp.IgnoreToggleLimits.Value);
+        }
+
+        [Fact]
+        public void AVersionOneFileWithTheLastKnownLevelLoadsIntoVersionTwo()
+        {
+            var plugin = new global::FeatureTouchAndDim.FeatureTouchAndDim();
+            var oldModel = (TouchAndDimViewModelData)plugin.GetViewModel(1);
+            oldModel.BrownOutLevel.Value = 30;
+            FeatureData saved = ((IFileDataHandler)plugin.GetDataHandler(oldModel)).GetFeatureData(true);
+            var model = (TouchAndDimViewModelData)plugin.GetViewModel(2);
+            model.BrownOutLevel.Value = 20;
+            model.UseLastKnownLevel.Value = false;
+            model.IgnoreToggleLimits.Value = true;
+
+            var loaded = (TouchAndDimViewModelData)((IFileDataHandler)plugin.GetDataHandler(model)).SetFeatureData(saved, true, true);
+
+            Assert.Equal(2, saved.FeatureVersion);
+            Assert.True(loaded.UseLastKnownLevel.Value);
+            Assert.Equal(20, loaded.BrownOutLevel.Value);
+            Assert.False(loaded.IgnoreToggleLimits.Value);
+        }
+    }
+}
