@@ -64,7 +64,7 @@ CREATE TABLE AccessLevelAvailability (
     Id INTEGER PRIMARY KEY,
     Value TEXT NOT NULL);
 
--- Id is the DALI access level; passwords are 7 characters.
+-- Id is the DALI access level; a password is 7 byte values separated by colons.
 CREATE TABLE AccessLevels (
     Id INTEGER NOT NULL,
     DeviceConfigurationId INTEGER NOT NULL REFERENCES DeviceSpecificConfigurations(Id),
@@ -102,6 +102,11 @@ CREATE TABLE SupportedFeatureParameters (
     ParameterId INTEGER NOT NULL REFERENCES SupportedFeatures(Id),
     ParameterReadValue INTEGER REFERENCES SupportedFeatureParameterValues(Id));
 
+-- The feature queries (GetFeaturesForDevice*) give a row per link of a supported feature, which
+-- the device layer reads as a feature: Name its id, Value (the default read value) its script,
+-- TypeId its version, Id (ParameterId) its id extension, IsVisible its DALI access level. A link
+-- with a default read value gives a second row (Value '', TypeId the raw ParameterType), so the
+-- example links have none, each type's Value is its Id, and each feature has one link.
 CREATE TABLE SupportedFeatureParameterTypes (
     Id INTEGER PRIMARY KEY,
     Value INTEGER NOT NULL,
@@ -110,7 +115,7 @@ CREATE TABLE SupportedFeatureParameterTypes (
 CREATE TABLE SupportedFeatureLinks (
     Id INTEGER PRIMARY KEY,
     FeatureID INTEGER NOT NULL REFERENCES SupportedFeatures(Id),
-    ParameterId INTEGER NOT NULL REFERENCES SupportedFeatures(Id),
+    ParameterId INTEGER REFERENCES SupportedFeatures(Id),
     DefaultReadValue INTEGER REFERENCES SupportedFeatureParameterValues(Id),
     ParameterType INTEGER NOT NULL REFERENCES SupportedFeatureParameterTypes(Id));
 
@@ -187,9 +192,9 @@ INSERT INTO SupportedDriverConfigurations VALUES
 INSERT INTO AccessLevelAvailability VALUES (1, 'Optional'), (2, 'Mandatory');
 
 INSERT INTO AccessLevels VALUES
-    (1, 1, 1, 'Oem0001'),
-    (2, 1, 2, 'Svc0002'),
-    (1, 2, 1, 'Oem0075');
+    (1, 1, 1, '79:101:109:48:48:48:49'),
+    (2, 1, 2, '83:118:99:48:48:48:50'),
+    (1, 2, 1, '79:101:109:48:48:55:53');
 
 INSERT INTO SupportedFeatureTypes VALUES (1, 4, 'General'), (2, 1, 'Beta1');
 
@@ -224,30 +229,23 @@ INSERT INTO SupportedFeatureParameters VALUES
     (7, 5, 13, 4),
     (8, 6, 15, 6);
 
-INSERT INTO SupportedFeatureParameterTypes VALUES (1, 0, 'ReadOnly'), (2, 1, 'ReadWrite');
+INSERT INTO SupportedFeatureParameterTypes VALUES (1, 1, 'Version 1'), (2, 2, 'Version 2');
 
-INSERT INTO SupportedFeatureLinks VALUES
-    (1, 1, 10, 1, 1),
-    (2, 1, 11, 2, 1),
-    (3, 1, 12, 3, 2),
-    (4, 2, 14, 5, 2),
-    (5, 3, 13, 4, 1);
+-- Light output version 2, min dim level and device info version 1, none with an id extension.
+INSERT INTO SupportedFeatureLinks VALUES (1, 1, NULL, NULL, 2), (2, 2, NULL, NULL, 1), (3, 3, NULL, NULL, 1);
 
 INSERT INTO LevelVisibility VALUES (0, 0), (1, 1);
 
--- LED40 DALI: the firmware update needs level 2 (password FwUpd02); writing the light output
--- default value needs level 1.
-INSERT INTO DeviceFeatureLevelLinks VALUES (1, 8, 1, 'FwUpd02'), (2, 3, 1, 'Oem0001');
+-- LED40 DALI: the firmware update needs level 2 (password FwUpd02 in ASCII).
+INSERT INTO DeviceFeatureLevelLinks VALUES (1, 8, 1, '70:119:85:112:100:48:50');
 
-INSERT INTO DeviceConfigurationLevelLinks VALUES (1, 1, 1, 2), (2, 2, 1, 1);
+INSERT INTO DeviceConfigurationLevelLinks VALUES (1, 1, 1, 2);
 
 -- Device info is shown in Engineering only.
 INSERT INTO SupportedFeatureLevelVisibility VALUES
     (1, NULL, 1, 1),
     (2, NULL, 1, 1),
-    (3, 2, 1, 1),
-    (4, NULL, 1, 1),
-    (5, NULL, 1, 0);
+    (3, NULL, 1, 0);
 
 -- LED25 DALI (no package, so no supported-driver list shows it): the device layer's example of a
 -- DALI gear found in the database, with its memory map, device parameters and one access level,

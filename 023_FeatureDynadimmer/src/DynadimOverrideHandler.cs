@@ -12,7 +12,7 @@ internal class DynadimOverrideHandler : DynadimFeature
   {
 
     // Add the DataTable for the dynadim override.
-    const string overrideTableName = Utility.FeatureSet.Dynadim.Override;
+    string overrideTableName = Utility.FeatureSet.Dynadim.Override;
     // The table needs the override column before any row is added to it.
     System.Data.DataTable overrideTable = new System.Data.DataTable(overrideTableName);
 

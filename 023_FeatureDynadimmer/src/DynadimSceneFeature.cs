@@ -13,6 +13,13 @@ using Utility;
 internal class DynadimSceneFeature : DynadimOverrideHandler
 {
     /// <summary>
+    /// The number of scenes, and the time-based and override flags of the mode byte as last read.
+    /// </summary>
+    private int _shift;
+    private bool _timeBasedBuffer;
+    private bool _overrideModeBuffer;
+
+    /// <summary>
     /// Initializes a new instance of the <see cref="DynadimSceneFeature"/> class.
     /// </summary>
     /// <param name="commManager">
@@ -49,7 +56,7 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
     /// <param name="maxNumberOfScenes">
     /// The max Number Of Scenes.
     /// </param>
-    public override void SetScenes(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
+    public override void ApplySceneLevels(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
     {
         base.QueueAction(delegate
         {
@@ -66,7 +73,7 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
     /// <param name="node">
     /// The node.
     /// </param>
-    public override void QueueTimeBasedSettings(bool timeBased, NetworkNode node)
+    public override void SetTimeBased(bool timeBased, NetworkNode node)
     {
         // Old rows are cleared so only the result of this write is reported.
         base.FeatureData[FeatureSet.Dynadim.TimeBased].Clear();
@@ -101,7 +108,7 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
     /// <param name="maxNumberOfScenes">
     /// The max Number Of Scenes.
     /// </param>
-    public override void WriteSceneCommand(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
+    public override void ApplySceneLevel(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
     {
         // The address is the scene area's start plus the scene number times the entry size, so
         // entries sit back to back. The result is cast to byte, so a large scene number wraps
@@ -265,7 +272,7 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
     /// </param>
     protected override void ApplyTimeBased(NetworkNode node)
     {
-        base.ReadMemoryBank((ushort)ConfigValues.vc(99), (byte)ConfigValues.vc(15), (byte)ConfigValues.vc(0), HandleTimeBasedStatus, node);
+        base.ReadMemoryBank((ushort)ConfigValues.vc(99), (byte)ConfigValues.vc(15), (byte)ConfigValues.vc(0), HandleReplyMessage, node);
     }
 
     /// <summary>
@@ -314,7 +321,7 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
     /// <param name="message">
     /// The received message.
     /// </param>
-    protected override void HandleTimeBasedStatus(CommunicationMessage message)
+    protected override void HandleReplyMessage(CommunicationMessage message)
     {
         // Only the masked bit of the mode byte decides the time-based flag. Other bits are
         // ignored.
@@ -379,7 +386,7 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
         {
             for (int sceneNumber = ConfigValues.vc(1); sceneNumber < SceneCount; sceneNumber += ConfigValues.vc(0))
             {
-                // Each entry is laid out in the same byte order WriteSceneCommand uses, and offset
+                // Each entry is laid out in the same byte order ApplySceneLevel uses, and offset
                 // advances by the same entry size.
                 int hour = message.Data[offset];
                 int minute = message.Data[ConfigValues.vc(0) + offset];

@@ -40,7 +40,7 @@ class DynadimSceneFeature2 : DynadimSceneFeature
         // instead of reading the whole table.
         ReadMemoryBank((ushort)ConfigValues.vc(99), (Byte)ConfigValues.vc(18), (Byte)(ConfigValues.vc(15) * SceneCount), message => HandleSceneMessage(message, maxNumberOfScenes), node);
     }
-    public override void WriteSceneCommand(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
+    public override void ApplySceneLevel(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
     {
         Byte[] valueArray;
         // Each scene has a fixed-size record. Its address is the table base plus sceneNumber times
@@ -59,7 +59,7 @@ class DynadimSceneFeature2 : DynadimSceneFeature
         valueArray[ConfigValues.vc(13)] = (Byte)(scene.Cct & ConfigValues.vc(90));
         WriteMemoryBank((ushort)ConfigValues.vc(99), addr, valueArray, node);
     }
-    public override void SendScenes(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
+    public override void ApplySceneLevels(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
     {
         QueueAction(() => SyncScenes(scenes, node, maxNumberOfScenes), FeatureSet.Dynadim.Scenes, (ReadWriteStatus)ConfigValues.vc(3), node);
     }
@@ -136,7 +136,7 @@ class DynadimSceneFeature2 : DynadimSceneFeature
                 minute = message.Data[ConfigValues.vc(0) + offset];
                 dimLevel = message.Data[ConfigValues.vc(2) + offset];
                 // Fade and colour temperature are rebuilt from a high byte and a low byte,
-                // matching how WriteSceneCommand splits them.
+                // matching how ApplySceneLevel splits them.
                 fade = (message.Data[ConfigValues.vc(6) + offset] << ConfigValues.vc(14)) + message.Data[ConfigValues.vc(3) + offset];
                 cct = (message.Data[ConfigValues.vc(4) + offset] << ConfigValues.vc(14)) + message.Data[ConfigValues.vc(13) + offset];
                 // Slots whose hour and minute hold the disabled marker are skipped. The slot index

@@ -15,6 +15,14 @@ using Utility;
 /// </summary>
 internal class DynadimFeature : DynadimScript
 {
+	/// <summary>
+	/// Scenes read so far, and how many were read of how many the device reports; a scene read
+	/// fills them and the last reply publishes the scenes.
+	/// </summary>
+	protected List<DynadimScriptScene> _scenes = new List<DynadimScriptScene>();
+	protected int _numberOfScenesRetrieved;
+	protected int _numberOfScenes;
+
 	public DynadimFeature(ICommunicationManager commManager) : base(commManager)
 	{
 		// The enabled and midnight-line tables are created here. Other keys used below, such as
@@ -32,7 +40,7 @@ internal class DynadimFeature : DynadimScript
 		return new List<ushort> {(ushort) ConfigValues.vc(99)};
 	}
 
-	public override void SetMemoryBankData(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
+	public override void ApplySceneLevels(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
 	{
 		List<Action> subActions = new List<Action>();
 		FeatureData[FeatureSet.Dynadim.Scenes].Rows.Clear();
@@ -67,7 +75,7 @@ internal class DynadimFeature : DynadimScript
 		QueueActions(subActions, FeatureSet.Dynadim.Scenes, ReadWriteStatus.Writing, node);
 	}
 
-	public override void WriteSceneCommand(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
+	public override void ApplySceneLevel(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
 	{
 		var dataBytes = new byte[ConfigValues.vc(15)];
 		// Fade and the scaled dim level are each split into a high byte, shifted down, and a low
@@ -173,7 +181,7 @@ internal class DynadimFeature : DynadimScript
 
 	protected override void ApplyTimeBased(NetworkNode node)
 	{
-		ReadMemoryBank((ushort) ConfigValues.vc(99), (byte) ConfigValues.vc(26), (byte) ConfigValues.vc(0), HandleTimeBasedMessage, node);
+		ReadMemoryBank((ushort) ConfigValues.vc(99), (byte) ConfigValues.vc(26), (byte) ConfigValues.vc(0), HandleReplyMessage, node);
 	}
 
 	protected override void ApplyScenes(NetworkNode node, int maxNumberOfScenes)
@@ -238,7 +246,7 @@ internal class DynadimFeature : DynadimScript
 	    AddMidnightLineRow(BitConverter.ToInt16(midnightLineBytes, ConfigValues.vc(1)));
     }
 
-    protected override void HandleTimeBasedMessage(CommunicationMessage message)
+    protected override void HandleReplyMessage(CommunicationMessage message)
     {
 	    AddTimeBasedRow(Convert.ToBoolean(message.Data[ConfigValues.vc(1)]));
     }
@@ -250,10 +258,10 @@ internal class DynadimFeature : DynadimScript
 	    var fade = message.Data[ConfigValues.vc(0)];
 	    var scene = message.Data[ConfigValues.vc(2)];
 	    // Each value is rebuilt from a high byte shifted up plus a low byte, mirroring
-	    // WriteSceneCommand.
+	    // ApplySceneLevel.
 	    var hour = (message.Data[ConfigValues.vc(4)] << ConfigValues.vc(14)) + message.Data[ConfigValues.vc(13)];
 	    var minute = ((message.Data[ConfigValues.vc(6)] << ConfigValues.vc(14)) + message.Data[ConfigValues.vc(3)]) / ConfigValues.vc(86);
-	    // Entries that hold the filler value written by SetMemoryBankData are skipped.
+	    // Entries that hold the filler value written by ApplySceneLevels are skipped.
 	    if (fade != ConfigValues.vc(105) && scene != ConfigValues.vc(105))
 	    {
 		    _scenes.Add(new DynadimScriptScene(hour, minute, fade, scene, fadeCap));

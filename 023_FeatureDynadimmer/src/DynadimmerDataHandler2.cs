@@ -153,7 +153,7 @@ class DynadimmerDataHandler2 : FeatureDataHandlerBase, IFileDataHandler
             FeatureSet.DynadimLed.MidnightLine);
         // The time-based item is read only when the device supports the full time-based mode.
         // Otherwise the value is derived in HandleFeatureDataReceived via InitTimeBasedValue.
-        if (Model.TimeBasedType == DynadimTwBased.All)
+        if (Model.TimeBasedType == DynadimTimeBased.All)
         {
             ExecuteReadWriteFunction(() => dynadimScript.RefreshTimeBased(ReadNode),
                 FeatureSet.DynadimLed.TimeBased);
@@ -185,7 +185,7 @@ class DynadimmerDataHandler2 : FeatureDataHandlerBase, IFileDataHandler
         }
         ExecuteReadWriteFunction(() => dynadimScript.ApplySceneLevels(scenes, WriteNode, Model.MaxNumberOfScenes),
             FeatureSet.DynadimLed.Scenes);
-        if (Model.TimeBasedType == DynadimTwBased.All)
+        if (Model.TimeBasedType == DynadimTimeBased.All)
         {
             // The value is captured before the lambda, so the later write uses the state at this
             // point.
@@ -222,7 +222,7 @@ class DynadimmerDataHandler2 : FeatureDataHandlerBase, IFileDataHandler
             SetScenes(data, TempModel);
             // Without a device time-based item, the time-based value must be rederived after every
             // scene load.
-            if (Model.TimeBasedType != DynadimTwBased.All)
+            if (Model.TimeBasedType != DynadimTimeBased.All)
             {
                 TempModel.InitTimeBasedValue();
             }
@@ -372,7 +372,7 @@ class DynadimmerDataHandler2 : FeatureDataHandlerBase, IFileDataHandler
             // InvalidCastException or ArgumentException to the caller.
             int dimLevel = (int)row[FeatureSet.DynadimLed.SceneLevel];
             scene.DimLevel.Value = dimLevel;
-            scene.FadeTime.Value = DynadimExtendedFadeTime.Two; // not used anymore, mocked
+            scene.FadeTime.Value = (int)DynadimExtendedFadeTime.Two; // not used anymore, mocked
 
             schedule.Parameters.Add(scene);
         }

@@ -16,7 +16,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
         return new List<ushort>() { (ushort)ConfigValues.vc(95), (ushort)ConfigValues.vc(96), (ushort)ConfigValues.vc(97) };
     }
 
-    public override void SetScriptScenes(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
+    public override void ApplySceneLevels(List<DynadimScriptScene> scenes, NetworkNode node, int maxNumberOfScenes)
     {
         List<Action> actions = new List<Action>();
 
@@ -49,7 +49,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
             // Each lambda gets its own copy of the scene and index because the actions run later,
             // after the loop has moved on.
             var index = sceneIndex;
-            actions.Add(() => WriteSceneToBank(temp, index, node, maxNumberOfScenes));
+            actions.Add(() => ApplySceneLevel(temp, index, node, maxNumberOfScenes));
             sceneIndex += ConfigValues.vc(0);
         }
 
@@ -59,7 +59,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
         {
             var lastScene = scenesSorted.Last();
             var lastIndex = sceneIndex;
-            actions.Add(() => WriteSceneToBank(lastScene, lastIndex, node, maxNumberOfScenes));
+            actions.Add(() => ApplySceneLevel(lastScene, lastIndex, node, maxNumberOfScenes));
             sceneIndex += ConfigValues.vc(0);
         }
 
@@ -69,7 +69,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
     /// <summary>
     /// Each scene is packed as hour, minute and scaled dim level at its slot address in _sceneAddr.
     /// </summary>
-    public override void WriteSceneToBank(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
+    public override void ApplySceneLevel(DynadimScriptScene scene, int sceneNumber, NetworkNode node, int maxNumberOfScenes)
     {
         var data = new Byte[ConfigValues.vc(6)];
         data[ConfigValues.vc(1)] = (Byte)scene.Hour;
@@ -120,7 +120,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
 
     protected override void ApplyTimeBased(NetworkNode node)
     {
-        ReadMemoryBank((ushort)ConfigValues.vc(97), (byte)ConfigValues.vc(48), (byte)ConfigValues.vc(0), HandleTimeBasedMessage, node);
+        ReadMemoryBank((ushort)ConfigValues.vc(97), (byte)ConfigValues.vc(48), (byte)ConfigValues.vc(0), HandleReplyMessage, node);
     }
 
     protected override void ApplyScenes(NetworkNode node, int maxNumberOfScenes)
@@ -135,7 +135,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
         }
     }
 
-    protected override void WriteMidnightLineInternal(int midnightLine, NetworkNode node)
+    protected override void WriteMidnightLine(int midnightLine, NetworkNode node)
     {
         // The value is split into two bytes and stored in the order the device expects.
         // HandleStatusMessage swaps them back.
@@ -150,7 +150,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
         LockMemoryBank((ushort)ConfigValues.vc(96), node);
     }
 
-    protected override void WriteTimeModeInternal(bool timeBased, NetworkNode node)
+    protected override void WriteTimeBased(bool timeBased, NetworkNode node)
     {
         var data = new Byte[ConfigValues.vc(0)];
         // The time-based flag and the override flag encode true with opposite byte values. Check
@@ -171,13 +171,13 @@ internal partial class DynadimmerLedFeature : DynadimScript
     {
         byte[] auxBytes = new byte[ConfigValues.vc(2)];
         // The bytes are swapped into the order BitConverter reads, so ToInt16 rebuilds the value
-        // written by WriteMidnightLineInternal.
+        // written by WriteMidnightLine.
         auxBytes[ConfigValues.vc(1)] = message.Data[ConfigValues.vc(0)];
         auxBytes[ConfigValues.vc(0)] = message.Data[ConfigValues.vc(1)];
         AddMidnightLineRow(BitConverter.ToInt16(auxBytes, ConfigValues.vc(1)));
     }
 
-    protected override void HandleTimeBasedMessage(CommunicationMessage message)
+    protected override void HandleReplyMessage(CommunicationMessage message)
     {
         AddTimeBasedRow(message.Data[ConfigValues.vc(1)] == ConfigValues.vc(0));
     }
@@ -187,7 +187,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
         // Convert dim level
         Int32 dimLevel = (Int32)Math.Round(message.Data[ConfigValues.vc(2)] / ConfigValues.abu(1));
 
-        // Hour and minute come from the same byte positions WriteSceneToBank uses.
+        // Hour and minute come from the same byte positions ApplySceneLevel uses.
         DynadimScriptScene scene = new DynadimScriptScene(ConfigValues.vc(1), dimLevel, (Int32)message.Data[ConfigValues.vc(1)], (Int32)message.Data[ConfigValues.vc(0)]);
 
         if (_numberOfScenesRead == 0)
@@ -197,7 +197,7 @@ internal partial class DynadimmerLedFeature : DynadimScript
         else
         {
             // A scene equal to the one before it is dropped. This removes the padding added by
-            // SetScriptScenes, and it also removes any real scene identical to its predecessor.
+            // ApplySceneLevels, and it also removes any real scene identical to its predecessor.
             if (!_scenes[_scenes.Count - ConfigValues.vc(0)].Equals(scene))
             {
                 _scenes.Add(scene);

@@ -2,7 +2,6 @@ using System;
 
 using FeatureEnergyMeter;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.Scripting;
 using FeatureGenerics.ViewModel;
 using Utility;
 using DeviceLayerInterface;

@@ -5,8 +5,6 @@ using FeatureGenerics;
 using FeatureGenerics.ViewModel;
 using DeviceLayerInterface;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.UserOutput;
-using FeatureGenerics.CommLayerConnector;
 using FeatureEnergyMeter;
 
 /// <summary>

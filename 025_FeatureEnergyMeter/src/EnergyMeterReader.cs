@@ -1,9 +1,10 @@
 using CommLayer;
 using NetworkLayout;
 using CommLayerInterface;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using FeatureEnergyMeter;
 using FeatureEnergyMeter.DiiA;
+using Strings = FeatureEnergyMeter.DiiA.Strings;
 
 
 /// <summary>

@@ -63,7 +63,7 @@ internal class EnergyCounterDevice : EnergyConsumptionScript
         }
     }
 
-    protected override void ProcessPrimaryCounterMessage(CommunicationMessage message)
+    protected override void ParseEnergyConsumedTotal(CommunicationMessage message)
     {
         {
             AddEnergyConsumedRow(
@@ -72,7 +72,7 @@ internal class EnergyCounterDevice : EnergyConsumptionScript
         }
     }
 
-    protected override void ProcessSecondaryCounterMessage(CommunicationMessage message)
+    protected override void ParseEnergyCounters(CommunicationMessage message)
     {
         {
             AddEnergyConsumedTotalRow(

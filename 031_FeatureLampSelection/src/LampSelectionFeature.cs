@@ -113,7 +113,7 @@ internal class LampSelectionFeature : LampSelectionScriptBase
     /// Handle request to retrieve types
     /// </summary>
     /// <param name="node"></param>
-    internal override void RetrieveLampTypes(NetworkNode node)
+    internal override void HandleNodeEntered(NetworkNode node)
     {
         // Rows from the previous scan are dropped before the read is queued, so the table holds
         // only the results of this node's scan.
@@ -150,7 +150,7 @@ internal class LampSelectionFeature : LampSelectionScriptBase
         // Clearing here means the selected-lamp table stays empty until something reads the lamp
         // back; the write does not add a row.
         FeatureData[FeatureSet.LampSelection.SelectedLamp].Clear();
-        QueueAction(() => OnWriteSelectedLampInternal(selectedLampId, selectedLampVersion, node), FeatureSet.LampSelection.SelectedLamp, CommLayerInterface.ReadWriteStatus.Write, node);
+        QueueAction(() => UpdateLampSelectionInformationInDatabase(selectedLampId, selectedLampVersion, node), FeatureSet.LampSelection.SelectedLamp, CommLayerInterface.ReadWriteStatus.Write, node);
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ internal class LampSelectionFeature : LampSelectionScriptBase
     /// <param name="lampId"></param>
     /// <param name="lampVersion"></param>
     /// <param name="node"></param>
-    protected override void OnWriteSelectedLampInternal(int lampId, int lampVersion, NetworkNode node)
+    protected override void UpdateLampSelectionInformationInDatabase(int lampId, int lampVersion, NetworkNode node)
     {
         // Three-byte payload with version first, then the id high byte and low byte. This order
         // differs from the read in PopulateSelectedLamp, which takes the id from bytes 0 and 1 and
@@ -257,7 +257,7 @@ internal class LampSelectionFeature : LampSelectionScriptBase
         // A repeated key or a failed read is the only way the scan stops. Each success with a new
         // key triggers another read of the same address, so the scan relies on the device
         // returning different data on each read.
-        if (_retreivedTypes.Contains(z) || message.Result != MessageStatus.Success) { return; }
+        if (_retreivedTypes.Contains(z) || message.Result != Result.Success) { return; }
         // A zero id is not recorded or shown, but the scan still goes on to the next read.
         if (partVersion != 0)
         {

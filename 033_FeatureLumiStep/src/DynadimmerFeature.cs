@@ -37,7 +37,7 @@ internal class DynadimmerFeature : SceneScriptCache
 		ReadMemoryBank(addr, b, b2, OnEnabledRead, node);
 	}
 
-	protected override void WriteMidnightTime(int midnightLine, bool timeReference, bool overrideEnabled, NetworkNode node)
+	protected override void WriteSettings(int midnightLine, bool timeReference, bool overrideEnabled, NetworkNode node)
 	{
 		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(17), Conversion.ToBigEndianByteArray((uint)midnightLine), node);
 		int flags = timeReference ? ConstantProvider.oo(0) : ConstantProvider.oo(1);
@@ -74,7 +74,7 @@ internal class DynadimmerFeature : SceneScriptCache
 		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)(num + ConstantProvider.oo(7)), Conversion.ToBigEndianByteArray((uint)scene.Fade), node);
 	}
 
-	protected override void __n8b9794607bbcacfe485db95b(NetworkNode node)
+	protected override void ReadSceneCount(NetworkNode node)
 	{
 		// The reply continues in OnSceneCountRead with the same node, which queues the flag and
 		// scene reads.
@@ -84,7 +84,7 @@ internal class DynadimmerFeature : SceneScriptCache
 		ReadMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(14), (byte)ConstantProvider.oo(0), capture.HandleMessage, capture.node);
 	}
 
-	protected override void __n54f6c2c8befae0d0c8ac7725(NetworkNode node)
+	protected override void ReadSettings(NetworkNode node)
 	{
 		ReadMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(17), (byte)ConstantProvider.oo(2), UpdateEnabledFromMessage, node);
 		ReadMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(15), (byte)ConstantProvider.oo(0), OnFlagsRead, node);
@@ -178,7 +178,7 @@ internal class DynadimmerFeature : SceneScriptCache
 
 		internal void RunReadSceneFlags()
 		{
-			Owner.__n54f6c2c8befae0d0c8ac7725(node);
+			Owner.ReadSettings(node);
 		}
 	}
 

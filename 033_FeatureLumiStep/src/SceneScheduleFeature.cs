@@ -41,7 +41,7 @@ internal class SceneScheduleFeature : LumiStepScript
         ReadScriptSceneNumbers(node);
     }
 
-    protected override void __n5af0acca57065538ce20fc86(int dimPeriod, int dimLevel, NetworkNode node)
+    protected override void ApplyDimming(int dimPeriod, int dimLevel, NetworkNode node)
     {
         List<Action> commands;
         List<DynadimScriptScene> scenes = BuildDynadimScenes(dimPeriod, dimLevel);

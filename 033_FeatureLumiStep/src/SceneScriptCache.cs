@@ -31,7 +31,7 @@ internal class SceneScriptCache : SceneScheduleFeature
         ReadSceneCount(node);
     }
 
-    protected override void __n5af0acca57065538ce20fc86(int dimPeriod,
+    protected override void ApplyDimming(int dimPeriod,
                                                         int dimLevel,
                                                         NetworkNode node)
     {
@@ -213,7 +213,7 @@ internal class SceneScriptCache : SceneScheduleFeature
         ReadMemoryBank((ushort) ConstantProvider.oo(26),
                        (byte) ConstantProvider.oo(4),
                        (byte) ConstantProvider.oo(0),
-                       __n5af0acca57065538ce20fc86, node);
+                       setScriptDimmerStatus, node);
 
         ReadMemoryBank((ushort) ConstantProvider.oo(26),
                        (byte) ConstantProvider.oo(3),

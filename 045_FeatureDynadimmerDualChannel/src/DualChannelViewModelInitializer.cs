@@ -79,13 +79,13 @@ internal static class DualChannelViewModelInitializer
 
         currentScene.Time.Value = new DateTime(1970, 1, 1, 18, 18, 18, 18);
         currentScene.DimLevel.Value = model.ClipToMinDimLevel ? model.MinDimLevel.Value : 50;
-        currentScene.FadeTime.Value = (int)DynadimmerExtendedFadeTime.Seconds2;
+        currentScene.FadeTime.Value = (int)DynadimExtendedFadeTime.Two;
         model.Schedule.Parameters.Add(currentScene);
 
         currentScene = new DynadimmerDualChannelScene(model.HasExtendedFadeTime);
         currentScene.Time.Value = new DateTime(1970, 1, 1, 7, 18, 18, 18);
         currentScene.DimLevel.Value = 10;
-        currentScene.FadeTime.Value = (int)DynadimmerExtendedFadeTime.Seconds2;
+        currentScene.FadeTime.Value = (int)DynadimExtendedFadeTime.Two;
         model.Schedule.Parameters.Add(currentScene);
 
         model.ScheduleTwo.Parameters.Clear();
@@ -93,13 +93,13 @@ internal static class DualChannelViewModelInitializer
         newScene.Time.Value = new DateTime(1970, 1, 1, 18, 18, 18, 18);
 
         newScene.DimLevel.Value = model.ClipToMinDimLevel ? model.MinDimLevel.Value : 50;
-        newScene.FadeTime.Value = (int)DynadimmerExtendedFadeTime.Seconds2;
+        newScene.FadeTime.Value = (int)DynadimExtendedFadeTime.Two;
         model.ScheduleTwo.Parameters.Add(newScene);
 
         newScene = new DynadimmerDualChannelScene(model.HasExtendedFadeTime);
         newScene.Time.Value = new DateTime(1970, 1, 1, 7, 18, 18, 18);
         newScene.DimLevel.Value = 10;
-        newScene.FadeTime.Value = (int)DynadimmerExtendedFadeTime.Seconds2;
+        newScene.FadeTime.Value = (int)DynadimExtendedFadeTime.Two;
         model.ScheduleTwo.Parameters.Add(newScene);
     }
 }

@@ -204,7 +204,7 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 		{
 			ExecuteReadWriteFunction(delegate
 			{
-				scriptV1.ReadEnabledState(base.ReadNode);
+				scriptV1.QueueEnabledRead(base.ReadNode);
 			}, FeatureSet.DynadimmerDualChannel.Enabled);
 		}
 	}
@@ -245,7 +245,7 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 		}
 		ExecuteReadWriteFunction(delegate
 		{
-			scriptV1.WriteOverrideState(ViewModelData.OverrideEnabled.Value, base.WriteNode);
+			scriptV1.ApplyOverrideMode(ViewModelData.OverrideEnabled.Value, base.WriteNode);
 		}, FeatureSet.DynadimmerDualChannel.Override);
 	}
 

@@ -19,6 +19,14 @@ internal class DynadimmerDualChannelFeature : DynadimmerDualChannelScript
         FeatureData.Add(Utility.FeatureSet.DynadimmerDualChannel.MidnightLine, midnightLineTable);
     }
 
+    private int gl;
+
+    private List<DynadimmerDualChannelScriptScene> _scenes;
+
+    private bool _timeBasedBuffer;
+
+    private bool _overrideModeBuffer;
+
     protected int SceneCount
     {
         get
@@ -31,7 +39,7 @@ internal class DynadimmerDualChannelFeature : DynadimmerDualChannelScript
         }
     }
 
-    public override void QueueChannelOneScenes(List<DynadimmerDualChannelScriptScene> scenes, NetworkLayout.NetworkNode node, int maxNumberOfScenes)
+    public override void ApplyChannelOneScenes(List<DynadimmerDualChannelScriptScene> scenes, NetworkLayout.NetworkNode node, int maxNumberOfScenes)
     {
         base.QueueAction(() => SendChannelOneScenes(scenes, node, maxNumberOfScenes), Utility.FeatureSet.DynadimmerDualChannel.ChannelOneScenes, (ReadWriteStatus)RandomSource.rn(4), node);
     }
@@ -54,7 +62,7 @@ internal class DynadimmerDualChannelFeature : DynadimmerDualChannelScript
         base.QueueActions(actionList, Utility.FeatureSet.DynadimmerDualChannel.TimeBased, (ReadWriteStatus)RandomSource.rn(4), node);
     }
 
-    public override void WriteSceneData(DynadimmerDualChannelScriptScene scene, int sceneNumber, NetworkLayout.NetworkNode node, int maxNumberOfScenes)
+    public override void ApplyChannelOneScene(DynadimmerDualChannelScriptScene scene, int sceneNumber, NetworkLayout.NetworkNode node, int maxNumberOfScenes)
     {
         // Each scene takes a fixed-size record. Its address is the base of the table plus the
         // scene number times the record size, and this must fit in a byte.
@@ -69,7 +77,7 @@ internal class DynadimmerDualChannelFeature : DynadimmerDualChannelScript
         base.WriteMemoryBank((ushort)RandomSource.rn(86), address, data, node);
     }
 
-    public override void WriteChannelTwoSceneData(DynadimmerDualChannelScriptScene scene, int sceneNumber, NetworkLayout.NetworkNode node, int maxNumberOfScenes)
+    public override void ApplyChannelTwoScene(DynadimmerDualChannelScriptScene scene, int sceneNumber, NetworkLayout.NetworkNode node, int maxNumberOfScenes)
     {
         // This is the same record layout as channel one, with a different base address.
         byte address = (byte)(RandomSource.rn(47) + sceneNumber * RandomSource.rn(6));
@@ -167,7 +175,7 @@ internal class DynadimmerDualChannelFeature : DynadimmerDualChannelScript
         base.LockMemoryBank((ushort)RandomSource.rn(86), node);
     }
 
-    protected override void WriteTimeBased(bool timeBased, NetworkLayout.NetworkNode node)
+    protected override void ApplyTimeBasedMode(bool timeBased, NetworkLayout.NetworkNode node)
     {
         byte[] data;
 

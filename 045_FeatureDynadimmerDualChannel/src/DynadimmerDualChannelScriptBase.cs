@@ -52,10 +52,10 @@ abstract partial class DynadimmerDualChannelScript : FeatureScript
         // Scene counts for each channel are kept in their own tables, separate from the scene
         // rows.
         DataTable numberOfScenesTable = new DataTable(FeatureSet.DynadimmerDualChannel.NumberOfChannelOneScenes);
-        numberOfScenesTable.Columns.Add(DatabaseStrings.ColumnIdentifier_NumberOfScenes, typeof(int));
+        numberOfScenesTable.Columns.Add(FeatureSet.DynadimmerDualChannel.NumberOfChannelOneScenes, typeof(int));
 
         DataTable numberOfSScenesTable = new DataTable(FeatureSet.DynadimmerDualChannel.NumberOfChannelTwoScenes);
-        numberOfSScenesTable.Columns.Add(DatabaseStrings.ColumnIdentifier_NumberOfScenes, typeof(int));
+        numberOfSScenesTable.Columns.Add(FeatureSet.DynadimmerDualChannel.NumberOfChannelTwoScenes, typeof(int));
 
         FeatureData.Add(FeatureSet.DynadimmerDualChannel.ChannelOneScenes, scenesTable);
         FeatureData.Add(FeatureSet.DynadimmerDualChannel.ChannelTwoScenes, sceneTwoTable);

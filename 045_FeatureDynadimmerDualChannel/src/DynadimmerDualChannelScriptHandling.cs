@@ -79,8 +79,8 @@ partial class DynadimmerDualChannelScript
             // Values are matched to columns by position, so the argument order must follow the
             // column order set up in the constructor.
             rows.Add(
-            scene.Fade,
             scene.DimLevel,
+            scene.Fade,
             scene.Hour,
             scene.Minute,
             configurationValid);
@@ -92,8 +92,8 @@ partial class DynadimmerDualChannelScript
         {
             DataRowCollection rows = FeatureData[FeatureSet.DynadimmerDualChannel.ChannelTwoScenes].Rows;
             rows.Add(
-            scene.Fade,
             scene.DimLevel,
+            scene.Fade,
             scene.Hour,
             scene.Minute,
             configurationValid);

@@ -39,7 +39,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
         Feature2? privFeature;
         _dataHandler = dataHandler;
         _privileges = privileges;
-        privFeature = FeatureKeys.MapFeatureTypeToPrivilegesFeature(_dataHandler.FeatureId);
+        privFeature = FeatureKeys.ToFeature(_dataHandler.FeatureId);
         _applicationProfile = profile;
         if (privFeature != null)
         {
@@ -112,8 +112,8 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
     public bool CanRead()
     {
         // Either read privilege is enough, matching the two independent branches in Read.
-        return _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadEnabled) ||
-               _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadConfiguration);
+        return _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadEnabled) ||
+               _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadConfiguration);
     }
 
     /// <summary>
@@ -122,8 +122,8 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
     /// <returns>True when this instance can write.</returns>
     public bool CanWrite()
     {
-        return _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteEnabled) ||
-               _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteConfiguration);
+        return _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteEnabled) ||
+               _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteConfiguration);
     }
 
     /// <summary>
@@ -139,22 +139,22 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
 
     public bool PrivilegesAllowSaving()
     {
-        return _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowSFaveInNetwork);
+        return _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowSFaveInNetwork);
     }
 
     public bool PrivilegesAllowLoadingEnabled()
     {
-        return _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowLoadingEnabled);
+        return _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowLoadingEnabled);
     }
 
     public bool PrivilegesAllowLoadingConfiguration()
     {
-        return _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowLoadingConfiguration);
+        return _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowLoadingConfiguration);
     }
 
     public bool PrivilegesShowAllowedOnFeature()
     {
-        return _privileges.IsMenuOptionVisibleForFeature(_privilegesFeature);
+        return _privileges.IsFeatureShown(_privilegesFeature);
     }
 
     /// <summary>
@@ -187,7 +187,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
 
             // Either privilege on its own is enough; when both are granted, the enabled part and
             // then the configuration part are both read.
-            if (_privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadEnabled))
+            if (_privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadEnabled))
             {
                 try
                 {
@@ -208,7 +208,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
                 }
             }
 
-            if (_privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadConfiguration))
+            if (_privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowReadConfiguration))
             {
                 try
                 {
@@ -283,7 +283,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
             _dataHandler.TempModel = (FeatureViewModel)Model.Clone();
             var result = false;
 
-            if (_privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteEnabled))
+            if (_privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteEnabled))
             {
                 try
                 {
@@ -302,7 +302,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
                 }
             }
 
-            if (_privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteConfiguration))
+            if (_privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteConfiguration))
             {
                 try
                 {
@@ -370,8 +370,8 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
         {
             // Reset needs both write privileges, which is stricter than Write, where either one is
             // enough.
-            if (_privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteEnabled) &&
-                _privileges.IsAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteConfiguration))
+            if (_privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteEnabled) &&
+                _privileges.IsFeatureOperationAllowed(_privilegesFeature, PrivilegeKind.ProjectLevelAllowWriteConfiguration))
             {
                 try
                 {

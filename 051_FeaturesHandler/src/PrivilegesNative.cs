@@ -6,6 +6,8 @@ using System.Runtime.InteropServices;
 
 internal class PrivilegesNative : IPrivilegeSet
 {
+    // The licence checks and the debug licence calls go to the managed stand-in of this library
+    // (stubs/PrivilegesWin32); the licence-detail calls stay native.
     private const string DLL = @"PrivilegesWin32.dll";
 
     #region Activation & deactivation
@@ -25,17 +27,14 @@ internal class PrivilegesNative : IPrivilegeSet
     [DllImport(DLL, EntryPoint = "CreateDevelopmentLicense", CallingConvention = CallingConvention.Cdecl)]
     public static extern void CreateDevelopmentLicense(string guid);
 
-    [DllImport(DLL, EntryPoint = "DisposeLicense", CallingConvention = CallingConvention.Cdecl)]
-    public static extern void DisposeLicense();
+    public static void DisposeLicense() => PrivilegesWin32.PrivilegesHandler.DisposeLicense();
 
-    [DllImport(DLL, EntryPoint = "DebugAddOperationOnFeatureWin32", CallingConvention = CallingConvention.Cdecl)]
-    public static extern void DebugAddOperationOnFeatureWin32(PrivilegeKind operation, Feature2 feature);
+    public static void DebugAddOperationOnFeatureWin32(PrivilegeKind operation, Feature2 feature) => PrivilegesWin32.PrivilegesHandler.DebugAddOperationOnFeatureWin32((int)operation, (int)feature);
 
     [DllImport(DLL, EntryPoint = "DebugAddOperationOnPluginWin32", CallingConvention = CallingConvention.Cdecl)]
     public static extern void DebugAddOperationOnPluginWin32(PluginOperation operation, Plugin plugin);
 
-    [DllImport(DLL, EntryPoint = "DebugActivateWin32", CallingConvention = CallingConvention.Cdecl)]
-    public static extern void DebugActivateWin32();
+    public static void DebugActivateWin32() => PrivilegesWin32.PrivilegesHandler.DebugActivateWin32();
 
     [DllImport(DLL, EntryPoint = "HookToPrivilegesChangedEventWin32", CallingConvention = CallingConvention.Cdecl)]
     private static extern void HookToPrivilegesChangedEvent(PrivilegesChangedCallback func);
@@ -147,17 +146,13 @@ internal class PrivilegesNative : IPrivilegeSet
 
     public GenuineCheckResult GetLicenseGenuine(bool forceCheck) => GetIsLicenseGenuine(forceCheck);
 
-    [DllImport(DLL, EntryPoint = "OperationAllowedOnFeatureWin32", CallingConvention = CallingConvention.Cdecl)]
-    [return: MarshalAs(UnmanagedType.I1)]
-    private static extern bool OperationAllowedOnFeature(Feature2 feature, PrivilegeKind operation);
+    private static bool OperationAllowedOnFeature(Feature2 feature, PrivilegeKind operation) => PrivilegesWin32.PrivilegesHandler.OperationAllowedOnFeatureWin32((int)feature, (int)operation);
 
     [DllImport(DLL, EntryPoint = "OperationAllowedOnPluginWin32", CallingConvention = CallingConvention.Cdecl)]
     [return: MarshalAs(UnmanagedType.I1)]
     private static extern bool OperationAllowedOnPlugin(Plugin plugin, PluginOperation operation);
 
-    [DllImport(DLL, EntryPoint = "ShowAllowedOnFeatureWin32", CallingConvention = CallingConvention.Cdecl)]
-    [return: MarshalAs(UnmanagedType.I1)]
-    private static extern bool ShowAllowedOnFeature(Feature2 feature);
+    private static bool ShowAllowedOnFeature(Feature2 feature) => PrivilegesWin32.PrivilegesHandler.ShowAllowedOnFeatureWin32((int)feature);
 
     [DllImport(DLL, EntryPoint = "ShowAllowedOnPluginWin32", CallingConvention = CallingConvention.Cdecl)]
     [return: MarshalAs(UnmanagedType.I1)]

@@ -1,8 +1,7 @@
 namespace Utility
 {
     /// <summary>
-    /// Lookup keys for burn-in. The Default properties return the same keys as the current-value
-    /// ones.
+    /// Lookup keys for burn-in.
     /// </summary>
     public class BurnInFeatures : BaseFeatures, IFeatures
     {
@@ -23,12 +22,11 @@ namespace Utility
         }
 
         public string DefaultBurnInLevel {
-            // Same key as BurnInLevel; the default and the current value are read under one name.
-            get { return "BurnInLevel"; }
+            get { return "DefaultBurnInLevel"; }
         }
 
         public string DefaultBurnInTime {
-            get { return "BurnInTime"; }
+            get { return "DefaultBurnInTime"; }
         }
 
         public string LongName {

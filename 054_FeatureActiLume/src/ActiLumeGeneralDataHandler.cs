@@ -211,15 +211,15 @@ internal class ActiLumeGeneralDataHandler : FeatureDataHandlerBase, IFileDataHan
     private ActiLumeGeneralData MakeData()
     {
         var content = new ActiLumeGeneralData();
-        content.Configuration = Model.Configuration.Value;
+        content.DaliConfig = Model.Configuration.Value;
         content.CalibratedSetpoint = Model.CalibratedSetpoint.Value;
         content.WalkTest = Model.WalkTest.Value;
         content.OccupancySharing = Model.OccupancySharing.Value;
-        content.IrChannel = Model.IrChannel.Value;
+        content.IrGroupAddr = Model.IrChannel.Value;
         content.BurnIn = Model.BurnIn.Value;
         content.SendHvacMessages = Model.SendHvacMessages.Value;
         content.Region = Model.Region.Value;
-        content.Mode = Model.Mode.Value;
+        content.ApplicationMode = Model.Mode.Value;
         content.FadeTime = Model.FadeTime.Value;
 
         return content;

@@ -177,9 +177,9 @@ internal class ActiLumeSceneDataHandler : FeatureDataHandlerBase, IFileDataHandl
         {
             ActiLumeSceneData actiLumeGroup = new ActiLumeSceneData
             {
-                DimLevel = group.DimLevel.Value,
-                EnableDaylight = group.EnableDaylight.Value,
-                OverrideDaylight = group.OverrideDaylight.Value
+                GroupDimLevel = group.DimLevel.Value,
+                GroupEnableDaylight = group.EnableDaylight.Value,
+                GroupOverrideDaylight = group.OverrideDaylight.Value
             };
             actiLumeGroups.Add(actiLumeGroup);
         }

@@ -106,14 +106,14 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
         {
             throw new ArgumentNullException(ResourceStrings.GetString(26531));
         }
-        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26568), actiLumeWiredGeneralData.bbf, ConstantTable.arr(0), ConstantTable.arr(4));
-        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26618), actiLumeWiredGeneralData.bbg, ConstantTable.arr(2), ConstantTable.arr(33));
-        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26386), actiLumeWiredGeneralData.bbh, ConstantTable.arr(0), ConstantTable.arr(9));
-        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26395), actiLumeWiredGeneralData.bbi, ConstantTable.arr(0), ConstantTable.arr(2));
-        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26602), actiLumeWiredGeneralData.bbj, ConstantTable.arr(0), ConstantTable.arr(4));
+        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26568), actiLumeWiredGeneralData.Configuration, ConstantTable.arr(0), ConstantTable.arr(4));
+        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26618), actiLumeWiredGeneralData.Mode, ConstantTable.arr(2), ConstantTable.arr(33));
+        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26386), actiLumeWiredGeneralData.IrChannel, ConstantTable.arr(0), ConstantTable.arr(9));
+        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26395), actiLumeWiredGeneralData.Region, ConstantTable.arr(0), ConstantTable.arr(2));
+        FeatureActiLumeUtility.ValidateValueIsWithinRange(ResourceStrings.GetString(26602), actiLumeWiredGeneralData.OccupancySharing, ConstantTable.arr(0), ConstantTable.arr(4));
         // Sensitivity accepts only two discrete values, not a range, so anything else is rejected
         // even when it lies between them.
-        if (actiLumeWiredGeneralData.bbm != 0 && actiLumeWiredGeneralData.bbm != ConstantTable.arr(4))
+        if (actiLumeWiredGeneralData.PresenceSensorSensitivity != 0 && actiLumeWiredGeneralData.PresenceSensorSensitivity != ConstantTable.arr(4))
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, ResourceStrings.GetString(26376), ResourceStrings.GetString(26422)));
         }
@@ -131,17 +131,17 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
         }
         // Each check throws ArgumentException naming the field, so the first invalid field stops
         // the whole write.
-        if (nightModeData.bbq < ConstantTable.arr(2) || nightModeData.bbq > ConstantTable.arr(11))
+        if (nightModeData.NightModeHoldTime < ConstantTable.arr(2) || nightModeData.NightModeHoldTime > ConstantTable.arr(11))
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, ResourceStrings.GetString(26459), ResourceStrings.GetString(26448)));
         }
         // Besides its normal range, this field also accepts one extra value that lies outside that
         // range.
-        if ((nightModeData.bbs < ConstantTable.arr(0) || nightModeData.bbs > ConstantTable.arr(10)) && nightModeData.bbs != ConstantTable.arr(20))
+        if ((nightModeData.NightModeProlongTime < ConstantTable.arr(0) || nightModeData.NightModeProlongTime > ConstantTable.arr(10)) && nightModeData.NightModeProlongTime != ConstantTable.arr(20))
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, ResourceStrings.GetString(26452), ResourceStrings.GetString(26432)));
         }
-        if (nightModeData.bbr < ConstantTable.arr(0) || nightModeData.bbr > ConstantTable.arr(9))
+        if (nightModeData.NightModeBackgroundLevel < ConstantTable.arr(0) || nightModeData.NightModeBackgroundLevel > ConstantTable.arr(9))
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, ResourceStrings.GetString(26495), ResourceStrings.GetString(26479)));
         }
@@ -160,17 +160,17 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
     {
         DataRowCollection rows = base.FeatureData[FeatureSet.ActiLumeWiredGeneral.Values].Rows;
         object[] values = new object[ConstantTable.arr(14)];
-        values[ConstantTable.arr(0)] = actiLumeWiredGeneralData.bbf;
-        values[ConstantTable.arr(2)] = actiLumeWiredGeneralData.bbg;
-        values[ConstantTable.arr(4)] = actiLumeWiredGeneralData.bbh;
-        values[ConstantTable.arr(5)] = actiLumeWiredGeneralData.bbi;
-        values[ConstantTable.arr(8)] = actiLumeWiredGeneralData.bbj;
-        values[ConstantTable.arr(7)] = actiLumeWiredGeneralData.bbk;
-        values[ConstantTable.arr(10)] = actiLumeWiredGeneralData.bbl;
-        values[ConstantTable.arr(9)] = actiLumeWiredGeneralData.bbm;
-        values[ConstantTable.arr(11)] = actiLumeWiredGeneralData.bbn;
-        values[ConstantTable.arr(12)] = actiLumeWiredGeneralData.bbo;
-        values[ConstantTable.arr(13)] = actiLumeWiredGeneralData.bbp;
+        values[ConstantTable.arr(0)] = actiLumeWiredGeneralData.Configuration;
+        values[ConstantTable.arr(2)] = actiLumeWiredGeneralData.Mode;
+        values[ConstantTable.arr(4)] = actiLumeWiredGeneralData.IrChannel;
+        values[ConstantTable.arr(5)] = actiLumeWiredGeneralData.Region;
+        values[ConstantTable.arr(8)] = actiLumeWiredGeneralData.OccupancySharing;
+        values[ConstantTable.arr(7)] = actiLumeWiredGeneralData.LocalDaylightSensing;
+        values[ConstantTable.arr(10)] = actiLumeWiredGeneralData.LocalPresenceSensing;
+        values[ConstantTable.arr(9)] = actiLumeWiredGeneralData.PresenceSensorSensitivity;
+        values[ConstantTable.arr(11)] = actiLumeWiredGeneralData.CalibratedSetpoint;
+        values[ConstantTable.arr(12)] = actiLumeWiredGeneralData.SendHvacMessages;
+        values[ConstantTable.arr(13)] = actiLumeWiredGeneralData.DaliOccupancyReporting;
         rows.Add(values);
     }
 
@@ -181,9 +181,9 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
     {
         DataRowCollection rows = base.FeatureData[FeatureSet.ActiLumeWiredGeneral.NightModeValues].Rows;
         object[] values = new object[ConstantTable.arr(5)];
-        values[ConstantTable.arr(0)] = nightModeData.bbq;
-        values[ConstantTable.arr(2)] = nightModeData.bbr;
-        values[ConstantTable.arr(4)] = nightModeData.bbs;
+        values[ConstantTable.arr(0)] = nightModeData.NightModeHoldTime;
+        values[ConstantTable.arr(2)] = nightModeData.NightModeBackgroundLevel;
+        values[ConstantTable.arr(4)] = nightModeData.NightModeProlongTime;
         rows.Add(values);
     }
 
@@ -230,45 +230,45 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
         base.UnlockMemoryBank((ushort)ConstantTable.arr(64), node);
 
         byte[] regionData = new byte[ConstantTable.arr(2)];
-        regionData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.bbi;
+        regionData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.Region;
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(8), regionData, node);
 
         byte[] modeData = new byte[ConstantTable.arr(2)];
-        modeData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.bbg;
+        modeData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.Mode;
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(7), modeData, node);
 
         byte[] irChannelData = new byte[ConstantTable.arr(2)];
-        irChannelData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.bbh;
+        irChannelData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.IrChannel;
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(12), irChannelData, node);
 
         byte[] occupancySharingData = new byte[ConstantTable.arr(2)];
-        occupancySharingData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.bbj;
+        occupancySharingData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.OccupancySharing;
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(13), occupancySharingData, node);
 
         byte[] configurationData = new byte[ConstantTable.arr(2)];
-        configurationData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.bbf;
+        configurationData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.Configuration;
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(14), configurationData, node);
 
         byte[] sensitivityData = new byte[ConstantTable.arr(2)];
-        sensitivityData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.bbm;
+        sensitivityData[ConstantTable.arr(0)] = (byte)actiLumeWiredGeneralData.PresenceSensorSensitivity;
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(15), sensitivityData, node);
 
         byte[] localDaylightData = new byte[ConstantTable.arr(2)];
         // Booleans go out as one of two byte values. ParseGeneralResponse reads true only for the
         // first of them.
-        localDaylightData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.bbk ? ConstantTable.arr(2) : ConstantTable.arr(0));
+        localDaylightData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.LocalDaylightSensing ? ConstantTable.arr(2) : ConstantTable.arr(0));
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(16), localDaylightData, node);
 
         byte[] localPresenceData = new byte[ConstantTable.arr(2)];
-        localPresenceData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.bbl ? ConstantTable.arr(2) : ConstantTable.arr(0));
+        localPresenceData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.LocalPresenceSensing ? ConstantTable.arr(2) : ConstantTable.arr(0));
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(17), localPresenceData, node);
 
         byte[] hvacMessagesData = new byte[ConstantTable.arr(2)];
-        hvacMessagesData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.bbo ? ConstantTable.arr(2) : ConstantTable.arr(0));
+        hvacMessagesData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.SendHvacMessages ? ConstantTable.arr(2) : ConstantTable.arr(0));
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(45), hvacMessagesData, node);
 
         byte[] daliReportingData = new byte[ConstantTable.arr(2)];
-        daliReportingData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.bbp ? ConstantTable.arr(2) : ConstantTable.arr(0));
+        daliReportingData[ConstantTable.arr(0)] = (byte)(actiLumeWiredGeneralData.DaliOccupancyReporting ? ConstantTable.arr(2) : ConstantTable.arr(0));
         base.WriteMemoryBank((ushort)ConstantTable.arr(64), (byte)ConstantTable.arr(66), daliReportingData, node);
 
         // The commit value in the command entry differs from the night-mode commit only in the
@@ -288,15 +288,15 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
         base.UnlockMemoryBank((ushort)ConstantTable.arr(65), node);
 
         byte[] holdTimeData = new byte[ConstantTable.arr(2)];
-        holdTimeData[ConstantTable.arr(0)] = (byte)nightModeData.bbq;
+        holdTimeData[ConstantTable.arr(0)] = (byte)nightModeData.NightModeHoldTime;
         base.WriteMemoryBank((ushort)ConstantTable.arr(65), (byte)ConstantTable.arr(8), holdTimeData, node);
 
         byte[] prolongTimeData = new byte[ConstantTable.arr(2)];
-        prolongTimeData[ConstantTable.arr(0)] = (byte)nightModeData.bbs;
+        prolongTimeData[ConstantTable.arr(0)] = (byte)nightModeData.NightModeProlongTime;
         base.WriteMemoryBank((ushort)ConstantTable.arr(65), (byte)ConstantTable.arr(7), prolongTimeData, node);
 
         byte[] backgroundLevelData = new byte[ConstantTable.arr(2)];
-        backgroundLevelData[ConstantTable.arr(0)] = (byte)nightModeData.bbr;
+        backgroundLevelData[ConstantTable.arr(0)] = (byte)nightModeData.NightModeBackgroundLevel;
         base.WriteMemoryBank((ushort)ConstantTable.arr(65), (byte)ConstantTable.arr(10), backgroundLevelData, node);
 
         byte[] commandData = new byte[ConstantTable.arr(2)];
@@ -313,45 +313,45 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
         switch (message.Addr - ConstantTable.arr(8))
         {
             case 0:
-                _generalDataReadBuffer.bbi = message.Data[ConstantTable.arr(0)];
+                _generalDataReadBuffer.Region = message.Data[ConstantTable.arr(0)];
                 break;
             case 1:
-                _generalDataReadBuffer.bbg = message.Data[ConstantTable.arr(0)];
+                _generalDataReadBuffer.Mode = message.Data[ConstantTable.arr(0)];
                 break;
             case 2:
                 // This field spans two bytes. The first byte is shifted up and the second is added
                 // to it, so byte order matters. Moving the shift to the second byte would give a
                 // different value.
-                _generalDataReadBuffer.bbn = (message.Data[ConstantTable.arr(0)] << ConstantTable.arr(11)) + message.Data[ConstantTable.arr(2)];
+                _generalDataReadBuffer.CalibratedSetpoint = (message.Data[ConstantTable.arr(0)] << ConstantTable.arr(11)) + message.Data[ConstantTable.arr(2)];
                 break;
             case 5:
-                _generalDataReadBuffer.bbh = message.Data[ConstantTable.arr(0)];
+                _generalDataReadBuffer.IrChannel = message.Data[ConstantTable.arr(0)];
                 break;
             case 6:
-                _generalDataReadBuffer.bbj = message.Data[ConstantTable.arr(0)];
+                _generalDataReadBuffer.OccupancySharing = message.Data[ConstantTable.arr(0)];
                 break;
             case 7:
-                _generalDataReadBuffer.bbf = message.Data[ConstantTable.arr(0)];
+                _generalDataReadBuffer.Configuration = message.Data[ConstantTable.arr(0)];
                 break;
             case 8:
-                _generalDataReadBuffer.bbm = message.Data[ConstantTable.arr(0)];
+                _generalDataReadBuffer.PresenceSensorSensitivity = message.Data[ConstantTable.arr(0)];
                 break;
             case 10:
                 // Any byte other than the one written for true reads back as false, including
                 // unexpected values.
-                _generalDataReadBuffer.bbk = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
+                _generalDataReadBuffer.LocalDaylightSensing = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
                 break;
             case 11:
-                _generalDataReadBuffer.bbl = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
+                _generalDataReadBuffer.LocalPresenceSensing = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
                 break;
             case 13:
-                _generalDataReadBuffer.bbo = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
+                _generalDataReadBuffer.SendHvacMessages = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
                 break;
             // The row is added only when this last field arrives, so this read must stay last in
             // ReadGeneralMemoryBanks. If this response never comes, no row appears, even when the
             // earlier fields were parsed.
             case 14:
-                _generalDataReadBuffer.bbp = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
+                _generalDataReadBuffer.DaliOccupancyReporting = message.Data[ConstantTable.arr(0)] == ConstantTable.arr(2);
                 AddGeneralValueRow(_generalDataReadBuffer);
                 break;
         }
@@ -364,13 +364,13 @@ internal class ActiLumeWiredFeature : FeatureGenerics.Scripts.FeatureScript
         switch (message.Addr - ConstantTable.arr(8))
         {
             case 0:
-                _nightModeDataReadBuffer.bbq = message.Data[ConstantTable.arr(0)];
+                _nightModeDataReadBuffer.NightModeHoldTime = message.Data[ConstantTable.arr(0)];
                 break;
             case 1:
-                _nightModeDataReadBuffer.bbs = message.Data[ConstantTable.arr(0)];
+                _nightModeDataReadBuffer.NightModeProlongTime = message.Data[ConstantTable.arr(0)];
                 break;
             case 2:
-                _nightModeDataReadBuffer.bbr = message.Data[ConstantTable.arr(0)];
+                _nightModeDataReadBuffer.NightModeBackgroundLevel = message.Data[ConstantTable.arr(0)];
                 AddNightModeValueRow(_nightModeDataReadBuffer);
                 break;
         }

@@ -138,11 +138,11 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 	{
 		return new FeatureActiLume.Scripts.ActiLumeWirelessGeneralData
 		{
-			bcm = (Data.AvailableModes.Count > 0),
-			bco = Data.Mode.Value,
-			bcq = Data.IrChannel.Value,
-			bcr = Data.SetpointCorrectionFactor.Value,
-			bcs = Data.OccupancyModeOverride.Value
+			CalibratedSetpointOverride = (Data.AvailableModes.Count > 0),
+			Mode = Data.Mode.Value,
+			IrChannel = Data.IrChannel.Value,
+			SetpointCorrectionFactor = Data.SetpointCorrectionFactor.Value,
+			OccupancyModeOverride = Data.OccupancyModeOverride.Value
 		};
 	}
 }

@@ -252,14 +252,14 @@ internal class ActiLumeWirelessModeDataHandler : FeatureDataHandlerBase, IFileDa
     private ActiLumeWirelessModeGeneralData GetGeneralModelData()
     {
         var data = new ActiLumeWirelessModeGeneralData();
-		data.HoldTimer = ModelData.HoldTimer.Value;
+		data.HoldTimerControl = ModelData.HoldTimer.Value;
 		// The device gets the same 255 sentinel as the file when the prolong time is infinite.
-		data.ProlongTimer = ModelData.ProlongTimeInfinite.Value ?
+		data.ProlongedLevelControl = ModelData.ProlongTimeInfinite.Value ?
 			PROLONG_TIME_INFINITE_VALUE : ModelData.ProlongTimer.Value;
 
-		data.ProlongTimeBackgroundLevel = ModelData.ProlongTimeBackgroundLevel.Value;
-        data.LightStatus = ModelData.LightStatus.Value;
-		data.CalibratedSetpoint = ModelData.CalibratedSetpoint.Value;
+		data.ProlongedLevelBackgroundControl = ModelData.ProlongTimeBackgroundLevel.Value;
+        data.LightStateControlOnPowerUp = ModelData.LightStatus.Value;
+		data.CalibratedSetpointControl = ModelData.CalibratedSetpoint.Value;
 
 		// RetentionTime is left at its default when the model has no retention time.
 		if (ModelData.HasRetentionTime)
@@ -289,7 +289,7 @@ internal class ActiLumeWirelessModeDataHandler : FeatureDataHandlerBase, IFileDa
         {
             var data = new FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData
             {
-                OccupancyMode = item.OccupancyMode.Value
+                GroupOccupancyMode = item.OccupancyMode.Value
             };
 
             list.Add(data);

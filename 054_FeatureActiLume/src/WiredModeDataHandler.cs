@@ -256,7 +256,7 @@ class WiredModeDataHandler : FeatureDataHandlerBase, IFileDataHandler
         result.SmartTimer = ViewModelData.SmartTimer.Value;
         result.CalibratedSetpoint = ViewModelData.CalibratedSetpoint.Value;
         result.DwellTime = ViewModelData.DwellTime.Value;
-        result.LightStatus = ViewModelData.LightStatus.Value;
+        result.LightStatusOnPowerUp = ViewModelData.LightStatus.Value;
         result.BackgroundLevel = ViewModelData.BackgroundLevel.Value;
         result.DaylightRegulationCutoff = ViewModelData.DaylightRegulationCutoff.Value;
         // The grace and retention fields are only filled when FullFunctionality is set. Otherwise
@@ -276,12 +276,12 @@ class WiredModeDataHandler : FeatureDataHandlerBase, IFileDataHandler
         foreach (var group in ViewModelData.GroupData.Parameters)
         {
             var tempGroup = new FeatureActiLume.Scripts.ActiLumeWiredModeGroupData();
-            tempGroup.OccupancyMode = group.OccupancyMode.Value;
-            tempGroup.DaylightOverride = group.DaylightOverride.Value;
-            tempGroup.DaylightSwitching = group.DaylightSwitching.Value;
-            tempGroup.DaylightRegulation = group.DaylightRegulation.Value;
-            tempGroup.DaylightOffset = group.DaylightOffset.Value;
-            tempGroup.SwitchOnLevel = group.SwitchOnLevel.Value;
+            tempGroup.GroupOccupancyMode = group.OccupancyMode.Value;
+            tempGroup.GroupDaylightOverride = group.DaylightOverride.Value;
+            tempGroup.GroupDaylightSwitching = group.DaylightSwitching.Value;
+            tempGroup.GroupDaylightRegulation = group.DaylightRegulation.Value;
+            tempGroup.GroupDaylightOffset = group.DaylightOffset.Value;
+            tempGroup.LocalOccSwitchOnLevel = group.SwitchOnLevel.Value;
 
             result.Add(tempGroup);
         }

@@ -1,6 +1,5 @@
 using CommLayer;
 using DeviceLayerInterface;
-using DeviceLayerInterface.Device;
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.ViewModel;

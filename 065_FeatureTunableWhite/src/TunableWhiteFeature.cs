@@ -31,7 +31,7 @@ class TunableWhiteFeature : TunableWhiteLayer
 	/// tables and do not stack rows from an earlier read on top of the new ones. TcOffset and
 	/// FlexTuneProperties are not cleared here; they are filled by their own reads.
 	/// </summary>
-	internal override void AllConfigAIARequestData( NetworkNode node )
+	internal override void ApplyDefaults( NetworkNode node )
 	{
 		FeatureData[FeatureSet.TunableWhite.TcCoolest].Clear();
 		FeatureData[FeatureSet.TunableWhite.TcWarmest].Clear();
@@ -81,7 +81,7 @@ class TunableWhiteFeature : TunableWhiteLayer
 	{
 		// Reads one byte at offset 0 of bank CodeMap.qu(112). Config_FT_Parse decides from that
 		// byte whether a second read is needed.
-		ReadMemoryBank((ushort)CodeMap.qu(112), (byte)0, (byte)1, Config_FT_Parse, node);
+		ReadMemoryBank((ushort)CodeMap.qu(112), (byte)0, (byte)1, OnValuesWritten, node);
 	}
 
 	protected override void ReadNodeState( NetworkNode node )
@@ -98,7 +98,7 @@ class TunableWhiteFeature : TunableWhiteLayer
 		ReadMemoryBank((ushort)CodeMap.qu(110), (byte)CodeMap.qu(12), (byte)CodeMap.qu(103), OnMessageReceived, node);
 	}
 
-	protected override void Config_TcOffset_RequestData( NetworkNode node )
+	protected override void ReadTcOffsetValues( NetworkNode node )
 	{
 		// Two bytes, which OnReadCompleted joins into one signed offset.
 		ReadMemoryBank((ushort)CodeMap.qu(111), (byte)CodeMap.qu(12), (byte)2, OnReadCompleted, node);
@@ -109,7 +109,7 @@ class TunableWhiteFeature : TunableWhiteLayer
 	/// write is issued against a locked bank. If the lock is left out, the bank stays open after
 	/// the write.
 	/// </summary>
-	protected override void Transaction_Config_AIA( byte[] values, NetworkNode node )
+	protected override void WriteValues( byte[] values, NetworkNode node )
 	{
 		// The write starts at offset CodeMap.qu(12), the same start offset ApplyNodeState reads
 		// from, so the values here line up with the parsed layout.
@@ -132,7 +132,7 @@ class TunableWhiteFeature : TunableWhiteLayer
 	/// short reply throws before every table is filled, and the tables already filled keep their
 	/// rows.
 	/// </summary>
-	protected override void ParseTunableWhiteMessage( CommunicationMessage message )
+	protected override void OnMessageReceived( CommunicationMessage message )
 	{
 		ushort coolXValue;
 		ushort coolYValue;
@@ -247,7 +247,7 @@ class TunableWhiteFeature : TunableWhiteLayer
 	/// Only when the first byte equals CodeMap.qu(17) does it go on to read the status byte at that
 	/// offset. Any other value records 0 as the flex-tune property. Either way, one row is added.
 	/// </summary>
-	protected override void Config_FT_Parse( CommunicationMessage message )
+	protected override void OnValuesWritten( CommunicationMessage message )
 	{
 		byte flexId = message.Data[0];
 		if( flexId == CodeMap.qu(17) )

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CommLayer;
 using NetworkLayout;
-using DeviceLayerInterface.DataTypes;
 using Utility;
 using FeatureGenerics;
 using SymbolTable;
@@ -29,7 +28,7 @@ internal class TunableWhiteLayer : TunableWhiteScript
     /// <summary>
     /// Clears the tunable white tables and queues the read of the configuration block
     /// </summary>
-    internal override void ReadTunableWhiteValues(NetworkNode node)
+    internal override void ApplyDefaults(NetworkNode node)
     {
         // All tables are cleared before the read is queued. ParseTunableWhiteMessage only adds
         // rows, so a repeated read would otherwise append duplicates.
@@ -84,7 +83,7 @@ internal class TunableWhiteLayer : TunableWhiteScript
     {
         // Despite its name, this method reads byte 0 of the flextune page, the state byte. It then
         // chains to the status read only when flextune is active.
-        ReadMemoryBank(CommandSymbol.PAGE_FLEXTUNE, 0, 1, OnFlexTuneStateRead, node);
+        ReadMemoryBank(CommandSymbol.PAGE_FLEXTUNE, 0, 1, OnValuesWritten, node);
     }
 
     /// <summary>
@@ -110,7 +109,7 @@ internal class TunableWhiteLayer : TunableWhiteScript
     /// <summary>
     /// gets the tc offset
     /// </summary>
-    protected override void ReadTcOffset(NetworkNode node)
+    protected override void ReadTcOffsetValues(NetworkNode node)
     {
         // The tc offset is two bytes at address 4 of the OEM space.
         ReadMemoryBank(CommandSymbol.PAGE_OEM_SPACE_TWL, 4, 2, OnReadCompleted, node);
@@ -119,7 +118,7 @@ internal class TunableWhiteLayer : TunableWhiteScript
     /// <summary>
     /// Writes the configuration bytes
     /// </summary>
-    protected override void WriteConfigurationBytes(byte[] values, NetworkNode node)
+    protected override void WriteValues(byte[] values, NetworkNode node)
     {
         // Unlock, write and lock are issued in this order for the same bank. Dropping the unlock
         // would cause the write to be rejected. Dropping the lock would leave the bank writable
@@ -146,7 +145,7 @@ internal class TunableWhiteLayer : TunableWhiteScript
     /// <summary>
     /// Adds the values of the tunable white configuration block to the feature tables
     /// </summary>
-    protected override void ParseTunableWhiteMessage(CommunicationMessage message)
+    protected override void OnMessageReceived(CommunicationMessage message)
     {
         // Offsets are relative to the start of the read. The read itself begins at address 4 of
         // the configuration EEPROM, so Data[0] is device address 4.
@@ -277,7 +276,7 @@ internal class TunableWhiteLayer : TunableWhiteScript
     /// <summary>
     /// Handles the flextune state: reads the status byte when flextune is active, otherwise stores zero
     /// </summary>
-    protected override void OnFlexTuneStateRead(CommunicationMessage message)
+    protected override void OnValuesWritten(CommunicationMessage message)
     {
         byte flexTuneState = message.Data[0];
         // A state byte of 9 means flextune is active, and only then is the status byte at address

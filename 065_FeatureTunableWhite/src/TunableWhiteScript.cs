@@ -3,7 +3,7 @@ using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
 using System.Data;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 
 /// <summary>
 /// Base for tunable-white scripts: the constructor registers one DataTable per setting in

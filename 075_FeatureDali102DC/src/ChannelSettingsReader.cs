@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CommLayerInterface;
 using Utility;
-using Dali102DC = Utility.FeatureSet.Dali102DC;
+using static Utility.FeatureSet;
 
 internal class ChannelSettingsReader : DaliChannelTableScript
 {

@@ -30,6 +30,17 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
     private static readonly int MaxOffsetValue = ConfigurationConstants.sb(32);
     private static readonly int MinOffsetValue = ConfigurationConstants.sb(33);
 
+    /// <summary>
+    /// Bytes written since the last reset of each bank, in write order; each bank's CRC covers its list.
+    /// </summary>
+    private List<byte> _calculateConfigurationCrc = new List<byte>();
+    private List<byte> _calculateOffset10To50Crc = new List<byte>();
+    private List<byte> _calculateOffset60To100Crc = new List<byte>();
+
+    public CodedLightPwmConfigurator(CommLayer.ICommunicationManager commManager) : base(commManager)
+    {
+    }
+
     public override List<ushort> UsedMemoryBanks()
     {
         return new List<ushort> { ConfigurationMemoryBank, Offset10To50MemoryBank, Offset60To100MemoryBank };
@@ -40,7 +51,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
     /// level's two bytes are also added to the configuration CRC list in write order, so the CRC
     /// written later covers exactly these bytes in this sequence.
     /// </summary>
-    protected override void WriteConfigurationTo2DeviceIntern(List<PwmLevel> dutyCycles, NetworkNode node)
+    protected override void UpdateOffsetValues(List<PwmLevel> dutyCycles, NetworkNode node)
     {
         UnlockMemoryBank(ConfigurationMemoryBank, node);
         foreach (var dutyCycle in dutyCycles)
@@ -64,7 +75,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
         ReadMemoryBank(ConfigurationMemoryBank, (byte)StartAddress, (byte)(AmountOfDutyCycles * AmountOfBytesPerUshort), MessageHandleNumberOfOffsets, node);
     }
 
-    protected override void WriteOffsetTables(List<CodedLightTable> offsets, NetworkNode node)
+    protected override void WriteOffsetValues(List<CodedLightTable> offsets, NetworkNode node)
     {
         // The bank is chosen only from the level of the last entry, so all entries must belong to
         // the same half (10–50 or 60–100). Last() throws on an empty list.
@@ -105,7 +116,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
         }
     }
 
-    protected override void ReadOffsetForPercent(NetworkNode node, int percent)
+    protected override void BuildOffsetTable(NetworkNode node, int percent)
     {
         // The lower-bank formula is computed before the switch. Percentages without a case read
         // nothing.
@@ -130,9 +141,9 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
         }
     }
 
-    protected override void ReadUpperOffsetForPercent(NetworkNode node, int percent)
+    protected override void BuildAltOffsetTable(NetworkNode node, int percent)
     {
-        // 60% maps to 4 and 100% to 204, matching WriteOffsetTables.
+        // 60% maps to 4 and 100% to 204, matching WriteOffsetValues.
         byte address = (byte)(StartAddress + (percent / PercentStep - UpperTableFirstStep) * AmountOfBytesPerPercent);
         switch (percent)
         {
@@ -158,7 +169,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
     /// Writes the LED current as two big-endian bytes and appends them to the configuration CRC
     /// list.
     /// </summary>
-    protected override void ExecuteConfigurationCommand(ushort data, NetworkNode node)
+    protected override void WriteLedCurrent(ushort data, NetworkNode node)
     {
         var dataArray = ConvertOffsetsToByteArray(data);
         _calculateConfigurationCrc.AddRange(dataArray);
@@ -177,7 +188,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
     /// Writes the reference voltage to the configuration bank and appends it to the configuration
     /// CRC list. The write goes to ReferenceVoltageAddress.
     /// </summary>
-    protected override void ExecuteBank24Command(ushort data, NetworkNode node)
+    protected override void WriteReferenceVoltage(ushort data, NetworkNode node)
     {
         var dataArray = ConvertOffsetsToByteArray(data);
         _calculateConfigurationCrc.AddRange(dataArray);
@@ -197,7 +208,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
         ReadMemoryBank(ConfigurationMemoryBank, ConfigurationCrcAddress, 1, MessageHandleDataLocationMemoryCrc, node);
     }
 
-    protected override void ResetConfigurationCrc()
+    protected override void PrepareTables()
     {
         // Starts a fresh accumulation. Call this before the writes the CRC should cover; otherwise
         // bytes from earlier runs are included.
@@ -221,7 +232,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
         ReadMemoryBank(Offset10To50MemoryBank, OffsetCrcAddress, 1, MessageHandleDataLocationMemoryCrc10To50Offset, node);
     }
 
-    protected override void ResetOffset10To50Crc()
+    protected override void LoadCalibrationData()
     {
         _calculateOffset10To50Crc = new List<byte>();
     }
@@ -242,7 +253,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
         ReadMemoryBank(Offset60To100MemoryBank, OffsetCrcAddress, 1, MessageHandleDataLocationMemoryCrc60To100Offset, node);
     }
 
-    protected override void ResetOffset60To100Crc()
+    protected override void LoadOffsetData()
     {
         _calculateOffset60To100Crc = new List<byte>();
     }
@@ -422,7 +433,7 @@ internal class CodedLightPwmConfigurator : PwmFeatureBase
 
     private void MessageHandleDataLocationMemory(CommunicationMessage message)
     {
-        // Two bytes, big-endian, as written by ExecuteBank24Command.
+        // Two bytes, big-endian, as written by WriteReferenceVoltage.
         ushort result = (ushort)((message.Data[0] << BitShiftForConvertUshortInByteArray) + message.Data[1]);
 
         AddReferenceVoltageRow(result);

@@ -24,6 +24,11 @@ abstract class PwmFeatureBase : FeatureGenerics.Scripts.FeatureScript {
 	const int PERCENT80 = 80;
 	const int PERCENT90 = 90;
 	const int PERCENT100 = 100;
+	/// <summary>
+	/// Status the queued reads and writes are reported under.
+	/// </summary>
+	const CommLayerInterface.ReadWriteStatus READ_TIMEOUT = CommLayerInterface.ReadWriteStatus.Read;
+	const CommLayerInterface.ReadWriteStatus WRITE_TIMEOUT = CommLayerInterface.ReadWriteStatus.Write;
 	#endregion Constants
 
 	#region Local Methods

@@ -13,6 +13,19 @@ using FeatureGenerics;
 /// </summary>
 class DimmerChannel : LightingFeatureScript
 {
+    /// <summary>
+    /// The values decoded from the last replies.
+    /// </summary>
+    private bool _enabled;
+    private int _mode;
+    private int _activeDimLevel;
+    private int _inactiveDimLevel;
+    private int _polarity;
+    private int _fadeOnTime;
+    private int _holdOffDelay;
+    private int _fadeOffTime;
+    private int _switchOffDelay;
+    private bool _enableOutputOff;
 
     public DimmerChannel(ICommunicationManager commManager)
         : base(commManager)
@@ -29,15 +42,15 @@ class DimmerChannel : LightingFeatureScript
     #region Enable / Disable
     protected override void EnabledReset(NetworkNode node)
     {
-        // Reads the on/off field back. OnEnabledDataReceived handles the reply and rebuilds
+        // Reads the on/off field back. EnabledMessage handles the reply and rebuilds
         // _enabled from it.
         ReadMemoryBank((ushort)IndexHelper.pd(11), (byte)IndexHelper.pd(5), (byte)IndexHelper.pd(0), EnabledMessage, node);
     }
 
-    protected override void SetEnabledForAddr(bool enabled, NetworkNode node)
+    protected override void EnabledApply(bool enabled, NetworkNode node)
     {
         // The byte written for "enabled" is IndexHelper.pd(0) and for "disabled" is
-        // IndexHelper.pd(1). OnEnabledDataReceived decodes the stored byte by comparing it against
+        // IndexHelper.pd(1). EnabledMessage decodes the stored byte by comparing it against
         // IndexHelper.pd(1).
         byte command = (byte)(enabled ? IndexHelper.pd(0) : IndexHelper.pd(1));
         byte[] data = new byte[IndexHelper.pd(0)];
@@ -50,9 +63,9 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnEnabledDataReceived(CommunicationMessage message)
+    protected override void EnabledMessage(CommunicationMessage message)
     {
-        // The flag comes from the data byte at IndexHelper.pd(1), the same slot SetEnabledForAddr
+        // The flag comes from the data byte at IndexHelper.pd(1), the same slot EnabledApply
         // fills.
         _enabled = message.Data[IndexHelper.pd(1)] > IndexHelper.pd(1);
         AddEnabledRow(_enabled);
@@ -65,7 +78,7 @@ class DimmerChannel : LightingFeatureScript
         ReadMemoryBank((ushort)IndexHelper.pd(11), (byte)IndexHelper.pd(6), (byte)IndexHelper.pd(0), ModeMessage, node);
     }
 
-    protected override void SetGeneralAppMode(int mode, NetworkNode node)
+    protected override void ModeApply(int mode, NetworkNode node)
     {
         // Only an upper limit is checked here. The value is then cast straight to a byte.
         if (mode > IndexHelper.pd(12)) throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, StringTable.Lookup(19865), StringTable.Lookup(19844)));
@@ -80,7 +93,7 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnGeneralAppModeDataReceived(CommunicationMessage message)
+    protected override void ModeMessage(CommunicationMessage message)
     {
         _mode = message.Data[IndexHelper.pd(1)];
         AddModeRow(_mode);
@@ -93,7 +106,7 @@ class DimmerChannel : LightingFeatureScript
         ReadMemoryBank((ushort)IndexHelper.pd(11), (byte)IndexHelper.pd(7), (byte)IndexHelper.pd(2), ActiveDimLevelMessage, node);
     }
 
-    protected override void SetActiveDimLevel(int activeDimLevel, NetworkNode node)
+    protected override void ActiveDimLevelApply(int activeDimLevel, NetworkNode node)
     {
         // Both range checks run before the bank is unlocked. A rejected value throws
         // ArgumentException and leaves the device untouched. Both checks give the same message,
@@ -103,7 +116,7 @@ class DimmerChannel : LightingFeatureScript
 
         // Two-byte field. The low part goes at index IndexHelper.pd(0) and the high part, shifted
         // by IndexHelper.pd(9), goes at IndexHelper.pd(1). Both are masked with
-        // IndexHelper.pd(12). OnActiveDimLevelDataReceived reverses this, so the shift and mask
+        // IndexHelper.pd(12). ActiveDimLevelMessage reverses this, so the shift and mask
         // must stay in step with it.
         byte[] msg = new byte[IndexHelper.pd(2)];
         msg[IndexHelper.pd(0)] = (byte)(activeDimLevel & IndexHelper.pd(12));//activeDimLvl
@@ -114,10 +127,10 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnActiveDimLevelDataReceived(CommunicationMessage message)
+    protected override void ActiveDimLevelMessage(CommunicationMessage message)
     {
         // Rebuilds the value by shifting the byte at IndexHelper.pd(1) up by IndexHelper.pd(9) and
-        // adding the byte at IndexHelper.pd(0). This mirrors how SetActiveDimLevel splits it.
+        // adding the byte at IndexHelper.pd(0). This mirrors how ActiveDimLevelApply splits it.
         _activeDimLevel = (message.Data[IndexHelper.pd(1)] << IndexHelper.pd(9)) + message.Data[IndexHelper.pd(0)];
         AddActiveDimLevelRow(_activeDimLevel);
     }
@@ -144,7 +157,7 @@ class DimmerChannel : LightingFeatureScript
                 string.Format(StringTable.Lookup(19796), IndexHelper.pd(13))));
 
         // Split across two bytes the same way as the active dim level.
-        // OnInactiveDimLevelDataReceived joins them back together.
+        // InactiveDimLevelMessage joins them back together.
         byte[] msg = new byte[IndexHelper.pd(2)];
         msg[IndexHelper.pd(0)] = (byte)(inactiveDimLevel & IndexHelper.pd(12)); //inactiveDimLvl
         msg[IndexHelper.pd(1)] = (byte)((inactiveDimLevel >> IndexHelper.pd(9)) & IndexHelper.pd(12)); //inactiveDimLvl
@@ -153,7 +166,7 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnInactiveDimLevelDataReceived(CommunicationMessage message)
+    protected override void InactiveDimLevelMessage(CommunicationMessage message)
     {
         _inactiveDimLevel = (message.Data[IndexHelper.pd(1)] << IndexHelper.pd(9)) + message.Data[IndexHelper.pd(0)];
         AddInactiveDimLevelRow(_inactiveDimLevel);
@@ -182,7 +195,7 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnPolarityDataReceived(CommunicationMessage message)
+    protected override void PolarityMessage(CommunicationMessage message)
     {
         _polarity = message.Data[IndexHelper.pd(1)];
         AddPolarityRow(_polarity);
@@ -212,7 +225,7 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnFadeOnTimeDataReceived(CommunicationMessage message)
+    protected override void FadeOnTimeMessage(CommunicationMessage message)
     {
         _fadeOnTime = message.Data[IndexHelper.pd(1)];
         AddFadeOnTimeRow(_fadeOnTime);
@@ -234,7 +247,7 @@ class DimmerChannel : LightingFeatureScript
         if (holdOffDelay < IndexHelper.pd(1)) throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, StringTable.Lookup(19774), string.Format(StringTable.Lookup(19757), IndexHelper.pd(17))));
 
         // Low and high parts are split with the same shift and mask as the dim levels.
-        // OnHoldOffDelayDataReceived recombines them in the reverse order.
+        // HoldOffDelayMessage recombines them in the reverse order.
         byte[] msg = new byte[IndexHelper.pd(2)];
         msg[IndexHelper.pd(0)] = (byte)(holdOffDelay & IndexHelper.pd(12));//holdOffDelay 
         msg[IndexHelper.pd(1)] = (byte)((holdOffDelay >> IndexHelper.pd(9)) & IndexHelper.pd(12));//holdOffDelay
@@ -243,7 +256,7 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnHoldOffDelayDataReceived(CommunicationMessage message)
+    protected override void HoldOffDelayMessage(CommunicationMessage message)
     {
         _holdOffDelay = (message.Data[IndexHelper.pd(1)] << IndexHelper.pd(9)) + message.Data[IndexHelper.pd(0)];
         AddHoldOffDelayRow(_holdOffDelay);
@@ -313,8 +326,8 @@ class DimmerChannel : LightingFeatureScript
     #region Output off
     protected override void EnableOutputOffReset(NetworkNode node)
     {
-        // The reply goes straight to OnOutputOffDataReceived.
-        ReadMemoryBank((ushort)IndexHelper.pd(11), (byte)IndexHelper.pd(20), (byte)IndexHelper.pd(0), OnOutputOffDataReceived, node);
+        // The reply goes straight to EnableOutputOffMessage.
+        ReadMemoryBank((ushort)IndexHelper.pd(11), (byte)IndexHelper.pd(20), (byte)IndexHelper.pd(0), EnableOutputOffMessage, node);
     }
 
     protected override void EnableOutputOffApply(bool enableOutputOff, NetworkNode node)
@@ -329,7 +342,7 @@ class DimmerChannel : LightingFeatureScript
         LockMemoryBank((ushort)IndexHelper.pd(11), node);
     }
 
-    protected override void OnOutputOffDataReceived(CommunicationMessage message)
+    protected override void EnableOutputOffMessage(CommunicationMessage message)
     {
         // Decoded with the same comparison as _enabled. Changing the encoding in
         // EnableOutputOffApply means changing this line too.

@@ -135,7 +135,7 @@ internal class ZenmetixDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // the error message is shown.
         if (_zenmetixViewModel.IsValid == false)
         {
-            InvokeErrorMessage(Localization.SaveError_CannotBeSaved);
+            InvokeErrorMessage(string.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, FeatureId));
             return ret;
         }
 

@@ -5,7 +5,6 @@ using NetworkLayout;
 using System.Data;
 using Utility;
 
-using Key = Utility.FeatureSet.MinDimLevelOneToTenVolt;
 
 /// <summary>
 /// Curve selection and the enable flag share one memory bank and are read or written at separate
@@ -13,6 +12,8 @@ using Key = Utility.FeatureSet.MinDimLevelOneToTenVolt;
 /// </summary>
 internal class CurveSelectionFeature : EnabledFeatureHandler
 {
+    private static readonly MinDimLevelOneToTenVoltFeatures Key = FeatureSet.MinDimLevelOneToTenVolt;
+
 	#region Public Members
 
 	#region Constructors

@@ -5,7 +5,6 @@ using NetworkLayout;
 using System.Data;
 using Utility;
 
-using Key = Utility.FeatureSet.MinDimLevelOneToTenVolt;
 
 /// <summary>
 /// Handles the dim-to-off record: an enable flag plus fade-on and fade-off times, kept as one
@@ -13,6 +12,8 @@ using Key = Utility.FeatureSet.MinDimLevelOneToTenVolt;
 /// </summary>
 internal class DimToOffFeature : CurveSelectionFeature
 {
+    private static readonly MinDimLevelOneToTenVoltFeatures Key = FeatureSet.MinDimLevelOneToTenVolt;
+
 	#region Public Members
 
 	#region Constructors

@@ -1,6 +1,6 @@
 using System.Data;
 using CommLayerInterface;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using NetworkLayout;
 internal class FastFadeDevice : DimToOffFeature
 {

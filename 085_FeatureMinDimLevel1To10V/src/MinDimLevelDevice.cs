@@ -1,7 +1,7 @@
 using System.Data;
 using CommLayerInterface;
 using Utility;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using NetworkLayout;
 
 internal class MinDimLevelDevice : FastFadeDevice

@@ -5,7 +5,8 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics;
 using NetworkLayout;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
+using FeatureMinDimLevel1To10V;
 
 internal class MinDimLevelApplier : MinDimLevelBankHandler
 {
@@ -14,7 +15,7 @@ internal class MinDimLevelApplier : MinDimLevelBankHandler
    {
    }
 
-   internal override void ApplyMinDimLevel3(int minDimLevel, NetworkNode node)
+   internal override void ApplyMinDimLevel(int minDimLevel, NetworkNode node)
    {
       // Out-of-range levels are rejected before anything is queued, so the device is never
       // written.
@@ -48,7 +49,7 @@ internal class MinDimLevelBankHandler : MinDimLevelFeature
          (ushort)ConstantResolver.qd(19)
       };
    }
-   internal override void ApplyMinDimLevel3(int minDimLevel, NetworkNode node)
+   internal override void ApplyMinDimLevel(int minDimLevel, NetworkNode node)
    {
       // This lower bound differs from the one in the derived applier, which overrides this check.
       if ((minDimLevel < ConstantResolver.qd(20)) || (minDimLevel > ConstantResolver.qd(17)))
@@ -61,7 +62,7 @@ internal class MinDimLevelBankHandler : MinDimLevelFeature
       FeatureData[MinDimLevelOneToTenVolt.MinDimLevel].Clear();
       QueueAction(() => OnMinDimLevelAction(minDimLevelData, node), MinDimLevelOneToTenVolt.MinDimLevel, (ReadWriteStatus)ConstantResolver.qd(10), node);
    }
-   protected override void ReadMinDimLevel(NetworkNode node)
+   protected override void UpdateDeviceReadAction(NetworkNode node)
    {
       ReadMemoryBank((ushort)ConstantResolver.qd(19), (byte)ConstantResolver.qd(21), (byte)ConstantResolver.qd(7), OnMinDimLevelRead, node);
    }
@@ -119,7 +120,7 @@ internal class EnabledFeatureHandler : MinDimLevelFeature
       QueueAction(() => WriteEnabled(enabled, node), MinDimLevelOneToTenVolt.Enabled, (ReadWriteStatus)ConstantResolver.qd(10), node);
    }
 
-   internal override void ApplyMinDimLevel2(int minDimLevel, NetworkNode node)
+   internal override void ApplyMinDimLevel(int minDimLevel, NetworkNode node)
    {
       // This path writes the level unscaled, unlike the bank handler variants.
       if ((minDimLevel < ConstantResolver.qd(9)) || (minDimLevel > ConstantResolver.qd(17)))
@@ -131,7 +132,7 @@ internal class EnabledFeatureHandler : MinDimLevelFeature
       QueueAction(() => OnMinDimLevelAction(minDimLevel, node), MinDimLevelOneToTenVolt.MinDimLevel, (ReadWriteStatus)ConstantResolver.qd(10), node);
    }
 
-   protected override void ReadMinDimLevel(NetworkNode node)
+   protected override void UpdateDeviceReadAction(NetworkNode node)
    {
       ReadMemoryBank((ushort)ConstantResolver.qd(22), (byte)ConstantResolver.qd(11), (byte)ConstantResolver.qd(7), OnMinDimLevelRead, node);
    }

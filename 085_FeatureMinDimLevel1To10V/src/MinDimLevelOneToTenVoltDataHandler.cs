@@ -8,11 +8,8 @@ using System.Globalization;
 using Utility;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.DeviceFunctions;
-using FeatureGenerics.Devices;
 using FeatureGenerics.ViewModel;
 using FeatureMinDimLevel1To10V;
-using NetworkLayout.CommunicationLayer;
 using FeatureGenerics;
 
 /// <summary>

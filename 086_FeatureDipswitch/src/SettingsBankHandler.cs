@@ -12,13 +12,13 @@ class SettingsBankHandler : DipswitchScriptBase {
         return new List<ushort>() { (ushort)ConstantIndex.lt(20) };
     }
 
-    public override void ApplySettings2(byte[] settings, NetworkNode node) {
+    public override void ApplySettings(byte[] settings, NetworkNode node) {
         // The write is queued rather than run here, so it happens only when the queue reaches it,
         // under the Dipswitch Settings entry.
-        QueueAction(() => WriteSettingsHandler(settings, node), FeatureSet.Dipswitch.Settings, (ReadWriteStatus)ConstantIndex.lt(5), node);
+        QueueAction(() => Write_Impl(settings, node), FeatureSet.Dipswitch.Settings, (ReadWriteStatus)ConstantIndex.lt(5), node);
     }
 
-    public override void WriteSettingsHandler(byte[] settings, NetworkNode node) {
+    public override void Write_Impl(byte[] settings, NetworkNode node) {
         // Unlock, write and lock must stay in this order and use the same bank number as
         // UsedMemoryBanks, so changing the bank means changing every call.
         UnlockMemoryBank((ushort)ConstantIndex.lt(20), node);

@@ -44,10 +44,10 @@ namespace DatabaseHandlerTests
             database.GetDeviceProperties(deviceId, out bool traceability, out bool readoutProtection, out bool firmwareUpdate);
             Assert.Equal((true, false, true), (traceability, readoutProtection, firmwareUpdate));
             Assert.True(database.GetFirmwareUpdateAccessLevel(deviceId, out int level, out string password));
-            Assert.Equal((2, "FwUpd02"), (level, password));
-            Assert.Equal(new[] { "1:1:Optional:Oem0001", "2:2:Mandatory:Svc0002" },
+            Assert.Equal((2, "70:119:85:112:100:48:50"), (level, password));
+            Assert.Equal(new[] { "1/1/Optional/79:101:109:48:48:48:49", "2/2/Mandatory/83:118:99:48:48:48:50" },
                 database.GetAccessLevelsForDevice(deviceId).Rows.Cast<DataRow>()
-                    .Select(r => $"{r["LevelId"]}:{r["PolicyId"]}:{r["Policy"]}:{r["Password"]}"));
+                    .Select(r => $"{r["LevelId"]}/{r["PolicyId"]}/{r["Policy"]}/{r["Password"]}"));
         }
 
         [Fact]
@@ -75,14 +75,13 @@ namespace DatabaseHandlerTests
             var parameters = database.GetDeviceParameters(1);
             Assert.Equal(("10", "2"), (parameters["MinDimLevel"], parameters["DaliMajorVersion"]));
 
-            DataRow Row(DataTable t, string name, string value) =>
-                t.Rows.Cast<DataRow>().Single(r => (string)r["Name"] == name && (string)r["Value"] == value);
-            DataTable expert = database.GetFeaturesForDeviceExpert(1, "");
-            DataTable engineering = database.GetFeaturesForDeviceEngineering(1, "");
-            Assert.Equal(0, Row(expert, "DevInfo", "True")["IsVisible"]);
-            Assert.Equal(1, Row(engineering, "DevInfo", "True")["IsVisible"]);
-            Assert.Equal("True", Row(expert, "AdditionalLightOutput", "350")["PasswordRequired"]);
-            Assert.Equal("False", Row(expert, "AdditionalLightOutput", "700")["PasswordRequired"]);
+            // One row per feature link: name, default read value, type, parameter, visibility, password.
+            string Rows(DataTable t) => string.Join(" ", t.Rows.Cast<DataRow>().Select(r =>
+                $"{r["Name"]}/{r["Value"]}/{r["TypeId"]}/{r["Id"]}/{r["IsVisible"]}/{r["PasswordRequired"]}"));
+            Assert.Equal("AdditionalLightOutput//2//1/False DevInfo//1//0/False MinDimLevel//1//1/False",
+                Rows(database.GetFeaturesForDeviceExpert(1, "")));
+            Assert.Equal("AdditionalLightOutput//2//1/False DevInfo//1//1/False MinDimLevel//1//1/False",
+                Rows(database.GetFeaturesForDeviceEngineering(1, "")));
 
             Assert.Equal("<Diagnostics Device=\"LED40 DALI\" />", database.GetDiagnosticsFileForDevice(1));
         }

@@ -20,7 +20,8 @@ namespace Tests.DevLayerParts
     /// <summary>
     /// The device layer on the DALI channel of the communication manager, whose handler here is a
     /// double answering memory-bank reads from the banks of the gear it holds. Devices are looked up
-    /// in the device database shipped with 078 (LED25 DALI, version 1, has no features).
+    /// in the device database shipped with 078 (LED25 DALI, version 1, has no features; LED40 DALI,
+    /// version 2, has three).
     /// </summary>
     [Collection("CommunicationManager")]
     public class DevLayerTests
@@ -38,9 +39,9 @@ namespace Tests.DevLayerParts
             return handler;
         }
 
-        private static DeviceNode Gear(byte address, string name)
+        private static DeviceNode Gear(byte address, string name, string version = "1.0")
         {
-            var node = new DeviceNode(ProtocolType.DALI) { Address = new DaliAddress(address), Name = name, Version = "1.0", NodeInfo = new DaliNodeInfo() };
+            var node = new DeviceNode(ProtocolType.DALI) { Address = new DaliAddress(address), Name = name, Version = version, NodeInfo = new DaliNodeInfo() };
             node.NameRead = node.VersionRead = true;
             CommunicationManager.Instance.GetNetworkLayout(CommType.DALI).Root.AddNode(node);
             return node;
@@ -76,6 +77,26 @@ namespace Tests.DevLayerParts
             Assert.Equal("5 2 1 True", $"{p.MinimumDimLevel} {p.DaliMajorVersion} {p.DaliMinorVersion} {p.AccessLevelRequired}");
             Assert.Equal(MemorybankType.SinglePackage, first.MemorybankType);
             Assert.True(first.IsInitialized);
+        }
+
+        [Fact]
+        public void AGearIsLoadedWithItsFeaturesTheirParametersAndItsAccessLevels()
+        {
+            DaliChannel();
+            var gear = Gear(7, "LED40 DALI", "2.0");
+            var layer = global::DevLayer.DeviceLayer.GetInstance;
+            layer.ClearDevices();
+
+            layer.LoadDevices(gear, ApplicationProfile.Expert);
+
+            var device = (Device)layer.GetPhysicalDevices().Single();
+            Assert.Equal(new[] { "AdditionalLightOutput/2", "DevInfo/1", "MinDimLevel/1" }, device.Features.Select(f => $"{f.FeatureId}/{f.FeatureVersion}{f.FeatureIdExtension}"));
+            Assert.True(device.HasFeature("MinDimLevel", null));
+            var p = (DeviceProperties)device.DeviceProperties;
+            Assert.Equal("150 700 350 True True", $"{p.AocMinCurrent} {p.AocMaxCurrent} {p.AocDefaultValue} {p.SupportsZentevikTraceability} {p.FirmwareUpdateUsingUuFileEnabled}");
+            Assert.Equal("2 FwUpd02", $"{device.FirmwareUpdateAccessLevel.LevelId} {System.Text.Encoding.ASCII.GetString(device.FirmwareUpdateAccessLevel.Password.PasswordBytes)}");
+            Assert.Equal("Svc0002", System.Text.Encoding.ASCII.GetString(global::CapabilitiesModule.AccessControl.LevelsByName["Mandatory"].Password.PasswordBytes));
+            Assert.True(gear.IsInitialized);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Threading;
 using CommLayerInterface;
 using NetworkLayout;
 using Utility.EventArgs;
@@ -10,11 +11,14 @@ namespace Tests.FeatureComBox
 {
     /// <summary>
     /// Test double of a channel's handler: one device's memory banks; reads answer the stored bytes.
+    /// The communication layer hands each answer on in its own thread, so a request listed in Late
+    /// is answered after a pause, the way a bus answers one frame after another.
     /// </summary>
     internal sealed class ComBoxBus : ICommHandler
     {
         private readonly ConcurrentQueue<CommunicationMessage> _answers = new ConcurrentQueue<CommunicationMessage>();
         public readonly Dictionary<ushort, byte[]> Banks = new Dictionary<ushort, byte[]>();
+        public readonly HashSet<byte> Late = new HashSet<byte>();
 
         public event EventHandler<ConnectionEventArgs> ConnectionStatusChanged;
         public event EventHandler<LogEventArgs> LogMessageEvent;
@@ -23,6 +27,7 @@ namespace Tests.FeatureComBox
 
         public void Send(CommunicationMessage message)
         {
+            if (Late.Contains(message.Addr)) Thread.Sleep(200);
             message.Data = new byte[message.NrOfBytes];
             Array.Copy(Banks[message.DC], message.Addr, message.Data, 0, message.NrOfBytes);
             message.Result = Result.OK;

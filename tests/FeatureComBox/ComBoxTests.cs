@@ -20,6 +20,7 @@ namespace Tests.FeatureComBox
             Encoding.ASCII.GetBytes("CTC-0000001A").CopyTo(bank, 4);
             Encoding.ASCII.GetBytes("SW 2.4").CopyTo(bank, 82);
             bus.Banks[21248] = bank;
+            bus.Late.Add(110);
             var manager = CommunicationManager.Instance;
             manager.StopServices();
             manager.InitProtocol(CommType.DALI, bus);

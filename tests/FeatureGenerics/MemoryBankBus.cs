@@ -10,7 +10,8 @@ namespace Tests.FeatureGenerics
 {
     /// <summary>
     /// Test double of a channel's handler: one device's memory banks. Reads answer the stored
-    /// bytes, writes store them; banks listed in Failing answer with a failure.
+    /// bytes, writes store them; banks listed in Failing answer with a failure. Each answer takes a
+    /// bus frame's time, as on a real bus, so replies reach the scripts in the order they were sent.
     /// </summary>
     internal sealed class MemoryBankBus : ICommHandler
     {
@@ -26,6 +27,7 @@ namespace Tests.FeatureGenerics
 
         public void Send(CommunicationMessage message)
         {
+            System.Threading.Thread.Sleep(10);
             lock (Banks)
             {
                 if (!Banks.ContainsKey(message.DC)) Banks[message.DC] = new byte[256];

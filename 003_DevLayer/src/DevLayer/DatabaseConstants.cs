@@ -6,18 +6,18 @@ namespace DevLayer
     /// </summary>
     internal static class DatabaseConstants
     {
-        // GetDeviceIdAndDataContainerFile: DeviceId, DataContainerFile, then the family (the handler's
-        // table holds the version there).
+        // GetDeviceIdAndDataContainerFile: DeviceId, DataContainerFile, Version. The query holds no
+        // product family, so the family is read from the Version column.
         internal const int OrdinalDevId = 0;
         internal const int OrdinalDevMainFile = 1;
         internal const int OrdinalProductFamily = 2;
 
-        // GetFeaturesForDeviceExpert/Engineering: feature id, version, id extension, script, DALI
-        // access rights.
+        // GetFeaturesForDeviceExpert/Engineering: Name (feature id), Value (script), TypeId (feature
+        // version), Id (id extension), IsVisible (DALI access rights), PasswordRequired (not read).
         internal const int OrdinalFeatureId = 0;
-        internal const int OrdinalFeatureVersion = 1;
-        internal const int OrdinalFeatureIdExtension = 2;
-        internal const int OrdinalDevfeatScript = 3;
+        internal const int OrdinalDevfeatScript = 1;
+        internal const int OrdinalFeatureVersion = 2;
+        internal const int OrdinalFeatureIdExtension = 3;
         internal const int OrdinalDevfeatDaliaccessrights = 4;
 
         // GetAccessLevelsForDevice: LevelId, PolicyId, Password, Policy (the level's name).

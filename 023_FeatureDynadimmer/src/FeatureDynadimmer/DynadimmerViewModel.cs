@@ -1,9 +1,7 @@
 using FeatureGenerics;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
-using NetworkLayout.DataModel;
 using System;
-using DeviceLayerInterface.PacketDataModel;
 
 namespace FeatureDynadimmer
 {
@@ -45,9 +43,9 @@ namespace FeatureDynadimmer
             // Unsubscribing first keeps change handlers from firing on each property while the
             // copy runs; subscriptions are restored once the copy finishes.
             UnsubscribeEvents();
-            CopyIncludeReadOnlyProperties(model as DynadimmerViewModelData);
+            base.Copy(model as DynadimmerViewModelData);
             // Each copy uses an "as" cast, so a model of another type reaches it as null.
-            CopyIncludeReadOnlyProperties(model as FeatureViewModel);
+            base.Copy(model as FeatureViewModel);
             InvokeViewModelChanged(false);
             SubscribeEvents();
         }

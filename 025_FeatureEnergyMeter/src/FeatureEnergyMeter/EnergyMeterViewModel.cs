@@ -24,7 +24,7 @@ namespace FeatureEnergyMeter
       base.Copy(model);
       SubscribeEvents();
 
-      InvokeViewModelChanged(isViewModelReadable: this.IsRead);
+      InvokeViewModelChanged(false);
     }
   }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
-using DeviceLayer.Scripting;
+using CommLayerInterface;
 using FeatureGenerics;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.ViewModel;
@@ -134,7 +134,7 @@ namespace FeatureLampSelection
 
             // Available lamps are read before the selected lamp, because the selected index is
             // looked up in the list filled from that read.
-            ExecuteReadWriteFunction(() => lampScript.ReadChildren(ReadNode),
+            ExecuteReadWriteFunction(() => lampScript.HandleNodeEntered(ReadNode),
                 FeatureSet.LampSelection.AvailableLamps);
             ExecuteReadWriteFunction(() => lampScript.HandleNodeExited(ReadNode),
                 FeatureSet.LampSelection.SelectedLamp);
@@ -146,7 +146,7 @@ namespace FeatureLampSelection
 
             // Writing only starts a read of the available lamps; the write itself happens when
             // that data arrives in HandleFeatureDataReceived.
-            ExecuteReadWriteFunction(() => lampScript.ReadChildren(ReadNode),
+            ExecuteReadWriteFunction(() => lampScript.HandleNodeEntered(ReadNode),
                 FeatureSet.LampSelection.AvailableLamps);
         }
 
@@ -159,7 +159,7 @@ namespace FeatureLampSelection
                 HandleAvailableLampsReceived(data);
                 // When writing, the device list is read first so the saved choice can be matched
                 // against it before it is written back.
-                if (State == DataHandlerState.Writing)
+                if (State == ReadWriteStatus.Writing)
                 {
                     if (PrepareSelectedLamp())
                     {

@@ -67,7 +67,7 @@ namespace FeatureLampSelection
         }
 
         //Get Network Lamp Tables
-        internal override void __n5af0acca57065538ce20fc86(NetworkNode node)
+        internal override void HandleNodeEntered(NetworkNode node)
         {
             // Rows are cleared before the read is queued, so a failed or partial read never leaves
             // rows from an earlier node mixed with new ones.
@@ -93,7 +93,7 @@ namespace FeatureLampSelection
             // The selected lamp table is emptied ahead of the write so stale selection data is not
             // shown while the command is pending.
             FeatureData[FeatureSet.GenericLampSelection.SelectedLamp].Clear();
-            QueueAction(() => __n8b9794607bbcacfe485db95b(selectedLampId, selectedLampVersion, node), FeatureSet.GenericLampSelection.SelectedLamp, (ReadWriteStatus)ConstantTable.my(4), node);
+            QueueAction(() => UpdateLampSelectionInformationInDatabase(selectedLampId, selectedLampVersion, node), FeatureSet.GenericLampSelection.SelectedLamp, (ReadWriteStatus)ConstantTable.my(4), node);
         }
 
         protected override void HandleLampAdded(int lampNumber, string lampType, int lampVersion)
@@ -125,7 +125,7 @@ namespace FeatureLampSelection
             ReadMemoryBank((ushort)ConstantTable.my(49), (byte)ConstantTable.my(7), (byte)ConstantTable.my(3), HandleSelectedLamp, node);
         }
 
-        protected override void __n8b9794607bbcacfe485db95b(int lampId, int lampVersion, NetworkNode node)
+        protected override void UpdateLampSelectionInformationInDatabase(int lampId, int lampVersion, NetworkNode node)
         {
             var lampParams = new byte[ConstantTable.my(3)];
 

@@ -102,7 +102,7 @@ public class LampSelectionViewModelData : FeatureViewModel
 			},
 			{
 				FeatureLampSelectionParameterNames.SelectedLampIndex,
-				new Parameter<int>(FeatureLampSelectionParameterNames.SelectedLampIndex, Strings.TitleText, isBrowsable: false, 4422uL, false)
+				new Parameter<int>(FeatureLampSelectionParameterNames.SelectedLampIndex, Strings.TitleText, false, 4422uL, false)
 			}
 		};
 	}

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DeviceLayerInterface;
 using FeatureGenerics;
-using FeatureGenerics.Bindings;
-using FeatureGenerics.BusinessLogic.FeatureModel;
-using FeatureGenerics.SubFeatures;
 using FeatureGenerics.Validator;
 using FeatureGenerics.ViewModel;
 

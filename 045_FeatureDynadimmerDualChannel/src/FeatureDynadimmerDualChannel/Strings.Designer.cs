@@ -136,6 +136,30 @@ namespace FeatureDynadimmerDualChannel {
             }
         }
 
+        internal static string Scene_Start_Hour {
+            get {
+                return ResourceManager.GetString("Scene_Start_Hour", resourceCulture);
+            }
+        }
+        
+        internal static string Scene_Start_Minute {
+            get {
+                return ResourceManager.GetString("Scene_Start_Minute", resourceCulture);
+            }
+        }
+        
+        internal static string Scene_DimLevel {
+            get {
+                return ResourceManager.GetString("Scene_DimLevel", resourceCulture);
+            }
+        }
+        
+        internal static string Scene_FadeInFadeOut {
+            get {
+                return ResourceManager.GetString("Scene_FadeInFadeOut", resourceCulture);
+            }
+        }
+        
         internal static string LocalizedText16 {
             get {
                 return ResourceManager.GetString("DynadimmerXChannelPropertyTab_Label_SceneLight", resourceCulture);

@@ -26,10 +26,8 @@ namespace FeatureAocMultiChannel
         {
             _channel = new Parameter<int>(
                 AocMultiChannelParameters.AocChannel,
-                "",
-                minValue,
-                maxValue,
-                value);
+                "")
+            { Min = minValue, Max = maxValue, Value = value };
 
             // Clip and Validate walk this dictionary, so a parameter added to the channel must
             // also be added here.
@@ -79,7 +77,7 @@ namespace FeatureAocMultiChannel
                 parameter.Clip();
             }
             // Status and message are refreshed after clipping so they describe the clipped values.
-            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
         }
 
         public override SerializedFeatureItemData Serialize()
@@ -93,7 +91,7 @@ namespace FeatureAocMultiChannel
             {
                 parameter.Validate();
             }
-            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
         }
 
         public override void Copy(Parameter other)

@@ -38,6 +38,22 @@ namespace FeatureAocMultiChannel
         protected abstract void HandleEnabledData(CommLayerInterface.CommunicationMessage message);
         protected abstract void HandleValuesData(CommLayerInterface.CommunicationMessage message);
 
+        /// <summary>
+        /// Step of a write: 0 unlocks the bank, 1 writes, 2 locks it again, 3 is idle.
+        /// </summary>
+        protected int WriteState { get; private set; }
+
+        /// <summary>
+        /// Runs a write through all its steps, in order, within one queued action.
+        /// </summary>
+        private void RunWriteSteps(System.Action step)
+        {
+            for (WriteState = 0; WriteState <= 3; WriteState++)
+            {
+                step();
+            }
+        }
+
         public void ReadEnabled(NetworkLayout.NetworkNode node)
         {
             // Stale results are cleared before queuing, so the table stays empty until the queued
@@ -50,7 +66,7 @@ namespace FeatureAocMultiChannel
         public void WriteEnabled(bool enabled, NetworkLayout.NetworkNode node)
         {
             FeatureData[FeatureSet.AocMultiChannel.Enabled].Clear();
-            QueueAction(()=> WriteEnabledData(enabled, node), FeatureSet.AocMultiChannel.Enabled,
+            QueueAction(()=> RunWriteSteps(() => WriteEnabledData(enabled, node)), FeatureSet.AocMultiChannel.Enabled,
                              CommLayerInterface.ReadWriteStatus.Writing, node);
         }
 
@@ -72,7 +88,7 @@ namespace FeatureAocMultiChannel
         {
             FeatureData[FeatureSet.AocMultiChannel.NumberOfActiveChannels].Clear();
             FeatureData[FeatureSet.AocMultiChannel.Channels].Clear();
-            QueueAction(()=> WriteValuesData(values, node), FeatureSet.AocMultiChannel.Values,
+            QueueAction(()=> RunWriteSteps(() => WriteValuesData(values, node)), FeatureSet.AocMultiChannel.Values,
                              CommLayerInterface.ReadWriteStatus.Writing, node);
         }
     }

@@ -31,7 +31,7 @@ namespace FeaturesHandler
 
             void CheckPrivileges(string featureIdString)
             {
-                var privilegesFeature = FeatureKeys.GetPrivilegesFeature(featureIdString);
+                var privilegesFeature = FeatureKeys.ToFeature(featureIdString);
                 if (privilegesFeature == null)
                 {
                     throw new InvalidOperationException(DataHandlerStrings.NO_PRIVILEGES_FEATURE_FOR_HANDLER);
@@ -399,7 +399,7 @@ namespace FeaturesHandler
             if (_privilegesFeatures.Count > 0)
             {
                 var checkPrivileges = _privilegesFeatures.All(privilegesFeature =>
-                    _privileges.CheckPrivileges(privilegesFeature, PrivilegeKind.PrivilegesVisitor));
+                    _privileges.IsFeatureOperationAllowed(privilegesFeature, PrivilegeKind.PrivilegesVisitor));
                 return checkPrivileges;
             }
             return false;
@@ -410,7 +410,7 @@ namespace FeaturesHandler
             if (_privilegesFeatures.Count > 0)
             {
                 var checkPrivileges = _privilegesFeatures.All(privilegesFeature =>
-                    _privileges.CheckPrivileges(privilegesFeature, PrivilegeKind.PrivilegesUser));
+                    _privileges.IsFeatureOperationAllowed(privilegesFeature, PrivilegeKind.PrivilegesUser));
                 return checkPrivileges;
             }
             return false;
@@ -421,7 +421,7 @@ namespace FeaturesHandler
             if (_privilegesFeatures.Count > 0)
             {
                 var checkPrivileges = _privilegesFeatures.All(privilegesFeature =>
-                    _privileges.CheckPrivileges(privilegesFeature, PrivilegeKind.PrivilegesUser));
+                    _privileges.IsFeatureOperationAllowed(privilegesFeature, PrivilegeKind.PrivilegesUser));
                 return checkPrivileges;
             }
             return false;
@@ -435,7 +435,7 @@ namespace FeaturesHandler
             if (_privilegesFeatures.Count > 0)
             {
                 var checkPrivileges = _privilegesFeatures.All(privilegesFeature =>
-                    _privileges.CheckPrivileges(privilegesFeature, PrivilegeKind.PrivilegesApplication));
+                    _privileges.IsFeatureOperationAllowed(privilegesFeature, PrivilegeKind.PrivilegesApplication));
                 return checkPrivileges;
             }
             return false;
@@ -450,9 +450,9 @@ namespace FeaturesHandler
             if (_privilegesFeatures.Count > 0)
             {
                 var checkPrivileges = _privilegesFeatures.All(privilegesFeature =>
-                                          _privileges.CheckPrivileges(privilegesFeature, PrivilegeKind.PrivilegesUser)) ||
+                                          _privileges.IsFeatureOperationAllowed(privilegesFeature, PrivilegeKind.PrivilegesUser)) ||
                                       _privilegesFeatures.All(privilegesFeature =>
-                                          _privileges.CheckPrivileges(privilegesFeature, PrivilegeKind.PrivilegesExpert));
+                                          _privileges.IsFeatureOperationAllowed(privilegesFeature, PrivilegeKind.PrivilegesExpert));
                 return checkPrivileges;
             }
             return false;
@@ -463,7 +463,7 @@ namespace FeaturesHandler
             if (_privilegesFeatures.Count > 0)
             {
                 var checkPrivileges = _privilegesFeatures.All(privilegesFeature =>
-                    _privileges.CheckPrivileges(privilegesFeature, PrivilegeKind.PrivilegesUser));
+                    _privileges.IsFeatureOperationAllowed(privilegesFeature, PrivilegeKind.PrivilegesUser));
                 return checkPrivileges;
             }
             return false;

@@ -1,13 +1,8 @@
 using System;
 using System.Linq;
 using System.Text;
-using FeatureControlsInterfaceSelection.Selection;
-using FeatureEmergency.Emergency;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.DataHandler.UnitProgramming;
 using FeatureGenerics.FileHandler;
-using FeatureGenerics.ScriptHandler;
-using FeatureGenerics.Utilities;
 using FeatureGenerics.ViewModel;
 using FeaturesHandler.DataHandler;
 using Utility;

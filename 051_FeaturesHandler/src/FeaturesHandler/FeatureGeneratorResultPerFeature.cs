@@ -1,4 +1,3 @@
-using FeatureGenerics.Error;
 
 namespace FeaturesHandler
 {

@@ -33,7 +33,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
-using FeatureInterfaceSelection.DataHandler;
 using Utility;
 
 namespace FeaturesHandler

@@ -1,6 +1,5 @@
 namespace FeaturesHandler
 {
-    using Common.Exceptions.BaseExceptions;
     using FeatureAloMin;
     using FeatureAlo;
     using FeatureAmpDim;
@@ -13,10 +12,7 @@ namespace FeaturesHandler
     using FeatureDynadimmerDualChannel;
     using FeatureEmergency;
     using FeatureEol;
-    using FeatureGenerics.DataStructures;
-    using FeatureGenerics.Helpers;
     using FeatureGenerics.Interfaces;
-    using FeatureGenerics.Managers;
     using FeatureGenerics.ViewModel;
     using FeatureLampSelection;
     using FeatureLineSwitch;
@@ -26,18 +22,12 @@ namespace FeaturesHandler
     using FeatureTouchAndDim;
     using FeatureWorkingHours;
     using global::NetworkLayout;
-    using LampConfiguration.DatabaseHandler.Interface;
     using Languages;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using Utility;
-    using Utility.BaseTypes.Interfaces;
-    using Utility.Helpers;
     using Utility.Types;
-    using ConfigParameter = Common.DataStructures.Templates.Templates.ConfigParameter;
-    using ConfigParameterPair = Common.DataStructures.Templates.Templates.ConfigParameterPair;
-    using ControlsInterfaceOptions = FeatureControlsInterfaceSelection.ControlsInterfaceOptions;
     using IDevice = DeviceLayerInterface.IDevice;
 
     /// <summary>

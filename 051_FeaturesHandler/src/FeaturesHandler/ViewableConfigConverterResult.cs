@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using DeviceLayer.Models;
 using FeatureGenerics.ViewModel;
 using Utility;
-using DeviceLayer.Features;
 
 namespace FeaturesHandler
 {

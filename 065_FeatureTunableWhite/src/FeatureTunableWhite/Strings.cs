@@ -5,7 +5,7 @@ namespace FeatureTunableWhite
 
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class Strings
+    internal partial class Strings
     {
         private static ResourceManager resourceMan;
 

@@ -1,10 +1,6 @@
 using System.Security.Cryptography;
-using CommandLayerImplementations;
-using Common.CommandLayerImplementations;
 using CommLayerInterface;
-using DeviceInformation;
 using DeviceLayerInterface;
-using DeviceLayerInterface.LedModels;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
 using Utility;

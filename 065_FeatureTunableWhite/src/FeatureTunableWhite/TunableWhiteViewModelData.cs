@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using TunableWhite = Utility.FeatureSet.TunableWhite;
+using static Utility.FeatureSet;
 using static FeatureTunableWhite.TunableWhiteDefaults;
 using FeatureGenerics.Validator;
 

@@ -13,6 +13,12 @@ namespace FeatureDriverTemperatureProtection
 
         private bool _hasParameter;
 
+        public DynamicVisibilityParameter(string valueName, string readableValueName, T disabledValue)
+            : base(valueName, readableValueName)
+        {
+            _disabledValue = disabledValue;
+        }
+
         public override T Value
         {
             // Until SetHasParameter(true) is called, the getter returns the disabled value,

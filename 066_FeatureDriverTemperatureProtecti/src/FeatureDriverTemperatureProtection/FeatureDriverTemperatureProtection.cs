@@ -48,7 +48,7 @@ namespace FeatureDriverTemperatureProtection
 	}
 	[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
 	[DebuggerNonUserCode]
-	internal class Strings
+	internal partial class Strings
 	{
 		private static ResourceManager resourceMan;
 

@@ -144,7 +144,7 @@ namespace FeatureCodedLightPwm
 
                 // Children are clipped first so that the combined status reflects their clipped
                 // values.
-                _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+                _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
             }
 
             public override void Validate()
@@ -155,7 +155,7 @@ namespace FeatureCodedLightPwm
                     parameter.Validate();
                 }
 
-                _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+                _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
             }
 
             public override SerializedFeatureItemData Serialize()

@@ -403,73 +403,73 @@ namespace FeatureMinDimLevel1To10V
             // never seen half filled; a duplicate id would make Add throw before the assignment.
             Dictionary<string, Parameter> temp = new Dictionary<string, Parameter>();
             temp.Add(ParameterIds.LightLevelId, new Parameter<int>(
-                                                name: ParameterIds.LightLevelId,
-                                                readableName: Strings.MinDimTextTen,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0)
+                                                valueName: ParameterIds.LightLevelId,
+                                                readableValueName: Strings.MinDimTextTen,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0)
                                                { Unit = FeatureGenericStrings.ViewModel_Percentage});
 
             temp.Add(ParameterIds.MinDimCurrentLevelId, new Parameter<int>(
-                                                name: ParameterIds.MinDimCurrentLevelId,
-                                                readableName: Strings.MinDimTextTwo,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0)
+                                                valueName: ParameterIds.MinDimCurrentLevelId,
+                                                readableValueName: Strings.MinDimTextTwo,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0)
                                                 { Unit = FeatureGenericStrings.ViewModel_MilliAmpere });
 
             temp.Add(ParameterIds.CurveSelectionId, new Parameter<byte>(
-                                                name: ParameterIds.CurveSelectionId,
-                                                readableName: Strings.MinDimTextThree,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0));
+                                                valueName: ParameterIds.CurveSelectionId,
+                                                readableValueName: Strings.MinDimTextThree,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0));
             
 
             temp.Add(ParameterIds.EnabledDimToOffId, new Parameter<bool>(
-                                                name: ParameterIds.EnabledDimToOffId,
-                                                readableName: Strings.MinDimTextSix,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0));
+                                                valueName: ParameterIds.EnabledDimToOffId,
+                                                readableValueName: Strings.MinDimTextSix,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0));
 
 
             temp.Add(ParameterIds.FadeOnTimeId, new Parameter<byte>(
-                                                name: ParameterIds.FadeOnTimeId,
-                                                readableName: Strings.MinDimTextNine,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0));
+                                                valueName: ParameterIds.FadeOnTimeId,
+                                                readableValueName: Strings.MinDimTextNine,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0));
 
 
             temp.Add(ParameterIds.FadeOffTimeId, new Parameter<byte>(
-                                                name: ParameterIds.FadeOffTimeId,
-                                                readableName: Strings.MinDimTextEight,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0));
+                                                valueName: ParameterIds.FadeOffTimeId,
+                                                readableValueName: Strings.MinDimTextEight,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0));
             temp.Add(ParameterIds.EnabledFastFadeId, new Parameter<bool>(
-                                                name: ParameterIds.EnabledFastFadeId,
-                                                readableName: Strings.MinDimTextSeven,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0));
+                                                valueName: ParameterIds.EnabledFastFadeId,
+                                                readableValueName: Strings.MinDimTextSeven,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0));
 
             // This parameter shares its readable name with EnabledDimToOff.
             temp.Add(ParameterIds.EnabledDimOffThresholdId, new Parameter<bool>(
-                                                name: ParameterIds.EnabledDimOffThresholdId,
-                                                readableName: Strings.MinDimTextSix,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0));
+                                                valueName: ParameterIds.EnabledDimOffThresholdId,
+                                                readableValueName: Strings.MinDimTextSix,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0));
 
 
             temp.Add(ParameterIds.EnableMinDimCurrentLevelId, new Parameter<int>(
-                                                name: ParameterIds.EnableMinDimCurrentLevelId,
-                                                readableName: Strings.MinDimTextFour,
-                                                enableContainerAvailable: ConstantResolver.Resolve(7) != 0,
-                                                configContainer: (ulong)ConstantResolver.Resolve(18),
-                                                enabledVisible: ConstantResolver.Resolve(9) != 0));
+                                                valueName: ParameterIds.EnableMinDimCurrentLevelId,
+                                                readableValueName: Strings.MinDimTextFour,
+                                                canClip: ConstantResolver.Resolve(7) != 0,
+                                                maskValue: (ulong)ConstantResolver.Resolve(18),
+                                                checkMaskMinus1: ConstantResolver.Resolve(9) != 0));
 
 
             // Replaces the whole dictionary, so parameter values set before this call are lost.

@@ -29,14 +29,14 @@ namespace FeatureDipswitch
         {
             _parameters = new Dictionary<string, Parameter>();
 
-            _current_Dipswitch_Setting_0 = new Parameter<int>(MinValue, MaxValue, defCurSet0, "");
-            _current_Dipswitch_Setting_1 = new Parameter<int>(MinValue, MaxValue, defCurSet1, "");
-            _current_Dipswitch_Setting_2 = new Parameter<int>(MinValue, MaxValue, defCurSet2, "");
-            _current_Dipswitch_Setting_3 = new Parameter<int>(MinValue, MaxValue, defCurSet3, "");
-            _current_Dipswitch_Setting_4 = new Parameter<int>(MinValue, MaxValue, defCurSet4, "");
-            _current_Dipswitch_Setting_5 = new Parameter<int>(MinValue, MaxValue, defCurSet5, "");
-            _current_Dipswitch_Setting_6 = new Parameter<int>(MinValue, MaxValue, defCurSet6, "");
-            _current_Dipswitch_Setting_7 = new Parameter<int>(MinValue, MaxValue, defCurSet7, "");
+            _current_Dipswitch_Setting_0 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet0, Value = defCurSet0 };
+            _current_Dipswitch_Setting_1 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet1, Value = defCurSet1 };
+            _current_Dipswitch_Setting_2 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet2, Value = defCurSet2 };
+            _current_Dipswitch_Setting_3 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet3, Value = defCurSet3 };
+            _current_Dipswitch_Setting_4 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet4, Value = defCurSet4 };
+            _current_Dipswitch_Setting_5 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet5, Value = defCurSet5 };
+            _current_Dipswitch_Setting_6 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet6, Value = defCurSet6 };
+            _current_Dipswitch_Setting_7 = new Parameter<int>("") { Min = MinValue, Max = MaxValue, Default = defCurSet7, Value = defCurSet7 };
 
             // This must run after all eight fields are assigned. Otherwise the map would hold null
             // entries and IsValid, Equals, Validate and Serialize would fail on them.
@@ -182,7 +182,7 @@ namespace FeatureDipswitch
             // The scene's status and message are rebuilt from all eight settings after each one
             // has been validated, so a call to IsValid or a status read after this reflects the
             // current values.
-            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
         }
 
         public override void Validate()
@@ -192,7 +192,7 @@ namespace FeatureDipswitch
                 parameter.Validate();
             }
 
-            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), out _message);
+            _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
         }
 
         public override SerializedFeatureItemData Serialize()

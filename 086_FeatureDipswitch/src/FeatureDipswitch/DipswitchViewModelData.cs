@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Utility.Extensions;
-using Utility.Utils.ClassExtensions;
 using FeatureGenerics.ViewModel;
 using FeatureGenerics.Validator;
 

@@ -24,7 +24,7 @@ namespace FeaturesHandler.FeatureFactories
     {
         internal abstract void AddBaseFeatures(List<IFeatureInfo> featureListToBuild, IPrivilegeSet privileges);
 
-        internal abstract void AddSpecificFeatures(List<IFeatureInfo> featureListToBuild, List<IFeatureSettings> deviceFeatures, IPrivilegeSet privileges);
+        internal abstract void AddProfileFeatures(List<IFeatureInfo> featureListToBuild, List<IFeatureSettings> deviceFeatures, IPrivilegeSet privileges);
 
         protected abstract ApplicationProfile GetApplicationProfile();
 
@@ -57,7 +57,7 @@ namespace FeaturesHandler.FeatureFactories
             AddBoxFeatures(featureList, deviceFeatures, privileges);
             AddResetModulesValuesCommand(featureList, deviceFeatures, privileges);
             AddCodedLightFeatures(featureList, deviceFeatures, privileges);
-            AddSpecificFeatures(featureList, deviceFeatures, privileges);
+            AddProfileFeatures(featureList, deviceFeatures, privileges);
             // WELVILOR must come after every feature it can protect has been added. It marks entries
             // that are already in the list and, from version 3, lists them inside its own view
             // model.

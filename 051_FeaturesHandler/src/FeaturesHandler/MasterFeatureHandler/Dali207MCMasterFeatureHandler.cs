@@ -1,6 +1,5 @@
 using FeatureDali207MC;
 using FeatureGenerics;
-using FeaturesHandler.InterfaceInjection;
 using Utility;
 using CommLayerInterface;
 using Languages;

@@ -18,7 +18,7 @@ namespace FeatureActiLume.ViewModel
         /// </summary>
         public ActiLumeSceneGroupData() : base(ActiLumeWiredFeatureDefaults.WIRED_SCENE_PARAMETERS_FEATURE_GROUP, "")
         {
-            _dimLevel = new FeatureGenerics.ViewModel.Parameter<int>
+            _dimLevel = new FeatureGenerics.ViewModel.Parameter<int>(ActiLumeFeatureStrings.ACTILUME_SCENE_DIM_LEVEL)
             {
                 Min = ActiLumeSceneViewModelDefaults.MinDimLevel,
                 Max = ActiLumeSceneViewModelDefaults.MaxDimLevel,
@@ -26,7 +26,7 @@ namespace FeatureActiLume.ViewModel
                 Name = ActiLumeFeatureStrings.ACTILUME_SCENE_DIM_LEVEL
             };
 
-            _enableDaylight = new FeatureGenerics.ViewModel.Parameter<bool>
+            _enableDaylight = new FeatureGenerics.ViewModel.Parameter<bool>(ActiLumeFeatureStrings.ACTILUME_SCENE_ENABLE_DAYLIGHT)
             {
                 Min = false,
                 Max = true,
@@ -34,7 +34,7 @@ namespace FeatureActiLume.ViewModel
                 Name = ActiLumeFeatureStrings.ACTILUME_SCENE_ENABLE_DAYLIGHT
             };
 
-            _overrideDaylight = new FeatureGenerics.ViewModel.Parameter<bool>
+            _overrideDaylight = new FeatureGenerics.ViewModel.Parameter<bool>(ActiLumeFeatureStrings.ACTILUME_SCENE_OVERRIDE_DAYLIGHT)
             {
                 Min = false,
                 Max = true,

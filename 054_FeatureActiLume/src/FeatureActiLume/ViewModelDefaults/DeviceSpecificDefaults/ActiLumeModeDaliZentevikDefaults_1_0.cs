@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults
@@ -339,5 +340,23 @@ namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults
             // IndexOutOfRangeException.
             return d[mode][group];
         }
+
+        // The device values below are used by the view model and defined nowhere in the tree;
+        // they are unknown, so reaching one ends the job.
+        public int GetProlongTimer(int mode) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetProlongTimer");
+
+        public int GetSmartTimer(int mode) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetSmartTimer");
+
+        public int GetBackgroundLevel(int mode) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetBackgroundLevel");
+
+        public int GetLightStatus(int mode) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetLightStatus");
+
+        public int[] GetModeBasedLinkingValues(int mode) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetModeBasedLinkingValues");
+
+        public int GetOccupancyMode(int mode, int group) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetOccupancyMode");
+
+        public bool GetActivateDaylightRegulation(int mode, int group) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetActivateDaylightRegulation");
+
+        public bool GetDaylightRegulation(int mode, int group) => throw new NotSupportedException("ActiLumeModeDaliZentevikDefaults_1_0.GetDaylightRegulation");
     }
 }

@@ -20,5 +20,21 @@ namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults
         bool GetDaylightSwitching(int mode, int group);
 
         int GetDaylightRegulationOffset(int mode, int group);
+
+        int GetProlongTimer(int mode);
+
+        int GetSmartTimer(int mode);
+
+        int GetBackgroundLevel(int mode);
+
+        int GetLightStatus(int mode);
+
+        int[] GetModeBasedLinkingValues(int mode);
+
+        int GetOccupancyMode(int mode, int group);
+
+        bool GetActivateDaylightRegulation(int mode, int group);
+
+        bool GetDaylightRegulation(int mode, int group);
     }
 }

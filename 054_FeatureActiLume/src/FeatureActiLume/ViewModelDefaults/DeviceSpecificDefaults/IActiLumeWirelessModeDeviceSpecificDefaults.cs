@@ -6,5 +6,17 @@ namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults
     public interface IActiLumeWirelessModeDeviceSpecificDefaults
     {
         int GetOccupancyMode(int mode, int group);
+
+        int GetHoldTimer(int mode);
+
+        int GetProlongTimer(int mode);
+
+        int GetLightStatus(int mode);
+
+        int GetBackgroundLevel(int mode);
+
+        int GetCalibratedSetpoint(int mode);
+
+        int GetRetentionTime(int mode);
     }
 }

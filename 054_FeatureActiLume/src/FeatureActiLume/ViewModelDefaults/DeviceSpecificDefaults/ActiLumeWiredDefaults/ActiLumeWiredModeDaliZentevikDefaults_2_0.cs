@@ -1,3 +1,5 @@
+using System;
+
 namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWiredDefaults
 {
     using global::System;
@@ -553,5 +555,19 @@ namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWired
             // IndexOutOfRangeException. Cells not set above read as zero.
             return rowCol[mode][group];
         }
+
+        // The device values below are used by the view model and defined nowhere in the tree;
+        // they are unknown, so reaching one ends the job.
+        public int GetProlongTimer(int mode) => throw new NotSupportedException("ActiLumeWiredModeDaliZentevikDefaults_2_0.GetProlongTimer");
+
+        public int GetSmartTimer(int mode) => throw new NotSupportedException("ActiLumeWiredModeDaliZentevikDefaults_2_0.GetSmartTimer");
+
+        public int[] GetModeBasedLinkingValues(int mode) => throw new NotSupportedException("ActiLumeWiredModeDaliZentevikDefaults_2_0.GetModeBasedLinkingValues");
+
+        public int GetOccupancyMode(int mode, int group) => throw new NotSupportedException("ActiLumeWiredModeDaliZentevikDefaults_2_0.GetOccupancyMode");
+
+        public bool GetDaylightRegulation(int mode, int group) => throw new NotSupportedException("ActiLumeWiredModeDaliZentevikDefaults_2_0.GetDaylightRegulation");
+
+        public int GetSwitchOnLevel(int mode, int group) => throw new NotSupportedException("ActiLumeWiredModeDaliZentevikDefaults_2_0.GetSwitchOnLevel");
     }
 }

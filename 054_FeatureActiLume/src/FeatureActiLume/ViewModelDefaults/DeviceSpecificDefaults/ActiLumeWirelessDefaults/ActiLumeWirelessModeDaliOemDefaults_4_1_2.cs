@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWirelessDefaults
@@ -52,5 +53,19 @@ namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWirel
             modes[ConstantTable.arr(0)] = ConstantTable.arr(2);
             return modes;
         }
+
+        // The device values below are used by the view model and defined nowhere in the tree;
+        // they are unknown, so reaching one ends the job.
+        public int GetHoldTimer(int mode) => throw new NotSupportedException("ActiLumeWirelessModeDaliOemDefaults_4_1_2.GetHoldTimer");
+
+        public int GetProlongTimer(int mode) => throw new NotSupportedException("ActiLumeWirelessModeDaliOemDefaults_4_1_2.GetProlongTimer");
+
+        public int GetLightStatus(int mode) => throw new NotSupportedException("ActiLumeWirelessModeDaliOemDefaults_4_1_2.GetLightStatus");
+
+        public int GetBackgroundLevel(int mode) => throw new NotSupportedException("ActiLumeWirelessModeDaliOemDefaults_4_1_2.GetBackgroundLevel");
+
+        public int GetCalibratedSetpoint(int mode) => throw new NotSupportedException("ActiLumeWirelessModeDaliOemDefaults_4_1_2.GetCalibratedSetpoint");
+
+        public int GetRetentionTime(int mode) => throw new NotSupportedException("ActiLumeWirelessModeDaliOemDefaults_4_1_2.GetRetentionTime");
     }
 }

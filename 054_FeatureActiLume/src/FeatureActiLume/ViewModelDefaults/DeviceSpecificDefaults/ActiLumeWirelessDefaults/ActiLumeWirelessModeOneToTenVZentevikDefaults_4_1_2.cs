@@ -1,3 +1,5 @@
+using System;
+
 namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWirelessDefaults
 {
     using System.Collections.Generic;
@@ -61,5 +63,19 @@ namespace FeatureActiLume.ViewModelDefaults.DeviceSpecificDefaults.ActiLumeWirel
             groups[ConstantTable.arr(0)] = ConstantTable.arr(2);
             return groups;
         }
+
+        // The device values below are used by the view model and defined nowhere in the tree;
+        // they are unknown, so reaching one ends the job.
+        public int GetHoldTimer(int mode) => throw new NotSupportedException("ActiLumeWirelessModeOneToTenVZentevikDefaults_4_1_2.GetHoldTimer");
+
+        public int GetProlongTimer(int mode) => throw new NotSupportedException("ActiLumeWirelessModeOneToTenVZentevikDefaults_4_1_2.GetProlongTimer");
+
+        public int GetLightStatus(int mode) => throw new NotSupportedException("ActiLumeWirelessModeOneToTenVZentevikDefaults_4_1_2.GetLightStatus");
+
+        public int GetBackgroundLevel(int mode) => throw new NotSupportedException("ActiLumeWirelessModeOneToTenVZentevikDefaults_4_1_2.GetBackgroundLevel");
+
+        public int GetCalibratedSetpoint(int mode) => throw new NotSupportedException("ActiLumeWirelessModeOneToTenVZentevikDefaults_4_1_2.GetCalibratedSetpoint");
+
+        public int GetRetentionTime(int mode) => throw new NotSupportedException("ActiLumeWirelessModeOneToTenVZentevikDefaults_4_1_2.GetRetentionTime");
     }
 }

@@ -1,0 +1,7 @@
+namespace FeatureDriverTemperatureProtection
+{
+	internal partial class Strings
+	{
+		internal static string InvalidNullParam => Resources.GetString("InvalidNullParam", resourceCulture);
+	}
+}

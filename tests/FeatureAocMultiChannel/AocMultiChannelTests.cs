@@ -1,0 +1,18 @@
+using System;
+using Xunit;
+
+namespace Tests.FeatureAocMultiChannel
+{
+    public class AocMultiChannelTests
+    {
+        [Fact]
+        public void TheViewModelEndsAtTheHiddenMaskOfTheChannelCount()
+        {
+            var plugin = new global::FeatureAocMultiChannel.FeatureAocMultiChannel();
+
+            var error = Assert.Throws<NotSupportedException>(() => plugin.GetViewModel(1));
+
+            Assert.Equal("IntLookup.lm(13)", error.Message);
+        }
+    }
+}

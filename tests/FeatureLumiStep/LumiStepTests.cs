@@ -1,0 +1,23 @@
+using System;
+using DeviceLayerInterface;
+using FeatureLumiStep;
+using Xunit;
+
+namespace Tests.FeatureLumiStep
+{
+    public class LumiStepTests
+    {
+        [Fact]
+        public void TheLumiStepModelIsCheckedAgainstTheDimPeriodTableWhichStandsNowhere()
+        {
+            var plugin = new global::FeatureLumiStep.FeatureLumiStep();
+            var model = (LumiStepViewModel)plugin.GetViewModel(1);
+            plugin.InitializeViewModel(new DeviceProperties(), model, null);
+
+            var error = Assert.Throws<NotSupportedException>(() => plugin.GetDataHandler(model));
+
+            Assert.Equal((0, 100), (model.DimPeriod.Value, model.DimLevel.Value));
+            Assert.Equal("LumiStepViewModelDefaults.Configurations", error.Message);
+        }
+    }
+}
