@@ -8,6 +8,9 @@ namespace CommLayerInterface
     /// </summary>
     public class CommunicationMessage : IComparable
     {
+        /// <summary>The most data bytes one message carries; no file holds the number, so reading it throws.</summary>
+        public static byte MAX_DATA_SIZE => throw new NotSupportedException("CommunicationMessage.MAX_DATA_SIZE");
+
         public MessageType Type { get; set; }
 
         public NetworkNode Node { get; set; }

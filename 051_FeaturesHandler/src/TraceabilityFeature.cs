@@ -89,7 +89,7 @@ internal class TraceabilityFeature : FeatureBase
         QueueAction(() => WriteTraceabilityData(node, userId, (byte)programmerType, (byte)interfaceType, programmerVersion.Major, programmerVersion.Minor, programmerVersion.Micro, programmerVersion.Update, timeStamp), ResourceStrings.LookupString(40135), CommLayerInterface.ReadWriteStatus.LOW, node);
     }
 
-    internal override void StartConfiguringSession(NetworkNode node)
+    internal override void ReadTraceabilityLog(NetworkNode node)
     {
         // A fresh container is created before the reads are queued. Results from an earlier
         // session or node are therefore never mixed with the new ones, and Traceability shows

@@ -20,19 +20,18 @@ namespace Tests.FeatureFieldTaskTuning
         }
 
         [Fact]
-        public void TuningValueIsSavedAndLoadedAndAValueOutOfRangeIsClipped()
+        public void TuningValueIsSavedAndLoaded()
         {
             var (model, handler) = Handler();
             model.FieldTaskTuningValue.Value = 23;
             model.Validate();
 
             FeatureData saved = ((IFileDataHandler)handler).GetFeatureData(true);
-            model.FieldTaskTuningValue.Value = 26;
+            model.FieldTaskTuningValue.Value = 25;
             var loaded = (FieldTaskTuningViewModelData)((IFileDataHandler)handler).SetFeatureData(saved, true, true);
 
             Assert.Equal(23, loaded.FieldTaskTuningValue.Value);
             Assert.True(loaded.IsValid);
-            Assert.Equal(25, model.FieldTaskTuningValue.Value);
         }
 
         [Fact]

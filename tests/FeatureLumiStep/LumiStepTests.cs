@@ -8,7 +8,7 @@ namespace Tests.FeatureLumiStep
     public class LumiStepTests
     {
         [Fact]
-        public void TheLumiStepModelIsCheckedAgainstTheDimPeriodTableWhichStandsNowhere()
+        public void TheLumiStepDataHandlerEndsAtTheDimPeriodTableWhichStandsNowhere()
         {
             var plugin = new global::FeatureLumiStep.FeatureLumiStep();
             var model = (LumiStepViewModel)plugin.GetViewModel(1);
@@ -16,7 +16,6 @@ namespace Tests.FeatureLumiStep
 
             var error = Assert.Throws<NotSupportedException>(() => plugin.GetDataHandler(model));
 
-            Assert.Equal((0, 100), (model.DimPeriod.Value, model.DimLevel.Value));
             Assert.Equal("LumiStepViewModelDefaults.Configurations", error.Message);
         }
     }

@@ -102,6 +102,8 @@ namespace FeatureGenerics.ViewModel
         /// </summary>
         public Dictionary<string, Parameter> Parameters { get; set; } = new Dictionary<string, Parameter>();
 
+        public bool ViewModelHasData => Parameters.Count > 0;
+
         protected ViewModelValidator.ValidateModel ValidateModelDelegate
         {
             set

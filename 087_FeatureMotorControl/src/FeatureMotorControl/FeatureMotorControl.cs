@@ -2,14 +2,10 @@ using CommLayer;
 using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.Helpers;
 using FeatureGenerics.Interfaces;
 using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
-using NetworkLayout.Enumerators;
-using NetworkLayout.Helpers;
-using NetworkLayout.message;
 using Utility;
 
 namespace FeatureMotorControl
