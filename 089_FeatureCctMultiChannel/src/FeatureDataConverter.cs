@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Utility.FeatureSet;
+using static Utility.FeatureSet;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Interfaces;
 

@@ -196,5 +196,68 @@ namespace FeaturesHandler {
                 return ResourceManager.GetString(ResourceStrings.LookupString(40732), resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The device that was to receive the write attempt already has the feature AOC..
+        /// </summary>
+        internal static string The_device_that_was_to_receive_the_write_attempt_already_has_the_feature_AOC {
+            get {
+                return ResourceManager.GetString("The_device_that_was_to_receive_the_write_attempt_already_has_the_feature_AOC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not write {0} to the device. .
+        /// </summary>
+        internal static string Could_not_write__0_to_device {
+            get {
+                return ResourceManager.GetString("Could_not_write__0_to_device", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Using feature {0} ({1}, {2}) from the write device..
+        /// </summary>
+        internal static string Using_feature__0___1___2___from_the_write_device {
+            get {
+                return ResourceManager.GetString("Using_feature__0___1___2___from_the_write_device", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Feature {1} (ID {0}) could not set the new feature data..
+        /// </summary>
+        internal static string Feature__0__ID__0_1_0_could_not_set_new_feature_data_1_2 {
+            get {
+                return ResourceManager.GetString("Feature__0__ID__0_1_0_could_not_set_new_feature_data_1_2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device {0} did not have AOC (Enable and Value). .
+        /// </summary>
+        internal static string Device__0__did_not_have_AOC_and_Enable_and_Value {
+            get {
+                return ResourceManager.GetString("Device__0__did_not_have_AOC_and_Enable_and_Value", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device {0} has been altered to have it. .
+        /// </summary>
+        internal static string Device__0__have_been_altered_to_have_it {
+            get {
+                return ResourceManager.GetString("Device__0__have_been_altered_to_have_it", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Following error also occurred.
+        /// </summary>
+        internal static string Following_error_also_occurred {
+            get {
+                return ResourceManager.GetString("Following_error_also_occurred", resourceCulture);
+            }
+        }
     }
 }

@@ -12,10 +12,15 @@ namespace FeatureCctMultiChannel
     public class CctCurves : Parameter
     {
         // Member variables.
-        private readonly Dictionary<string, Parameter> _parameters;
+        private readonly Dictionary<string, Parameter> _parameters = new Dictionary<string, Parameter>();
         private readonly Parameter<int> _cctCurveValue;
         private readonly Parameter<byte> _warmPercentage;
         private readonly Parameter<byte> _coldPercentage;
+
+        /// <summary>
+        /// The warm and cold percentages of a curve together may not exceed this.
+        /// </summary>
+        public const byte PercentageMaxValue = 100;
 
         /// <summary>
         /// Serialize, Equals, Clip and Validate all walk _parameters, so each sub-parameter must be
@@ -24,6 +29,9 @@ namespace FeatureCctMultiChannel
         public CctCurves()
             : base(CctMultiChannelParameters.CctCurves, "")
         {
+            _cctCurveValue = new Parameter<int>(CctMultiChannelParameters.CctCurveValue);
+            _warmPercentage = new Parameter<byte>(CctMultiChannelParameters.WarmPercentage);
+            _coldPercentage = new Parameter<byte>(CctMultiChannelParameters.ColdPercentage);
             _parameters.Add(CctMultiChannelParameters.CctCurveValue, _cctCurveValue);
             _parameters.Add(CctMultiChannelParameters.WarmPercentage, _warmPercentage);
             _parameters.Add(CctMultiChannelParameters.ColdPercentage, _coldPercentage);

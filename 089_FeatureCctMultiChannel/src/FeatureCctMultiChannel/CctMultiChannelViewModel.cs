@@ -32,7 +32,7 @@ namespace FeatureCctMultiChannel
 
             SubscribeEvents();
             // One change notification is raised after the whole copy, not one per property.
-            InvokeViewModelChanged(status: true);
+            InvokeViewModelChanged(forceFireEvent: true);
         }
     }
 }

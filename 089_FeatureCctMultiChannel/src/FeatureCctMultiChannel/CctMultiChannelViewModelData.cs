@@ -1,5 +1,4 @@
 using FeatureGenerics.ViewModel;
-using FeatureGenerics.ViewModel.FeeedbackHandlers;
 using FeatureGenerics.Validator;
 using System;
 using System.Collections.Generic;
@@ -118,7 +117,7 @@ namespace FeatureCctMultiChannel
                 return false;
 
             //check if the standard feature properties are equal
-            bool isEqual = base.EqualsViewModelFromDevice(otherFeature, compareEnable, compareConfiguration);
+            bool isEqual = base.EqualsWithParams(otherFeature, compareEnable, false);
 
             // Without configuration comparison only the base properties decide equality; parameter
             // values are ignored.

@@ -4,7 +4,7 @@ using WorkflowActivities.Storage;
 namespace WorkflowActivities.Workflow
 {
 	/// <summary>
-	/// Closes a completed batch; the next one starts from its first device.
+	/// Closes a completed batch.
 	/// </summary>
 	public class FinishBatchActivity : WorkflowActivityBase<WorkflowStorage>
 	{
@@ -15,7 +15,6 @@ namespace WorkflowActivities.Workflow
 		protected override void RunActivity()
 		{
 			InvokeLoggableEvent(string.Format("Batch of {0} devices finished.", Storage.BatchProgress), LoggableEventArgs.Levels.Info);
-			Storage.BatchProgress = 0;
 			Succeed();
 		}
 	}
