@@ -1,3 +1,4 @@
+// Stand-in for the Synetix DALI 207 settings library that 017 uses: one class per setting with its description; see Synetix.Dali207.csproj.
 namespace Synetix.Dali207.Feature
 {
     // One class per DALI part 207 setting or dimming curve; Desc describes it.
