@@ -140,7 +140,7 @@ internal class TraceabilityRecordSearchScript : RecordSearchScript
 
 		// When there is no reply, the same byte is read again instead of moving to the next
 		// record, and there is no limit on these repeats.
-		if (message.Result == ReadWriteStatus.READ_WRITE_NO_REPLY)
+		if (message.Result == Result.READ_WRITE_NO_REPLY)
 		{
 			QueueActionsToExistingSubQueue(new List<Action> { LoadNextTimeStampRecord }, ResourceStrings.LookupString(40286), ReadWriteStatus.READ_WRITE_ERROR, message.Node);
 			return;
@@ -186,7 +186,7 @@ internal class TraceabilityRecordSearchScript : RecordSearchScript
 
 	private void LoadRecordData(CommunicationMessage message)
 	{
-		bool isSent = message.Result == ReadWriteStatus.READ_WRITE_OK;
+		bool isSent = message.Result == Result.READ_WRITE_OK;
 		Utility.Retry.IRetrySync resultSync = Utility.Retry.RetryHandler.GetSync();
 		// The retry outcome is reported before the data is checked, so a failed read still lets
 		// the handler retry or go on.

@@ -3,8 +3,7 @@ using Utility;
 namespace Utility
 {
     /// <summary>
-    /// Four-channel form: every channel returns the same fast fade and dimming curve key, so the
-    /// channel settings group keys below are what separate them.
+    /// Four-channel form: each channel has its own fast fade and dimming curve key.
     /// </summary>
     public class Dali207MCFeatures : BaseFeatures, IFeatures
     {
@@ -17,12 +16,12 @@ namespace Utility
         /// </summary>
         public string Channel1FastFadeTimeMC => "FastFadeTimeMC";
         public string Channel1DimmingCurveMC => "DimmingCurveMC";
-        public string Channel2FastFadeTimeMC => "FastFadeTimeMC";
-        public string Channel2DimmingCurveMC => "DimmingCurveMC";
-        public string Channel3FastFadeTimeMC => "FastFadeTimeMC";
-        public string Channel3DimmingCurveMC => "DimmingCurveMC";
-        public string Channel4FastFadeTimeMC => "FastFadeTimeMC";
-        public string Channel4DimmingCurveMC => "DimmingCurveMC";
+        public string Channel2FastFadeTimeMC => "Channel2FastFadeTimeMC";
+        public string Channel2DimmingCurveMC => "Channel2DimmingCurveMC";
+        public string Channel3FastFadeTimeMC => "Channel3FastFadeTimeMC";
+        public string Channel3DimmingCurveMC => "Channel3DimmingCurveMC";
+        public string Channel4FastFadeTimeMC => "Channel4FastFadeTimeMC";
+        public string Channel4DimmingCurveMC => "Channel4DimmingCurveMC";
         public string Dali207MCChannelValues => "Dali 207 MC Channel Values";
         public string ChannelOneSettingsMC => "Dali207MC1Ch";
         public string ChannelTwoSettingsMC => "Dali207MC2Ch";

@@ -10,6 +10,13 @@ namespace Utility
     /// </summary>
     public static class FeatureSet
 	{
+        /// <summary>
+        /// Mask of the bits a four-channel fast fade time value uses; no file holds the number, so
+        /// reading it throws.
+        /// </summary>
+        public static ulong Channel1FastFadeTimeMCVisibleBits =>
+            throw new System.NotSupportedException("FeatureSet.Channel1FastFadeTimeMCVisibleBits");
+
         #region Features
         /// <summary>
         /// Each accessor returns a fresh object rather than a cached one. The static initializers

@@ -31,7 +31,7 @@ class CodedMainsFeature2 : CodedMainsFeature
 		ReadMemoryBank((ushort)ConstantTable.nd(6), (byte)ConstantTable.nd(5), (byte)ConstantTable.nd(1), OnEnabledStateRead, node);
 	}
 
-	protected override void WriteDetectionState(bool enabled, NetworkLayout.NetworkNode node)
+	protected override void WriteEnabledState(bool enabled, NetworkLayout.NetworkNode node)
 	{
 		bool on = enabled;
 
@@ -76,7 +76,7 @@ class CodedMainsFeature2 : CodedMainsFeature
 	/// looked up below must be present in values, or the indexer throws KeyNotFoundException
 	/// partway through the writes.
 	/// </summary>
-	protected override void __n5af0acca57065538ce20fc86(System.Collections.Generic.Dictionary<string, byte> values, NetworkLayout.NetworkNode node)
+	protected override void WriteValues(System.Collections.Generic.Dictionary<string, byte> values, NetworkLayout.NetworkNode node)
 	{
 		UnlockMemoryBank((ushort)ConstantTable.nd(6), node);
 

@@ -1,7 +1,6 @@
 using System.Data;
 using CommLayer;
 using CommLayerInterface;
-using FeatureGenerics.ScriptInterface;
 using FeatureGenerics.Scripts;
 using NetworkLayout;
 using Utility;

@@ -7,6 +7,8 @@ using CommLayer.InterfaceProxy;
 
 class PowerAndMemoryBankController : DaliPowerSupplyScript
 {
+    private readonly CommunicationInterfaceProxy _commInterfaceProxy;
+
     public PowerAndMemoryBankController(ICommunicationManager commManager)
         : base(commManager)
     {
@@ -22,7 +24,7 @@ class PowerAndMemoryBankController : DaliPowerSupplyScript
         };
     }
 
-    protected override void ReadHandler_(NetworkNode node)
+    protected override void OnReadNode(NetworkNode node)
     {
         ReadMemoryBank(
             (ushort)BankConstants.kp(4),
@@ -32,7 +34,7 @@ class PowerAndMemoryBankController : DaliPowerSupplyScript
             node);
     }
 
-    protected override void HandleReadResponse(CommunicationMessage message)
+    protected override void SendMessage(CommunicationMessage message)
     {
         byte powerEnable = (byte)message.Data[BankConstants.kp(1)];
 
@@ -49,7 +51,7 @@ class PowerAndMemoryBankController : DaliPowerSupplyScript
             _commInterfaceProxy.EnablePowerSupply(node);
         }
 
-        // Enabled maps to kp(0), the same value HandleReadResponse treats as enabled, so a written
+        // Enabled maps to kp(0), the same value SendMessage treats as enabled, so a written
         // state reads back unchanged.
         int state = enabled ? BankConstants.kp(0) : BankConstants.kp(1);
 

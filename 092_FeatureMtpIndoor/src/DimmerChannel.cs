@@ -12,6 +12,13 @@ using Utility;
 /// </summary>
 internal class DimmerChannel : MtpIndoorFeatureScript
 {
+    /// <summary>
+    /// Resistances of the replies received so far; the switch-off reply queues all three.
+    /// </summary>
+    private int _dimStart;
+    private int _dimStop;
+    private int _switchOff;
+
 
   internal DimmerChannel(ICommunicationManager commManager) : base(commManager) { }
 
@@ -22,7 +29,7 @@ internal class DimmerChannel : MtpIndoorFeatureScript
 
   protected override void ApplyNodeDefaults(NetworkNode node)
   {
-    // Order matters here. The switch-off read must come last, because ParseDimmerMessage queues
+    // Order matters here. The switch-off read must come last, because ProcessMessage queues
     // all three values when its reply arrives.
     ReadMemoryBank((ushort)ConstantTable.FromCode(31), (byte)ConstantTable.FromCode(7), (byte)ConstantTable.FromCode(3),  ProcessMessage, node);
     ReadMemoryBank((ushort)ConstantTable.FromCode(31), (byte)ConstantTable.FromCode(32), (byte)ConstantTable.FromCode(3),  ProcessMessage, node);
@@ -41,7 +48,7 @@ internal class DimmerChannel : MtpIndoorFeatureScript
   /// Out-of-range input (below 0 or above 65535) throws in Convert.ToUInt16 before the bank is
   /// unlocked.
   /// </summary>
-  protected override void WriteScheduleRange(int dimStart, int dimStop, int switchOff, NetworkNode node)
+  protected override void SetDimRangeWithSwitch(int dimStart, int dimStop, int switchOff, NetworkNode node)
   {
     var start = BitConverter.GetBytes(Convert.ToUInt16(dimStart));
     var stop = BitConverter.GetBytes(Convert.ToUInt16(dimStop));
@@ -67,7 +74,7 @@ internal class DimmerChannel : MtpIndoorFeatureScript
   /// <summary>
   /// Switch-off is not written, so its stored value stays unchanged.
   /// </summary>
-  protected override void WriteScheduleRange(int dimStart, int dimStop, NetworkNode node)
+  protected override void SetDimRange(int dimStart, int dimStop, NetworkNode node)
   {
     var start = BitConverter.GetBytes(Convert.ToUInt16(dimStart));
     var stop = BitConverter.GetBytes(Convert.ToUInt16(dimStop));
@@ -118,7 +125,7 @@ internal class DimmerChannel : MtpIndoorFeatureScript
     /// The byte indices are swapped relative to LegacyDimmerChannel to match this variant's byte
     /// order.
     /// </summary>
-    protected override void ParseDimmerMessage(CommunicationMessage message)
+    protected override void ProcessMessage(CommunicationMessage message)
     {
         if (message.Addr == ConstantTable.FromCode(7))
         {

@@ -12,6 +12,13 @@ using Utility;
 /// </summary>
 internal class LegacyDimmerChannel : MtpIndoorFeatureScript
 {
+    /// <summary>
+    /// Resistances of the replies received so far; the switch-off reply queues all three.
+    /// </summary>
+    private int _dimStart;
+    private int _dimStop;
+    private int _switchOff;
+
 
   internal LegacyDimmerChannel(ICommunicationManager commManager) : base(commManager) { }
 
@@ -22,7 +29,7 @@ internal class LegacyDimmerChannel : MtpIndoorFeatureScript
 
   protected override void ApplyNodeDefaults(NetworkNode node)
   {
-    // The three reads are issued in this order because ParseDimmerMessage queues the values only
+    // The three reads are issued in this order because ProcessMessage queues the values only
     // when the switch-off reply arrives. Reordering them could queue a stale start or stop value.
     ReadMemoryBank((ushort)ConstantTable.FromCode(31), (byte)ConstantTable.FromCode(7), (byte)ConstantTable.FromCode(3),  ProcessMessage, node);
     ReadMemoryBank((ushort)ConstantTable.FromCode(31), (byte)ConstantTable.FromCode(32), (byte)ConstantTable.FromCode(3),  ProcessMessage, node);
@@ -42,7 +49,7 @@ internal class LegacyDimmerChannel : MtpIndoorFeatureScript
   /// Convert.ToUInt16 throws OverflowException for any value below 0 or above 65535, before the
   /// bank is unlocked.
   /// </summary>
-  protected override void WriteScheduleRange(int dimStart, int dimStop, int switchOff, NetworkNode node)
+  protected override void SetDimRangeWithSwitch(int dimStart, int dimStop, int switchOff, NetworkNode node)
   {
     var start = BitConverter.GetBytes(Convert.ToUInt16(dimStart));
     var stop = BitConverter.GetBytes(Convert.ToUInt16(dimStop));
@@ -69,7 +76,7 @@ internal class LegacyDimmerChannel : MtpIndoorFeatureScript
   /// <summary>
   /// Writes only start and stop. The stored switch-off value is left as it was.
   /// </summary>
-  protected override void WriteScheduleRange(int dimStart, int dimStop, NetworkNode node)
+  protected override void SetDimRange(int dimStart, int dimStop, NetworkNode node)
   {
     var start = BitConverter.GetBytes(Convert.ToUInt16(dimStart));
     var stop = BitConverter.GetBytes(Convert.ToUInt16(dimStop));
@@ -121,7 +128,7 @@ internal class LegacyDimmerChannel : MtpIndoorFeatureScript
     /// Rebuilds each 16-bit value from two reply bytes, using the byte placement this variant reads
     /// back.
     /// </summary>
-    protected override void ParseDimmerMessage(CommunicationMessage message)
+    protected override void ProcessMessage(CommunicationMessage message)
     {
         if (message.Addr == ConstantTable.FromCode(7))
         {

@@ -30,9 +30,9 @@ internal partial class MtpOutdoorDataHandler
 
         // Column order must match the argument order in BuildRows, since rows are added by
         // position.
-        table.Columns.Add(FeatureSet.MtpOutdoor.Schedule.DimLevel, typeof(int));
-        table.Columns.Add(FeatureSet.MtpOutdoor.Schedule.TempStartDim, typeof(int));
-        table.Columns.Add(FeatureSet.MtpOutdoor.Schedule.TempStopDim, typeof(int));
+        table.Columns.Add(MTPOutdoorParameters.DimLevel, typeof(int));
+        table.Columns.Add(MTPOutdoorParameters.TempStartDim, typeof(int));
+        table.Columns.Add(MTPOutdoorParameters.TempStopDim, typeof(int));
 
         BuildRows(table);
 

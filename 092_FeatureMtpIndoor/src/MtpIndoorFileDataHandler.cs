@@ -207,7 +207,7 @@ internal class MtpIndoorFileDataHandler : FeatureDataHandlerBase, IFileDataHandl
             ExecuteReadWriteFunction(() => mtpScriptV2.RequestResistance(ReadNode), FeatureSet.MtpIndoor.Resistance);
         }
         ExecuteReadWriteFunction(() => mtpScript.ApplyNodeSchedule(ReadNode), FeatureSet.MtpIndoor.TempValues);
-        ExecuteReadWriteFunction(() => mtpScript.ReadTableDimming(ReadNode), FeatureSet.MtpIndoor.DimLevel);
+        ExecuteReadWriteFunction(() => mtpScript.ReadDimLevel(ReadNode), FeatureSet.MtpIndoor.DimLevel);
     }
 
     public override void WriteEnabled()

@@ -136,15 +136,15 @@ internal partial class MtpOutdoorDataHandler : FeatureDataHandlerBase, IFileData
             var selectedResistanceTable = selectedResistanceItem.FeatureData;
 
             // Set the dim temperature.
-            int tempStartDimValue = (int)valuesTable.Rows[0][FeatureSet.MtpOutdoor.Schedule.TempStartDim];
+            int tempStartDimValue = (int)valuesTable.Rows[0][MTPOutdoorParameters.TempStartDim];
             feature.Schedule.TempStartDim.Value = tempStartDimValue;
 
             // Set the temperature to stop dimming.
-            int stopDimminTemp = (int)valuesTable.Rows[0][FeatureSet.MtpOutdoor.Schedule.TempStopDim];
+            int stopDimminTemp = (int)valuesTable.Rows[0][MTPOutdoorParameters.TempStopDim];
             feature.Schedule.TempStopDim.Value = stopDimminTemp;
 
             // Set the dim temperature at lowest level.
-            int dimLevel = (int)valuesTable.Rows[0][FeatureSet.MtpOutdoor.Schedule.DimLevel];
+            int dimLevel = (int)valuesTable.Rows[0][MTPOutdoorParameters.DimLevel];
             feature.Schedule.DimLevel.Value = dimLevel;
 
             // read MTP selected resistance    
@@ -224,9 +224,9 @@ internal partial class MtpOutdoorDataHandler : FeatureDataHandlerBase, IFileData
 
             // Each item's table is expected to hold at least one row with int or bool columns
             // named after the feature set keys.
-            MTPOutdoorModelData.Schedule.DimLevel.Value = (int)data.Rows[0][FeatureSet.MtpOutdoor.Schedule.DimLevel];
-            MTPOutdoorModelData.Schedule.TempStartDim.Value = (int)data.Rows[0][FeatureSet.MtpOutdoor.Schedule.TempStartDim];
-            MTPOutdoorModelData.Schedule.TempStopDim.Value = (int)data.Rows[0][FeatureSet.MtpOutdoor.Schedule.TempStopDim];
+            MTPOutdoorModelData.Schedule.DimLevel.Value = (int)data.Rows[0][MTPOutdoorParameters.DimLevel];
+            MTPOutdoorModelData.Schedule.TempStartDim.Value = (int)data.Rows[0][MTPOutdoorParameters.TempStartDim];
+            MTPOutdoorModelData.Schedule.TempStopDim.Value = (int)data.Rows[0][MTPOutdoorParameters.TempStopDim];
         }
         else if (featureName == FeatureSet.MtpOutdoor.Enabled)
         {

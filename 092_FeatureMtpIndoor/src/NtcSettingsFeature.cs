@@ -9,6 +9,24 @@ using FeatureMtpIndoor;
 
 internal partial class NtcSettingsFeature : EnabledFeature
 {
+    /// <summary>
+    /// The setting each bit of the device's NTC setting bank selects, bit 0 first.
+    /// </summary>
+    private static readonly NtcSetting[] _settingLookUp =
+    {
+        NtcSetting.Custom, NtcSetting.Ntc1, NtcSetting.Ntc2, NtcSetting.Ntc3, NtcSetting.Ntc4, NtcSetting.LedLightEnignes
+    };
+
+    /// <summary>
+    /// Adds the table the selected NTC setting is read into.
+    /// </summary>
+    internal NtcSettingsFeature(CommLayer.ICommunicationManager commManager) : base(commManager)
+    {
+        var selectedNtcSetting = new System.Data.DataTable(Utility.FeatureSet.MtpIndoor.SelectedNtcSetting);
+        selectedNtcSetting.Columns.Add(Utility.FeatureSet.MtpIndoor.SelectedNtcSetting, typeof(NtcSetting));
+        FeatureData.Add(Utility.FeatureSet.MtpIndoor.SelectedNtcSetting, selectedNtcSetting);
+    }
+
     internal void ResetNtcSettings(NetworkNode node)
     {
         // clear the feature data in preparation for a new read response.

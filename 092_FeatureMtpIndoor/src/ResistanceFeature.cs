@@ -8,6 +8,11 @@ using CommLayerInterface;
 
 partial class ResistanceFeature : DimmerChannel
 {
+    /// <summary>
+    /// Beta value of the last reply; the resistance reply adds it to its row.
+    /// </summary>
+    private int _betaValue;
+
     #region Construction
 
     /// <summary>

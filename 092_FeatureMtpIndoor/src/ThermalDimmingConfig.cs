@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using CommLayer;
 using CommLayerInterface;
-using Utility.Store;
 
 using NetworkLayout;
 
@@ -35,11 +34,11 @@ internal class ThermalDimmingConfig : MtpOutdoorFeatureScript {//MTPV3
 		ReadMemoryBank(FEATURE_MB, NTC_WARN_ADDR, 1, HandleValuesReply, node);
 	}
 
-	override protected void ReadEnabled(NetworkNode node) {//ReadEnabled
+	override protected void ReadRemoteMtpOutdoorEnabledRequest(NetworkNode node) {//ReadEnabled
 		ReadMemoryBank(FEATURE_MB, ENABLED_ADDR, 1, HandleEnabledReply, node);
 	}
 
-	override protected void ReadResistance(bool hasMtpExtend, NetworkNode node) {//ReadResistance
+	override protected void ReadRemoteMtpOutdoorSelectedResistanceRequest(bool hasMtpExtend, NetworkNode node) {//ReadResistance
 		// Stored so the reply handler knows whether a second reply is coming.
 		_hasMtpExtend = hasMtpExtend;
 		ReadMemoryBank(FEATURE_MB, SELECTED_RESISTANCE_ADDR, 1, HandleResistanceReply, node);
@@ -64,7 +63,7 @@ internal class ThermalDimmingConfig : MtpOutdoorFeatureScript {//MTPV3
 		LockMemoryBank(FEATURE_MB, node);
 	}
 
-	override protected void WriteResistance(int selectedResistance, bool hasMtpExtend, NetworkNode node) {//WriteResistance
+	override protected void SetRemoteMtpOutdoorSelectedResistanceRequest(int selectedResistance, bool hasMtpExtend, NetworkNode node) {//WriteResistance
 		_hasMtpExtend = hasMtpExtend;
 		byte extendValue = 0;
 		byte toWrite = (byte)selectedResistance;

@@ -215,6 +215,10 @@ namespace Scheduler
             // check if this is a valid schedule
             if (selectedSchedule.IsValid)
             {
+                // Running from here on, so a caller checking State right after Start sees Run
+                // rather than the Stop from before the executor thread began.
+                _running = true;
+
                 // call the traceability component for starting a new session            
                 if (selectedSchedule.ScheduleItems.OfType<DcItem>().Any(dc => dc.ItemType == DcItem.DcItemType.Write || dc.ItemType == DcItem.DcItemType.Copy))
                 {
@@ -438,6 +442,7 @@ namespace Scheduler
         {
             if (_selectedNode == null)
             {
+                _running = false;
                 return;
             }
 

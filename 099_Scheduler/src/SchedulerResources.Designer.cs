@@ -9,7 +9,7 @@ namespace Scheduler
 
     [DebuggerNonUserCode]
     [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
-    internal class SchedulerResources
+    internal partial class SchedulerResources
     {
         private static ResourceManager resourceMan;
 

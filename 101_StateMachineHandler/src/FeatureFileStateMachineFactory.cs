@@ -51,9 +51,9 @@ internal class FeatureFileStateMachineFactory : IAbstractStateMachineFactory
             new Transition(new StopActivity(workflowStorage, waitForUserInput)));
 
         stateMachine.StartActivityId = PREPARE_SYSTEM;
-        stateMachine.ShutdownActivityId = STOP;
-
         stateMachine.FinalActivitiesIds = new List<string> { STOP };
+
+        stateMachine.ShutdownActivityId = STOP;
 
         return stateMachine;
     }

@@ -69,7 +69,7 @@ internal class NfcCliStateMachineFactory : StateMachineHandler.IAbstractStateMac
 
         // ignoreWarnings and the app profile go only to identification.
         stateMachine.AddTransition(IDENTIFY_DEVICE, new Transition(
-                                       new IdentifyDeviceActivity(workflowStorage, waitForUserInput, ignoreWarnings, workflowStorage.AppProfile))
+                                       new IdentifyDeviceActivity(workflowStorage, waitForUserInput, ignoreWarnings, workflowStorage.ApplicationProfile))
                                        { OnSuccess = GET_DEVICE_PROPERTIES, OnFailure = STOP});
 
         // The property steps get a literal true instead of waitForUserInput. They lead straight to

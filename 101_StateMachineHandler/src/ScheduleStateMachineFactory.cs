@@ -56,13 +56,6 @@ internal class ScheduleStateMachineFactory : IAbstractStateMachineFactory
                 OnFailure = Strings.vnh
             });
 
-        // Setting the final ids before every transition is added is fine here; the ids are only
-        // strings and the stop step is added further down.
-        stateMachine.FinalActivitiesIds = new List<string>()
-        {
-            Strings.vnh
-        };
-
         stateMachine.AddTransition(Strings.vo,
             new Transition(new ExecuteScheduleActivity(workflowStorage, waitForUserInput))
             {
@@ -77,9 +70,6 @@ internal class ScheduleStateMachineFactory : IAbstractStateMachineFactory
             {
                 OnSuccess = Strings.vnh
             });
-        // The start id may be set before its transition exists; it is added at the end of this
-        // method.
-        stateMachine.StartActivityId = Strings.vt;
 
         stateMachine.AddTransition(Strings.vnh,
             new Transition(new StopActivity(workflowStorage, waitForUserInput)));
@@ -99,6 +89,12 @@ internal class ScheduleStateMachineFactory : IAbstractStateMachineFactory
                 OnSuccess = Strings.vm,
                 OnFailure = Strings.vnh
             });
+        // The start and final ids must name transitions already added.
+        stateMachine.FinalActivitiesIds = new List<string>()
+        {
+            Strings.vnh
+        };
+        stateMachine.StartActivityId = Strings.vt;
         return stateMachine; 
     }
 

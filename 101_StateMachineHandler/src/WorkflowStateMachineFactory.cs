@@ -13,6 +13,7 @@ using WorkflowActivities;
 using WorkflowActivities.Generic;
 using WorkflowActivities.Storage;
 using WorkflowActivities.Workflow;
+using ConfigurationMode = WorkflowActivities.Storage.DeviceConfigurationMode;
 
 /// <summary>
 /// Workflow state machine factory class generates a state machine object
@@ -186,9 +187,8 @@ partial class WorkflowStateMachineFactory : IAbstractStateMachineFactory
     protected virtual string CancelActivityId
     {
         // Every cancel route in this class, including the one after cancel logging, goes to this
-        // id. It is STOP with an "Activity" suffix, and no transition is registered under that id
-        // here, so a derived class may need to register it or override this property.
-        get { return STOP + "Activity"; }
+        // id; a derived class may override it.
+        get { return STOP; }
     }
 
     #region IAbstractStateMachineFactory Members
@@ -206,12 +206,6 @@ partial class WorkflowStateMachineFactory : IAbstractStateMachineFactory
         // Per-device failures and skips mostly route through one of the two data logging entries
         // rather than stopping directly.
         StateMachine stateMachine = new StateMachine();
-
-        stateMachine.StartActivityId = PREPARE_SYSTEM;
-        // STOP is both the only final state and the shutdown target, so every terminating route
-        // must reach it.
-        stateMachine.FinalActivitiesIds = new List<string> { STOP };
-        stateMachine.ShutdownActivityId = STOP;
 
         stateMachine.AddTransition(PREPARE_SYSTEM,
            new Transition(new PrepareSystemActivity(workflowStorage, waitForUserInput))
@@ -513,7 +507,7 @@ partial class WorkflowStateMachineFactory : IAbstractStateMachineFactory
               OnRetry = WRITE_FEATURE_DATA
           });
 
-        // STOP has no outgoing transitions. It is the final and shutdown activity set at the top
+        // STOP has no outgoing transitions. It is the final and shutdown activity set at the end
         // of GetStateMachine.
         stateMachine.AddTransition(STOP,
            new Transition(new StopActivity(workflowStorage, waitForUserInput)));
@@ -535,6 +529,12 @@ partial class WorkflowStateMachineFactory : IAbstractStateMachineFactory
                   OnSkip = WAIT_FOR_CONNECTED_DEVICE,
                   OnRetry = DATA_LOGGING_WAIT_FOR_DEVICE
               });
+
+        stateMachine.StartActivityId = PREPARE_SYSTEM;
+        // STOP is both the only final state and the shutdown target, so every terminating route
+        // must reach it.
+        stateMachine.FinalActivitiesIds = new List<string> { STOP };
+        stateMachine.ShutdownActivityId = STOP;
 
         return stateMachine;
     }

@@ -3,7 +3,6 @@ using System.Globalization;
 using ActivitiesExecutor;
 using StateMachineHandler;
 using WorkflowActivities;
-using WorkflowActivities.Common;
 using WorkflowActivities.Generic;
 using WorkflowActivities.Storage;
 
@@ -24,25 +23,25 @@ internal class WorkflowStateMachineFactory2 : IAbstractStateMachineFactory {
         {
             // Both outcomes go to STOP, so a failed preparation still ends the workflow through
             // the normal stop step.
-            stateMachine.AddTransition(FLOW_TYPES.PREPARE_SYSTEM, new Transition(new PrepareSystemActivity(workflowStorage, waitForUserInput))
+            stateMachine.AddTransition(PREPARE_SYSTEM, new Transition(new PrepareSystemActivity(workflowStorage, waitForUserInput))
             {
-                OnSuccess = FLOW_TYPES.STOP,
-                OnFailure = FLOW_TYPES.STOP
+                OnSuccess = STOP,
+                OnFailure = STOP
             });
         }
         #endregion
 
         {
-            stateMachine.AddTransition(FLOW_TYPES.STOP, new Transition(new StopActivity(workflowStorage, waitForUserInput)));
+            stateMachine.AddTransition(STOP, new Transition(new StopActivity(workflowStorage, waitForUserInput)));
         }
         #region Setting StateMachine properties
 
         {
-            stateMachine.StartActivityId = FLOW_TYPES.PREPARE_SYSTEM;
+            stateMachine.StartActivityId = PREPARE_SYSTEM;
             // STOP is both the only final activity and the shutdown target, so a normal end and a
             // shutdown finish in the same place.
-            stateMachine.FinalActivitiesIds = new List<string>() { FLOW_TYPES.STOP };
-            stateMachine.ShutdownActivityId = FLOW_TYPES.STOP;
+            stateMachine.FinalActivitiesIds = new List<string>() { STOP };
+            stateMachine.ShutdownActivityId = STOP;
         }
         #endregion
 

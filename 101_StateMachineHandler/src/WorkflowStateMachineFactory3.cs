@@ -17,10 +17,10 @@ internal partial class WorkflowStateMachineFactory3 : IAbstractStateMachineFacto
 {
     #region - Constants -
     /// <summary>
-    /// Target for cancel outcomes that go straight out of the device loop. No state with this id is
-    /// added in either method, so any override must name a state the machine actually holds.
+    /// Target for cancel outcomes that go straight out of the device loop; an override must name a
+    /// state the machine holds.
     /// </summary>
-    protected virtual string DefaultCancelTarget => "SKIP";
+    protected virtual string DefaultCancelTarget => STOP;
 
     /// <summary>
     /// Each constant is a state id; transitions refer to states only by these strings, so renaming

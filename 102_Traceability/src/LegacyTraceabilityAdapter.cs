@@ -27,7 +27,7 @@ internal class LegacyTraceabilityAdapter : TraceabilitySessionBase
             true);
     }
 
-    internal override void InternalReadTraceabilityLog(ICommunicationManager commManager, NetworkNode node)
+    internal override void ReadTraceabilityLog(ICommunicationManager commManager, NetworkNode node)
     {
         this.RaiseLogRead(new FeaturesHandler.TraceabilityEventArgs(true));
     }

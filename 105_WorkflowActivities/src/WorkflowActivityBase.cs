@@ -27,12 +27,13 @@ namespace WorkflowActivities
 
 		/// <summary>
 		/// Records why the step failed and logs it, then ends as the user chooses (a plain failure
-		/// when nobody is asked).
+		/// when nobody is asked). The message goes without the catalogue's error number, whose codes
+		/// are hidden (Languages.Languages cannot start here).
 		/// </summary>
 		protected void Fail(ExitCode exitCode, string message)
 		{
 			Storage.LastExitCode = exitCode;
-			Storage.StepAndGuiMessage = new Tuple<string, string>(Name, Languages.Languages.PrefixWithErrorNumber(message));
+			Storage.StepAndGuiMessage = new Tuple<string, string>(Name, message);
 			InvokeLoggableEvent(message, LoggableEventArgs.Levels.Error);
 			FinishAsUnsuccessful();
 		}

@@ -6,6 +6,7 @@ using CommLayer;
 using CommLayerInterface;
 using DeviceLayerInterface;
 using NetworkLayout;
+using Tests.FeatureGenerics;
 using Xunit;
 
 #pragma warning disable CS0618 // SetCommunicationManagerInstance is kept for tests
@@ -14,11 +15,12 @@ namespace Tests.CapabilitiesModule
     [Collection("CommunicationManager")]
     public class AccessControlTests
     {
-        internal static (BusHandlerDouble, DeviceNode) DaliBus()
+        internal static (MemoryBankBus, DeviceNode) DaliBus()
         {
             var manager = CommunicationManager.Instance;
             manager.StopServices();
-            var bus = new BusHandlerDouble();
+            var bus = new MemoryBankBus();
+            bus.Banks[0xC802] = new byte[4 + 256]; // the password is written as a whole 256-byte buffer from address 4
             manager.InitProtocol(CommType.DALI, bus);
             AccessControl.SetCommunicationManagerInstance(manager);
             AccessControl.Levels = null;

@@ -12,6 +12,7 @@ using DevLayer;
 using DevLayer.Activity;
 using DevLayer.Activity.Content;
 using NetworkLayout;
+using Tests.FeatureGenerics;
 using Utility;
 using Xunit;
 
@@ -218,18 +219,12 @@ namespace Tests.DevLayerParts
         /// Double of the DALI channel's handler: answers a memory-bank read from the banks of the gear
         /// (by short address and bank number) and records writes.
         /// </summary>
-        private class GearHandler : ICommHandler
+        private class GearHandler : MemoryBankBus
         {
-            private readonly ConcurrentQueue<CommunicationMessage> _answers = new ConcurrentQueue<CommunicationMessage>();
-            public readonly ConcurrentDictionary<(byte, ushort), byte[]> Banks = new ConcurrentDictionary<(byte, ushort), byte[]>();
+            public new readonly ConcurrentDictionary<(byte, ushort), byte[]> Banks = new ConcurrentDictionary<(byte, ushort), byte[]>();
             public readonly BlockingCollection<CommunicationMessage> Written = new BlockingCollection<CommunicationMessage>();
 
-            public event EventHandler<ConnectionEventArgs> ConnectionStatusChanged;
-            public event EventHandler<LogEventArgs> LogMessageEvent;
-            public event EventHandler MessageReceivedEvent;
-            public event EventHandler<StringEventArgs> UpdateProgress;
-
-            public void Send(CommunicationMessage message)
+            public override void Send(CommunicationMessage message)
             {
                 if (message.Type == MessageType.DataContainerWrite)
                 {
@@ -240,33 +235,8 @@ namespace Tests.DevLayerParts
                     message.Data = bank.Skip(message.Addr).Take(message.NrOfBytes).ToArray();
                 }
                 message.Result = Result.OK;
-                _answers.Enqueue(message);
-                MessageReceivedEvent?.Invoke(this, EventArgs.Empty);
+                Reply(message);
             }
-
-            public CommunicationMessage GetLastMessage() => _answers.TryDequeue(out var m) ? m : null;
-            public CommunicationSetting Settings { get; set; }
-            public bool SniffingAvailable => false;
-            public bool IsUsbInterfaceDetected() => true;
-            public ItemValue[] GetConnectedPorts() => new ItemValue[0];
-            public bool FindSelectedPort(string selectedPort, string selectedInterface) => false;
-            public ItemValue GetFirstConnectedInterface() => null;
-            public ItemValue GetPortOfFirstConnectedInterface() => null;
-            public bool CanCommunicateWithNetworkNode(NetworkNode node) => true;
-            public VirtualDeviceProperties GetVirtualDeviceProperties() => null;
-            public Commands GetCommands() => new Commands();
-            public List<string> GetDeviceAddresses() => new List<string>();
-            public string GetApplication() => null;
-            public string GetApplicationUniqueId() => null;
-            public string GetVersion() => null;
-            public byte? GetHardwareVersion() => null;
-            public void ShowSettingsWindow() { }
-            public InterfaceConnectionStatus Connect() => InterfaceConnectionStatus.Success;
-            public bool Disconnect() => true;
-            public void AbortCommunication() { }
-            public ConnectionStatus GetConnectionStatus() => null;
-            public CommunicationSetting ChangeInterfaceAndPortInSettings(string interfaceStr, string port) => null;
-            public void Dispose() { }
         }
     }
 }

@@ -5,6 +5,7 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureComBox;
 using FeatureGenerics.Scripts;
+using Tests.FeatureGenerics;
 using Xunit;
 
 namespace Tests.FeatureComBox
@@ -15,7 +16,7 @@ namespace Tests.FeatureComBox
         [Fact]
         public void DeviceInformationIsReadIntoTheReadOnlyModel()
         {
-            var bus = new ComBoxBus();
+            var bus = new MemoryBankBus();
             var bank = new byte[128];
             Encoding.ASCII.GetBytes("CTC-0000001A").CopyTo(bank, 4);
             Encoding.ASCII.GetBytes("SW 2.4").CopyTo(bank, 82);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Threading;
 using CommLayerInterface;
 using NetworkLayout;
 using Utility.EventArgs;
@@ -9,33 +10,49 @@ using Utility.EventArgs;
 namespace Tests.FeatureGenerics
 {
     /// <summary>
-    /// Test double of a channel's handler: one device's memory banks. Reads answer the stored
-    /// bytes, writes store them; banks listed in Failing answer with a failure. Each answer takes a
-    /// bus frame's time, as on a real bus, so replies reach the scripts in the order they were sent.
+    /// Test double of a channel's handler, shared by the test folders: one device's memory banks.
+    /// Reads answer the stored bytes, writes store them; banks listed in Failing answer with a
+    /// failure; a command read listed in CommandAnswers answers that byte. Each answer takes a bus
+    /// frame's time, as on a real bus, so replies reach the scripts in the order they were sent; a
+    /// request to an address listed in Late is answered after a longer pause. Every message is kept
+    /// in Sent; with Answer off none is answered. A double that answers otherwise overrides Send and
+    /// hands its answer on with Reply.
     /// </summary>
-    internal sealed class MemoryBankBus : ICommHandler
+    internal class MemoryBankBus : ICommHandler
     {
         private readonly ConcurrentQueue<CommunicationMessage> _answers = new ConcurrentQueue<CommunicationMessage>();
         public readonly Dictionary<ushort, byte[]> Banks = new Dictionary<ushort, byte[]>();
         public readonly List<string> Writes = new List<string>();
         public readonly HashSet<ushort> Failing = new HashSet<ushort>();
+        public readonly Dictionary<int, byte> CommandAnswers = new Dictionary<int, byte>();
+        public readonly HashSet<byte> Late = new HashSet<byte>();
+        public readonly BlockingCollection<CommunicationMessage> Sent = new BlockingCollection<CommunicationMessage>();
+        public bool Answer = true;
+        /// <summary>Writes records commands too ("command:data") and banks as "bank/address:data" rather than "address:data".</summary>
+        public bool WritesWithBank;
 
         public event EventHandler<ConnectionEventArgs> ConnectionStatusChanged;
         public event EventHandler<LogEventArgs> LogMessageEvent;
         public event EventHandler MessageReceivedEvent;
         public event EventHandler<StringEventArgs> UpdateProgress;
 
-        public void Send(CommunicationMessage message)
+        public virtual void Send(CommunicationMessage message)
         {
-            System.Threading.Thread.Sleep(10);
+            Sent.Add(message);
+            if (!Answer) return;
+            Thread.Sleep(Late.Contains(message.Addr) ? 200 : 10);
             lock (Banks)
             {
                 if (!Banks.ContainsKey(message.DC)) Banks[message.DC] = new byte[256];
                 var bank = Banks[message.DC];
-                if (message.Type == MessageType.DataContainerWrite)
+                if (message.Type == MessageType.CmdWrite && WritesWithBank)
+                    Writes.Add($"{message.Cmd[0]:X}:{BitConverter.ToString(message.Data)}");
+                else if (message.Type == MessageType.CmdRead && CommandAnswers.TryGetValue(message.Cmd[0], out var answer))
+                    message.Data = new[] { answer };
+                else if (message.Type == MessageType.DataContainerWrite)
                 {
                     Array.Copy(message.Data, 0, bank, message.Addr, message.Data.Length);
-                    Writes.Add($"{message.Addr:X2}:{BitConverter.ToString(message.Data)}");
+                    Writes.Add((WritesWithBank ? $"{message.DC:X4}/" : "") + $"{message.Addr:X2}:{BitConverter.ToString(message.Data)}");
                 }
                 else
                 {
@@ -46,6 +63,11 @@ namespace Tests.FeatureGenerics
                 message.Result = Failing.Contains(message.DC) ? Result.Failure : Result.OK;
             }
 
+            Reply(message);
+        }
+
+        protected void Reply(CommunicationMessage message)
+        {
             _answers.Enqueue(message);
             MessageReceivedEvent?.Invoke(this, EventArgs.Empty);
         }
@@ -53,11 +75,11 @@ namespace Tests.FeatureGenerics
         public CommunicationMessage GetLastMessage() => _answers.TryDequeue(out var m) ? m : null;
         public CommunicationSetting Settings { get; set; }
         public bool SniffingAvailable => false;
-        public bool IsUsbInterfaceDetected() => false;
-        public ItemValue[] GetConnectedPorts() => new ItemValue[0];
-        public bool FindSelectedPort(string selectedPort, string selectedInterface) => false;
-        public ItemValue GetFirstConnectedInterface() => null;
-        public ItemValue GetPortOfFirstConnectedInterface() => null;
+        public virtual bool IsUsbInterfaceDetected() => false;
+        public virtual ItemValue[] GetConnectedPorts() => new ItemValue[0];
+        public virtual bool FindSelectedPort(string selectedPort, string selectedInterface) => false;
+        public virtual ItemValue GetFirstConnectedInterface() => null;
+        public virtual ItemValue GetPortOfFirstConnectedInterface() => null;
         public bool CanCommunicateWithNetworkNode(NetworkNode node) => true;
         public VirtualDeviceProperties GetVirtualDeviceProperties() => null;
         public Commands GetCommands() => new Commands();

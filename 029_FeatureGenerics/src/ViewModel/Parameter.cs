@@ -7,6 +7,8 @@ namespace FeatureGenerics.ViewModel
     /// </summary>
     public abstract class Parameter : ICloneable, IEquatable<Parameter>
     {
+        public bool IsReadOnly { get; set; }
+
         public abstract bool IsValid { get; }
         public abstract bool Equals(Parameter other);
         public abstract void Copy(Parameter other);

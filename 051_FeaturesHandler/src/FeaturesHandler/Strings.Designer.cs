@@ -259,5 +259,14 @@ namespace FeaturesHandler {
                 return ResourceManager.GetString("Following_error_also_occurred", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device {0} ({1}) does not match the device {2} ({3}) of the feature file..
+        /// </summary>
+        internal static string Device__0___1__does_not_match_the_file_device__2___3_ {
+            get {
+                return ResourceManager.GetString("Device__0___1__does_not_match_the_file_device__2___3_", resourceCulture);
+            }
+        }
     }
 }

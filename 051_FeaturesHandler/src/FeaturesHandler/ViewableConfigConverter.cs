@@ -79,7 +79,7 @@ namespace FeaturesHandler
                 // both leave the mode from the device.
                 if (externalRSet != null && externalRSet.Value)
                 {
-                    aocViewModel.EnablingMode = AocViewModelData.AocEnablingMode.Selector;
+                    aocViewModel.EnablingMode = AocViewModelData.AocEnablingMode.ExternalRSet;
                 }
 
                 if (current != null)
@@ -416,7 +416,7 @@ namespace FeaturesHandler
 
                         // The fourth value is required above but is applied only for the CCT/power
                         // type. For other types it is validated and then discarded.
-                        if (concreteModel.TwBasedType == DynadimmerViewModelData.TwType.CctPower)
+                        if (concreteModel.TwBasedType == DeviceLayerInterface.DynadimTwBased.Cct)
                         {
                             scene.CctPower.Value = (int)schedulePair.Item4;
                         }
@@ -1449,10 +1449,10 @@ namespace FeaturesHandler
                 longitudeCoordindate,
                 bsd.SunSettingStruct.TimeZone,
                 bsd.SunSettingStruct.DiffBetweenUTC.HasValue,
-                bsd.SunSettingStruct.Latitude.ToSingle() >= 0,
-                bsd.SunSettingStruct.Latitude.ToSingle() < 0,
-                bsd.SunSettingStruct.Longitude.ToSingle() < 0,
-                bsd.SunSettingStruct.Longitude.ToSingle() > 0);
+                bsd.SunSettingStruct.Latitude.ToSingleDecimal() >= 0,
+                bsd.SunSettingStruct.Latitude.ToSingleDecimal() < 0,
+                bsd.SunSettingStruct.Longitude.ToSingleDecimal() < 0,
+                bsd.SunSettingStruct.Longitude.ToSingleDecimal() > 0);
 
             return timeDifference;
         }
@@ -1587,7 +1587,7 @@ namespace FeaturesHandler
             // A fixed suffix is appended before parsing, so the caller passes only the time part.
             // If parsing fails the result is null, and the caller turns that into a time-format
             // error for that scene.
-            if (DateTime.TryParse(time + FeatureDynadimmer.Constants.DateTimeParseStringAppend, out DateTime parsedDateTime))
+            if (DateTime.TryParse(time + global::FeatureDynadimmer.Constants.DateTimeParseStringAppend, out DateTime parsedDateTime))
             {
                 if (concreteModel.TimeBased.Value)
                 {
@@ -1651,7 +1651,7 @@ namespace FeaturesHandler
         {
             // This overload exists only because the dual-channel model is a separate type. The
             // parsing and snapping rules must match the single-channel version.
-            if (DateTime.TryParse(time + FeatureDynadimmer.Constants.DateTimeParseStringAppend, out DateTime parsedDateTime))
+            if (DateTime.TryParse(time + global::FeatureDynadimmer.Constants.DateTimeParseStringAppend, out DateTime parsedDateTime))
             {
                 if (concreteModel.TimeBased.Value)
                 {

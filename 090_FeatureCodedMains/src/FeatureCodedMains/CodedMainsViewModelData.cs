@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Key = Utility.FeatureSet.CodedMains;
 using ParameterStatus = FeatureGenerics.ViewModel.ParameterStatus;
 
 namespace FeatureCodedMains
 {
     public class CodedMainsViewModelData : FeatureGenerics.ViewModel.FeatureViewModel
     {
+        private static readonly Utility.CodedMainsFeatures Key = Utility.FeatureSet.CodedMains;
+
         public CodedMainsViewModelData(string featureId, string readableName, int featureVersion = 1, int? featureIdExtension = null)
             : base(featureId, readableName, featureVersion, featureIdExtension)
         {

@@ -1,4 +1,3 @@
-using FeatureGenerics.Events;
 using FeatureGenerics.ViewModel;
 
 namespace FeatureDaliPowerSupply

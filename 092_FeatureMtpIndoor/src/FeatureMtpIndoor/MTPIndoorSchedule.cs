@@ -26,10 +26,10 @@ namespace FeatureMtpIndoor
         {
             // The ranges run inclusive of both ends: the start and stop points go from 0 to 25,
             // turn-off from 0 to 200, and the dim level from 0 to 9.
-            _rStartDim = new Parameter<int>(MTPIndoorParameters.RStartDim, 0, 25, "", InputType.SelectOne);
-            _rStopDim = new Parameter<int>(MTPIndoorParameters.RStopDim, 0, 25, "", InputType.SelectOne);
-            _rTurnOff = new Parameter<int>(MTPIndoorParameters.RTurnOff, 0, 200, "", InputType.SelectOne);
-            _dimLevel = new Parameter<int>(MTPIndoorParameters.DimLevel, 0, 9, "", InputType.SelectOne);
+            _rStartDim = new Parameter<int>(MTPIndoorParameters.RStartDim) { Min = 0, Max = 25 };
+            _rStopDim = new Parameter<int>(MTPIndoorParameters.RStopDim) { Min = 0, Max = 25 };
+            _rTurnOff = new Parameter<int>(MTPIndoorParameters.RTurnOff) { Min = 0, Max = 200 };
+            _dimLevel = new Parameter<int>(MTPIndoorParameters.DimLevel) { Min = 0, Max = 9 };
 
             // Insertion order sets the order of the serialized item values and of the
             // StatusMessage lines, which is dim level, turn-off, start, stop.

@@ -1,4 +1,3 @@
-using FeatureGenerics.Parameter;
 using FeatureGenerics.Validator;
 using FeatureGenerics.ViewModel;
 

@@ -16,7 +16,8 @@ namespace FeatureMtpIndoor
             Ntc1,
             Ntc2,
             Ntc3,
-            Ntc4
+            Ntc4,
+            Analog
         }
        
         public const int MIN_TEMP = 50;
@@ -194,7 +195,7 @@ namespace FeatureMtpIndoor
             var castedModel = model as MTPIndoorViewModelData;
             if (castedModel == null)
             {
-                throw new ArgumentException(MTPIndoorViewModelStrings.FeatureMtpIndoor_CopyArgumentException);
+                throw new ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Validator_IncorrectModelProvided, nameof(MTPIndoorViewModelData)));
             }
 
             base.Copy(model);

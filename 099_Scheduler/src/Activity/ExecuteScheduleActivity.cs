@@ -45,7 +45,7 @@ namespace Scheduler.Activity
         /// </summary>
         private bool AllExecutorsStopped
         {
-            get { return _schedulersExecutor != null && _schedulersExecutor.All(x => x.Value.State == ExecutorState.Stopped); }
+            get { return _schedulersExecutor != null && _schedulersExecutor.All(x => x.Value.State == ScheduleExecutorState.Stop); }
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Scheduler.Activity
                 {
                     ExecuteScheduleFile(type_schedule.Value);
 
-                    if (HasBeenAborted)
+                    if (Terminating)
                         break;
                 }
             }
@@ -116,7 +116,7 @@ namespace Scheduler.Activity
 
                 // The loop rechecks State after each pulse because a pulse also comes from state
                 // changes that leave this executor running.
-                while (_runningExecutor.State != ExecutorState.Stopped)
+                while (_runningExecutor.State != ScheduleExecutorState.Stop)
                     _waitPulse.Wait();
             }
             catch (Exception e)

@@ -9,5 +9,9 @@ namespace Scheduler.Activity
         /// </summary>
         RunSchedule,
         ErrorWhileExecutingSchedule,
+        // The activities name the same steps Start and Stop.
+        Start = RunSchedule,
+        Stop = ErrorWhileExecutingSchedule,
+        End,
     }
 }

@@ -17,6 +17,8 @@ namespace Security
     internal class OrpManufacturerStrategy : OrpStrategy
     {
         private const byte OEM_ACCESS_LEVEL_ID = 150;
+        // The Service level of the capabilities module (042's AccessLevel2.Bit4, after User 1 and AfterSale 2).
+        private const byte SERVICE_ACCESS_LEVEL_ID = 4;
         private static readonly byte[] _readManufacturerPassword = new byte[] { 0, 0, 0, 0 };
 
         /// <summary>
@@ -34,7 +36,7 @@ namespace Security
             // Service level with the fixed four-byte password.
             if (profile == ApplicationProfile.Service)
             {
-                accessLevelId = (byte)CapabilitiesModule.AccessLevel.Service;
+                accessLevelId = SERVICE_ACCESS_LEVEL_ID;
                 password = _readManufacturerPassword;
             }
 
@@ -89,6 +91,8 @@ namespace Security
     internal class OrpOemStrategy : OrpStrategy
     {
         private const byte OEM_ACCESS_LEVEL_ID = 10;
+        // The Service level of the capabilities module (042's AccessLevel2.Bit4, after User 1 and AfterSale 2).
+        private const byte SERVICE_ACCESS_LEVEL_ID = 4;
         private static readonly byte[] _readManufacturerPassword = new byte[] { 0, 0, 0, 0 };
 
         public override bool UserNeedToPresentPassword(ApplicationProfile profile)
@@ -100,7 +104,7 @@ namespace Security
         {
             if (profile == ApplicationProfile.Service)
             {
-                accessLevelId = (byte)CapabilitiesModule.AccessLevel.Service;
+                accessLevelId = SERVICE_ACCESS_LEVEL_ID;
                 password = _readManufacturerPassword;
             }
 
@@ -149,6 +153,8 @@ namespace Security
         private const byte ZENTEVIK_ACCESS_LEVEL_ID = 0x0A;
         private const byte OEM_ACCESS_LEVEL_ID = 0x0C;
         private const byte NOT_LOGGED_IN_ACCESS_LEVEL_ID = 0xFF;
+        // The Service level of the capabilities module (042's AccessLevel2.Bit4, after User 1 and AfterSale 2).
+        private const byte SERVICE_ACCESS_LEVEL_ID = 4;
 
         private static readonly byte[] _readManufacturerPassword = new byte[] { 0, 0, 0, 0 };
         private static readonly byte[] _notLoggedInPassword = new byte[] { 0, 0, 0, 0 };
@@ -161,7 +167,7 @@ namespace Security
             // the caller passed.
             if (profile == ApplicationProfile.Service)
             {
-                accessLevelId = (byte)CapabilitiesModule.AccessLevel.Service;
+                accessLevelId = SERVICE_ACCESS_LEVEL_ID;
                 password = _readManufacturerPassword;
             }
 

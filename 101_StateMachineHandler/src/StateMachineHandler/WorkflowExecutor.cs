@@ -1,26 +1,12 @@
 using ActivitiesExecutor;
 using ActivitiesInterface;
-using ActivitiesInterface.Activities;
-using ActivitiesInterface.Collections;
-using ActivitiesInterface.Extensions;
 using CommLayerInterface;
 using DeviceLayer;
 using FeaturesHandler;
 using FeaturesHandler.Activity;
-using FeaturesHandler.Extensions;
-using StateMachineHandler.Handlers;
 using Utility;
-using Utility.Converters.Extensions;
 using Utility.Extensions;
-using Utility.Tools.Extensions;
 using WorkflowActivities.Storage;
-using WorkflowActivities.Storage.FeaturesSelection;
-using WorkflowActivities.Storage.Init.Single;
-using WorkflowActivities.Storage.Network;
-using WorkflowActivities.Storage.Network.ProtocolConfiguration;
-using WorkflowActivities.Storage.Other;
-using WorkflowActivities.Storage.Wifi.Access;
-using WorkflowActivities.Storage.Wifi.Security;
 
 namespace StateMachineHandler {
 	/// <summary>

@@ -1,5 +1,5 @@
+using FeaturesHandler.Activity;
 using Utility;
-using WorkflowActivities.Storage;
 
 namespace WorkflowActivities.MultiOneExpress
 {
@@ -7,9 +7,9 @@ namespace WorkflowActivities.MultiOneExpress
 	/// Decides from the identified device's features which of the output current and the 1-10 V
 	/// minimum dim level the read workflow reads.
 	/// </summary>
-	public class DetermineFeaturesToReadActivity : WorkflowActivityBase<MultiOneExpressStorage>
+	public class DetermineFeaturesToReadActivity : WorkflowActivityBase<IDetermineFeaturesToReadActivityContent>
 	{
-		public DetermineFeaturesToReadActivity(MultiOneExpressStorage workflowStorage, bool waitForUserInput) : base(workflowStorage, waitForUserInput)
+		public DetermineFeaturesToReadActivity(IDetermineFeaturesToReadActivityContent workflowStorage, bool waitForUserInput) : base(workflowStorage, waitForUserInput)
 		{
 		}
 

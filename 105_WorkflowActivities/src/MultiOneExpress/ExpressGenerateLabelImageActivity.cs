@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using ActivitiesInterface;
 using Languages.Resources;
-using NetworkLayout;
 using WorkflowActivities.Storage;
 
 namespace WorkflowActivities.MultiOneExpress
 {
 	/// <summary>
-	/// Draws the label of the written device: its name, version, identifier and the values written.
+	/// Draws the label of the written device: its name and version, its identifier, the values
+	/// written and the date.
 	/// </summary>
 	public class ExpressGenerateLabelImageActivity : WorkflowActivityBase<MultiOneExpressStorage>
 	{
@@ -22,9 +22,19 @@ namespace WorkflowActivities.MultiOneExpress
 			var lines = new List<string>
 			{
 				device.DisplayName + " " + device.Version,
-				device.Node.NodeInfo?.GetDisplayableDeviceIdentifier() ?? string.Empty,
-				DateTime.Now.ToString("d")
+				DeviceData.Identifier(device)
 			};
+			if (Storage.AocValueToWrite.HasValue)
+			{
+				lines.Add("AOC: " + Storage.AocValueToWrite);
+			}
+
+			if (Storage.LightLevelToWrite.HasValue)
+			{
+				lines.Add("Min dim level 1-10V: " + Storage.LightLevelToWrite);
+			}
+
+			lines.Add(DateTime.Now.ToString("d"));
 
 			try
 			{

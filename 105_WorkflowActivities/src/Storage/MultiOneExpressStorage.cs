@@ -1,4 +1,5 @@
 using System.Drawing;
+using FeaturesHandler.Activity;
 
 namespace WorkflowActivities.Storage
 {
@@ -6,8 +7,17 @@ namespace WorkflowActivities.Storage
 	/// The storage of the MultiOne Express workflows: as Basic, plus the 1-10 V minimum dim level and
 	/// a printed label for each device.
 	/// </summary>
-	public class MultiOneExpressStorage : StorageBase, IPrinterActivityContent
+	public class MultiOneExpressStorage : StorageBase, IPrinterActivityContent, IInitializeFeaturesToWriteActivityContent,
+		ICreateAocFeatureActivityContent, ICreateMinDimLevel1To10VFeatureActivityContent, IReadAocValueActivityContent,
+		IReadMinDimLevel1To10VActivityContent, IDetermineFeaturesToReadActivityContent
 	{
+		/// <summary>
+		/// The output current and the 1-10 V minimum dim level the operator wants written.
+		/// </summary>
+		public int? AocValueToWrite { get; set; }
+
+		public int? LightLevelToWrite { get; set; }
+
 		/// <summary>
 		/// Express always prints a label.
 		/// </summary>

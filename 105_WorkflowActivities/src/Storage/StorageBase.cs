@@ -1,20 +1,30 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ActivitiesInterface;
 using CommLayer;
 using CommLayerInterface;
 using DeviceLayerInterface;
 using DevLayer;
 using DevLayer.Activity.Content;
+using FeatureGenerics.DataHandler;
+using FeaturesHandler;
+using FeaturesHandler.Activity;
+using FeaturesHandler.MasterFeatureHandler;
+using Security.Activity;
+using Traceability.Activity;
+using Utility;
 
 namespace WorkflowActivities.Storage
 {
 	/// <summary>
 	/// What every storage holds: the state of the run its activities share (step, exit code,
-	/// messages, the user's choice) and the communication and device services they work with.
+	/// messages, the user's choice), the communication and device services they work with, and the
+	/// features of the device being written.
 	/// </summary>
 	public abstract class StorageBase : IIdentifyDeviceActivityContent, IInitializeFinalizeCommunicationActivityContent,
-		IWaitForDeviceActivityBaseContent, IAccessLevelActivityContent
+		IWaitForDeviceActivityBaseContent, IAccessLevelActivityContent, IHandleWelvilorActivityContent, ITraceabilityActivityContent,
+		ISetFeatureWriteFlagsActivityContent, IWriteFeatureDataActivityContent, IVerifyFeatureDataActivityContent
 	{
 		private UserAction _userAction;
 
@@ -80,6 +90,25 @@ namespace WorkflowActivities.Storage
 		public List<string> UniqueDeviceIds { get; } = new List<string>();
 
 		public uint BatchProgress { get; set; }
+
+		public IFeaturesHandlerInitializers FeaturesHandlerInitializers { get; } = new FeaturesHandlerInitializers();
+
+		/// <summary>
+		/// The feature handlers of each device, as the conversion or creation of the features to
+		/// write left them.
+		/// </summary>
+		public Dictionary<IDevice, LinkedList<IMasterFeatureHandler>> DeviceFeatures { get; set; }
+
+		/// <summary>
+		/// The features of every device in <see cref="DeviceFeatures"/>.
+		/// </summary>
+		public List<IFeatureInfo> FeatureInfos => DeviceFeatures == null
+			? new List<IFeatureInfo>()
+			: DeviceFeatures.Values.SelectMany(handlers => handlers).SelectMany(handler => handler.FeatureInfos).ToList();
+
+		public OemWriteProtection OemWriteProtection { get; set; }
+
+		public List<IFeatureSettings> ConvertedFeatureConfigFileData { get; set; }
 
 		public void SetCurrentStep(string step) => CurrentStep = step;
 

@@ -2,7 +2,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using DevLayer.Activity;
 using DevLayer.Activity.Content;
-using FeatureGenerics.ViewModel;
+using FeatureGenerics.FileHandler;
+using FeaturesHandler;
+using FeaturesHandler.Activity;
+using Scheduler;
+using Scheduler.Activity;
 using Utility;
 using WorkflowDataHandler;
 
@@ -13,7 +17,9 @@ namespace WorkflowActivities.Storage
 	/// the program's start) and what its activities hand on to each other.
 	/// </summary>
 	public class WorkflowStorage : StorageBase, IIdenticalDeviceComparisonActivityContent, ILogDevicePropertiesActivityContent,
-		ICheckIfDevicePresentActivityContent, IResetShortAddressActivityContent, IPrinterActivityContent
+		ICheckIfDevicePresentActivityContent, IResetShortAddressActivityContent, IPrinterActivityContent, IOpenFileActivityContent,
+		IConvertFeatureDataActivityContent, IFeatureCompletenessValidationActivityContent, ICheckIfDeviceMatchesFileActivityContent,
+		IReadFeatureDataActivityContent, ILoadScheduleFileActivityContent, ICheckScheduleFileActivityContent, IExecuteScheduleActivityContent
 	{
 		#region Settings of the run
 
@@ -32,6 +38,10 @@ namespace WorkflowActivities.Storage
 
 		public bool EcoFactoryLinkEnabled => WorkflowConfiguration.EcoFactoryLinkEnabled;
 
+		public bool CheckDeviceModel => WorkflowConfiguration.CheckDeviceModel;
+
+		public bool CheckDeviceNameOnly => WorkflowConfiguration.CheckDeviceNameOnly;
+
 		/// <summary>
 		/// Only identify the devices and log their properties.
 		/// </summary>
@@ -41,9 +51,25 @@ namespace WorkflowActivities.Storage
 
 		public DeviceConfigurationMode ConfigurationMode { get; set; }
 
+		/// <summary>
+		/// Whether <see cref="FileLocation"/> is a feature file or a project file.
+		/// </summary>
+		public ConfigurationTypes ConfigurationType { get; set; }
+
+		/// <summary>
+		/// The feature file to write.
+		/// </summary>
+		public string FileLocation { get; set; }
+
+		public bool SkipReloadingFile { get; set; }
+
+		public List<string> UnsupportedFeatures { get; } = new List<string>();
+
 		public string SchedulerFileLocation { get; set; }
 
 		public string SingleShotSchedulerFileLocation { get; set; }
+
+		public bool ScheduleOutputEnabled { get; set; }
 
 		/// <summary>
 		/// Culture name of the run's texts; empty for the invariant culture.
@@ -53,6 +79,11 @@ namespace WorkflowActivities.Storage
 		public bool DataLoggingEnabled { get; set; }
 
 		public bool DataLoggingReadDevicePropertiesEnabled { get; set; }
+
+		/// <summary>
+		/// Whether the operator adds the two custom fields to each device's log.
+		/// </summary>
+		public bool DataLoggingUseCustomFields { get; set; }
 
 		/// <summary>
 		/// Folder the data log of each device is written to.
@@ -79,17 +110,29 @@ namespace WorkflowActivities.Storage
 
 		#region Handed on between the activities
 
-		public ConfigurationResult ConfigurationResult { get; set; }
+		public bool FirstTimeOrBatchCanceled { get; set; } = true;
+
+		public SaveData FeatureConfigFileData { get; set; }
+
+		public List<IFeatureSettings> UnknownFeatures { get; set; }
+
+		public List<IFeatureInfo> UnmappedFeatures { get; set; }
+
+		public IDictionary<ScheduleFileTypes, Schedule> Schedules { get; set; }
 
 		/// <summary>
-		/// Device-specific items added to the label data and the data log.
+		/// The device specific data the operator adds to the log (and label) of each device.
 		/// </summary>
-		public List<SerializedFeatureItemData> SpecificLabelData { get; } = new List<SerializedFeatureItemData>();
+		public string CustomField1 { get; set; }
+
+		public string CustomField2 { get; set; }
+
+		public ConfigurationResult ConfigurationResult { get; set; }
 
 		/// <summary>
 		/// The label data of the current device, as generated and exported.
 		/// </summary>
-		public List<SerializedFeatureItemData> LabelData { get; set; }
+		public List<FeatureGenerics.ViewModel.SerializedFeatureItemData> LabelData { get; set; }
 
 		public Bitmap LabelImage { get; set; }
 

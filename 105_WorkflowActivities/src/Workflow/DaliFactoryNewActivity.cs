@@ -23,7 +23,7 @@ namespace WorkflowActivities.Workflow
 				return;
 			}
 
-			var commands = Storage.CommunicationManager.GetCommands(CommType.DALI) as DaliCommands;
+			var commands = Storage.CommunicationManager.GetCommunicationHandler(CommType.DALI).GetCommands() as DaliCommands;
 			if (commands == null)
 			{
 				Fail(ExitCode.Failure, ComponentStrings.WorkflowCore_Activity_DaliFactoryNewActivity_ResetFailure);

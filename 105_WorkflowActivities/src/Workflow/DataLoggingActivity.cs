@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml;
 using System.Xml.Serialization;
 using ActivitiesInterface;
 using Languages.Resources;
@@ -9,9 +11,9 @@ using WorkflowDataHandler;
 namespace WorkflowActivities.Workflow
 {
 	/// <summary>
-	/// When data logging is on, writes the log of the current device (its identity, the device
-	/// specific settings added to it, and how and with what result it was configured) as one XML
-	/// file into the data logging folder.
+	/// When data logging is on, writes the log of the current device (its identity and feature
+	/// settings, the custom fields added to it, and how and with what result it was configured) as
+	/// one XML file into the data logging folder.
 	/// </summary>
 	public class DataLoggingActivity : WorkflowActivityBase<WorkflowStorage>
 	{
@@ -34,7 +36,7 @@ namespace WorkflowActivities.Workflow
 			}
 
 			var log = CreateLog();
-			string fileName = string.Format("{0}_{1:yyyyMMdd_HHmmss_fff}.xml", log.Device.DeviceInfo.DeviceIdentifier, DateTime.Now);
+			string fileName = string.Format("{0}_{1:yyyyMMdd_HHmmss_fff}.xml", DeviceData.Identifier(Storage.WriteDevice ?? Storage.ReadDevice), DateTime.Now);
 			try
 			{
 				using (var stream = File.Create(Path.Combine(Storage.DataLoggingLocation, fileName)))
@@ -68,14 +70,10 @@ namespace WorkflowActivities.Workflow
 				info.HardwareVersion = nodeInfo?.GetDisplayableHardwareVersion() ?? string.Empty;
 			}
 
-			if (Storage.SpecificLabelData.Count > 0)
+			var features = Storage.FeatureInfos;
+			if (features.Count > 0)
 			{
-				var nodes = new SerializedFeatureItemDataXmlExporter().Export(Storage.SpecificLabelData);
-				log.Device.Features = new System.Xml.XmlNode[nodes.Count];
-				for (int i = 0; i < nodes.Count; i++)
-				{
-					log.Device.Features[i] = nodes[i];
-				}
+				log.Device.Features = new SerializedFeatureItemDataXmlExporter().Export(DeviceData.Serialize(null, features)).Cast<XmlNode>().ToArray();
 			}
 
 			var configuration = Storage.WorkflowConfiguration;
@@ -83,9 +81,11 @@ namespace WorkflowActivities.Workflow
 			{
 				DateTime = DateTime.Now.ToString("s"),
 				SchedulerFile = Storage.SchedulerFileLocation,
+				FeatureFileLocation = Storage.FileLocation,
 				ConfigurationResult = Storage.ConfigurationResult,
 				Protocol = Storage.CommunicationType,
 				BatchInfo = new DataloggingBatchInfo { BatchSize = Storage.BatchSize, BatchProgress = Storage.BatchProgress },
+				CustomFields = Storage.DataLoggingUseCustomFields ? new DataloggingCustomFields { CustomField1 = Storage.CustomField1 ?? string.Empty, CustomField2 = Storage.CustomField2 ?? string.Empty } : null,
 				WorkflowConfiguration = new DataloggingWorkflowConfiguration
 				{
 					Verify = configuration.WriteAndVerify.ToString(),

@@ -5,10 +5,11 @@ using ActivitiesInterface;
 using DeviceLayerInterface;
 using Languages;
 using Utility;
-using DataHandler = FeatureGenerics.DataHandler;
 
 namespace FeaturesHandler.Activity
 {
+    using DataHandler = FeatureGenerics.DataHandler;
+
     /// <summary>
     /// Adds the AOC feature, enabled and holding the requested value, to the write device, and logs
     /// the change only after every matching handler accepted the data.
@@ -106,7 +107,7 @@ namespace FeaturesHandler.Activity
             InvokeLoggableEvent(string.Format(Strings.Device__0__did_not_have_AOC_and_Enable_and_Value, _activityContent.ReadDevice) +
                                 string.Format(Strings.Device__0__have_been_altered_to_have_it, _activityContent.WriteDevice) +
                                 $"{Strings.Following_error_also_occurred}:{Environment.NewLine}" +
-                                string.Join(Environment.NewLine, problemList.ToArray()));
+                                string.Join(Environment.NewLine, problemList.ToArray()), LoggableEventArgs.Levels.Info);
 
             base.InvokeDone(new SuccessPurpose());
         }

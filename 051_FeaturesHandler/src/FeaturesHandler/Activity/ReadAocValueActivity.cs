@@ -121,7 +121,7 @@ namespace FeaturesHandler.Activity
 
             // Only the first result is inspected, since only the AOC feature info was added to the
             // master handler.
-            if (!e.ResultEventArgs.First().Success.Equals(ReadAocResult.Success))
+            if (!e.ResultEventArgs.First().Success.Equals(Success.True))
             {
                 _activityContent.StepAndGuiMessage = new Tuple<string, string>(
                     Enum.GetName(typeof(ReadAocValueActivityStep), ReadAocValueActivityStep.ReadAocValue),

@@ -137,7 +137,7 @@ namespace FeaturesHandler.Activity
             _masterFeatureHandler.RemoveDataHandlerFacadeEvents(_minDimLevel1To10VFeatureInfo, null, ReadMinDimLevel1To10V);
 
             // A single failed result among several is enough to fail the whole activity.
-            if (e.ResultEventArgs.Any(x => x.Success == false))
+            if (e.ResultEventArgs.Any(x => x.Success == Success.False))
             {
                 _activityContent.StepAndGuiMessage = new Tuple<string, string>(Enum.GetName(typeof(ReadMinDimLevel1To10VActivityStep), ReadMinDimLevel1To10VActivityStep.Failure), ((int)MessageNumber.CouldNotReadMinDimLevel1To10VConfiguration).ToString());
                 FinishAsUnsuccessful();

@@ -798,15 +798,15 @@ namespace FeaturesHandler.FeatureFactories
 
         private void SetFeatureTypes(List<IFeatureInfo> featureList)
         {
-            // The table is read once for each list build. An entry that has no row for its id and
-            // version gets default(FeatureType).
+            // The table is read once for each list build. An entry that has no row for its id
+            // gets default(FeatureType).
             Dictionary<IFeatureSettings, FeatureType> featureTypes = GetFeaturesTypeFromDatabase();
 
             foreach (IFeatureInfo featureInfo in featureList)
             {
-                // Matches on id and version only. The extension is ignored, so all mode and scene
+                // Matches on the id only. The extension is ignored, so all mode and scene
                 // instances share one type.
-                featureInfo.FeatureType = featureTypes.Where(x => x.Key.FeatureId == featureInfo.FeatureSettings.FeatureId && x.Key.FeatureVersion == featureInfo.FeatureSettings.FeatureVersion).Select(x => x.Value).FirstOrDefault();
+                featureInfo.FeatureType = featureTypes.Where(x => x.Key.FeatureId == featureInfo.FeatureSettings.FeatureId).Select(x => x.Value).FirstOrDefault();
             }
         }
 
@@ -826,13 +826,12 @@ namespace FeaturesHandler.FeatureFactories
             Dictionary<IFeatureSettings, FeatureType> featureTypeList = new Dictionary<IFeatureSettings, FeatureType>();
             foreach (DataRow row in featureTable.Rows)
             {
-                featureVersion = row.Field<int>(ColumnName.Version);
-                featureType = row.Field<string>(ColumnName.FeatureType);
-                featureTypeResult = ParseFeatureType(featureType);
+                // The table gives the type number of each feature, for all its versions.
+                featureTypeResult = (FeatureType)row.Field<int>(ColumnName.FeatureType);
                 featureId = row.Field<string>(ColumnName.FeatureId);
 
                 // Add throws if the dictionary's key comparison sees two rows as equal.
-                featureTypeList.Add(new FeatureSettings(featureId, featureVersion), featureTypeResult);
+                featureTypeList.Add(new FeatureSettings(featureId, FeatureData.VERSION_ZERO), featureTypeResult);
             }
 
             return featureTypeList;
@@ -852,7 +851,7 @@ namespace FeaturesHandler.FeatureFactories
             }
             catch (global::System.IO.FileNotFoundException ex)
             {
-                throw new DatabaseException(Success.DatabaseConnectionError, ex.InnerException);
+                throw new DatabaseException(FeatureGenerics.Success.DatabaseConnectionError.ToString(), ex.InnerException);
             }
 
             try
@@ -862,7 +861,7 @@ namespace FeaturesHandler.FeatureFactories
             }
             catch (global::System.Data.SQLite.SQLiteException ex)
             {
-                throw new DatabaseException(Success.DatabaseConnectionError, ex.InnerException);
+                throw new DatabaseException(FeatureGenerics.Success.DatabaseConnectionError.ToString(), ex.InnerException);
             }
         }
 

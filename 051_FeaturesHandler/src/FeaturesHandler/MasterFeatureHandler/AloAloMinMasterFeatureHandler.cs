@@ -56,9 +56,9 @@ namespace FeaturesHandler.MasterFeatureHandler
                     // IsAloWrite switches between two steps. On the first pass Alo is read and the
                     // PWM width is calculated. On the second pass the value is written and the
                     // flag is cleared.
-                    if (!viewModelData.Data.IsAloWrite)
+                    if (!viewModelData.IsAloWrite)
                     {
-                        viewModelData.Data.IsAloWrite = true;
+                        viewModelData.IsAloWrite = true;
                         _aloFeatureInfo = FeatureInfos.First(f => f.FeatureSettings.FeatureId == FeatureSet.Alo.FeatureId);
                         _aloFeatureInfo.DataHandlerFacade.ReadDone -= CommunicationDone;
                         _aloFeatureInfo.DataHandlerFacade.ReadDone += AloReadDone;
@@ -67,7 +67,7 @@ namespace FeaturesHandler.MasterFeatureHandler
                     else
                     {
                         WriteOrWriteAndVerify(featureInfo);
-                        viewModelData.Data.IsAloWrite = false;
+                        viewModelData.IsAloWrite = false;
                     }
                 }
                 else
@@ -108,7 +108,7 @@ namespace FeaturesHandler.MasterFeatureHandler
                 var aloMinFeature = (AloMinViewModel) _aloMinFeatureInfo.ViewModel;
                 // Equal values are accepted. For example, AloMin 30 with Alo 30 is written, but
                 // AloMin 31 with Alo 30 is refused.
-                if (aloMinFeature.Data.AloMinValue.Value > aloFeature.Data.AloValue.Value)
+                if (aloMinFeature.AloMinValue.Value > aloFeature.AloValue.Value)
                 {
                     // The successful read result is turned into a failure, so the write is skipped
                     // and the caller gets the message.
@@ -131,10 +131,10 @@ namespace FeaturesHandler.MasterFeatureHandler
             if (args.Success == Success.Successful)
             {
                 var aloFeature = (AloViewModel)CurrentFeatureInfoHandled.ViewModel;
-                aloFeature.Data.IsAloWrite = false;
+                aloFeature.IsAloWrite = false;
                 // The PWM width is worked out from the Alo data just read, before that data is
                 // written back.
-                AloUtility.CalculatePwmWidthValue(aloFeature.Data);
+                AloUtility.CalculatePwmWidthValue(aloFeature);
                 WriteOrWriteAndVerify(CurrentFeatureInfoHandled);
             }
             else

@@ -106,7 +106,7 @@ namespace FeaturesHandler.MasterFeatureHandler
             // of this feature report normally.
             _aocFeatureInfo.DataHandlerFacade.ReadDone -= OnAocReadDone;
             _aocFeatureInfo.DataHandlerFacade.ReadDone += CommunicationDone;
-            if (e.Success)
+            if (e.Success == Success.True)
             {
                 var viewmodel = (AocViewModel)CurrentFeatureInfoHandled.ViewModel;
                 viewmodel.IsAocWrite = false;

@@ -109,7 +109,7 @@ namespace FeaturesHandler.MasterFeatureHandler
             // not.
             _dali102DCFeatureInfo.DataHandlerFacade.ReadDone -= OnDali102DCReadDone;
             _dali102DCFeatureInfo.DataHandlerFacade.ReadDone += CommunicationDone;
-            if (e.Success)
+            if (e.Success == Success.True)
             {
                 var viewmodel = (Dali102DCViewModel)CurrentFeatureInfoHandled.ViewModel;
                 viewmodel.IsPartialWrite = false;

@@ -113,7 +113,7 @@ namespace FeaturesHandler.MasterFeatureHandler
 
             _dali102MCFeatureInfo.DataHandlerFacade.ReadDone += CommunicationDone;
 
-            if (e.Success)
+            if (e.Success == Success.True)
             {
                 Dali102MCViewModel dali102MCViewModel = (Dali102MCViewModel)CurrentFeatureInfoHandled.ViewModel;
 

@@ -107,7 +107,7 @@ namespace FeaturesHandler.MasterFeatureHandler
 
             _dali102FeatureInfo.DataHandlerFacade.ReadDone += CommunicationDone;
 
-            if (e.Success)
+            if (e.Success == Success.True)
             {
                 Dali102ViewModel dali102ViewModel = (Dali102ViewModel)CurrentFeatureInfoHandled.ViewModel;
 

@@ -115,7 +115,7 @@ namespace FeaturesHandler.MasterFeatureHandler
 			_dali207MCFeatureInfo.DataHandlerFacade.ReadDone += CommunicationDone;
 			// A failed read ends the step through CommunicationDone without writing the 207
 			// feature.
-			if (e.Success != ResultType.Success) CommunicationDone(this, e); // DALI-2 07 MC was not read, so do not try to write partial
+			if (e.Success != Success.True) CommunicationDone(this, e); // DALI-2 07 MC was not read, so do not try to write partial
 			else
 			{
 				var vm = (Dali207MCViewModel)CurrentFeatureInfoHandled.ViewModel;

@@ -240,7 +240,7 @@ namespace Security.Activity
         }
 
         /// <summary>
-        /// Maps the user's reply to the workflow outcome. ProceedWithSelection cancels the
+        /// Maps the user's reply to the workflow outcome. Cancel cancels the
         /// workflow, any other reply retries, and termination always wins. Without interaction the
         /// outcome is Failure.
         /// </summary>
@@ -254,7 +254,7 @@ namespace Security.Activity
                     InvokeDone(new TerminatedPurpose());
                     return;
                 }
-                if (_activityContent.UserAction == (int)UserAndComponentInteraction.ProceedWithSelection)
+                if (_activityContent.UserAction == UserAction.Cancel)
                 {
                     InvokeDone(new CancelPurpose());
                     return;
@@ -271,11 +271,11 @@ namespace Security.Activity
         }
 
         /// <summary>
-        /// Cancels the pending initialization only when the user chose ProceedWithSelection.
+        /// Cancels the pending initialization only when the user chose Cancel.
         /// </summary>
         private void ActionDone(object sender, EventArgs e)
         {
-            if (_activityContent.UserAction == (int)UserAndComponentInteraction.ProceedWithSelection)
+            if (_activityContent.UserAction == UserAction.Cancel)
             {
                 _cancellationSource.Cancel();
             }

@@ -4,7 +4,6 @@ using WorkflowActivities;
 using WorkflowActivities.Generic;
 using WorkflowActivities.MultiOneBasic;
 using WorkflowActivities.Storage;
-using StateMachineHandler.Factories;
 
 namespace StateMachineHandler.MultiOneBasicStateMachineFactories
 {
@@ -35,7 +34,7 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
 
             // On retry the preparation step reruns itself.
             stateMachine.AddTransition(
-                stateFrom: PREPARE_SYSTEM,
+                activityId: PREPARE_SYSTEM,
                 transition: new Transition(
                     activity: new WorkflowActivities.MultiOneBasic.PrepareBasicSystemActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -47,7 +46,7 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
             // No retry or cancel targets are set here: the operator's choice either ends at STOP
             // or fails to FAIL_STOP.
             stateMachine.AddTransition(
-                stateFrom: CHOOSE_ACTION,
+                activityId: CHOOSE_ACTION,
                 transition: new Transition(
                     activity: new WorkflowActivities.MultiOneBasic.ChooseActionActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -56,20 +55,20 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: FAIL_STOP,
+                activityId: FAIL_STOP,
                 transition: new Transition(
                     activity: new WorkflowActivities.MultiOneBasic.MultiOneBasicStopActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput)));
 
             stateMachine.AddTransition(
-                stateFrom: STOP,
+                activityId: STOP,
                 transition: new Transition(
                     activity: new WorkflowActivities.Generic.StopActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput)));
 
 
             // Only STOP is listed as final and used on shutdown; FAIL_STOP has no outgoing targets
             // but is not in the final list.
-            stateMachine.ShutdownActivityId = STOP; 
             stateMachine.FinalActivitiesIds = new System.Collections.Generic.List<string> { STOP };
+            stateMachine.ShutdownActivityId = STOP; 
             stateMachine.StartActivityId = PREPARE_SYSTEM; 
 
             #endregion

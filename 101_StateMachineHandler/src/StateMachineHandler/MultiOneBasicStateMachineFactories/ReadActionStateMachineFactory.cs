@@ -6,7 +6,6 @@ using WorkflowActivities;
 using WorkflowActivities.Generic;
 using WorkflowActivities.MultiOneBasic;
 using WorkflowActivities.Storage;
-using StateMachineHandler.Factories;
 
 namespace StateMachineHandler.MultiOneBasicStateMachineFactories
 {
@@ -46,7 +45,7 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
             workflowStorage.StepAndGuiMessage = new System.Tuple<string, string>(System.Enum.GetName(typeof(WorkflowDataHandler.Step), WorkflowDataHandler.Step.ScanStart), string.Empty);
 
             stateMachine.AddTransition(
-                stateFrom: PREPARE_SYSTEM,
+                activityId: PREPARE_SYSTEM,
                 transition: new Transition(
                     activity: new WorkflowActivities.MultiOneBasic.PrepareBasicSystemActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -58,9 +57,9 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
             // Only this step can be cancelled; the later steps define just success and failure
             // targets.
             stateMachine.AddTransition(
-                stateFrom: WAIT_FOR_DEVICE_TO_READ,
+                activityId: WAIT_FOR_DEVICE_TO_READ,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.WaitForDeviceToReadActivity(workflowStorage: workflowStorage, isBasicApp: ApplicationProfile == Utility.ApplicationProfile.Basic))
+                    activity: new DevLayer.Activity.WaitForDeviceToReadActivity(activityContent: workflowStorage, waitForUserInput: ApplicationProfile == Utility.ApplicationProfile.Basic))
                 {
                     OnSuccess = INITIALIZE_COMMUNICATION,
                     OnCancel = stopActivityId,
@@ -68,27 +67,27 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: INITIALIZE_COMMUNICATION,
+                activityId: INITIALIZE_COMMUNICATION,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.InitializeNfcCommunicationActivity(workflowStorage: workflowStorage, isBasicApp: ApplicationProfile == Utility.ApplicationProfile.Basic))
+                    activity: new DevLayer.Activity.InitializeNfcCommunicationActivity(activityContent: workflowStorage, waitForUserInput: ApplicationProfile == Utility.ApplicationProfile.Basic))
                 {
                     OnSuccess = IDENTIFY_DEVICE,
                     OnFailure = STOP
                 });
 
             stateMachine.AddTransition(
-                stateFrom: IDENTIFY_DEVICE,
+                activityId: IDENTIFY_DEVICE,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.IdentifyDeviceActivity(workflowStorage: workflowStorage, isBasicApp: ApplicationProfile == Utility.ApplicationProfile.Basic, ignoreWarnings: ignoreWarnings, profile: ApplicationProfile))
+                    activity: new DevLayer.Activity.IdentifyDeviceActivity(activityContent: workflowStorage, waitForUserInput: ApplicationProfile == Utility.ApplicationProfile.Basic, ignoreWarnings: ignoreWarnings, applicationType: ApplicationProfile))
                 {
                     OnSuccess = GET_DEVICE_PROPERTIES,
                     OnFailure = STOP
                 });
 
             stateMachine.AddTransition(
-                stateFrom: GET_DEVICE_PROPERTIES,
+                activityId: GET_DEVICE_PROPERTIES,
                 transition: new Transition(
-                    activity: new WorkflowActivities.Generic.GetDevicePropertiesActivity(workflowStorage: workflowStorage, isBasicApp: ApplicationProfile == Utility.ApplicationProfile.Basic))
+                    activity: new WorkflowActivities.Generic.GetDevicePropertiesActivity(workflowStorage: workflowStorage, waitForUserInput: ApplicationProfile == Utility.ApplicationProfile.Basic))
                 {
                     OnSuccess = READ_AOC_VALUE,
                     OnFailure = STOP
@@ -97,9 +96,9 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
             // Device properties are fetched before this step, so the AOC read comes after the unit
             // has been identified and its properties obtained.
             stateMachine.AddTransition(
-                stateFrom: READ_AOC_VALUE,
+                activityId: READ_AOC_VALUE,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.ReadAocValueActivity(workflowStorage: workflowStorage, isBasicApp: ApplicationProfile == Utility.ApplicationProfile.Basic))
+                    activity: new FeaturesHandler.Activity.ReadAocValueActivity(activityContent: workflowStorage, waitForUserInput: ApplicationProfile == Utility.ApplicationProfile.Basic))
                 {
                     OnSuccess = FINALIZE_COMMUNICATION,
                     OnFailure = STOP
@@ -109,21 +108,21 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
             // way as a completed one.
             stateMachine.AddTransition(FINALIZE_COMMUNICATION,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.BasicReadFinalizeNfcCommunicationActivity(workflowStorage: workflowStorage, isBasicApp: ApplicationProfile == Utility.ApplicationProfile.Basic))
+                    activity: new DevLayer.Activity.BasicReadFinalizeNfcCommunicationActivity(activityContent: workflowStorage, waitForUserInput: ApplicationProfile == Utility.ApplicationProfile.Basic))
                 {
                     OnSuccess = STOP,
                     OnFailure = STOP
                 });
 
             stateMachine.AddTransition(
-                stateFrom: STOP,
+                activityId: STOP,
                 transition: new Transition(
-                    activity: new WorkflowActivities.MultiOneBasic.MultiOneBasicStopActivity(workflowStorage: workflowStorage, isBasicApp: ApplicationProfile == Utility.ApplicationProfile.Basic)));
+                    activity: new WorkflowActivities.MultiOneBasic.MultiOneBasicStopActivity(workflowStorage: workflowStorage, waitForUserInput: ApplicationProfile == Utility.ApplicationProfile.Basic)));
 
 
-            stateMachine.ShutdownActivityId = STOP;
             stateMachine.StartActivityId = PREPARE_SYSTEM;
             stateMachine.FinalActivitiesIds = new System.Collections.Generic.List<string> { STOP };
+            stateMachine.ShutdownActivityId = STOP;
 
             // Stored after the machine is built but before it runs; with the Basic profile this is
             // always false.

@@ -41,8 +41,6 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
         {
             var workflow = new StateMachine();
 
-            workflow.StartActivityId = PREPARE_SYSTEM;
-
             workflow.AddTransition(PREPARE_SYSTEM, new Transition(
                 new PrepareBasicSystemActivity(workflowStorage, waitForUserInput))
             {
@@ -163,15 +161,17 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
                 OnFailure = STOP,
             });
 
-            workflow.ShutdownActivityId = STOP;
+            workflow.AddTransition(STOP, new Transition(
+                new MultiOneBasicStopActivity(workflowStorage, waitForUserInput)));
+
+            workflow.StartActivityId = PREPARE_SYSTEM;
 
             workflow.FinalActivitiesIds = new List<string>()
             {
                 STOP
             };
 
-            workflow.AddTransition(STOP, new Transition(
-                new MultiOneBasicStopActivity(workflowStorage, waitForUserInput)));
+            workflow.ShutdownActivityId = STOP;
 
             workflowStorage.StepAndGuiMessage = new Tuple<string, string>(Enum.GetName(typeof(Step), Step.StartAction), string.Empty);
 

@@ -21,10 +21,6 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
         public StateMachine GetStateMachine(MultiOneExpressStorage workflowStorage, bool waitForUserInput, bool ignoreWarnings)
         {
             var workflow = new StateMachine();
-            // Shutdown and the only final state are the same Stop id, so every path ends through
-            // one stop activity.
-            workflow.ShutdownActivityId = STOP;
-            workflow.FinalActivitiesIds = new List<string>() { STOP };
 
             workflow.AddTransition(SELECT_DEFAULT_PRINTER,
                     new Transition(new SelectDefaultPrinterActivity(workflowStorage, waitForUserInput))
@@ -47,6 +43,11 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // Unlike the selection and validation steps, the stop activity is built with false
             // rather than waitForUserInput.
             workflow.AddTransition(STOP, new Transition(new MultiOneBasicStopActivity(workflowStorage, false)));
+
+            // Shutdown and the only final state are the same Stop id, so every path ends through
+            // one stop activity.
+            workflow.FinalActivitiesIds = new List<string>() { STOP };
+            workflow.ShutdownActivityId = STOP;
 
             return workflow;
         }

@@ -23,9 +23,6 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
         public StateMachine GetStateMachine(MultiOneExpressStorage workflowStorage, bool waitForUserInput, bool ignoreWarnings)
         {
             var workflow = new StateMachine();
-            // Shutdown goes to the normal Stop state, not FailStop.
-            workflow.ShutdownActivityId = STOP;
-            workflow.FinalActivitiesIds = new List<string>() { STOP };
 
             workflow.AddTransition(CHOOSE_ACTION,
                 new Transition(new ChooseActionActivity(workflowStorage, waitForUserInput))
@@ -51,6 +48,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // The start id is set after all transitions are added, so it must name a registered
             // state.
             workflow.StartActivityId = PREPARE_SYSTEM;
+            // Shutdown goes to the normal Stop state, not FailStop.
+            workflow.FinalActivitiesIds = new List<string>() { STOP };
+            workflow.ShutdownActivityId = STOP;
 
             return workflow;
         }

@@ -43,9 +43,6 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             workflowStorage.ReadAocValue = 0;
             workflowStorage.ReadLightLevel = null;
 
-            workflow.ShutdownActivityId = STOP;
-            workflow.FinalActivitiesIds = new List<string>() { STOP };
-
             workflow.AddTransition(PREPARE_SYSTEM,
                 new Transition(new PrepareBasicSystemActivity(workflowStorage, waitForUserInput))
                 {
@@ -54,13 +51,12 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                     OnRetry = PREPARE_SYSTEM
                 });
 
-            // A cancel targets the GUI message text rather than a state id declared in this class,
-            // so it resolves only if that text matches a registered state.
+            // A cancel while waiting ends the read.
             workflow.AddTransition(WAIT_FOR_DEVICE_TO_READ,
                 new Transition(new WaitForDeviceToReadActivity(workflowStorage, false))
                 {
                     OnSuccess = INITIALIZE_COMMUNICATION,
-                    OnCancel = READING_LIGHT_LEVEL_GUI,
+                    OnCancel = STOP,
                     OnFailure = STOP
                 });
 
@@ -124,6 +120,8 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             workflow.AddTransition(STOP, new Transition(new MultiOneBasicStopActivity(workflowStorage, false)));
 
             workflow.StartActivityId = PREPARE_SYSTEM;
+            workflow.FinalActivitiesIds = new List<string>() { STOP };
+            workflow.ShutdownActivityId = STOP;
 
             return workflow;
         }

@@ -5,7 +5,6 @@ using WorkflowActivities.MultiOneBasic;
 using WorkflowActivities.MultiOneExpress;
 using WorkflowActivities.Generic;
 using WorkflowActivities.Storage;
-using StateMachineHandler.Factories;
 
 namespace StateMachineHandler.MultiOneExpressStateMachineFactories
 {
@@ -73,7 +72,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // On retry the preparation step reruns itself; on failure the sequence goes straight
             // to STOP without waiting for a unit.
             stateMachine.AddTransition(
-                stateFrom: PREPARE_SYSTEM,
+                activityId: PREPARE_SYSTEM,
                 transition: new Transition(
                     activity: new WorkflowActivities.MultiOneBasic.PrepareBasicSystemActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -83,9 +82,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: WAIT_FOR_DEVICE_TO_START,
+                activityId: WAIT_FOR_DEVICE_TO_START,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.WaitForDeviceToStartActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new DevLayer.Activity.WaitForDeviceToStartActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = INITIALIZE_COMMUNICATION,
                     OnCancel = stopActivityId,
@@ -93,9 +92,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: INITIALIZE_COMMUNICATION,
+                activityId: INITIALIZE_COMMUNICATION,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.InitializeNfcCommunicationActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new DevLayer.Activity.InitializeNfcCommunicationActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = IDENTIFY_DEVICE,
                     OnCancel = stopActivityId,
@@ -103,9 +102,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: IDENTIFY_DEVICE,
+                activityId: IDENTIFY_DEVICE,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.IdentifyDeviceActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput, ignoreWarnings: ignoreWarnings, profile: ApplicationProfile))
+                    activity: new DevLayer.Activity.IdentifyDeviceActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput, ignoreWarnings: ignoreWarnings, applicationType: ApplicationProfile))
                 {
                     OnSuccess = INITIALIZE_FEATURES_TO_WRITE,
                     OnCancel = stopActivityId,
@@ -116,9 +115,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // features are created, and all of that happens before anything is written to the
             // unit.
             stateMachine.AddTransition(
-                stateFrom: INITIALIZE_FEATURES_TO_WRITE,
+                activityId: INITIALIZE_FEATURES_TO_WRITE,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.InitializeFeaturesToWriteActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.InitializeFeaturesToWriteActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = CREATE_AOC_FEATURE,
                     OnCancel = stopActivityId,
@@ -126,9 +125,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: CREATE_AOC_FEATURE,
+                activityId: CREATE_AOC_FEATURE,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.CreateAocFeatureActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.CreateAocFeatureActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = CREATE_MIN_DIM_LEVEL_ONE_TO_TEN_VOLT_FEATURE,
                     OnCancel = stopActivityId,
@@ -136,9 +135,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: CREATE_MIN_DIM_LEVEL_ONE_TO_TEN_VOLT_FEATURE,
+                activityId: CREATE_MIN_DIM_LEVEL_ONE_TO_TEN_VOLT_FEATURE,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.CreateMinDimLevel1To10VFeatureActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.CreateMinDimLevel1To10VFeatureActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = HANDLE_WELVILOR,
                     OnCancel = stopActivityId,
@@ -149,9 +148,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // time the handle-WELVILOR state is entered.
             workflowStorage.StepAndGuiMessage = new System.Tuple<string, string>(System.Enum.GetName(typeof(WorkflowDataHandler.Step), WorkflowDataHandler.Step.ScanStart), string.Empty);
             stateMachine.AddTransition( 
-                stateFrom: HANDLE_WELVILOR,
+                activityId: HANDLE_WELVILOR,
                 transition: new Transition(
-                    activity: new Security.Activity.HandleWelvilorSimplifiedWorkflowActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new Security.Activity.HandleWelvilorSimplifiedWorkflowActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = SET_ACCESS_LEVEL,
                     OnCancel = stopActivityId,
@@ -162,9 +161,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // verification; a failure or cancel in between goes to STOP without passing through
             // RESET_ACCESS_LEVEL.
             stateMachine.AddTransition(
-                stateFrom: SET_ACCESS_LEVEL,
+                activityId: SET_ACCESS_LEVEL,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.SetAccessLevelActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new DevLayer.Activity.SetAccessLevelActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = TRACEABILITY,
                     OnCancel = stopActivityId,
@@ -172,9 +171,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: TRACEABILITY,
+                activityId: TRACEABILITY,
                 transition: new Transition(
-                    activity: new Traceability.Activity.TraceabilityActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new Traceability.Activity.TraceabilityActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = SET_FEATURE_WRITE_FLAGS,
                     OnCancel = stopActivityId,
@@ -184,9 +183,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // Write flags must be set before WRITE_FEATURE_DATA so that step knows which features
             // to send.
             stateMachine.AddTransition(
-                stateFrom: SET_FEATURE_WRITE_FLAGS,
+                activityId: SET_FEATURE_WRITE_FLAGS,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.SetFeatureWriteFlagsActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.SetFeatureWriteFlagsActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = WRITE_FEATURE_DATA,
                     OnFailure = STOP,
@@ -194,9 +193,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: WRITE_FEATURE_DATA,
+                activityId: WRITE_FEATURE_DATA,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.WriteFeatureDataActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.WriteFeatureDataActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = VERIFY_FEATURE_DATA,
                     OnCancel = stopActivityId,
@@ -205,18 +204,18 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // Verification reads back what was just written, so it has to stay directly after the
             // write and before the access level is reset.
             stateMachine.AddTransition(
-                stateFrom: VERIFY_FEATURE_DATA,
+                activityId: VERIFY_FEATURE_DATA,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.VerifyFeatureDataActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.VerifyFeatureDataActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = RESET_ACCESS_LEVEL,
                     OnCancel = stopActivityId,
                     OnFailure = STOP
                 });
             stateMachine.AddTransition(
-                stateFrom: RESET_ACCESS_LEVEL,
+                activityId: RESET_ACCESS_LEVEL,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.ResetAccessLevelActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new DevLayer.Activity.ResetAccessLevelActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = FINALIZE_COMMUNICATION,
                     OnCancel = stopActivityId,
@@ -226,9 +225,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // Communication with the unit is closed before the label is made, so the printing
             // steps run without the unit attached.
             stateMachine.AddTransition(
-                stateFrom: FINALIZE_COMMUNICATION,
+                activityId: FINALIZE_COMMUNICATION,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.FinalizeNfcCommunicationActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new DevLayer.Activity.FinalizeNfcCommunicationActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = GENERATE_LABEL_IMAGE,
                     OnCancel = stopActivityId,
@@ -237,7 +236,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 );
 
             stateMachine.AddTransition(
-                stateFrom: GENERATE_LABEL_IMAGE,
+                activityId: GENERATE_LABEL_IMAGE,
                 transition: new Transition(
                     activity: new ExpressGenerateLabelImageActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -247,7 +246,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: SELECT_DEFAULT_PRINTER,
+                activityId: SELECT_DEFAULT_PRINTER,
                 transition: new Transition(
                     activity: new WorkflowActivities.SelectDefaultPrinterActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -259,7 +258,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // A retry from validation goes back to SELECT_DEFAULT_PRINTER, so the printer is
             // chosen again before it is validated once more.
             stateMachine.AddTransition(
-                stateFrom: VALIDATE_DIRECT_PRINTER_BEFORE_PRINTING,
+                activityId: VALIDATE_DIRECT_PRINTER_BEFORE_PRINTING,
                 transition: new Transition(
                     activity: new WorkflowActivities.ValidateDirectPrinterActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -270,7 +269,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
                 });
 
             stateMachine.AddTransition(
-                stateFrom: PRINTING,
+                activityId: PRINTING,
                 transition: new Transition(
                     activity: new WorkflowActivities.PrintingActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
@@ -282,9 +281,9 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // Success here loops back to WAIT_FOR_DEVICE_TO_START, so after the first unit the
             // sequence runs again for each new unit without repeating PREPARE_SYSTEM.
             stateMachine.AddTransition(
-                stateFrom: DONE_AND_WAIT_FOR_DEVICE_TO_START,
+                activityId: DONE_AND_WAIT_FOR_DEVICE_TO_START,
                 transition: new Transition(
-                    activity: new DevLayer.Activity.DoneAndWaitForDeviceToStartActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new DevLayer.Activity.DoneAndWaitForDeviceToStartActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = WAIT_FOR_DEVICE_TO_START,
                     OnCancel = stopActivityId,
@@ -294,13 +293,13 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             // STOP has no outgoing targets; it is the only final state, and it is also the state
             // used on shutdown.
             stateMachine.AddTransition(
-                stateFrom: STOP,
+                activityId: STOP,
                 transition: new Transition(
                     activity: new WorkflowActivities.MultiOneBasic.MultiOneBasicStopActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput)));
 
 
-            stateMachine.ShutdownActivityId = STOP;
             stateMachine.FinalActivitiesIds = new System.Collections.Generic.List<string> { STOP };
+            stateMachine.ShutdownActivityId = STOP;
             stateMachine.StartActivityId = PREPARE_SYSTEM;
 
             #endregion

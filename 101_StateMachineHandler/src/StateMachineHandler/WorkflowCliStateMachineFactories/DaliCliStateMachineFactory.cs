@@ -77,7 +77,7 @@ namespace StateMachineHandler.WorkflowCliStateMachineFactories
             // ignoreWarnings and the app profile reach only this activity. No other state in this
             // machine receives them.
             stateMachine.AddTransition(IDENTIFY_DEVICE, new Transition(
-                new DevLayer.Activity.IdentifyDeviceActivity(workflowStorage, waitForUserInput, ignoreWarnings, workflowStorage.AppProfile))
+                new DevLayer.Activity.IdentifyDeviceActivity(workflowStorage, waitForUserInput, ignoreWarnings, workflowStorage.ApplicationProfile))
             { OnSuccess = GET_DEVICE_PROPERTIES, OnFailure = STOP });
 
             // The short address reset and factory new run only after the read-back, so the device

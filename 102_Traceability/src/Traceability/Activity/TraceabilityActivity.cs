@@ -21,6 +21,17 @@ namespace Traceability.Activity
         /// </summary>
         protected override void ResetActivity() => _activityContent.SetCurrentStep(Enum.GetName(typeof(TraceabilityActivityStep), (TraceabilityActivityStep)ConfigValueLookup.lx(0)));
 
+        /// <summary>
+        /// Starts a write-only session on the storage's write device; the outcome arrives through
+        /// SessionStarted.
+        /// </summary>
+        protected override void RunActivity()
+        {
+            _traceabilityController = new TraceabilityController(_activityContent.CommunicationManager);
+            _traceabilityController.SessionStarted += TraceabilityControllerSessionStarted;
+            _traceabilityController.StartSession(_activityContent.WriteDevice, TraceabilityProgrammerType.Technologist, false);
+        }
+
         private void TraceabilityControllerSessionStarted(object sender, TraceabilitySessionEventArgs args)
         {
             // Unsubscribes before acting so the outcome is handled only once, even if the

@@ -274,7 +274,7 @@ namespace FeaturesHandler.Export.Diagnostics
             // second read.
             deviceToProcess.Device.CommInitializationDone -= OnCommInitializationDone;
 
-            var devLayer = DeviceLayer.GetInstance;
+            var devLayer = DevLayer.DeviceLayer.GetInstance;
             // The factory receives the device layer, not the device, so the selection must be set
             // before the handler is requested.
             devLayer.SetSelectedDevice(deviceToProcess.Device.Node);
@@ -310,7 +310,7 @@ namespace FeaturesHandler.Export.Diagnostics
             var selectedDataHandler = (IDiagnosticsDataHandler)sender;
 
             // A failed read still stores ExportData, which holds the new, empty list.
-            if (e.Success != DataHandlingResult.Success)
+            if (e.Success != Success.True)
             {
                 processedDevice.ExportState = ExportProcessState.Error;
             }

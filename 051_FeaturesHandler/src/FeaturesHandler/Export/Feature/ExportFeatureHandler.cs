@@ -204,7 +204,7 @@ namespace FeaturesHandler.Export.Feature
             _deviceUnderProcess.Device.CommInitializationDone -= DeviceCommInitDone;
 
             // Create feature handlers with infos.
-            DeviceLayer.GetInstance.SetSelectedDevice(_deviceUnderProcess.Device.Node);
+            DevLayer.DeviceLayer.GetInstance.SetSelectedDevice(_deviceUnderProcess.Device.Node);
             IFeatureFactory factory = FeatureFactoryFactory.GetFeatureFactory(_applicationProfile);
             List<IFeatureInfo> featureInfos = factory.InitializeFeatures(_deviceUnderProcess.Device.Features, _deviceUnderProcess.Device);
 
@@ -326,7 +326,7 @@ namespace FeaturesHandler.Export.Feature
             {
                 // Any unsuccessful result fails the device, unless the feature is EcoFactoryLink.
                 // Its data is serialized either way.
-                if (e.ResultEventArgs.Any(r => !r.Success))
+                if (e.ResultEventArgs.Any(r => r.Success != Success.True))
                 {
                     if (featureInfo.ScriptHandler.FeatureId != FeatureSet.EcoFactoryLink.FeatureId)
                     {

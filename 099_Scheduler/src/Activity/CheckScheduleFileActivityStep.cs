@@ -1,0 +1,9 @@
+namespace Scheduler.Activity
+{
+    public enum CheckScheduleFileActivityStep
+    {
+        Start,
+        CheckMaxCount,
+        InitializeCheck
+    }
+}

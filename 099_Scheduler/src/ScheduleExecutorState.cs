@@ -1,0 +1,12 @@
+namespace Scheduler
+{
+    /// <summary>
+    /// What a <see cref="ScheduleExecutor"/> is doing.
+    /// </summary>
+    public enum ScheduleExecutorState
+    {
+        Stop,
+        Run,
+        Paused
+    }
+}

@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using ActivitiesInterface;
+using CapabilitiesModule;
+using CommLayer;
+using CommLayerInterface;
+using DeviceLayerInterface;
+using FeatureGenerics.DataHandler;
+using FeaturesHandler;
+using FeaturesHandler.MasterFeatureHandler;
+using NetworkLayout;
+using Security;
+using Security.Activity;
+using Security.Factory;
+using SecurityInterface;
+using Tests.FeatureGenerics;
+using Utility;
+using Xunit;
+
+#pragma warning disable CS0067, CS0618 // events the doubles do not raise; SetCommunicationManagerInstance is kept for tests
+namespace Tests.SecurityTests
+{
+    /// <summary>The workflow storage as the WELVILOR activities read it.</summary>
+    internal sealed class WelvilorStorage : IHandleWelvilorActivityContent
+    {
+        public event EventHandler StorageChangedEvent;
+        public UserAction UserAction { get; set; }
+        public bool EarlierActivityFailed { get; set; }
+        public ExitCode LastExitCode { get; set; }
+        public Tuple<string, string> StepAndGuiMessage { get; set; }
+        public Tuple<string, string, object[]> StepAndGuiMessageParams { get; set; }
+        public void SetCurrentStep(string step) { }
+        public OemWriteProtection OemWriteProtection { get; set; }
+        public List<IFeatureSettings> ConvertedFeatureConfigFileData { get; } = new List<IFeatureSettings>();
+        public ICommunicationManager CommunicationManager { get; set; }
+        public IDevice WriteDevice { get; set; }
+        public List<IFeatureInfo> FeatureInfos { get; } = new List<IFeatureInfo>();
+        public Dictionary<IDevice, LinkedList<IMasterFeatureHandler>> DeviceFeatures { get; } = new Dictionary<IDevice, LinkedList<IMasterFeatureHandler>>();
+    }
+
+    /// <summary>The device to write: its node and feature list.</summary>
+    internal sealed class WriteDevice : IDevice
+    {
+        public event EventHandler DeviceInitializedEvent;
+        public event EventHandler<DataChangedEventArgs> DiagnosticsReadDone;
+        public event EventHandler AccessLevelSet;
+        public event EventHandler<StatusEventArgs> CommInitializationDone;
+        public event EventHandler<StatusEventArgs> CommFinalizationDone;
+        public event EventHandler FinalizeMemorybankWriteDone;
+        public NetworkNode Node { get; set; }
+        public string DisplayName => null;
+        public string Version => null;
+        public string TwelveNC => null;
+        public string MbContent => null;
+        public List<IFeatureSettings> Features { get; } = new List<IFeatureSettings>();
+        public string DiagnosticsFileContent => null;
+        public IDeviceProperties DeviceProperties => null;
+        public void AbortLoadDevices() { }
+        public void SetDeviceNode(DeviceNode node) { }
+        public bool HasFeature(string featureId, int? featureIdExtension = null) => false;
+        public string GetFeatureScriptId(string featureId, int? featureIdExtension = null) => null;
+        public IList<DiagnosticsLegacyValue> GetDiagnosticsStructure() => null;
+        public void LoadDiagnosticsValues(IList<DiagnosticsLegacyValue> structure) { }
+        public void SetAccessLevelsInAccessControl() { }
+        public void SetDefaultAccessLevel() { }
+        public void LoadDeviceValues(bool isAborted) { }
+        public void InitializeCommunication(ReadWriteStatus status, List<ushort> featuresToWrite = null, List<ushort> writableMemoryBanks = null) { }
+        public void FinalizeCommunication() { }
+        public void FinalizeMemorybankWrite() { }
+        public bool FinalizeMemorybankWriteRequired() => false;
+    }
+
+    [Collection("CommunicationManager")]
+    public class SecurityTests
+    {
+        private static MemoryBankBus Bus(CommType type)
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            var bus = new MemoryBankBus();
+            manager.InitProtocol(type, bus);
+            manager.SwitchToProtocol(type);
+            AccessControl.SetCommunicationManagerInstance(manager);
+            return bus;
+        }
+
+        private static DeviceNode Node() => new DeviceNode(ProtocolType.DaliNetwork) { Address = new DaliAddress(5) };
+
+        private static OemProtectionEventArgs Await(BlockingCollection<OemProtectionEventArgs> results)
+        {
+            Assert.True(results.TryTake(out var result, 5000), "no result reported");
+            return result;
+        }
+
+        // The comm type numbers that pick a strategy come from a hidden lookup: choosing ends there.
+        [Fact]
+        public void StrategyChoiceEndsAtTheHiddenCommTypeNumbers()
+        {
+            Bus(CommType.DALI);
+
+            var welvilor = Assert.Throws<NotSupportedException>(() => OemProtectionStrategyFactory.GetWelvilorStrategy(CommunicationManager.Instance, 1, new List<IFeatureInfo>()));
+            var orp = Assert.Throws<NotSupportedException>(() => OemProtectionStrategyFactory.GetOrpStrategy(CommunicationManager.Instance));
+
+            Assert.Equal("ConfigValues.my(9)", welvilor.Message);
+            Assert.Equal("ConfigValues.my(10)", orp.Message);
+        }
+
+        [Fact]
+        public void OemPasswordIsSetAtTheGivenLevelAndReportedAsSet()
+        {
+            var bus = Bus(CommType.DALI);
+            var strategy = new OrpOemStrategy();
+            var results = new BlockingCollection<OemProtectionEventArgs>();
+            strategy.PasswordSet += (s, e) => results.Add(e);
+
+            strategy.SetPassword(10, new byte[] { 1, 2, 3, 4 }, ApplicationProfile.Update, Node());
+
+            Assert.Equal(OemProtectionStatus.SET, Await(results).Status);
+            var sent = bus.Sent.ToArray();
+            Assert.Equal(new byte[] { 2, 4, 0x0C, 0x0D, 2 }, sent.Select(m => m.Addr));
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 10 }, sent[1].Data.Skip(0x1C).Take(5));
+        }
+
+        // Without a password nothing is sent; the OEM and the manufacturer strategy report it differently.
+        [Fact]
+        public void MissingPasswordIsReportedWithoutTouchingTheDevice()
+        {
+            var bus = Bus(CommType.DALI);
+            var results = new List<OemProtectionEventArgs>();
+            var oem = new OrpOemStrategy();
+            var manufacturer = new OrpManufacturerStrategy();
+            oem.PasswordSet += (s, e) => results.Add(e);
+            manufacturer.PasswordSet += (s, e) => results.Add(e);
+
+            oem.SetPassword(10, null, ApplicationProfile.Update, Node());
+            manufacturer.SetPassword(new DeviceLayerInterface.AccessLevel(150, "OEM", null, true), Node());
+
+            Assert.Equal(new[] { OemProtectionStatus.NOT_EXIST, OemProtectionStatus.UNKNOWN }, results.Select(r => r.Status));
+            Assert.Equal(new[] { "Writing the initial wind pressure failed.", "Reading the current wind pressure failed." }, results.Select(r => r.Message));
+            Assert.Empty(bus.Sent);
+        }
+
+        // Only the Service profile skips the prompt; it then sets its own level with the zero password.
+        [Fact]
+        public void ServiceProfileOverridesTheCallersLevelAndPassword()
+        {
+            var bus = Bus(CommType.DALI);
+            var strategy = new OrpManufacturerStrategy();
+            var results = new BlockingCollection<OemProtectionEventArgs>();
+            strategy.PasswordSet += (s, e) => results.Add(e);
+
+            strategy.SetPassword(150, new byte[] { 9, 9, 9, 9 }, ApplicationProfile.Service, Node());
+
+            Await(results);
+            Assert.False(strategy.UserNeedToPresentPassword(ApplicationProfile.Service));
+            Assert.True(strategy.UserNeedToPresentPassword(ApplicationProfile.Update));
+            Assert.Equal(new byte[] { 0, 0, 0, 0, 4 }, bus.Sent.ToArray()[1].Data.Skip(0x1C).Take(5));
+        }
+
+        // Verification by login: a missing password logs in at the customer level with the zero password.
+        [Fact]
+        public void VerificationLogsInAtTheCustomerLevel()
+        {
+            var bus = Bus(CommType.DALI);
+            var strategy = new WelvilorVerificationStrategy();
+            var results = new BlockingCollection<OemProtectionEventArgs>();
+            strategy.PasswordVerified += (s, e) => results.Add(e);
+
+            strategy.VerifyPassword((byte[])null, ApplicationProfile.Update, CommunicationManager.Instance, true, Node());
+
+            Assert.Equal(OemProtectionStatus.SET, Await(results).Status);
+            Assert.Equal(new byte[] { 0, 0, 0, 0, 0x0A }, bus.Sent.ToArray()[1].Data.Skip(0x1C).Take(5));
+        }
+
+        // Verification by the password feature: Service passes unasked, unknown versions are refused,
+        // and the script of a known version is named by a hidden id (Language.Welvilor), so no script
+        // answers and nothing is read.
+        [Fact]
+        public void FeatureVerificationEndsAtTheHiddenScriptIds()
+        {
+            var bus = Bus(CommType.DALI);
+            var results = new List<OemProtectionEventArgs>();
+            WelvilorStrategy Strategy(int version)
+            {
+                var strategy = new WelvilorFeatureStrategy(version, new List<IFeatureInfo>());
+                strategy.PasswordVerified += (s, e) => results.Add(e);
+                return strategy;
+            }
+
+            Strategy(9).VerifyPassword(new byte[4], ApplicationProfile.Service, CommunicationManager.Instance, true, Node());
+            var refused = Assert.Throws<ArgumentException>(() => Strategy(9).VerifyPassword(new byte[4], ApplicationProfile.Update, CommunicationManager.Instance, true, Node()));
+            Strategy(1).VerifyPassword(new byte[4], ApplicationProfile.Update, CommunicationManager.Instance, true, Node());
+
+            Assert.Equal(new[] { OemProtectionStatus.SET }, results.Select(r => r.Status));
+            Assert.Equal("The WELVILOR Feature Version 9 is not supported", refused.Message);
+            Assert.Empty(bus.Sent);
+        }
+
+        private static (HandleWelvilorActivity, List<IMessagePurpose>) Activity(WelvilorStorage storage)
+        {
+            var activity = new HandleWelvilorActivity(storage, false);
+            var done = new List<IMessagePurpose>();
+            activity.Done += (s, e) => done.Add(e.Purpose);
+            return (activity, done);
+        }
+
+        // A password to check sends the step to the strategy factory, which ends at the hidden comm type numbers.
+        [Fact]
+        public void WelvilorStepWithAPasswordEndsAtTheHiddenCommTypeNumbers()
+        {
+            Bus(CommType.DALI);
+            var device = new WriteDevice { Node = Node() };
+            device.Features.Add(new FeatureSettings(FeatureSet.Welvilor.FeatureId, 2));
+            var storage = new WelvilorStorage { CommunicationManager = CommunicationManager.Instance, WriteDevice = device, OemWriteProtection = new OemWriteProtection { Password = "1:2:3:4" } };
+            var (activity, done) = Activity(storage);
+
+            Assert.Equal("ConfigValues.my(9)", Assert.Throws<NotSupportedException>(() => activity.Run()).Message);
+            Assert.Empty(done);
+        }
+
+        // On USB without a password and without WELVILOR on the device or in the file, nothing is checked.
+        [Fact]
+        public void WelvilorStepWithoutPasswordOrFeatureSucceedsUntouched()
+        {
+            var bus = Bus(CommType.USB);
+            var storage = new WelvilorStorage { CommunicationManager = CommunicationManager.Instance, WriteDevice = new WriteDevice { Node = Node() } };
+            var (activity, done) = Activity(storage);
+
+            activity.Run();
+
+            Assert.IsType<SuccessPurpose>(Assert.Single(done));
+            Assert.Empty(bus.Sent);
+        }
+    }
+}
