@@ -434,7 +434,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
         _dataHandler.HandleFeatureDataReceived(e.FeatureName);
         // Read results are logged against ReadNode and the write and reset handlers use WriteNode,
         // so the node for that direction must be set before transfers report back.
-        this.SetHighLevelLogging(e.Result, CommunicationState.Read, FeatureSet.GetDisplayName(e.FeatureName), ReadNode.Address, DateTime.Now);
+        this.SetHighLevelLogging(e.Result, CommunicationState.Read, GetDisplayName(e.FeatureName), ReadNode.Address, DateTime.Now);
         CalcIdComFeatureSet(e.FeatureName);
     }
 
@@ -447,7 +447,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
     {
         _dataHandler.ReadWriteResult &= e.Result;
         // Reset is logged as a write, because it changes the device like one.
-        this.SetHighLevelLogging(e.Result, CommunicationState.Write, FeatureSet.GetDisplayName(e.FeatureName), WriteNode.Address, DateTime.Now);
+        this.SetHighLevelLogging(e.Result, CommunicationState.Write, GetDisplayName(e.FeatureName), WriteNode.Address, DateTime.Now);
         CalcIdComFeatureSet(e.FeatureName);
     }
 
@@ -459,7 +459,7 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
     private void OnFeatureDataWritten(object sender, FeatureEventArgs e)
     {
         _dataHandler.ReadWriteResult &= e.Result;
-        this.SetHighLevelLogging(e.Result, CommunicationState.Write, FeatureSet.GetDisplayName(e.FeatureName), WriteNode.Address, DateTime.Now);
+        this.SetHighLevelLogging(e.Result, CommunicationState.Write, GetDisplayName(e.FeatureName), WriteNode.Address, DateTime.Now);
         CalcIdComFeatureSet(e.FeatureName);
     }
 
@@ -621,6 +621,22 @@ internal class FeatureDataScriptHandler : IScriptDataHandler
             // The sender is this wrapper, not the data handler, so subscribers see the wrapper's
             // FeatureId.
             handler(this, new ResultEventArgs(this.FeatureId, result, message, finalAction));
+        }
+    }
+
+    /// <summary>
+    /// The display name of a transferred part; FeatureSet knows only some of them, so a part
+    /// without one is logged under its own name.
+    /// </summary>
+    private static string GetDisplayName(string featureName)
+    {
+        try
+        {
+            return FeatureSet.GetDisplayName(featureName);
+        }
+        catch (KeyNotFoundException)
+        {
+            return featureName;
         }
     }
 

@@ -80,6 +80,20 @@ namespace Utility
             // and 0 are not.
             return other != null && (FeatureId == other.FeatureId && FeatureIdExtension == other.FeatureIdExtension && FeatureVersion == other.FeatureVersion);
         }
+
+        /// <summary>
+        /// Equal to another feature setting with the same identifier, extension and version, so
+        /// lists of settings find each other by value.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as IFeatureSettings);
+        }
+
+        public override int GetHashCode()
+        {
+            return (FeatureId?.GetHashCode() ?? 0) ^ FeatureVersion ^ (FeatureIdExtension ?? -1).GetHashCode();
+        }
         #endregion
     }
 }

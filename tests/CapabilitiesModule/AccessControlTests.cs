@@ -6,11 +6,11 @@ using CommLayer;
 using CommLayerInterface;
 using DeviceLayerInterface;
 using NetworkLayout;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
 #pragma warning disable CS0618 // SetCommunicationManagerInstance is kept for tests
-namespace Tests.CapabilitiesModule
+namespace Tests.CapabilitiesModuleTests
 {
     [Collection("CommunicationManager")]
     public class AccessControlTests

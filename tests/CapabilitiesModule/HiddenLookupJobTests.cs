@@ -6,7 +6,7 @@ using DeviceLayerInterface;
 using NetworkLayout;
 using Xunit;
 
-namespace Tests.CapabilitiesModule
+namespace Tests.CapabilitiesModuleTests
 {
     /// <summary>The jobs that reach a hidden constant end with its lookup's message.</summary>
     [Collection("CommunicationManager")]

@@ -6,7 +6,7 @@ using DeviceLayerInterface;
 using Xunit;
 using P = ConfigurationParameter;
 
-namespace Tests.CapabilitiesModule
+namespace Tests.CapabilitiesModuleTests
 {
     public class PropertyBytesParserTests
     {

@@ -9,7 +9,7 @@ using NetworkLayout;
 using Utility.EventArgs;
 using Xunit;
 
-namespace Tests.CommLayer
+namespace Tests.CommLayerTests
 {
     [Collection("CommunicationManager")]
     public class CommunicationManagerTests

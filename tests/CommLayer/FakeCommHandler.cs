@@ -2,11 +2,11 @@ using System;
 using System.Threading;
 using CommLayerInterface;
 using NetworkLayout;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Utility.EventArgs;
 
 #pragma warning disable CS0067 // events of the interface the tests do not raise
-namespace Tests.CommLayer
+namespace Tests.CommLayerTests
 {
     /// <summary>
     /// Test double of a channel's handler: answers every message at once (DC/command echoed in the

@@ -7,7 +7,7 @@ using CommLayerInterface;
 using NetworkLayout;
 using Xunit;
 
-namespace Tests.CommLayerInterface
+namespace Tests.CommLayerInterfaceTests
 {
     public class CommunicationMessageTests
     {

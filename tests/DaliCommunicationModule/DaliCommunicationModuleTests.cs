@@ -8,7 +8,7 @@ using DaliCommunicationModule;
 using NetworkLayout;
 using Xunit;
 
-namespace Tests.DaliCommunication
+namespace Tests.DaliCommunicationTests
 {
     /// <summary>
     /// The DALI module and handler made by DaliCommunicationFactory, connected to the simulated

@@ -12,7 +12,7 @@ using DevLayer;
 using DevLayer.Activity;
 using DevLayer.Activity.Content;
 using NetworkLayout;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Utility;
 using Xunit;
 

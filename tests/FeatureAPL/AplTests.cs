@@ -4,7 +4,7 @@ using DeviceLayerInterface;
 using FeatureAPL;
 using Xunit;
 
-namespace Tests.FeatureAPL
+namespace Tests.FeatureAPLTests
 {
     public class AplTests
     {

@@ -4,7 +4,7 @@ using FeatureActiLume;
 using FeatureGenerics.Interfaces;
 using Xunit;
 
-namespace Tests.FeatureActiLume
+namespace Tests.FeatureActiLumeTests
 {
     public class ActiLumeTests
     {

@@ -2,7 +2,7 @@ using System;
 using FeatureActiveCooling;
 using Xunit;
 
-namespace Tests.FeatureActiveCooling
+namespace Tests.FeatureActiveCoolingTests
 {
     public class ActiveCoolingTests
     {

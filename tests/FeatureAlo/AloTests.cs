@@ -3,11 +3,11 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureAlo;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureAlo
+namespace Tests.FeatureAloTests
 {
     [Collection("CommunicationManager")]
     public class AloTests

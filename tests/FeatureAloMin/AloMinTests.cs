@@ -4,7 +4,7 @@ using FeatureAloMin;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureAloMin
+namespace Tests.FeatureAloMinTests
 {
     public class AloMinTests
     {

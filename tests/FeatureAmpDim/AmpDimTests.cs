@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureAmpDim
+namespace Tests.FeatureAmpDimTests
 {
     public class AmpDimTests
     {

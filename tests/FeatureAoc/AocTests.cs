@@ -5,7 +5,7 @@ using FeatureAoc;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureAoc
+namespace Tests.FeatureAocTests
 {
     public class AocTests
     {

@@ -3,10 +3,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureAocDualChannel;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureAocDualChannel
+namespace Tests.FeatureAocDualChannelTests
 {
     [Collection("CommunicationManager")]
     public class AocDualChannelTests

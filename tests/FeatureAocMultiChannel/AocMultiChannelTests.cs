@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureAocMultiChannel
+namespace Tests.FeatureAocMultiChannelTests
 {
     public class AocMultiChannelTests
     {

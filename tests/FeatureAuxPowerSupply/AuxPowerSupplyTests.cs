@@ -4,7 +4,7 @@ using FeatureAuxPowerSupply;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureAuxPowerSupply
+namespace Tests.FeatureAuxPowerSupplyTests
 {
     public class AuxPowerSupplyTests
     {

@@ -4,7 +4,7 @@ using FeatureBurnIn;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureBurnIn
+namespace Tests.FeatureBurnInTests
 {
     [Collection("CommunicationManager")]
     public class BurnInTests

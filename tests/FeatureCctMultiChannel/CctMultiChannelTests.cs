@@ -2,7 +2,7 @@ using FeatureCctMultiChannel;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureCctMultiChannel
+namespace Tests.FeatureCctMultiChannelTests
 {
     public class CctMultiChannelTests
     {

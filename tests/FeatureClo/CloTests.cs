@@ -4,7 +4,7 @@ using FeatureClo;
 using FeatureGenerics.ScriptTypes;
 using Xunit;
 
-namespace Tests.FeatureClo
+namespace Tests.FeatureCloTests
 {
     public class CloTests
     {

@@ -4,10 +4,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureCloDualChannel;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureCloDualChannel
+namespace Tests.FeatureCloDualChannelTests
 {
     [Collection("CommunicationManager")]
     public class CloDualChannelTests

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureCloMultiChannel
+namespace Tests.FeatureCloMultiChannelTests
 {
     public class CloMultiChannelTests
     {

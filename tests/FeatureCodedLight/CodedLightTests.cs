@@ -1,7 +1,7 @@
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureCodedLight
+namespace Tests.FeatureCodedLightTests
 {
     public class CodedLightTests
     {

@@ -4,7 +4,7 @@ using FeatureCodedLightInjector;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureCodedLightInjector
+namespace Tests.FeatureCodedLightInjectorTests
 {
     public class CodedLightInjectorTests
     {

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureCodedLightPwm
+namespace Tests.FeatureCodedLightPwmTests
 {
     public class CodedLightPwmTests
     {

@@ -2,10 +2,10 @@ using System.Collections.Concurrent;
 using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureCodedLightRandomize
+namespace Tests.FeatureCodedLightRandomizeTests
 {
     [Collection("CommunicationManager")]
     public class CodedLightRandomizeTests

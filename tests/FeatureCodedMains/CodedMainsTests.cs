@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureCodedMains
+namespace Tests.FeatureCodedMainsTests
 {
     public class CodedMainsTests
     {

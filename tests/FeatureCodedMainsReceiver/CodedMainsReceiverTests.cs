@@ -3,10 +3,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using FeatureCodedMainsReceiver;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureCodedMainsReceiver
+namespace Tests.FeatureCodedMainsReceiverTests
 {
     [Collection("CommunicationManager")]
     public class CodedMainsReceiverTests

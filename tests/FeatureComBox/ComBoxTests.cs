@@ -5,10 +5,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureComBox;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureComBox
+namespace Tests.FeatureComBoxTests
 {
     [Collection("CommunicationManager")]
     public class ComBoxTests

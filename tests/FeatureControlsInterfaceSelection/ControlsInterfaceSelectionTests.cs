@@ -5,11 +5,11 @@ using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureControlsInterfaceSelection;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureControlsInterfaceSelection
+namespace Tests.FeatureControlsInterfaceSelectionTests
 {
     [Collection("CommunicationManager")]
     public class ControlsInterfaceSelectionTests

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureCorridor
+namespace Tests.FeatureCorridorTests
 {
     public class CorridorTests
     {

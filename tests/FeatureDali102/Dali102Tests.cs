@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureDali102
+namespace Tests.FeatureDali102Tests
 {
     public class Dali102Tests
     {

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureDali102DC
+namespace Tests.FeatureDali102DCTests
 {
     public class Dali102DCTests
     {

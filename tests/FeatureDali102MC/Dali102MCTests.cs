@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureDali102MC
+namespace Tests.FeatureDali102MCTests
 {
     public class Dali102MCTests
     {

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureDali202
+namespace Tests.FeatureDali202Tests
 {
     public class Dali202Tests
     {

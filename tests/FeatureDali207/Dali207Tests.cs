@@ -3,10 +3,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureDali207;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureDali207
+namespace Tests.FeatureDali207Tests
 {
     [Collection("CommunicationManager")]
     public class Dali207Tests

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureDali207DC
+namespace Tests.FeatureDali207DCTests
 {
     public class Dali207DCTests
     {

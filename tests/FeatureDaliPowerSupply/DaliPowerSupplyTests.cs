@@ -1,7 +1,7 @@
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureDaliPowerSupply
+namespace Tests.FeatureDaliPowerSupplyTests
 {
     public class DaliPowerSupplyTests
     {

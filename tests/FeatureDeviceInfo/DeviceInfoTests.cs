@@ -4,7 +4,7 @@ using FeatureDeviceInfo;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureDeviceInfo
+namespace Tests.FeatureDeviceInfoTests
 {
     public class DeviceInfoTests
     {

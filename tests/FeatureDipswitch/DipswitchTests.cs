@@ -2,7 +2,7 @@ using FeatureDipswitch;
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureDipswitch
+namespace Tests.FeatureDipswitchTests
 {
     public class DipswitchTests
     {

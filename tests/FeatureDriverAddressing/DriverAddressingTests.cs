@@ -7,7 +7,7 @@ using FeatureGenerics.DataHandler;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureDriverAddressing
+namespace Tests.FeatureDriverAddressingTests
 {
     [Collection("CommunicationManager")]
     public class DriverAddressingTests

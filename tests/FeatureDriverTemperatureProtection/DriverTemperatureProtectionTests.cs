@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureDriverTemperatureProtection
+namespace Tests.FeatureDriverTemperatureProtectionTests
 {
     public class DriverTemperatureProtectionTests
     {

@@ -6,7 +6,7 @@ using FeatureGenerics.DataHandler;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureDtlLock
+namespace Tests.FeatureDtlLockTests
 {
     [Collection("CommunicationManager")]
     public class DtlLockTests

@@ -4,10 +4,10 @@ using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureDtlUnlock;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureDtlUnlock
+namespace Tests.FeatureDtlUnlockTests
 {
     [Collection("CommunicationManager")]
     public class DtlUnlockTests

@@ -4,10 +4,10 @@ using CommLayerInterface;
 using FeatureDwellTime;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureDwellTime
+namespace Tests.FeatureDwellTimeTests
 {
     [Collection("CommunicationManager")]
     public class DwellTimeTests

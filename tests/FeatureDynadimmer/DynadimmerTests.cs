@@ -4,7 +4,7 @@ using DeviceLayerInterface;
 using FeatureDynadimmer;
 using Xunit;
 
-namespace Tests.FeatureDynadimmer
+namespace Tests.FeatureDynadimmerTests
 {
     [Collection("CommunicationManager")]
     public class DynadimmerTests

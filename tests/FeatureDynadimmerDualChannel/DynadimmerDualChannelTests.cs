@@ -2,7 +2,7 @@ using System;
 using FeatureGenerics.Interfaces;
 using Xunit;
 
-namespace Tests.FeatureDynadimmerDualChannel
+namespace Tests.FeatureDynadimmerDualChannelTests
 {
     public class DynadimmerDualChannelTests
     {

@@ -8,7 +8,7 @@ using FeatureGenerics.ViewModel;
 using Xunit;
 
 #pragma warning disable CS0612 // the cloud contract the feature reads is marked obsolete
-namespace Tests.FeatureEcoFactoryLink
+namespace Tests.FeatureEcoFactoryLinkTests
 {
     public class FactoryLinkTests
     {

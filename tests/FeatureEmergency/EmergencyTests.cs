@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureEmergency
+namespace Tests.FeatureEmergencyTests
 {
     public class EmergencyTests
     {

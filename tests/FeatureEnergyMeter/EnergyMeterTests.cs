@@ -6,7 +6,7 @@ using FeatureEnergyMeter.DiiA;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureEnergyMeter
+namespace Tests.FeatureEnergyMeterTests
 {
     [Collection("CommunicationManager")]
     public class EnergyMeterTests

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureEol
+namespace Tests.FeatureEolTests
 {
     public class EolTests
     {

@@ -2,7 +2,7 @@ using System;
 using CommLayer;
 using Xunit;
 
-namespace Tests.FeatureFcc
+namespace Tests.FeatureFccTests
 {
     [Collection("CommunicationManager")]
     public class FccTests

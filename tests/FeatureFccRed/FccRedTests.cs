@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureFccRed
+namespace Tests.FeatureFccRedTests
 {
     public class FccRedTests
     {

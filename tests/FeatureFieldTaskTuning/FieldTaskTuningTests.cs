@@ -5,7 +5,7 @@ using FeatureGenerics.DataHandler;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureFieldTaskTuning
+namespace Tests.FeatureFieldTaskTuningTests
 {
     [Collection("CommunicationManager")]
     public class FieldTaskTuningTests

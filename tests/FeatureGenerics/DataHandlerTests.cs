@@ -11,7 +11,7 @@ using FeatureGenerics.FileHandler;
 using FeatureGenerics.Scripts;
 using Xunit;
 
-namespace Tests.FeatureGenerics
+namespace Tests.FeatureGenericsTests
 {
     [Collection("CommunicationManager")]
     public class DataHandlerTests

@@ -8,7 +8,7 @@ using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
 
-namespace Tests.FeatureGenerics
+namespace Tests.FeatureGenericsTests
 {
     /// <summary>
     /// A small feature built the way the feature parts build theirs: a view model with two

@@ -7,7 +7,7 @@ using NetworkLayout;
 using Utility.EventArgs;
 
 #pragma warning disable CS0067 // events of the interface the tests do not raise
-namespace Tests.FeatureGenerics
+namespace Tests.FeatureGenericsTests
 {
     /// <summary>
     /// Test double of a channel's handler, shared by the test folders: one device's memory banks.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using FeatureGenerics.ViewModel;
 using Xunit;
 
-namespace Tests.FeatureGenerics
+namespace Tests.FeatureGenericsTests
 {
     public class ViewModelTests
     {

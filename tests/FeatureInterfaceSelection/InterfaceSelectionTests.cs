@@ -5,10 +5,10 @@ using DeviceLayerInterface;
 using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using FeatureInterfaceSelection;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureInterfaceSelection
+namespace Tests.FeatureInterfaceSelectionTests
 {
     [Collection("CommunicationManager")]
     public class InterfaceSelectionTests

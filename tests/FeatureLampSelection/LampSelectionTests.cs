@@ -3,7 +3,7 @@ using CommLayer;
 using FeatureLampSelection;
 using Xunit;
 
-namespace Tests.FeatureLampSelection
+namespace Tests.FeatureLampSelectionTests
 {
     [Collection("CommunicationManager")]
     public class LampSelectionTests

@@ -4,10 +4,10 @@ using CommLayerInterface;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
 using FeatureLcu2070;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureLcu2070
+namespace Tests.FeatureLcu2070Tests
 {
     [Collection("CommunicationManager")]
     public class Lcu2070Tests

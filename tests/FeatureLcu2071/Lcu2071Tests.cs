@@ -3,11 +3,11 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using FeatureLcu2071;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureLcu2071
+namespace Tests.FeatureLcu2071Tests
 {
     [Collection("CommunicationManager")]
     public class Lcu2071Tests

@@ -4,10 +4,10 @@ using CommLayerInterface;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
 using FeatureLineSwitch;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureLineSwitch
+namespace Tests.FeatureLineSwitchTests
 {
     [Collection("CommunicationManager")]
     public class LineSwitchTests

@@ -6,7 +6,7 @@ using FeatureGenerics.DataHandler;
 using FeatureLpt;
 using Xunit;
 
-namespace Tests.FeatureLpt
+namespace Tests.FeatureLptTests
 {
     [Collection("CommunicationManager")]
     public class LptTests

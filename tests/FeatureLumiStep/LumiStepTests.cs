@@ -3,7 +3,7 @@ using DeviceLayerInterface;
 using FeatureLumiStep;
 using Xunit;
 
-namespace Tests.FeatureLumiStep
+namespace Tests.FeatureLumiStepTests
 {
     public class LumiStepTests
     {

@@ -6,7 +6,7 @@ using FeatureMinDimLevel;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureMinDimLevel
+namespace Tests.FeatureMinDimLevelTests
 {
     [Collection("CommunicationManager")]
     public class MinDimLevelTests

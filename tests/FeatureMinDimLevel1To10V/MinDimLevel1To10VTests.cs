@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureMinDimLevel1To10V
+namespace Tests.FeatureMinDimLevel1To10VTests
 {
     public class MinDimLevel1To10VTests
     {

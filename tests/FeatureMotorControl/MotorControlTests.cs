@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureMotorControl
+namespace Tests.FeatureMotorControlTests
 {
     public class MotorControlTests
     {

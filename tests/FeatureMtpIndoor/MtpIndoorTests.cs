@@ -1,7 +1,7 @@
 using FeatureGenerics.DataHandler;
 using Xunit;
 
-namespace Tests.FeatureMtpIndoor
+namespace Tests.FeatureMtpIndoorTests
 {
     public class MtpIndoorTests
     {

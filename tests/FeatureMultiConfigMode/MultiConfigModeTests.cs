@@ -4,10 +4,10 @@ using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureGenerics.Scripts;
 using FeatureMultiConfigMode;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureMultiConfigMode
+namespace Tests.FeatureMultiConfigModeTests
 {
     [Collection("CommunicationManager")]
     public class MultiConfigModeTests

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureOccupancyDaylight
+namespace Tests.FeatureOccupancyDaylightTests
 {
     public class OccupancyDaylightTests
     {

@@ -4,7 +4,7 @@ using FeatureGenerics.DataHandler;
 using FeatureOsGlb;
 using Xunit;
 
-namespace Tests.FeatureOsGlb
+namespace Tests.FeatureOsGlbTests
 {
     [Collection("CommunicationManager")]
     public class OsGlbTests

@@ -4,10 +4,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using FeaturePowerBox;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeaturePowerBox
+namespace Tests.FeaturePowerBoxTests
 {
     [Collection("CommunicationManager")]
     public class PowerBoxTests

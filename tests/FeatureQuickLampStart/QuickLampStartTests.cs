@@ -5,10 +5,10 @@ using CommLayerInterface;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
 using FeatureQuickLampStart;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureQuickLampStart
+namespace Tests.FeatureQuickLampStartTests
 {
     [Collection("CommunicationManager")]
     public class QuickLampStartTests

@@ -3,7 +3,7 @@ using CommLayer;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureResetModulesValuesCommand
+namespace Tests.FeatureResetModulesValuesCommandTests
 {
     [Collection("CommunicationManager")]
     public class ResetModulesValuesTests

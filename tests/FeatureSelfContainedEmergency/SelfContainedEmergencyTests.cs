@@ -5,7 +5,7 @@ using FeatureGenerics.DataHandler;
 using FeatureSelfContainedEmergency;
 using Xunit;
 
-namespace Tests.FeatureSelfContainedEmergency
+namespace Tests.FeatureSelfContainedEmergencyTests
 {
     [Collection("CommunicationManager")]
     public class SelfContainedEmergencyTests

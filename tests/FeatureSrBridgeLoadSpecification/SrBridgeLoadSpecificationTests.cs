@@ -6,10 +6,10 @@ using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
 using FeatureSrBridgeLoadSpecification;
 using SrBridgeLoadSpecification.Interfaces;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureSrBridgeLoadSpecification
+namespace Tests.FeatureSrBridgeLoadSpecificationTests
 {
     [Collection("CommunicationManager")]
     public class SrBridgeLoadSpecificationTests

@@ -3,10 +3,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using FeatureSrBridgeRelaySwitchedOutput;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureSrBridgeRelaySwitchedOutput
+namespace Tests.FeatureSrBridgeRelaySwitchedOutputTests
 {
     [Collection("CommunicationManager")]
     public class SrBridgeRelaySwitchedOutputTests

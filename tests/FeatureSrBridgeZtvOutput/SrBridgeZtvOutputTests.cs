@@ -3,10 +3,10 @@ using CommLayer;
 using CommLayerInterface;
 using FeatureGenerics.Scripts;
 using FeatureSrBridgeZtvOutput;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureSrBridgeZtvOutput
+namespace Tests.FeatureSrBridgeZtvOutputTests
 {
     [Collection("CommunicationManager")]
     public class SrBridgeZtvOutputTests

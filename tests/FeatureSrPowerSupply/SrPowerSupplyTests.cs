@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureSrPowerSupply
+namespace Tests.FeatureSrPowerSupplyTests
 {
     public class SrPowerSupplyTests
     {

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureStartFadeUpTime
+namespace Tests.FeatureStartFadeUpTimeTests
 {
     public class StartFadeUpTimeTests
     {

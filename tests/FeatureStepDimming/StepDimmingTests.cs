@@ -5,7 +5,7 @@ using FeatureGenerics.DataHandler;
 using FeatureStepDimming;
 using Xunit;
 
-namespace Tests.FeatureStepDimming
+namespace Tests.FeatureStepDimmingTests
 {
     [Collection("CommunicationManager")]
     public class StepDimmingTests

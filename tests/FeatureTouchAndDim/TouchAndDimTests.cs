@@ -4,10 +4,10 @@ using CommLayerInterface;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
 using FeatureTouchAndDim;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
-namespace Tests.FeatureTouchAndDim
+namespace Tests.FeatureTouchAndDimTests
 {
     [Collection("CommunicationManager")]
     public class TouchAndDimTests

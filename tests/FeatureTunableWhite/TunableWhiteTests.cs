@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureTunableWhite
+namespace Tests.FeatureTunableWhiteTests
 {
     public class TunableWhiteTests
     {

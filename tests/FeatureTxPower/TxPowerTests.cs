@@ -6,7 +6,7 @@ using FeatureTxPower;
 using Utility;
 using Xunit;
 
-namespace Tests.FeatureTxPower
+namespace Tests.FeatureTxPowerTests
 {
     [Collection("CommunicationManager")]
     public class TxPowerTests

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureWelvilor
+namespace Tests.FeatureWelvilorTests
 {
     public class WelvilorTests
     {

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-namespace Tests.FeatureWorkingHours
+namespace Tests.FeatureWorkingHoursTests
 {
     public class WorkingHoursTests
     {

@@ -2,7 +2,7 @@ using FeatureGenerics.DataHandler;
 using FeatureZenmetix;
 using Xunit;
 
-namespace Tests.FeatureZenmetix
+namespace Tests.FeatureZenmetixTests
 {
     public class ZenmetixTests
     {

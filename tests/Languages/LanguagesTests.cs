@@ -5,7 +5,7 @@ using global::Languages;
 using global::Languages.Resources;
 using Xunit;
 
-namespace Tests.Languages
+namespace Tests.LanguagesTests
 {
     public class LanguagesTests
     {

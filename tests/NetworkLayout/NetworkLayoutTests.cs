@@ -4,7 +4,7 @@ using System.Linq;
 using NetworkLayout;
 using Xunit;
 
-namespace Tests.NetworkLayout
+namespace Tests.NetworkLayoutTests
 {
     public class NetworkTreeTests
     {

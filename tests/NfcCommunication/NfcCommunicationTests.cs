@@ -6,7 +6,7 @@ using NetworkLayout;
 using NfcCommunication;
 using Xunit;
 
-namespace Tests.NfcCommunication
+namespace Tests.NfcCommunicationTests
 {
     /// <summary>
     /// The NFC handler made by NfcCommunicationFactory on the simulated reader of the

@@ -2,7 +2,7 @@ using System.Drawing;
 using PrinterModule;
 using Xunit;
 
-namespace Tests.PrinterModule
+namespace Tests.PrinterModuleTests
 {
     public class PrinterModuleTests
     {

@@ -10,7 +10,7 @@ using CommLayerInterface;
 using FileHandler;
 using Scheduler;
 using Scheduler.Activity;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Traceability;
 using Utility;
 using Xunit;

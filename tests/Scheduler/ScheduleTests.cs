@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using FileHandler;
 using Scheduler;
 using Xunit;
-using ChangeAction = Scheduler.SchedulerChangedEventArgs.ChangeAction;
 using ItemType = Scheduler.Schedule.ScheduleItemType;
 
 namespace Tests.SchedulerTests
@@ -21,7 +20,7 @@ namespace Tests.SchedulerTests
         public void ItemsAreAddedMovedAndRemovedWithLoopsKeptInPairs()
         {
             var schedule = new Schedule(false, new Dictionary<int, string> { { 0, "Query" } });
-            var changes = new List<ChangeAction>();
+            var changes = new List<SchedulerChangedEventArgs.ChangeAction>();
             schedule.ScheduleChanged += (s, e) => changes.Add(e.SchedulerChangeType);
 
             schedule.Add(ItemType.Command);
@@ -36,7 +35,7 @@ namespace Tests.SchedulerTests
 
             Assert.Equal("CmdItem,DcItem", Kinds(schedule));
             Assert.Equal("Query", ((CmdItem)schedule.Items[0]).CmdName);
-            Assert.Equal(new[] { ChangeAction.Added, ChangeAction.Added, ChangeAction.Added, ChangeAction.Raised, ChangeAction.Removed }, changes);
+            Assert.Equal("Added,Added,Added,Raised,Removed", string.Join(",", changes));
         }
 
         [Fact]

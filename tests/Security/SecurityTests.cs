@@ -15,7 +15,7 @@ using Security;
 using Security.Activity;
 using Security.Factory;
 using SecurityInterface;
-using Tests.FeatureGenerics;
+using Tests.FeatureGenericsTests;
 using Utility;
 using Xunit;
 
@@ -72,6 +72,27 @@ namespace Tests.SecurityTests
         public bool FinalizeMemorybankWriteRequired() => false;
     }
 
+    /// <summary>The bus of a device that needs initialization; it answers with Outcome and keeps what the listener threw.</summary>
+    internal sealed class InitBus : MemoryBankBus, ICommInitialization
+    {
+        public StatusEventArgs Outcome;
+        public Exception Thrown;
+        public readonly System.Threading.ManualResetEventSlim Answered = new System.Threading.ManualResetEventSlim();
+        public event EventHandler<StatusEventArgs> CommInitializationDone;
+        public event EventHandler<StatusEventArgs> CommFinalizationDone;
+        public bool AbortInitializationSupported => false;
+        public bool InitializationRequiresUserAction(NetworkNode node, out string header, out string text) { header = text = null; return false; }
+        public bool InitializationRequired(NetworkNode node) => true;
+        public void InitializeCommunication(NetworkNode node, ReadWriteStatus status, bool setFactoryMode = true)
+        {
+            try { CommInitializationDone?.Invoke(this, Outcome); }
+            catch (Exception e) { Thrown = e; }
+            finally { Answered.Set(); }
+        }
+        public void FinalizeCommunication(NetworkNode node) { }
+        public void AbortInitialization() { }
+    }
+
     [Collection("CommunicationManager")]
     public class SecurityTests
     {
@@ -80,6 +101,7 @@ namespace Tests.SecurityTests
             var manager = CommunicationManager.Instance;
             manager.StopServices();
             var bus = new MemoryBankBus();
+            bus.Banks[0xC802] = new byte[4 + 256]; // access control: the password goes as a whole 256-byte block from address 4
             manager.InitProtocol(type, bus);
             manager.SwitchToProtocol(type);
             AccessControl.SetCommunicationManagerInstance(manager);
@@ -137,7 +159,8 @@ namespace Tests.SecurityTests
             oem.SetPassword(10, null, ApplicationProfile.Update, Node());
             manufacturer.SetPassword(new DeviceLayerInterface.AccessLevel(150, "OEM", null, true), Node());
 
-            Assert.Equal(new[] { OemProtectionStatus.NOT_EXIST, OemProtectionStatus.UNKNOWN }, results.Select(r => r.Status));
+            Assert.Equal(OemProtectionStatus.NOT_EXIST, results[0].Status);
+            Assert.Equal(OemProtectionStatus.UNKNOWN, results[1].Status);
             Assert.Equal(new[] { "Writing the initial wind pressure failed.", "Reading the current wind pressure failed." }, results.Select(r => r.Message));
             Assert.Empty(bus.Sent);
         }
@@ -193,7 +216,7 @@ namespace Tests.SecurityTests
             var refused = Assert.Throws<ArgumentException>(() => Strategy(9).VerifyPassword(new byte[4], ApplicationProfile.Update, CommunicationManager.Instance, true, Node()));
             Strategy(1).VerifyPassword(new byte[4], ApplicationProfile.Update, CommunicationManager.Instance, true, Node());
 
-            Assert.Equal(new[] { OemProtectionStatus.SET }, results.Select(r => r.Status));
+            Assert.Equal(OemProtectionStatus.SET, Assert.Single(results).Status);
             Assert.Equal("The WELVILOR Feature Version 9 is not supported", refused.Message);
             Assert.Empty(bus.Sent);
         }
@@ -232,6 +255,35 @@ namespace Tests.SecurityTests
 
             Assert.IsType<SuccessPurpose>(Assert.Single(done));
             Assert.Empty(bus.Sent);
+        }
+
+        // The simplified step initializes a device with WELVILOR: a read without a WELVILOR result
+        // succeeds, a failed read ends at the hidden message number of its error text.
+        [Fact]
+        public void SimplifiedStepSucceedsOnInitializationAndFailedReadsEndAtTheHiddenMessageNumber()
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            var bus = new InitBus { Outcome = new WelvilorInitializeEventArgs(true, null) };
+            manager.InitProtocol(CommType.DALI, bus);
+            var device = new WriteDevice { Node = Node() };
+            device.Features.Add(new FeatureSettings(FeatureSet.Welvilor.FeatureId, 2));
+            var storage = new WelvilorStorage { CommunicationManager = manager, WriteDevice = device };
+            var activity = new HandleWelvilorSimplifiedWorkflowActivity(storage, false);
+            var done = new BlockingCollection<IMessagePurpose>();
+            activity.Done += (s, e) => done.Add(e.Purpose);
+
+            activity.Run();
+            Assert.True(done.TryTake(out var purpose, 5000));
+            Assert.IsType<SuccessPurpose>(purpose);
+            bus.Answered.Reset();
+            bus.Outcome = new StatusEventArgs(false);
+            activity.Run();
+
+            Assert.True(bus.Answered.Wait(5000));
+            Assert.Equal("ConfigValues.my(16)", Assert.IsType<NotSupportedException>(bus.Thrown).Message);
+            Assert.Equal(ExitCode.Status_DeviceReadError, storage.LastExitCode);
+            Assert.Empty(done);
         }
     }
 }

@@ -4,7 +4,7 @@ using SecurityInterface;
 using Utility;
 using Xunit;
 
-namespace Tests.SecurityInterface
+namespace Tests.SecurityInterfaceTests
 {
     public class NullStrategyTests
     {

@@ -13,6 +13,7 @@ using NetworkLayout;
 using Utility;
 using WorkflowActivities.Storage;
 using WorkflowActivities.Workflow;
+using WorkflowDataHandler;
 using Xunit;
 
 namespace Tests.WorkflowActivitiesTests
@@ -110,6 +111,27 @@ namespace Tests.WorkflowActivitiesTests
 
 			storage.DataLoggingLocation = Path.Combine(folder, "missing");
 			Assert.IsType<FailurePurpose>(Run(new DataLoggingActivity(storage, false)));
+			Directory.Delete(folder, true);
+		}
+
+		[Fact]
+		public void TheLabelDataOfTheDeviceIsExportedIntoTheLabelDataFolderWhenItExists()
+		{
+			var (storage, _) = DaliStorage("00AB");
+			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+			storage.LabelDataLocation = folder;
+			storage.LabelDataFileFormat = FileFormat.XML;
+
+			Assert.IsType<SuccessPurpose>(Run(new GenerateAndExportLabelDataActivity(storage, false)));
+			var file = Directory.GetFiles(folder).Single();
+			Assert.StartsWith("00AB_", Path.GetFileName(file));
+			var label = new XmlDocument();
+			label.Load(file);
+			Assert.Equal("LED25 DALI", label.SelectSingleNode("/commissioning_data/Device/DeviceName").InnerText);
+
+			storage.LabelDataLocation = Path.Combine(folder, "missing");
+			Assert.IsType<FailurePurpose>(Run(new GenerateAndExportLabelDataActivity(storage, false)));
+			Assert.Single(Directory.GetFiles(folder));
 			Directory.Delete(folder, true);
 		}
 

@@ -6,7 +6,24 @@ namespace FeatureGenerics.FileHandler
 {
     public class SaveData
     {
-        [XmlAttribute(AttributeName = "ToolType")]
+        public SaveData()
+        {
+        }
+
+        /// <summary>
+        /// Copy of another file's data; each feature gets its own copy.
+        /// </summary>
+        public SaveData(SaveData saveData)
+        {
+            ToolType = saveData.ToolType;
+            ToolVersion = saveData.ToolVersion;
+            DeviceInfo = saveData.DeviceInfo;
+            OemWriteProtection = saveData.OemWriteProtection;
+            Features = saveData.Features.ConvertAll(feature => new FeatureData(feature));
+            Version = saveData.Version;
+        }
+
+                [XmlAttribute(AttributeName = "ToolType")]
         public string ToolType { get; set; } = string.Empty;
 
         [XmlAttribute(AttributeName = "ToolVersion")]

@@ -31,6 +31,15 @@ namespace FeatureGenerics.ViewModel
 		}
 
 		/// <summary>
+		/// The element at an unsigned index.
+		/// </summary>
+		public T this[uint index]
+		{
+			get => this[(int)index];
+			set => this[(int)index] = value;
+		}
+
+		/// <summary>
 		/// An event handler that is called when the collection changes.
 		/// </summary>
 		public event EventHandler CollectionChanged

@@ -17,7 +17,12 @@ namespace FeatureMtpIndoor
             Ntc2,
             Ntc3,
             Ntc4,
-            Analog
+            Analog,
+            Beta,
+            Multi,
+            St68,
+            Vintronics,
+            Semitron
         }
        
         public const int MIN_TEMP = 50;

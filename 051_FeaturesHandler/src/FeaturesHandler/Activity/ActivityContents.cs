@@ -175,8 +175,8 @@ namespace FeaturesHandler.Activity
     }
 
     /// <summary>
-    /// What <see cref="DetermineFeaturesToReadActivity"/> reads from and writes to the workflow
-    /// storage.
+    /// What the activity that decides the quick reads of a device reads from and writes to the
+    /// workflow storage.
     /// </summary>
     public interface IDetermineFeaturesToReadActivityContent : IActivityContent
     {

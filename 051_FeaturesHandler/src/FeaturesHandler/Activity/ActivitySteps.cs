@@ -63,11 +63,6 @@ namespace FeaturesHandler.Activity
         Failure
     }
 
-    public enum DetermineFeaturesToReadActivityStep
-    {
-        DetermineFeatures
-    }
-
     public enum CheckIfDeviceMatchesFileActivityStep
     {
         CompareDevice

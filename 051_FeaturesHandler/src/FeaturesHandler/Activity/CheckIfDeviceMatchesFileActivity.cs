@@ -11,10 +11,10 @@ namespace FeaturesHandler.Activity
     {
         private readonly ICheckIfDeviceMatchesFileActivityContent _activityContent;
 
-        public CheckIfDeviceMatchesFileActivity(ICheckIfDeviceMatchesFileActivityContent activityContent, bool waitForUserInput)
-            : base(activityContent, waitForUserInput)
+        public CheckIfDeviceMatchesFileActivity(ICheckIfDeviceMatchesFileActivityContent workflowStorage, bool waitForUserInput)
+            : base(workflowStorage, waitForUserInput)
         {
-            _activityContent = activityContent;
+            _activityContent = workflowStorage;
         }
 
         public override string Name => Strings.LocalizedText01;

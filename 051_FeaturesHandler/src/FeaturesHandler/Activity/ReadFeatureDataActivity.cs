@@ -9,8 +9,8 @@ namespace FeaturesHandler.Activity
     /// </summary>
     public class ReadFeatureDataActivity : FeatureDataActivityBase
     {
-        public ReadFeatureDataActivity(IReadFeatureDataActivityContent activityContent, bool waitForUserInput)
-            : base(activityContent, waitForUserInput)
+        public ReadFeatureDataActivity(IReadFeatureDataActivityContent workflowStorage, bool waitForUserInput)
+            : base(workflowStorage, waitForUserInput)
         {
         }
 

@@ -14,10 +14,10 @@ namespace FeaturesHandler.Activity
     {
         private readonly ISetFeatureWriteFlagsActivityContent _activityContent;
 
-        public SetFeatureWriteFlagsActivity(ISetFeatureWriteFlagsActivityContent activityContent, bool waitForUserInput)
-            : base(activityContent, waitForUserInput)
+        public SetFeatureWriteFlagsActivity(ISetFeatureWriteFlagsActivityContent workflowStorage, bool waitForUserInput)
+            : base(workflowStorage, waitForUserInput)
         {
-            _activityContent = activityContent;
+            _activityContent = workflowStorage;
         }
 
         public override string Name => Strings.LocalizedText18;

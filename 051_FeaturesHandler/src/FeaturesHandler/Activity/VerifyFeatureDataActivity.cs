@@ -10,8 +10,8 @@ namespace FeaturesHandler.Activity
     /// </summary>
     public class VerifyFeatureDataActivity : FeatureDataActivityBase
     {
-        public VerifyFeatureDataActivity(IVerifyFeatureDataActivityContent activityContent, bool waitForUserInput)
-            : base(activityContent, waitForUserInput)
+        public VerifyFeatureDataActivity(IVerifyFeatureDataActivityContent workflowStorage, bool waitForUserInput)
+            : base(workflowStorage, waitForUserInput)
         {
         }
 

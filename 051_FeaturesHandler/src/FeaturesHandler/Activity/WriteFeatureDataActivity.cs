@@ -10,8 +10,8 @@ namespace FeaturesHandler.Activity
     /// </summary>
     public class WriteFeatureDataActivity : FeatureDataActivityBase
     {
-        public WriteFeatureDataActivity(IWriteFeatureDataActivityContent activityContent, bool waitForUserInput)
-            : base(activityContent, waitForUserInput)
+        public WriteFeatureDataActivity(IWriteFeatureDataActivityContent workflowStorage, bool waitForUserInput)
+            : base(workflowStorage, waitForUserInput)
         {
         }
 

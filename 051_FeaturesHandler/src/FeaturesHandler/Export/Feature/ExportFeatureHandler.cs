@@ -62,7 +62,7 @@ namespace FeaturesHandler.Export.Feature
         public void AddDevice(IDevice device)
         {
             IExportDevice exportDevice = new ExportDevice(device);
-            if (exportDevice.IsInUpdateMode)
+            if (!exportDevice.IsInUpdateMode)
             {
                 exportDevice.SupportedState = ExportSupportedState.Supported;
             }

@@ -1,0 +1,64 @@
+using System;
+using CommLayerInterface;
+
+namespace Launcher
+{
+	/// <summary>
+	/// The command line of one run.
+	/// </summary>
+	internal sealed class Options
+	{
+		public CommType Protocol { get; private set; }
+
+		public string WorkflowFile { get; private set; }
+
+		public string FeatureFile { get; private set; }
+
+		public string ScheduleFile { get; private set; }
+
+		public bool IdentifyOnly { get; private set; }
+
+		public string Flow { get; private set; } = "cli";
+
+		public string Language { get; private set; } = "en-US";
+
+		public static Options Parse(string[] args)
+		{
+			var options = new Options();
+			bool protocolGiven = false;
+			for (int i = 0; i < args.Length; i++)
+			{
+				switch (args[i])
+				{
+					case "--protocol":
+						string protocol = Value(args, ref i);
+						if (protocol == "dali") options.Protocol = CommType.DALI;
+						else if (protocol == "nfc") options.Protocol = CommType.NFC;
+						else throw new ArgumentException($"Unknown protocol '{protocol}'.");
+						protocolGiven = true;
+						break;
+					case "--workflow": options.WorkflowFile = Value(args, ref i); break;
+					case "--file": options.FeatureFile = Value(args, ref i); break;
+					case "--schedule": options.ScheduleFile = Value(args, ref i); break;
+					case "--identify-only": options.IdentifyOnly = true; break;
+					case "--language": options.Language = Value(args, ref i); break;
+					case "--flow":
+						options.Flow = Value(args, ref i);
+						if (options.Flow != "cli" && options.Flow != "line")
+							throw new ArgumentException($"Unknown flow '{options.Flow}'.");
+						break;
+					default: throw new ArgumentException($"Unknown option '{args[i]}'.");
+				}
+			}
+
+			if (!protocolGiven) throw new ArgumentException("--protocol is required.");
+			return options;
+		}
+
+		private static string Value(string[] args, ref int i)
+		{
+			if (i + 1 >= args.Length) throw new ArgumentException($"{args[i]} needs a value.");
+			return args[++i];
+		}
+	}
+}

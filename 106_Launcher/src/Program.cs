@@ -1,0 +1,148 @@
+using System;
+using System.Threading;
+using ActivitiesExecutor;
+using CommLayer;
+using CommLayerInterface;
+using DaliCommunicationModule;
+using NfcCommunication;
+using StateMachineHandler;
+using StateMachineHandler.WorkflowCliStateMachineFactories;
+using Utility;
+using WorkflowActivities.Storage;
+using WorkflowDataHandler;
+
+namespace Launcher
+{
+	/// <summary>
+	/// The program's start: reads its command line and workflow file, registers the DALI and NFC
+	/// handlers, builds the chosen state machine, runs it until it is done, prints the result and
+	/// exits with it.
+	/// </summary>
+	public static class Program
+	{
+		private const string Usage =
+			"usage: Launcher --protocol dali|nfc [--workflow FILE] [--file FEATUREFILE] [--schedule FILE]\n" +
+			"                [--identify-only] [--flow cli|line] [--language NAME]";
+
+		public static int Main(string[] args)
+		{
+			Options options;
+			try
+			{
+				options = Options.Parse(args);
+			}
+			catch (ArgumentException exception)
+			{
+				Console.Error.WriteLine(exception.Message);
+				Console.Error.WriteLine(Usage);
+				return 64;
+			}
+
+			if (AssemblyInfo.GetTimeBomb() && !AssemblyInfo.WithinTrialPeriod())
+			{
+				Console.Error.WriteLine($"The trial period ended on {AssemblyInfo.EndOfTrialPeriod():d}.");
+				return 65;
+			}
+
+			try
+			{
+				return Run(options);
+			}
+			catch (Exception exception)
+			{
+				Console.Error.WriteLine($"Ended: {exception.GetBaseException().Message}");
+				return 70;
+			}
+		}
+
+		private static int Run(Options options)
+		{
+			WorkflowConfiguration configuration = ReadWorkflowFile(options);
+			WorkflowFileValidatorStrategy.GetWorkflowFileValidator(options.Protocol).ValidateWorkflowFileForProtocol(configuration);
+			if (!configuration.IsValid)
+			{
+				Console.Error.WriteLine(configuration.ErrorMessage);
+				return 66;
+			}
+
+			ICommunicationManager manager = CommunicationManager.Instance;
+			manager.InitProtocol(CommType.DALI, DaliCommunicationFactory.CreateDaliCommHandler());
+			manager.InitProtocol(CommType.NFC, NfcCommunicationFactory.CreateNfcCommHandler());
+			manager.SwitchToProtocol(options.Protocol);
+
+			var storage = new WorkflowStorage
+			{
+				CommunicationType = options.Protocol,
+				IdentifyOnly = options.IdentifyOnly,
+				WorkflowConfiguration = configuration,
+				FileLocation = options.FeatureFile,
+				SchedulerFileLocation = options.ScheduleFile,
+				SelectedLanguage = options.Language,
+				ApplicationProfile = ApplicationProfile.Expert
+			};
+
+			StateMachine stateMachine = BuildStateMachine(options, storage);
+			ExecutionDone reason = RunToDone(new WorkflowExecutor(stateMachine));
+
+			Console.WriteLine($"Result: {reason}, {storage.LastExitCode}");
+			manager.StopServices();
+			return (int)storage.LastExitCode;
+		}
+
+		private static WorkflowConfiguration ReadWorkflowFile(Options options)
+		{
+			var parser = new WorkflowFileParser();
+			parser.ParseWorkflowFile(options.WorkflowFile, options.Protocol);
+			return new WorkflowConfiguration
+			{
+				WriteAndVerify = parser.WriteAndVerify,
+				IdentifyAlways = parser.IdentifyAlways,
+				MultipleDeviceConfiguring = parser.MultipleDeviceConfiguring,
+				CommissionAll = parser.CommissionAll,
+				CheckDeviceModel = parser.CheckDeviceModel,
+				DaliFactoryNew = parser.DaliFactoryNew,
+				EcoFactoryLinkOutputLocation = parser.EcoFactoryLinkOutputLocation,
+				EcoFactoryLinkEnabled = parser.EcoFactoryLinkEnabled,
+				CheckDevicePresent = parser.CheckDevicePresent,
+				CheckDeviceNameOnly = parser.CheckDeviceNameOnly,
+				NoCheckDeviceNameAnd12NC = parser.NoCheckDeviceNameAnd12NC,
+				AllMandatoryFieldsProvided = parser.AllMandatoryFieldsProvided
+			};
+		}
+
+		private static StateMachine BuildStateMachine(Options options, WorkflowStorage storage)
+		{
+			StateMachine stateMachine;
+			if (options.Flow == "line")
+			{
+				var factory = new StateMachineHandler.WorkflowGuiStateMachineFactories.WorkflowStateMachineFactory(
+					options.Protocol, ExecutionDone.Finished, storage.ConfigurationMode);
+				stateMachine = factory.GetStateMachine(storage, false, false);
+				factory.ModifyStateMachine(stateMachine, storage, false);
+			}
+			else
+			{
+				var factory = new CliStateMachineFactory(storage);
+				stateMachine = factory.GetStateMachine(storage, false, false);
+				factory.ModifyStateMachine(stateMachine, storage, false);
+			}
+
+			return stateMachine;
+		}
+
+		private static ExecutionDone RunToDone(Executor executor)
+		{
+			var done = new ManualResetEvent(false);
+			ExecutionDone reason = ExecutionDone.Finished;
+			executor.LoggableEvent += (sender, e) => Console.WriteLine(e.Message);
+			executor.Done += (sender, e) =>
+			{
+				reason = e.ExectionDoneReason;
+				done.Set();
+			};
+			executor.Start();
+			done.WaitOne();
+			return reason;
+		}
+	}
+}
