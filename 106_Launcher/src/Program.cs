@@ -44,6 +44,14 @@ namespace Launcher
 				return 65;
 			}
 
+			// A job that ends on one of the program's own threads (a hidden lookup, a missing device)
+			// ends the run with its message, as one on this thread does.
+			AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
+			{
+				Console.Error.WriteLine($"Ended: {((Exception)e.ExceptionObject).GetBaseException().Message}");
+				Environment.Exit(70);
+			};
+
 			try
 			{
 				return Run(options);
@@ -73,6 +81,8 @@ namespace Launcher
 			var storage = new WorkflowStorage
 			{
 				CommunicationType = options.Protocol,
+				CommunicationManager = manager,
+				DevLayer = DevLayer.DeviceLayer.GetInstance,
 				IdentifyOnly = options.IdentifyOnly,
 				WorkflowConfiguration = configuration,
 				FileLocation = options.FeatureFile,
@@ -84,9 +94,12 @@ namespace Launcher
 			StateMachine stateMachine = BuildStateMachine(options, storage);
 			ExecutionDone reason = RunToDone(new WorkflowExecutor(stateMachine));
 
-			Console.WriteLine($"Result: {reason}, {storage.LastExitCode}");
+			bool failed = storage.EarlierActivityFailed;
+			Console.WriteLine($"Result: {reason}, {(failed ? "failed" : "succeeded")}, exit code {storage.LastExitCode}");
+			if (failed && storage.StepAndGuiMessage != null)
+				Console.WriteLine($"{storage.StepAndGuiMessage.Item1}: {storage.StepAndGuiMessage.Item2}");
 			manager.StopServices();
-			return (int)storage.LastExitCode;
+			return failed ? Math.Max(1, (int)storage.LastExitCode) : 0;
 		}
 
 		private static WorkflowConfiguration ReadWorkflowFile(Options options)

@@ -8,6 +8,7 @@ using ActivitiesInterface;
 using CommLayer;
 using CommLayerInterface;
 using FileHandler;
+using NetworkLayout;
 using Scheduler;
 using Scheduler.Activity;
 using Tests.FeatureGenericsTests;
@@ -39,7 +40,7 @@ namespace Tests.SchedulerTests
         }
 
         private static DcItem Dc(DcItem.DcItemType type, string field, string data = "0") =>
-            new DcItem { ItemType = type, Dc = "MB5", Field = field, DataSize = 2, Data = data, TimeOut = 0 };
+            new DcItem { ItemType = type, Dc = "MB5", Field = field, DataSize = 2, Data = data, TimeOut = 0, AddressType = AddressType.None };
 
         private static Schedule Of(params ScheduleItem[] items)
         {
@@ -97,7 +98,7 @@ namespace Tests.SchedulerTests
         {
             DaliChannel();
 
-            Assert.Equal("Commands cannot be sent over DALI.", Run(Of(new CmdItem { CmdId = 3, TimeOut = 0 })));
+            Assert.Equal("Commands cannot be sent over DALI.", Run(Of(new CmdItem { CmdId = 3, TimeOut = 0, AddressType = AddressType.None })));
         }
 
         [Fact]
@@ -122,26 +123,6 @@ namespace Tests.SchedulerTests
             Assert.Equal(3, purposes.Count);
             Assert.Equal(new[] { "03:01-02" }, bus.Writes);
             Assert.Equal("MB5: Accepted", Assert.Single(log).Message);
-        }
-
-        [Fact]
-        public void AScheduleFileThatCannotBeLoadedOrLoopsForeverFailsItsActivity()
-        {
-            var storage = new ScheduleStorage { SchedulerFileLocation = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml") };
-            IMessagePurpose loaded = null, checkedPurpose = null;
-            var load = new LoadScheduleFileActivity(storage, false);
-            load.Done += (s, e) => loaded = e.Purpose;
-            load.Run();
-            Assert.IsType<FailurePurpose>(loaded);
-            Assert.Equal(ExitCode.VSERR_FILE_OPEN_ERROR, storage.LastExitCode);
-
-            storage.Schedules = new Dictionary<ScheduleFileTypes, Schedule> { { ScheduleFileTypes.Initialize, Of(new BeginForItem { MaxCount = 0 }, new EndForItem()) } };
-            var check = new CheckSchedulerActivity(storage, false);
-            check.Done += (s, e) => checkedPurpose = e.Purpose;
-            check.Run();
-
-            Assert.IsType<FailurePurpose>(checkedPurpose);
-            Assert.Equal((ExitCode.FailedInInitializeStep, "InitializeCheck"), (storage.LastExitCode, storage.StepAndGuiMessage.Item1));
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Threading;
 using ActivitiesExecutor;
 using CommLayer;
 using CommLayerInterface;
-using DevLayer;
 using NetworkLayout;
 using StateMachineHandler;
 using StateMachineHandler.WorkflowCliStateMachineFactories;
@@ -128,7 +127,7 @@ namespace Tests.StateMachineHandlerTests
 			manager.StopServices();
 			manager.InitProtocol(CommType.DALI, handler);
 			manager.SwitchToProtocol(CommType.DALI);
-			var storage = new WorkflowStorage { IdentifyOnly = true, CommunicationType = CommType.DALI, CommunicationManager = manager, DevLayer = DeviceLayer.GetInstance };
+			var storage = new WorkflowStorage { IdentifyOnly = true, CommunicationType = CommType.DALI, CommunicationManager = manager, DevLayer = global::DevLayer.DeviceLayer.GetInstance };
 			var executor = new WorkflowExecutor(Build(storage));
 			var done = new BlockingCollection<ExecutionDone>();
 			executor.Done += (s, e) => done.Add(e.ExectionDoneReason);

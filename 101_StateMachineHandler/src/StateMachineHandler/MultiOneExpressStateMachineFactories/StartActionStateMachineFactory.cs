@@ -185,7 +185,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             stateMachine.AddTransition(
                 activityId: SET_FEATURE_WRITE_FLAGS,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.SetFeatureWriteFlagsActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.SetFeatureWriteFlagsActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = WRITE_FEATURE_DATA,
                     OnFailure = STOP,
@@ -195,7 +195,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             stateMachine.AddTransition(
                 activityId: WRITE_FEATURE_DATA,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.WriteFeatureDataActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.WriteFeatureDataActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = VERIFY_FEATURE_DATA,
                     OnCancel = stopActivityId,
@@ -206,7 +206,7 @@ namespace StateMachineHandler.MultiOneExpressStateMachineFactories
             stateMachine.AddTransition(
                 activityId: VERIFY_FEATURE_DATA,
                 transition: new Transition(
-                    activity: new FeaturesHandler.Activity.VerifyFeatureDataActivity(activityContent: workflowStorage, waitForUserInput: waitForUserInput))
+                    activity: new FeaturesHandler.Activity.VerifyFeatureDataActivity(workflowStorage: workflowStorage, waitForUserInput: waitForUserInput))
                 {
                     OnSuccess = RESET_ACCESS_LEVEL,
                     OnCancel = stopActivityId,
