@@ -276,6 +276,7 @@ namespace Tests.SecurityTests
             activity.Run();
             Assert.True(done.TryTake(out var purpose, 5000));
             Assert.IsType<SuccessPurpose>(purpose);
+            Assert.True(bus.Answered.Wait(5000));
             bus.Answered.Reset();
             bus.Outcome = new StatusEventArgs(false);
             activity.Run();
