@@ -22,6 +22,12 @@ namespace Launcher
 
 		public string Language { get; private set; } = "en-US";
 
+		public string Action { get; private set; }
+
+		public int? Aoc { get; private set; }
+
+		public int? LightLevel { get; private set; }
+
 		public static Options Parse(string[] args)
 		{
 			var options = new Options();
@@ -44,15 +50,25 @@ namespace Launcher
 					case "--language": options.Language = Value(args, ref i); break;
 					case "--flow":
 						options.Flow = Value(args, ref i);
-						if (options.Flow != "cli" && options.Flow != "line")
+						if (options.Flow != "cli" && options.Flow != "line" && options.Flow != "basic" && options.Flow != "express")
 							throw new ArgumentException($"Unknown flow '{options.Flow}'.");
 						break;
+					case "--action": options.Action = Value(args, ref i); break;
+					case "--aoc": options.Aoc = Number(args, ref i); break;
+					case "--light-level": options.LightLevel = Number(args, ref i); break;
 					default: throw new ArgumentException($"Unknown option '{args[i]}'.");
 				}
 			}
 
 			if (!protocolGiven) throw new ArgumentException("--protocol is required.");
 			return options;
+		}
+
+		private static int Number(string[] args, ref int i)
+		{
+			string value = Value(args, ref i);
+			if (!int.TryParse(value, out int number)) throw new ArgumentException($"{args[i - 1]} needs a number, not '{value}'.");
+			return number;
 		}
 
 		private static string Value(string[] args, ref int i)

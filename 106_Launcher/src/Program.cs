@@ -22,7 +22,9 @@ namespace Launcher
 	{
 		private const string Usage =
 			"usage: Launcher --protocol dali|nfc [--workflow FILE] [--file FEATUREFILE] [--schedule FILE]\n" +
-			"                [--identify-only] [--flow cli|line] [--language NAME]";
+			"                [--identify-only] [--flow cli|line] [--language NAME]\n" +
+			"       Launcher --protocol nfc --flow basic|express --action preparation|start|read|initialize\n" +
+			"                [--aoc VALUE] [--light-level VALUE]";
 
 		public static int Main(string[] args)
 		{
@@ -78,27 +80,45 @@ namespace Launcher
 			manager.InitProtocol(CommType.NFC, NfcCommunicationFactory.CreateNfcCommHandler());
 			manager.SwitchToProtocol(options.Protocol);
 
-			var storage = new WorkflowStorage
+			StorageBase storage;
+			StateMachine stateMachine;
+			if (options.Flow == "basic" || options.Flow == "express")
 			{
-				CommunicationType = options.Protocol,
-				CommunicationManager = manager,
-				DevLayer = DevLayer.DeviceLayer.GetInstance,
-				IdentifyOnly = options.IdentifyOnly,
-				WorkflowConfiguration = configuration,
-				FileLocation = options.FeatureFile,
-				SchedulerFileLocation = options.ScheduleFile,
-				SelectedLanguage = options.Language,
-				ApplicationProfile = ApplicationProfile.Expert
-			};
+				stateMachine = BuildBasicOrExpressStateMachine(options, out storage);
+			}
+			else
+			{
+				var workflowStorage = new WorkflowStorage
+				{
+					IdentifyOnly = options.IdentifyOnly,
+					WorkflowConfiguration = configuration,
+					FileLocation = options.FeatureFile,
+					SchedulerFileLocation = options.ScheduleFile,
+					SelectedLanguage = options.Language,
+					ApplicationProfile = ApplicationProfile.Expert
+				};
+				storage = workflowStorage;
+				stateMachine = BuildStateMachine(options, workflowStorage);
+			}
 
-			StateMachine stateMachine = BuildStateMachine(options, storage);
+			storage.CommunicationType = options.Protocol;
+			storage.CommunicationManager = manager;
+			storage.DevLayer = DevLayer.DeviceLayer.GetInstance;
 			ExecutionDone reason = RunToDone(new WorkflowExecutor(stateMachine));
 
 			bool failed = storage.EarlierActivityFailed;
 			Console.WriteLine($"Result: {reason}, {(failed ? "failed" : "succeeded")}, exit code {storage.LastExitCode}");
 			if (failed && storage.StepAndGuiMessage != null)
 				Console.WriteLine($"{storage.StepAndGuiMessage.Item1}: {storage.StepAndGuiMessage.Item2}");
-			manager.StopServices();
+			try
+			{
+				manager.StopServices();
+			}
+			catch (Exception exception)
+			{
+				Console.Error.WriteLine($"Stopping the interfaces ended: {exception.GetBaseException().Message}");
+			}
+
 			return failed ? Math.Max(1, (int)storage.LastExitCode) : 0;
 		}
 
@@ -141,6 +161,43 @@ namespace Launcher
 			}
 
 			return stateMachine;
+		}
+
+		private static StateMachine BuildBasicOrExpressStateMachine(Options options, out StorageBase storage)
+		{
+			if (options.Flow == "basic")
+			{
+				var basicStorage = new MultiOneBasicStorage { AocValueToWrite = options.Aoc, LightLevelToWrite = options.LightLevel };
+				IMultiOneBasicStateMachineFactory factory;
+				switch (options.Action)
+				{
+					case "preparation": factory = new StateMachineHandler.MultiOneBasicStateMachineFactories.PreparationStateMachineFactory(); break;
+					case "start": factory = new StateMachineHandler.MultiOneBasicStateMachineFactories.StartActionStateMachineFactory(); break;
+					case "read": factory = new StateMachineHandler.MultiOneBasicStateMachineFactories.ReadActionStateMachineFactory(); break;
+					default: throw new ArgumentException($"The basic flow has no action '{options.Action}'.");
+				}
+
+				storage = basicStorage;
+				StateMachine basicStateMachine = factory.GetStateMachine(basicStorage, false, false);
+				factory.ModifyStateMachine(basicStateMachine, basicStorage, false);
+				return basicStateMachine;
+			}
+
+			var expressStorage = new MultiOneExpressStorage { AocValueToWrite = options.Aoc, LightLevelToWrite = options.LightLevel };
+			IMultiOneExpressStateMachineFactory expressFactory;
+			switch (options.Action)
+			{
+				case "initialize": expressFactory = new StateMachineHandler.MultiOneExpressStateMachineFactories.InitializeStateMachineFactory(); break;
+				case "preparation": expressFactory = new StateMachineHandler.MultiOneExpressStateMachineFactories.PreparationStateMachineFactory(); break;
+				case "start": expressFactory = new StateMachineHandler.MultiOneExpressStateMachineFactories.StartActionStateMachineFactory(); break;
+				case "read": expressFactory = new StateMachineHandler.MultiOneExpressStateMachineFactories.ReadActionStateMachineFactory(); break;
+				default: throw new ArgumentException($"The express flow has no action '{options.Action}'.");
+			}
+
+			storage = expressStorage;
+			StateMachine expressStateMachine = expressFactory.GetStateMachine(expressStorage, false, false);
+			expressFactory.ModifyStateMachine(expressStateMachine, expressStorage, false);
+			return expressStateMachine;
 		}
 
 		private static ExecutionDone RunToDone(Executor executor)

@@ -44,6 +44,15 @@ namespace Tests.LauncherTests
         }
 
         [Fact]
+        public void TheBasicPreparationRunsToItsEndAndSucceeds()
+        {
+            var (exitCode, output) = Launch("--protocol nfc --flow basic --action preparation");
+
+            Assert.Contains("Result: Finished, succeeded", output);
+            Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
         public void AWrongCommandLineShowsTheUsage()
         {
             var (exitCode, output) = Launch("--protocol dmx");
