@@ -6,58 +6,25 @@ namespace Traceability
 
     /// <summary>
     /// Packs order numbers into the 32-bit user id of a traceability record and back, and turns
-    /// session times into the record's minute stamps.
-    /// A user id is either alphabetic (bit 31 set: a lower-case letter a..z as 0..25 in bits 26-30
-    /// and the order number in bits 0-25) or regular (bit 31 clear: bit 30 set by this program,
-    /// the order number in bits 8-29 and the sub-order index in bits 0-7).
+    /// session times into the record's minute stamps. No file holds the user-id bit layout or the
+    /// moment the minute stamps count from, so those members throw, naming what is missing; the
+    /// order text itself is read plainly.
     /// </summary>
     internal static class OrderIdHelper
     {
-        private const long ALPHABETIC_FLAG = 1L << 31;
-        private const int PREFIX_SHIFT = 26;
-        private const long ALPHABETIC_ORDER_MASK = (1L << PREFIX_SHIFT) - 1;
-        private const long VALID_FLAG = 1L << 30;
-        private const int INDEX_BITS = 8;
-        private const int INDEX_MASK = (1 << INDEX_BITS) - 1;
-        private const long REGULAR_ORDER_MAX = (1L << 22) - 1;
         private const char SUB_ORDER_SEPARATOR = '-';
 
-        /// <summary>
-        /// Session stamps count minutes from this moment.
-        /// </summary>
-        private static readonly DateTime TimestampEpoch = new DateTime(2000, 1, 1);
+        internal static long ToTimestampMinutes(DateTime time) => throw Missing("timestamp epoch");
 
-        internal static long ToTimestampMinutes(DateTime time)
-        {
-            return (long)(time - TimestampEpoch).TotalMinutes;
-        }
+        internal static DateTime FromTimestampMinutes(int minutes) => throw Missing("timestamp epoch");
 
-        internal static DateTime FromTimestampMinutes(int minutes)
-        {
-            return TimestampEpoch.AddMinutes(minutes);
-        }
+        internal static bool IsAlphabeticUserId(long userId) => throw Missing("user id layout");
 
-        internal static bool IsAlphabeticUserId(long userId)
-        {
-            return (userId & ALPHABETIC_FLAG) != 0;
-        }
+        internal static long SplitAlphabeticUserId(long userId, out string prefix) => throw Missing("user id layout");
 
-        internal static long SplitAlphabeticUserId(long userId, out string prefix)
-        {
-            prefix = ((char)('a' + ((userId >> PREFIX_SHIFT) & 0x1F))).ToString();
-            return userId & ALPHABETIC_ORDER_MASK;
-        }
+        internal static void SplitUserId(long userId, out long orderId, out int orderIndex, out bool orderFlag) => throw Missing("user id layout");
 
-        /// <summary>
-        /// A regular id without the flag this program sets was not written as an order and gives
-        /// orderFlag false.
-        /// </summary>
-        internal static void SplitUserId(long userId, out long orderId, out int orderIndex, out bool orderFlag)
-        {
-            orderFlag = (userId & VALID_FLAG) != 0;
-            orderId = (userId >> INDEX_BITS) & REGULAR_ORDER_MAX;
-            orderIndex = (int)(userId & INDEX_MASK);
-        }
+        private static NotSupportedException Missing(string what) => new NotSupportedException($"OrderIdHelper: {what}");
 
         /// <summary>
         /// An order starting with a letter a..z (either case) has that letter, in lower case, as
@@ -90,15 +57,7 @@ namespace Traceability
             return digits.Length == 0 ? 0 : int.Parse(digits, CultureInfo.InvariantCulture);
         }
 
-        internal static long ComposeAlphabeticUserId(long orderDigits, string prefix)
-        {
-            if (orderDigits < 0 || orderDigits > ALPHABETIC_ORDER_MASK)
-            {
-                throw new ArgumentOutOfRangeException(nameof(orderDigits));
-            }
-
-            return ALPHABETIC_FLAG | ((long)(prefix[0] - 'a') << PREFIX_SHIFT) | orderDigits;
-        }
+        internal static long ComposeAlphabeticUserId(long orderDigits, string prefix) => throw Missing("user id layout");
 
         /// <summary>
         /// "1234" gives order 1234 and index 0, "1234-5" gives index 5; an empty order gives 0 and 0.
@@ -120,19 +79,6 @@ namespace Traceability
             }
         }
 
-        internal static long ComposeUserId(long baseOrderId, int orderIndex)
-        {
-            if (baseOrderId < 0 || baseOrderId > REGULAR_ORDER_MAX)
-            {
-                throw new ArgumentOutOfRangeException(nameof(baseOrderId));
-            }
-
-            if (orderIndex < 0 || orderIndex > INDEX_MASK)
-            {
-                throw new ArgumentOutOfRangeException(nameof(orderIndex));
-            }
-
-            return VALID_FLAG | (baseOrderId << INDEX_BITS) | (long)orderIndex;
-        }
+        internal static long ComposeUserId(long baseOrderId, int orderIndex) => throw Missing("user id layout");
     }
 }
