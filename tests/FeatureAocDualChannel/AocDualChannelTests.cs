@@ -1,8 +1,4 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
 using FeatureAocDualChannel;
-using FeatureGenerics.Scripts;
 using Tests.FeatureGenericsTests;
 using Xunit;
 
@@ -14,28 +10,19 @@ namespace Tests.FeatureAocDualChannelTests
         [Fact]
         public void ChannelCurrentsAreWrittenAndReadBack()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new MemoryBankBus();
-            manager.InitProtocol(CommType.DALI, bus);
             var plugin = new global::FeatureAocDualChannel.FeatureAocDualChannel();
             var model = (AocDualChannelViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            handler.ReadNode = handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript("V1", manager);
+            var dali = new FeatureBus(handler, bus, m => plugin.GetScript("V1", m));
             model.Currents.Parameters[0].Channel.Value = 700;
             model.Currents.Parameters[1].Channel.Value = 500;
 
             handler.WriteConfiguration();
-            Assert.True(done.TryTake(out _, 5000));
+            Assert.True(dali.Done.TryTake(out _, 5000));
             handler.TempModel = (AocDualChannelViewModelData)model.Clone();
             ((AocDualChannelViewModelData)handler.TempModel).Currents.Parameters[0].Channel.Value = 150;
-            handler.ReadConfiguration();
-            Assert.True(done.TryTake(out var read, 5000) && read.Result);
-            handler.HandleFeatureDataReceived(read.FeatureName);
+            dali.Read();
 
             Assert.Equal(new[] { "02:55", "05:02-02-BC-01-F4", "02:FF" }, bus.Writes);
             Assert.Equal(700, ((AocDualChannelViewModelData)handler.TempModel).Currents.Parameters[0].Channel.Value);

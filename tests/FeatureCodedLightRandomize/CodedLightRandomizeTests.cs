@@ -1,7 +1,3 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
-using FeatureGenerics.Scripts;
 using Tests.FeatureGenericsTests;
 using Xunit;
 
@@ -13,22 +9,16 @@ namespace Tests.FeatureCodedLightRandomizeTests
         [Fact]
         public void DisablingWritesZeroToTheRandomByteBetweenUnlockAndLock()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new MemoryBankBus();
-            manager.InitProtocol(CommType.DALI, bus);
             var plugin = new global::FeatureCodedLightRandomize.FeatureCodedLightRandomize();
             var model = plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript("CodedLightRandomizeScript", manager);
+            var dali = new FeatureBus(handler, bus, m => plugin.GetScript("CodedLightRandomizeScript", m));
             model.FeatureEnabled = false;
 
             handler.WriteEnabled();
 
-            Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            Assert.True(dali.Done.TryTake(out var written, 5000) && written.Result);
             Assert.Equal(new[] { "02:55", "08:00", "02:FF" }, bus.Writes);
         }
     }

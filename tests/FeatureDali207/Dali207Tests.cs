@@ -1,8 +1,4 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
 using FeatureDali207;
-using FeatureGenerics.Scripts;
 using Tests.FeatureGenericsTests;
 using Xunit;
 
@@ -14,28 +10,18 @@ namespace Tests.FeatureDali207Tests
         [Fact]
         public void FastFadeTimeAndDimmingCurveAreWrittenAndReadBack()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
-            var bus = new MemoryBankBus();
-            manager.InitProtocol(CommType.DALI, bus);
             var plugin = new global::FeatureDali207.FeatureDali207();
             var model = (Dali207ViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            handler.ReadNode = handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript("Dali207ScriptV1", manager);
+            var dali = new FeatureBus(handler, new MemoryBankBus(), m => plugin.GetScript("Dali207ScriptV1", m));
             model.FastFadeTime.Value = 7;
             model.DimmingCurve.Value = 1;
 
             handler.WriteConfiguration();
-            Assert.True(done.TryTake(out _, 5000));
+            Assert.True(dali.Done.TryTake(out _, 5000));
             handler.TempModel = (Dali207ViewModelData)model.Clone();
             ((Dali207ViewModelData)handler.TempModel).FastFadeTime.Value = 0;
-            handler.ReadConfiguration();
-            Assert.True(done.TryTake(out var read, 5000) && read.Result);
-            handler.HandleFeatureDataReceived(read.FeatureName);
+            dali.Read();
 
             Assert.Equal(7, ((Dali207ViewModelData)handler.TempModel).FastFadeTime.Value);
             Assert.Equal(1, ((Dali207ViewModelData)handler.TempModel).DimmingCurve.Value);

@@ -1,9 +1,5 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureDtlUnlock;
-using FeatureGenerics.Scripts;
 using Tests.FeatureGenericsTests;
 using Xunit;
 
@@ -29,27 +25,17 @@ namespace Tests.FeatureDtlUnlockTests
         [Fact]
         public void UnlockCommandIsWrittenAndBothValuesAreReadBack()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var device = new MemoryBankBus { WritesWithBank = true };
-            manager.InitProtocol(CommType.DALI, device);
             var plugin = new global::FeatureDtlUnlock.FeatureDtlUnlock();
             var model = (DtlUnlockViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript("ResourceStrings.GetString(17626)", manager);
-            handler.ReadNode = handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
+            var dali = new FeatureBus(handler, device, m => plugin.GetScript("ResourceStrings.GetString(17626)", m));
             model.UnlockCommandValue.Value = 1;
 
-            handler.WriteConfiguration();
-            Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            dali.Write();
             device.Banks[4][4] = 3;
             handler.TempModel = (DtlUnlockViewModelData)model.Clone();
-            handler.ReadConfiguration();
-            Assert.True(done.TryTake(out var read, 5000) && read.Result);
-            handler.HandleFeatureDataReceived(read.FeatureName);
+            dali.Read();
 
             Assert.Equal(new[] { "0004/02:55", "0004/03:01", "0004/02:FF" }, device.Writes);
             var temp = (DtlUnlockViewModelData)handler.TempModel;

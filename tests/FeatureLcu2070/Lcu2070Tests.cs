@@ -1,8 +1,4 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.Scripts;
 using FeatureLcu2070;
 using Tests.FeatureGenericsTests;
 using Xunit;
@@ -15,30 +11,19 @@ namespace Tests.FeatureLcu2070Tests
         [Fact]
         public void GroupSettingsAreWrittenAndStoredAndReadBackFromTheDevice()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new MemoryBankBus { WritesWithBank = true };
-            manager.InitProtocol(CommType.DALI, bus);
-            var node = manager.GetNetworkLayout(CommType.DALI).Root;
             var plugin = new global::FeatureLcu2070.FeatureLcu2070();
             var model = (Lcu2070ViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript("Lcu2070FeatureScript", manager);
-            handler.ReadNode = handler.WriteNode = node;
+            var dali = new FeatureBus(handler, bus, m => plugin.GetScript("Lcu2070FeatureScript", m));
             model.RedGroupSettings.Value = 1;
             model.GreenGroupSettings.Value = 7;
             model.YellowGroupSettings.Value = 9;
 
-            handler.WriteConfiguration();
-            Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            dali.Write();
             bus.Banks[0x6445] = new byte[] { 0, 0, 4, 3, 0, 2, 9, 0 };
             handler.TempModel = (Lcu2070ViewModelData)model.Clone();
-            handler.ReadConfiguration();
-            Assert.True(done.TryTake(out var read, 5000) && read.Result);
-            handler.HandleFeatureDataReceived(read.FeatureName);
+            dali.Read();
 
             // Green 7 is no option and was corrected to 0; the store command follows the values.
             byte checksum = Utility.Calculation.CalculateCheckSum(new byte[] { 1 }, new byte[] { 0x75 });

@@ -1,7 +1,3 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
-using FeatureGenerics.Scripts;
 using FeatureLcu2071;
 using Tests.FeatureGenericsTests;
 using Utility;
@@ -15,30 +11,19 @@ namespace Tests.FeatureLcu2071Tests
         [Fact]
         public void SceneSettingsAreWrittenAsNibblesAndReadBack()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new MemoryBankBus();
-            manager.InitProtocol(CommType.DALI, bus);
-            var node = manager.GetNetworkLayout(CommType.DALI).Root;
             var plugin = new global::FeatureLcu2071.FeatureLcu2071();
             var model = (Lcu2071ViewModelData)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            handler.ReadNode = handler.WriteNode = node;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript(FeatureSet.Lcu2071.Lcu2071Script, manager);
+            var dali = new FeatureBus(handler, bus, m => plugin.GetScript(FeatureSet.Lcu2071.Lcu2071Script, m));
             model.RedSceneSettings.Value = 5;
             model.PurpleSceneSettings.Value = 3;
             model.GreenSceneSettings.Value = 10;
             model.YellowSceneSettings.Value = 12;
 
-            handler.WriteConfiguration();
-            Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            dali.Write();
             handler.TempModel = (Lcu2071ViewModelData)model.Clone();
-            handler.ReadConfiguration();
-            Assert.True(done.TryTake(out var read, 5000) && read.Result);
-            handler.HandleFeatureDataReceived(read.FeatureName);
+            dali.Read();
 
             Assert.Equal(new byte[] { 0x35, 0xCA }, new[] { bus.Banks[0x6446][4], bus.Banks[0x6446][5] });
             var temp = (Lcu2071ViewModelData)handler.TempModel;

@@ -1,9 +1,6 @@
-using System.Collections.Concurrent;
 using CommLayer;
-using CommLayerInterface;
 using DeviceLayerInterface;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.Scripts;
 using FeatureSrBridgeLoadSpecification;
 using SrBridgeLoadSpecification.Interfaces;
 using Tests.FeatureGenericsTests;
@@ -41,23 +38,15 @@ namespace Tests.FeatureSrBridgeLoadSpecificationTests
         [Fact]
         public void ThePowerLimitIsWrittenHighByteFirstBeforeTheDimLevel()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new MemoryBankBus();
-            manager.InitProtocol(CommType.DALI, bus);
             var plugin = new global::FeatureSrBridgeLoadSpecification.FeatureSrBridgeLoadSpecification();
             var model = (SrBridgeLoadSpecificationViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript(SrBridgeLoadSpecificationScriptsId.SbcnmReadConfigProvisioningDetails, manager);
+            var dali = new FeatureBus(handler, bus, m => plugin.GetScript(SrBridgeLoadSpecificationScriptsId.SbcnmReadConfigProvisioningDetails, m));
             model.PowerLimit.Value = 300;
             model.MinimumLampDetectionDimLevel.Value = 20;
 
-            handler.WriteConfiguration();
-
-            Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            dali.Write();
             Assert.Equal(new[] { "02:55", "04:01-2C-14", "02:FF" }, bus.Writes);
         }
 

@@ -1,7 +1,3 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
-using FeatureGenerics.Scripts;
 using FeatureSrBridgeZtvOutput;
 using Tests.FeatureGenericsTests;
 using Xunit;
@@ -14,28 +10,18 @@ namespace Tests.FeatureSrBridgeZtvOutputTests
         [Fact]
         public void CurveSelectionIsWrittenAndReadBackWithTheUserCurvePoints()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new MemoryBankBus();
             bus.Banks[40448] = new byte[256];
             new byte[] { 10, 50, 20, 80 }.CopyTo(bus.Banks[40448], 5);
-            manager.InitProtocol(CommType.DALI, bus);
             var plugin = new global::FeatureSrBridgeZtvOutput.FeatureSrBridgeZtvOutput();
             var model = (SrBridgeZtvOutputViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);
-            handler.ReadNode = handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript("FeatureSrBridgeZtvOutputScript", manager);
+            var dali = new FeatureBus(handler, bus, m => plugin.GetScript("FeatureSrBridgeZtvOutputScript", m));
             model.ZtvCurveSelection.Value = 3;
 
-            handler.WriteConfiguration();
-            Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            dali.Write();
             handler.TempModel = (SrBridgeZtvOutputViewModelData)model.Clone();
-            handler.ReadConfiguration();
-            Assert.True(done.TryTake(out var read, 5000) && read.Result);
-            handler.HandleFeatureDataReceived(read.FeatureName);
+            dali.Read();
 
             var temp = (SrBridgeZtvOutputViewModelData)handler.TempModel;
             Assert.Equal(3, temp.ZtvCurveSelection.Value);

@@ -1,8 +1,4 @@
-using System.Collections.Concurrent;
-using CommLayer;
-using CommLayerInterface;
 using FeatureGenerics.DataHandler;
-using FeatureGenerics.Scripts;
 using FeatureTouchAndDim;
 using Tests.FeatureGenericsTests;
 using Xunit;
@@ -15,31 +11,18 @@ namespace Tests.FeatureTouchAndDimTests
         [Fact]
         public void BrownOutLevelAndToggleLimitsAreWrittenAndReadBack()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new MemoryBankBus();
-            manager.InitProtocol(CommType.DALI, bus);
             var plugin = new global::FeatureTouchAndDim.FeatureTouchAndDim();
             var model = (TouchAndDimViewModelData)plugin.GetViewModel(2);
             var handler = plugin.GetDataHandler(model);
-            handler.ReadNode = handler.WriteNode = manager.GetNetworkLayout(CommType.DALI).Root;
-            var done = new BlockingCollection<FeatureEventArgs>();
-            handler.FeatureDataWritten += (s, e) => done.Add(e);
-            handler.FeatureDataReceived += (s, e) => done.Add(e);
-            handler.Script = plugin.GetScript("ResourceStrings.GetString(18950)", manager);
+            var dali = new FeatureBus(handler, bus, m => plugin.GetScript("ResourceStrings.GetString(18950)", m));
             model.UseLastKnownLevel.Value = false;
             model.BrownOutLevel.Value = 40;
             model.IgnoreToggleLimits.Value = true;
 
-            handler.WriteConfiguration();
-            for (int i = 0; i < 2; i++) Assert.True(done.TryTake(out var written, 5000) && written.Result);
+            dali.Write(2);
             handler.TempModel = (TouchAndDimViewModelData)plugin.GetViewModel(2);
-            handler.ReadConfiguration();
-            for (int i = 0; i < 2; i++)
-            {
-                Assert.True(done.TryTake(out var read, 5000) && read.Result);
-                handler.HandleFeatureDataReceived(read.FeatureName);
-            }
+            dali.Read(2);
 
             var temp = (TouchAndDimViewModelData)handler.TempModel;
             Assert.Equal(new byte[] { 40, 1 }, new[] { bus.Banks[25617][4], bus.Banks[25617][5] });
