@@ -1,5 +1,7 @@
 using System;
+using ActivitiesExecutor;
 using CommLayerInterface;
+using WorkflowActivities.Storage;
 
 namespace Launcher
 {
@@ -27,6 +29,10 @@ namespace Launcher
 		public int? Aoc { get; private set; }
 
 		public int? LightLevel { get; private set; }
+
+		public ExecutionDone ExecutionDone { get; private set; } = ExecutionDone.Finished;
+
+		public DeviceConfigurationMode ConfigurationMode { get; private set; }
 
 		public static Options Parse(string[] args)
 		{
@@ -56,11 +62,17 @@ namespace Launcher
 					case "--action": options.Action = Value(args, ref i); break;
 					case "--aoc": options.Aoc = Number(args, ref i); break;
 					case "--light-level": options.LightLevel = Number(args, ref i); break;
+					case "--execution-done": options.ExecutionDone = Name<ExecutionDone>(args, ref i); break;
+					case "--configuration-mode": options.ConfigurationMode = Name<DeviceConfigurationMode>(args, ref i); break;
 					default: throw new ArgumentException($"Unknown option '{args[i]}'.");
 				}
 			}
 
 			if (!protocolGiven) throw new ArgumentException("--protocol is required.");
+			string[] actions = options.Flow == "basic" ? new[] { "preparation", "start", "read" }
+				: options.Flow == "express" ? new[] { "initialize", "preparation", "start", "read" } : null;
+			if (actions != null && Array.IndexOf(actions, options.Action) < 0)
+				throw new ArgumentException($"The {options.Flow} flow has no action '{options.Action}'.");
 			return options;
 		}
 
@@ -69,6 +81,14 @@ namespace Launcher
 			string value = Value(args, ref i);
 			if (!int.TryParse(value, out int number)) throw new ArgumentException($"{args[i - 1]} needs a number, not '{value}'.");
 			return number;
+		}
+
+		private static T Name<T>(string[] args, ref int i) where T : struct
+		{
+			string value = Value(args, ref i);
+			if (!Enum.TryParse(value, out T name) || !Enum.IsDefined(typeof(T), name))
+				throw new ArgumentException($"{args[i - 1]} takes one of {string.Join(", ", Enum.GetNames(typeof(T)))}, not '{value}'.");
+			return name;
 		}
 
 		private static string Value(string[] args, ref int i)

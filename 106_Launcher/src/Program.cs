@@ -23,6 +23,7 @@ namespace Launcher
 		private const string Usage =
 			"usage: Launcher --protocol dali|nfc [--workflow FILE] [--file FEATUREFILE] [--schedule FILE]\n" +
 			"                [--identify-only] [--flow cli|line] [--language NAME]\n" +
+			"                [--execution-done NAME] [--configuration-mode NAME]   (with --flow line)\n" +
 			"       Launcher --protocol nfc --flow basic|express --action preparation|start|read|initialize\n" +
 			"                [--aoc VALUE] [--light-level VALUE]";
 
@@ -67,7 +68,17 @@ namespace Launcher
 
 		private static int Run(Options options)
 		{
-			WorkflowConfiguration configuration = ReadWorkflowFile(options);
+			WorkflowConfiguration configuration;
+			try
+			{
+				configuration = ReadWorkflowFile(options);
+			}
+			catch (ArgumentException exception)
+			{
+				Console.Error.WriteLine(exception.Message);
+				return 66;
+			}
+
 			WorkflowFileValidatorStrategy.GetWorkflowFileValidator(options.Protocol).ValidateWorkflowFileForProtocol(configuration);
 			if (!configuration.IsValid)
 			{
@@ -81,29 +92,29 @@ namespace Launcher
 			manager.SwitchToProtocol(options.Protocol);
 
 			StorageBase storage;
-			StateMachine stateMachine;
-			if (options.Flow == "basic" || options.Flow == "express")
-			{
-				stateMachine = BuildBasicOrExpressStateMachine(options, out storage);
-			}
+			if (options.Flow == "basic")
+				storage = new MultiOneBasicStorage { AocValueToWrite = options.Aoc, LightLevelToWrite = options.LightLevel };
+			else if (options.Flow == "express")
+				storage = new MultiOneExpressStorage { AocValueToWrite = options.Aoc, LightLevelToWrite = options.LightLevel };
 			else
-			{
-				var workflowStorage = new WorkflowStorage
+				storage = new WorkflowStorage
 				{
 					IdentifyOnly = options.IdentifyOnly,
 					WorkflowConfiguration = configuration,
 					FileLocation = options.FeatureFile,
 					SchedulerFileLocation = options.ScheduleFile,
 					SelectedLanguage = options.Language,
-					ApplicationProfile = ApplicationProfile.Expert
+					ApplicationProfile = ApplicationProfile.Expert,
+					ConfigurationMode = options.ConfigurationMode
 				};
-				storage = workflowStorage;
-				stateMachine = BuildStateMachine(options, workflowStorage);
-			}
 
+			// The factories choose their machine from what the storage holds, so it is filled first.
 			storage.CommunicationType = options.Protocol;
 			storage.CommunicationManager = manager;
 			storage.DevLayer = DevLayer.DeviceLayer.GetInstance;
+			StateMachine stateMachine = storage is WorkflowStorage workflowStorage
+				? BuildStateMachine(options, workflowStorage)
+				: BuildBasicOrExpressStateMachine(options, storage);
 			ExecutionDone reason = RunToDone(new WorkflowExecutor(stateMachine));
 
 			bool failed = storage.EarlierActivityFailed;
@@ -149,7 +160,7 @@ namespace Launcher
 			if (options.Flow == "line")
 			{
 				var factory = new StateMachineHandler.WorkflowGuiStateMachineFactories.WorkflowStateMachineFactory(
-					options.Protocol, ExecutionDone.Finished, storage.ConfigurationMode);
+					options.Protocol, options.ExecutionDone, storage.ConfigurationMode);
 				stateMachine = factory.GetStateMachine(storage, false, false);
 				factory.ModifyStateMachine(stateMachine, storage, false);
 			}
@@ -163,11 +174,10 @@ namespace Launcher
 			return stateMachine;
 		}
 
-		private static StateMachine BuildBasicOrExpressStateMachine(Options options, out StorageBase storage)
+		private static StateMachine BuildBasicOrExpressStateMachine(Options options, StorageBase storage)
 		{
-			if (options.Flow == "basic")
+			if (storage is MultiOneBasicStorage basicStorage)
 			{
-				var basicStorage = new MultiOneBasicStorage { AocValueToWrite = options.Aoc, LightLevelToWrite = options.LightLevel };
 				IMultiOneBasicStateMachineFactory factory;
 				switch (options.Action)
 				{
@@ -177,13 +187,12 @@ namespace Launcher
 					default: throw new ArgumentException($"The basic flow has no action '{options.Action}'.");
 				}
 
-				storage = basicStorage;
 				StateMachine basicStateMachine = factory.GetStateMachine(basicStorage, false, false);
 				factory.ModifyStateMachine(basicStateMachine, basicStorage, false);
 				return basicStateMachine;
 			}
 
-			var expressStorage = new MultiOneExpressStorage { AocValueToWrite = options.Aoc, LightLevelToWrite = options.LightLevel };
+			var expressStorage = (MultiOneExpressStorage)storage;
 			IMultiOneExpressStateMachineFactory expressFactory;
 			switch (options.Action)
 			{
@@ -194,7 +203,6 @@ namespace Launcher
 				default: throw new ArgumentException($"The express flow has no action '{options.Action}'.");
 			}
 
-			storage = expressStorage;
 			StateMachine expressStateMachine = expressFactory.GetStateMachine(expressStorage, false, false);
 			expressFactory.ModifyStateMachine(expressStateMachine, expressStorage, false);
 			return expressStateMachine;

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Tests.LauncherTests
@@ -53,13 +55,65 @@ namespace Tests.LauncherTests
         }
 
         [Fact]
-        public void AWrongCommandLineShowsTheUsage()
+        public void ACommandLineRunWithAFeatureFileBuildsTheCliMachineAndReachesItsFirstActivity()
         {
-            var (exitCode, output) = Launch("--protocol dmx");
+            string workflow = Path.GetTempFileName();
+            File.WriteAllText(workflow, "fileversion=1\n");
 
-            Assert.Contains("Unknown protocol 'dmx'", output);
+            var (exitCode, output) = Launch($"--protocol nfc --workflow \"{workflow}\" --file \"{workflow}\"");
+
+            Assert.Contains("Activity Select feature file (OpenFile) started.", output);
+            Assert.Contains("Ended: ConstantPool.GetInt(0)", output);
+            Assert.Equal(70, exitCode);
+        }
+
+        [Fact]
+        public void TheLineAfterADaisyChainlessRunIsTheFeatureFileMachine()
+        {
+            string workflow = Path.GetTempFileName();
+            File.WriteAllText(workflow, "fileversion=1\ndaliverify=true\n");
+
+            var (_, output) = Launch($"--protocol dali --workflow \"{workflow}\" --flow line --execution-done DaisyChainless --configuration-mode FeatureSettings");
+
+            Assert.Contains("Activity Select feature file (SelectFeatureFile) started.", output);
+        }
+
+        [Fact]
+        public void AWorkflowFileTheParserRejectsIsAnInvalidWorkflowFile()
+        {
+            string workflow = Path.GetTempFileName();
+            File.WriteAllText(workflow, "fileversion=1\ndaliverify=yes\n");
+
+            var (exitCode, output) = Launch($"--protocol dali --workflow \"{workflow}\"");
+
+            Assert.Contains("daliverify=yes", output);
+            Assert.Equal(66, exitCode);
+        }
+
+        [Theory]
+        [InlineData("--protocol dmx", "Unknown protocol 'dmx'")]
+        [InlineData("--protocol nfc --flow basic --action initialize", "The basic flow has no action 'initialize'.")]
+        public void AWrongCommandLineShowsTheUsage(string arguments, string message)
+        {
+            var (exitCode, output) = Launch(arguments);
+
+            Assert.Contains(message, output);
             Assert.Contains("usage:", output);
             Assert.Equal(64, exitCode);
+        }
+
+        [Fact]
+        public void EveryFeaturePlugInLoadsBesideTheStart()
+        {
+            // PluginLoader in the tests' folder, which holds every part, finds every plug-in assembly; each lies beside the start too.
+            string testsFolder = Path.GetDirectoryName(typeof(LauncherTests).Assembly.Location);
+            string configuration = Path.GetFileName(Path.GetDirectoryName(testsFolder));
+            string startFolder = Path.GetFullPath(Path.Combine(testsFolder, "..", "..", "..", "..", "106_Launcher", "bin", configuration, "net48"));
+            var plugIns = (IEnumerable)typeof(FeaturesHandler.Activity.OpenFileActivity).Assembly.GetType("PluginLoader", true).GetProperty("Plugins").GetValue(null);
+            var plugInFiles = plugIns.Cast<object>().Select(plugIn => Path.GetFileName(plugIn.GetType().Assembly.Location)).Distinct().ToList();
+
+            Assert.Equal(80, plugInFiles.Count);
+            Assert.Empty(plugInFiles.Where(file => !File.Exists(Path.Combine(startFolder, file))));
         }
     }
 }
