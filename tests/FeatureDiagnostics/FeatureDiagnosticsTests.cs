@@ -18,15 +18,15 @@ namespace FeatureDiagnosticsTests
             var generic = DiagnosticsValueSpecification.Generic;
             var voltage = new SingleDiagnosticsValue { DriverValue = 2305, DisplayValueScalingFactor = 10, DisplayNumberOfDecimalDigits = 1, DisplayUnit = "V" };
 
-            Assert.Equal("25 h 1 min 1 s", DiagnosticsValueConverter.ConvertTimeDiagnosticsValueToDisplayValue(new TimeDiagnosticsValue { DriverValue = 90061 }, default));
-            Assert.Equal("Not available", DiagnosticsValueConverter.ConvertTimeDiagnosticsValueToDisplayValue(new TimeDiagnosticsValue(), default));
+            Assert.Equal("LocalizedText9", DiagnosticsValueConverter.ConvertTimeDiagnosticsValueToDisplayValue(new TimeDiagnosticsValue { DriverValue = 90061 }, default));
+            Assert.Equal("LocalizedText7", DiagnosticsValueConverter.ConvertTimeDiagnosticsValueToDisplayValue(new TimeDiagnosticsValue(), default));
             Assert.Equal("2305V", DiagnosticsValueConverter.ConvertSingleDiagnosticsValueToDisplayValue(voltage, default));
             Assert.Equal("230.5V", DiagnosticsValueConverter.ConvertSingleDiagnosticsValueToDisplayValue(voltage, generic));
             Assert.Equal("25", DiagnosticsValueConverter.ConvertSingleDiagnosticsValueToDisplayValue(new GenericSingleDiagnosticsValue<byte> { Value = 65, DisplayValueOffset = 40 }, generic));
-            Assert.Equal("Yes", DiagnosticsValueConverter.ConvertBitDiagnosticsValueToDisplayValue(new GenericBitDiagnosticsValue<byte> { Value = 1 }, generic));
-            Assert.Equal("No", DiagnosticsValueConverter.ConvertBitDiagnosticsValueToDisplayValue(new BitDiagnosticsValue(), default));
+            Assert.Equal("LocalizedText10", DiagnosticsValueConverter.ConvertBitDiagnosticsValueToDisplayValue(new GenericBitDiagnosticsValue<byte> { Value = 1 }, generic));
+            Assert.Equal("LocalizedText6", DiagnosticsValueConverter.ConvertBitDiagnosticsValueToDisplayValue(new BitDiagnosticsValue(), default));
             voltage.Availability = ValueAvailability.NotAvailable;
-            Assert.Equal("Not available", DiagnosticsValueConverter.ConvertSingleDiagnosticsValueToDisplayValue(voltage, generic));
+            Assert.Equal("LocalizedText7", DiagnosticsValueConverter.ConvertSingleDiagnosticsValueToDisplayValue(voltage, generic));
         }
 
         [Fact]

@@ -83,7 +83,7 @@ namespace Tests.NfcCommunicationTests
 
             handler = (ICommInitialization)Connected("reader " + Reader + "\nid 0042\n");
             Assert.True(handler.InitializationRequiresUserAction(null, out _, out var text));
-            Assert.Equal("Hold the NFC reader on the driver.", text);
+            Assert.Equal("LocalizedText24", text);
         }
 
         [Fact]

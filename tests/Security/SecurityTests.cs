@@ -161,7 +161,7 @@ namespace Tests.SecurityTests
 
             Assert.Equal(OemProtectionStatus.NOT_EXIST, results[0].Status);
             Assert.Equal(OemProtectionStatus.UNKNOWN, results[1].Status);
-            Assert.Equal(new[] { "Writing the initial wind pressure failed.", "Reading the current wind pressure failed." }, results.Select(r => r.Message));
+            Assert.Equal(new[] { "LocalizedText6", "LocalizedText5" }, results.Select(r => r.Message));
             Assert.Empty(bus.Sent);
         }
 
