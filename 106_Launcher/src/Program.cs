@@ -78,7 +78,9 @@ namespace Launcher
 			ICommunicationManager manager = CommunicationManager.Instance;
 			manager.InitProtocol(CommType.DALI, DaliCommunicationFactory.CreateDaliCommHandler());
 			manager.InitProtocol(CommType.NFC, NfcCommunicationFactory.CreateNfcCommHandler());
-			manager.SwitchToProtocol(options.Protocol);
+			ICommunicationLayer layer = manager.SwitchToProtocol(options.Protocol);
+			if (options.Protocol == CommType.NFC)
+				ConnectFirstReader(layer);
 
 			StorageBase storage;
 			StateMachine stateMachine;
@@ -120,6 +122,21 @@ namespace Launcher
 			}
 
 			return failed ? Math.Max(1, (int)storage.LastExitCode) : 0;
+		}
+
+		/// <summary>
+		/// Chooses and opens the first NFC reader the handler finds, as the settings window would;
+		/// until a reader is chosen the flows wait for the driver. (The DALI handler's settings end
+		/// at a hidden lookup, so a DALI run is left to its flow.)
+		/// </summary>
+		private static void ConnectFirstReader(ICommunicationLayer layer)
+		{
+			ICommHandler handler = layer.GetCommunicationHandler();
+			ItemValue first = handler.GetFirstConnectedInterface();
+			if (first == null)
+				return;
+			layer.SetCommunicationSettings(handler.ChangeInterfaceAndPortInSettings(first.Name, handler.GetPortOfFirstConnectedInterface()?.Name));
+			layer.Connect();
 		}
 
 		private static WorkflowConfiguration ReadWorkflowFile(Options options)
