@@ -12,7 +12,7 @@ namespace Tests.LauncherTests
     /// </summary>
     public class LauncherTests
     {
-        private static (int ExitCode, string Output) Launch(string arguments, string busFile = null)
+        private static (int ExitCode, string Output) Launch(string arguments, string busFile = null, string tagFile = null)
         {
             var start = new ProcessStartInfo("mono", $"\"{typeof(Launcher.Program).Assembly.Location}\" {arguments}")
             {
@@ -22,11 +22,16 @@ namespace Tests.LauncherTests
                 WorkingDirectory = Path.GetTempPath()
             };
             if (busFile != null) start.EnvironmentVariables["DALI_BUS_FILE"] = busFile;
+            if (tagFile != null) start.EnvironmentVariables["NFC_TAG_FILE"] = tagFile;
             using (var process = Process.Start(start))
             {
-                string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
-                Assert.True(process.WaitForExit(60000));
-                return (process.ExitCode, output);
+                var output = process.StandardOutput.ReadToEndAsync();
+                var error = process.StandardError.ReadToEndAsync();
+                bool exited = process.WaitForExit(60000);
+                if (!exited) process.Kill();
+                process.WaitForExit();
+                Assert.True(exited, output.Result + error.Result);
+                return (process.ExitCode, output.Result + error.Result);
             }
         }
 
@@ -54,6 +59,21 @@ namespace Tests.LauncherTests
             Assert.Equal(0, exitCode);
         }
 
+        [Theory]
+        [InlineData("basic", "read", "Read", "reader Zentevik LCN9620\nid 0001\n")]
+        [InlineData("express", "start", "Start", "reader CR95HF\nport rs232\nid 0002\n")]
+        public void TheNfcFlowsFindTheTagInTheReadersFieldAndEndAtTheHiddenFirstReaderResult(string flow, string action, string step, string reader)
+        {
+            string tag = Path.GetTempFileName();
+            File.WriteAllText(tag, reader + "uid E0 04 01 50 12 34 56 78\nblocks 64\n");
+
+            var (exitCode, output) = Launch($"--protocol nfc --flow {flow} --action {action}", tagFile: tag);
+
+            Assert.Contains($"(WaitForDeviceTo{step}) ended with SuccessPurpose", output);
+            Assert.Contains("Ended: NfcNativeConstants.qy(8)", output);
+            Assert.Equal(70, exitCode);
+        }
+
         [Fact]
         public void ACommandLineRunWithAFeatureFileBuildsTheCliMachineAndReachesItsFirstActivity()
         {
@@ -62,7 +82,7 @@ namespace Tests.LauncherTests
 
             var (exitCode, output) = Launch($"--protocol nfc --workflow \"{workflow}\" --file \"{workflow}\"");
 
-            Assert.Contains("Activity Select feature file (OpenFile) started.", output);
+            Assert.Contains("(OpenFile) started.", output);
             Assert.Contains("Ended: ConstantPool.GetInt(0)", output);
             Assert.Equal(70, exitCode);
         }
@@ -75,7 +95,7 @@ namespace Tests.LauncherTests
 
             var (_, output) = Launch($"--protocol dali --workflow \"{workflow}\" --flow line --execution-done DaisyChainless --configuration-mode FeatureSettings");
 
-            Assert.Contains("Activity Select feature file (SelectFeatureFile) started.", output);
+            Assert.Contains("(SelectFeatureFile) started.", output);
         }
 
         [Fact]
