@@ -1,24 +1,24 @@
 using System;
 
 /// <summary>
-/// The fixed date and offsets the schedules are placed on. No file of the program holds their
-/// values, so reading one throws, naming it.
+/// The fixed date and offsets the schedules are placed on, as the single-channel rules in
+/// 023's DynadimmerScheduleRules hold them. No file holds SceneToValidate, so reading it throws.
 /// </summary>
 internal static partial class ScheduleRules
 {
-    private static int StartYear => throw new NotSupportedException("ScheduleRules.StartYear");
+    private static int StartYear => 2020;
 
-    private static int StartMonth => throw new NotSupportedException("ScheduleRules.StartMonth");
+    private static int StartMonth => 1;
 
-    private static int StartDay => throw new NotSupportedException("ScheduleRules.StartDay");
+    private static int StartDay => 1;
 
-    private static int StartMinute => throw new NotSupportedException("ScheduleRules.StartMinute");
+    private static int StartMinute => 0;
 
-    private static int StartSecond => throw new NotSupportedException("ScheduleRules.StartSecond");
+    private static int StartSecond => 0;
 
     private static int SceneToValidate => throw new NotSupportedException("ScheduleRules.SceneToValidate");
 
-    private static int HourOffsetFromEndOfDay => throw new NotSupportedException("ScheduleRules.HourOffsetFromEndOfDay");
+    private static int HourOffsetFromEndOfDay => 1;
 
-    private static int HourForTimeBased => throw new NotSupportedException("ScheduleRules.HourForTimeBased");
+    private static int HourForTimeBased => 2;
 }
