@@ -9,6 +9,7 @@ namespace NetworkLayout
         Broadcast,
         Group,
         ShortDevice,
-        Unknown
+        // An item with no address of its own: the same as None, it goes to the selected node.
+        Unknown = None
     }
 }

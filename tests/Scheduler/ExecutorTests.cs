@@ -83,6 +83,26 @@ namespace Tests.SchedulerTests
         }
 
         [Fact]
+        public void ItemsWithTheDefaultAddressGoToTheSelectedNode()
+        {
+            var bus = DaliChannel();
+            var root = CommunicationManager.Instance.GetNetworkLayout(CommType.DALI).Root;
+            var read = new DcItem { ItemType = DcItem.DcItemType.Read, Dc = "MB5", Field = "Level", DataSize = 2, Data = "0", TimeOut = 0 };
+            var schedule = Of(new DcItem { ItemType = DcItem.DcItemType.Write, Dc = "MB5", Field = "Level", DataSize = 2, Data = "1:2", TimeOut = 0 }, read);
+            var executed = new BlockingCollection<ScheduleItemExecutedEventArgs>();
+            var executor = new ScheduleExecutor(CommunicationManager.Instance, new MappedDeviceLayer(Map), new NullTraceabilityController()) { Schedule = schedule };
+            executor.ScheduleItemExecuted += (s, e) => executed.Add(e);
+
+            executor.Start(root);
+
+            Assert.True(executed.TryTake(out var result, 5000), "the read was not executed within 5 s");
+            Assert.Equal(Result.OK, result.Result);
+            Assert.Equal(new[] { "03:01-02" }, bus.Writes);
+            Assert.All(bus.Sent, m => Assert.Same(root, m.Node));
+            Assert.Equal(2, bus.Sent.Count);
+        }
+
+        [Fact]
         public void AFailedVerificationStopsTheScheduleBeforeTheNextItem()
         {
             var bus = DaliChannel();
