@@ -74,28 +74,19 @@ namespace Tests.LauncherTests
             Assert.Equal(70, exitCode);
         }
 
-        [Fact]
-        public void ACommandLineRunWithAFeatureFileBuildsTheCliMachineAndReachesItsFirstActivity()
-        {
-            string workflow = Path.GetTempFileName();
-            File.WriteAllText(workflow, "fileversion=1\n");
-
-            var (exitCode, output) = Launch($"--protocol nfc --workflow \"{workflow}\" --file \"{workflow}\"");
-
-            Assert.Contains("(OpenFile) started.", output);
-            Assert.Contains("Ended: ConstantPool.GetInt(0)", output);
-            Assert.Equal(70, exitCode);
-        }
-
-        [Fact]
-        public void TheLineAfterADaisyChainlessRunIsTheFeatureFileMachine()
+        [Theory]
+        [InlineData("--protocol nfc", "(OpenFile) started.")]
+        [InlineData("--protocol dali --flow line --execution-done DaisyChainless --configuration-mode FeatureSettings", "(SelectFeatureFile) started.")]
+        public void AFlowWithAFeatureFileBuildsItsOwnMachineAndReachesItsFirstActivity(string arguments, string firstActivity)
         {
             string workflow = Path.GetTempFileName();
             File.WriteAllText(workflow, "fileversion=1\ndaliverify=true\n");
 
-            var (_, output) = Launch($"--protocol dali --workflow \"{workflow}\" --flow line --execution-done DaisyChainless --configuration-mode FeatureSettings");
+            var (exitCode, output) = Launch($"{arguments} --workflow \"{workflow}\" --file \"{workflow}\"");
 
-            Assert.Contains("(SelectFeatureFile) started.", output);
+            Assert.Contains(firstActivity, output);
+            Assert.Contains("Ended: ConstantPool.GetInt(0)", output);
+            Assert.Equal(70, exitCode);
         }
 
         [Fact]
