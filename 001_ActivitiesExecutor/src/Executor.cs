@@ -73,8 +73,8 @@ namespace ActivitiesExecutor
 
 			_stateMachine = machineToExecute;
 			_terminating = false;
-			// The current activity begins at the start activity; Start does not reset it, so a
-			// second Start after completion finds it null and fails.
+			// The current activity begins at the start activity; Start resets it again so a
+			// second Start after completion begins from the start activity.
 			_currentActivityMetaData = _stateMachine.StartActivity;
 			_activityTraceBuilder = new ActivityTrace();
 		}
@@ -143,9 +143,12 @@ namespace ActivitiesExecutor
 		/// </summary>
 		public void Start()
 		{
-			// Only the trace is cleared; _terminating and ExecutionDone keep whatever a previous
-			// run left in them.
+			// The trace, the current activity, _terminating and ExecutionDone are reset so
+			// nothing a previous run left carries over.
 			_activityTraceBuilder.Reset();
+			_currentActivityMetaData = _stateMachine.StartActivity;
+			_terminating = false;
+			ExecutionDone = default(ExecutionDone);
 
 			StartExecution();
 		}
@@ -275,8 +278,15 @@ namespace ActivitiesExecutor
 				if (_terminating)
 				{
 					// When the shutdown activity is not marked final, its own Done lands here
-					// again with _terminating still true and starts it once more.
-					CompleteExecution();
+					// again with _terminating still true and ends the run.
+					if (_currentActivityMetaData.ActivityId == _stateMachine.ShutdownActivity?.ActivityId)
+					{
+						ExecutionCompleted();
+					}
+					else
+					{
+						CompleteExecution();
+					}
 					return;
 				}
 
@@ -357,8 +367,8 @@ namespace ActivitiesExecutor
 
 			if (shutdownActivity != null)
 			{
-				// The shutdown activity becomes current and runs like any other; whether the run
-				// then ends depends on its IsFinalActivity flag.
+				// The shutdown activity becomes current and runs like any other; the run ends when
+				// it is done, whether or not it is marked final.
 				_currentActivityMetaData = _stateMachine.ShutdownActivity;
 				StartExecution();
 			}
