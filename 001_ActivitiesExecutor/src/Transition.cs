@@ -149,9 +149,10 @@ namespace ActivitiesExecutor
                 return false;
             }
 
-            // Compares entries in dictionary order, so the same outcomes set in a different order
-            // can compare unequal.
-            return _activityIds.SequenceEqual(other._activityIds);
+            // Compares entries by outcome, so the order in which outcomes were set does not
+            // matter.
+            return _activityIds.Count == other._activityIds.Count
+                && _activityIds.All(pair => other._activityIds.TryGetValue(pair.Key, out string id) && id == pair.Value);
         }
     }
 }
