@@ -224,7 +224,7 @@ namespace CommLayerInterface
                         }
                     }
                 }
-                else if(Items.Length == val.XmlItems.Length)
+                else if(Items != null && Items.Length == val.XmlItems.Length)
                 {
                     // Equal-length lists are paired by position, not by name. Lists of different
                     // lengths are not loaded at all.
