@@ -62,7 +62,16 @@ namespace CommLayerInterface
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            object address = Node?.Address;
+            unchecked
+            {
+                int hash = DC.GetHashCode();
+                hash = hash * 31 + (Cmd?.GetHashCode() ?? 0);
+                hash = hash * 31 + (address?.GetHashCode() ?? 0);
+                hash = hash * 31 + Addr.GetHashCode();
+                hash = hash * 31 + Type.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
