@@ -54,9 +54,16 @@ namespace CommLayerInterface
             {
                 return 0;
             }
-            // Hash uses the array reference while Equals compares contents, so two equal settings
-            // can hash differently.
-            return Groups.GetHashCode();
+            // Hash combines the group hashes in order, matching the element-wise Equals.
+            unchecked
+            {
+                var hash = 17;
+                foreach (var group in Groups)
+                {
+                    hash = hash * 31 + (group == null ? 0 : group.GetHashCode());
+                }
+                return hash;
+            }
         }
 
         /// <summary>
