@@ -25,9 +25,10 @@ namespace CommLayerInterface
                 return true;
             }
 
-            // Values are compared by length first, then element by element; a null Values on
-            // either side throws or fails the match.
-            return string.Equals(Name, other.Name) && (Values?.Length == other.Values.Length) && Values.SequenceEqual(other.Values);
+            // Values are compared by length first, then element by element; a null Values matches
+            // only another null Values.
+            return string.Equals(Name, other.Name) && (ReferenceEquals(Values, other.Values)
+                || (Values != null && other.Values != null && Values.Length == other.Values.Length && Values.SequenceEqual(other.Values)));
         }
 
         public override bool Equals(object obj)
@@ -50,9 +51,9 @@ namespace CommLayerInterface
         public override int GetHashCode()
         {
             // Multiplying by 397 spreads the name hash before mixing; the Values part uses the
-            // array reference, not its contents.
+            // array contents, in order.
             return ((Name != null ? Name.GetHashCode() : 0)*397) 
-                ^ (Values != null ? Values.GetHashCode() : 0);
+                ^ (Values != null ? Values.Aggregate(0, (h, v) => (h * 31) ^ (v != null ? v.GetHashCode() : 0)) : 0);
         }
     }
 }
