@@ -32,13 +32,13 @@ namespace DevLayer.Activity
 				if (_activityContent.WriteAndVerify)
 				{
 					var devices = _activityContent.DevLayer.GetPhysicalDevices();
-					// Zero or one device (or a null list) is reported as no device present, under
+					// Zero devices (or a null list) is reported as no device present, under
 					// the identify step rather than the compare step.
-					if (devices is { Count: > 1 })
+					if (devices is { Count: > 0 })
 					{
-						// The reference is the second device, not the first; the check is still
-						// symmetric for devices sharing its DisplayName.
-						var comparableDevice = devices[1];
+						// The reference is the second device when there are several, else the only
+						// one; the check is still symmetric for devices sharing its DisplayName.
+						var comparableDevice = devices[devices.Count > 1 ? 1 : 0];
 						// Only devices whose DisplayName equals the reference's must also match
 						// its Version; devices of another DisplayName pass, so mixed types do not
 						// fail here.
