@@ -69,6 +69,7 @@ public class WaitForDeviceActivity : WaitForDeviceActivityBase
 
         if (activityContent.EarlierActivityFailed)
         {
+            base.RunActivity();
             return;
         }
 
@@ -101,8 +102,8 @@ public class WaitForDeviceActivity : WaitForDeviceActivityBase
 
         #endregion
 
-        // Always reached, even after an earlier activity failed, so exactly one Done event is
-        // raised.
+        // Also called on the early return after an earlier activity failed, so exactly one Done
+        // event is raised.
         base.RunActivity();
     }
 
