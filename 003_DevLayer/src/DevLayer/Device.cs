@@ -21,6 +21,7 @@ namespace DevLayer
     public partial class Device : IDevice, IDisposable, ICloneable
     {
         private readonly ISqliteDatabaseHandler _databaseHandler;
+        private readonly bool _isSharedDatabaseHandler;
         private readonly DiagnosticsLegacyReader _diagnosticsLegacyReader;
         private readonly ICommunicationManager _commManager;
         readonly IMemoryBankLoader _memoryBankLoader;
@@ -85,6 +86,8 @@ namespace DevLayer
             // This is a shallow copy: the clone shares the dictionaries, feature list,
             // communication controller and database handler with the source device.
             _databaseHandler = device._databaseHandler;
+            _isSharedDatabaseHandler = device._isSharedDatabaseHandler;
+            _deviceNode = device._deviceNode;
             _levels = device._levels;
             _deviceGroup = device._deviceGroup;
             MbContent = device.MbContent;
@@ -149,6 +152,7 @@ namespace DevLayer
                 // null.
                 throw new DatabaseException("Unable to find device tool Database.", e.InnerException);
             }
+            _isSharedDatabaseHandler = databaseHandler == null;
             _featureAccessLevels = new Dictionary<string, int>();
             IsVirtualDevice = isVirtualDevice;
             DisplayName = _deviceNode.Name;
@@ -342,9 +346,12 @@ namespace DevLayer
         /// </summary>
         public void Dispose()
         {
-            // The database handler may be the shared singleton instance, so disposing one device
-            // disposes the handler used by every other device and clone.
-            _databaseHandler.Dispose();
+            // The database handler may be the shared singleton instance, which is used by every
+            // other device and clone, so only a supplied handler is disposed here.
+            if (!_isSharedDatabaseHandler)
+            {
+                _databaseHandler.Dispose();
+            }
             _capabilitiesFacade?.Dispose();
         }
 
@@ -776,13 +783,13 @@ namespace DevLayer
                     // stored, so this must run after the levels are loaded.
                     if (AccessControl.Levels.ContainsKey((int)featureAccessContainer[DatabaseConstants.OrdinalDevfeatDaliaccessrights]))
                     {
-                        // The key is built from the feature id and version; Dictionary.Add throws
-                        // an ArgumentException when the same key comes twice, including on a
-                        // second call for the same device.
-                        _featureAccessLevels.Add(string.Format(Errors.FeatureAccessLevelNotFoundFormat,
+                        // The key is built from the feature id and version; a key that comes
+                        // again, including on a second call for the same device, replaces the
+                        // earlier value.
+                        _featureAccessLevels[string.Format(Errors.FeatureAccessLevelNotFoundFormat,
                             featureAccessContainer[DatabaseConstants.OrdinalFeatureId],
-                            featureAccessContainer[DatabaseConstants.OrdinalFeatureVersion]),
-                            (int)featureAccessContainer[DatabaseConstants.OrdinalDevfeatDaliaccessrights]);
+                            featureAccessContainer[DatabaseConstants.OrdinalFeatureVersion])] =
+                            (int)featureAccessContainer[DatabaseConstants.OrdinalDevfeatDaliaccessrights];
                     }
                 }
             }
