@@ -263,6 +263,7 @@ namespace DevLayer
             }
 
             this.SelectedDevice = null;
+            this._previousDevice = null;
             this.LoadDefaultMB();
         }
 
