@@ -140,8 +140,8 @@ namespace DevLayer
             // loaded earlier.
             _preferredMemoryLayout.Initialize(Properties.Resources.ResourceTextOne);
             PreferredMemoryBankSource = MbFileSource.FromResource;
-            // The event is raised here only when a layout other than Preferred is active.
-            if (_currentMemoryLayout != MemoryLayoutSwitch.Preferred)
+            // The event is raised here only when the Preferred layout is active.
+            if (_currentMemoryLayout == MemoryLayoutSwitch.Preferred)
             {
                 OnMemoryLayoutChanged();
             }
