@@ -121,6 +121,7 @@ internal class NodeInitializationController
         _setAccessLevel = setAccessLevel;
         _initializeMemoryBanksToWrite = membanksToWrite;
         _initializeWritableMemoryBanks = writableMemoryBanks;
+        _initializationEventArgs = null;
         // Communication is opened only when the proxy says the node needs it. Otherwise the flow
         // goes directly to the access level step.
         if (IsInitializationRequired())
