@@ -23,10 +23,9 @@ namespace FeatureAlo
                         current_MA = Convert.ToInt32((decimal)model.AocValue * ((decimal)model.AloValue.Value / 100));
                     }
 
-                    var max = model.AocValues.Max();
-                    var min = model.AocValues.Min();
-                    // Clamped to the calibration range over the whole list, not just the first
-                    // NumberOfPoints entries.
+                    var max = model.AocValues.Take(model.NumberOfPoints).Max();
+                    var min = model.AocValues.Take(model.NumberOfPoints).Min();
+                    // Clamped to the calibration range of the first NumberOfPoints entries.
                     if (current_MA < min)
                         current_MA = min;
                     else if (current_MA > max)
@@ -44,11 +43,11 @@ namespace FeatureAlo
                             model.AocValues.FindIndex(x => x == closeBelowAocValue) :
                             0;
 
-                        // With no point above the current, the last list entry is used, and
+                        // With no point above the current, the last valid entry is used, and
                         // closeAboveAocValue stays 0.
                         int maxPwmWidthIndex = model.AocValues.FindIndex(x => x == closeAboveAocValue) > 0 ?
                             model.AocValues.FindIndex(x => x == closeAboveAocValue) :
-                            model.AocValues.Count - 1;
+                            model.NumberOfPoints - 1;
                         int curPwmWidth = model.PwmWidthValues[curPwmWidthIndex];
                         int maxPwmWidth = model.PwmWidthValues[maxPwmWidthIndex];
 
