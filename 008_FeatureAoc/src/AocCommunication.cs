@@ -116,7 +116,14 @@ internal class AocCommunication : PwmFeatureScript
   
   if (message.Addr == ConstantTable.ol(9))
    {
-   int counter = BitConverter.ToUInt16(message.Data, ConstantTable.ol(1));
+   // The counter is written big-endian, so it is read back like HandleValueUpdate reads it, on a
+   // copy so that message.Data keeps its order.
+   byte[] c = (byte[])message.Data.Clone();
+   if (BitConverter.IsLittleEndian == true)
+    {
+    System.Array.Reverse(c);
+    }
+   int counter = BitConverter.ToUInt16(c, ConstantTable.ol(1));
    // When disabled, the result is always true; when enabled, it depends on the counter alone.
    bool conf = _enabledValue
     ? (counter == ConstantTable.ol(2) ? 1 : 0) == ConstantTable.ol(1)
