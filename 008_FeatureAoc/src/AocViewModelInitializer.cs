@@ -49,11 +49,8 @@ internal static class AocViewModelInitializer
         // applied.
         DeviceLayerInterface.AocDefaultMode defaultMode = DeviceLayerInterface.AocDefaultMode.PWM;
 
-        // The fallback is the inverse of the model's current mode: a read-only model defaults to
-        // editable and anything else to read-only, unless the device supplies an enabling mode.
-        DeviceLayerInterface.AocEnablingMode enablingMode = model.EnablingMode == FeatureAoc.AocViewModelData.AocEnablingMode.AOC_READONLY
-            ? DeviceLayerInterface.AocEnablingMode.EDITABLE
-            : DeviceLayerInterface.AocEnablingMode.READONLY;
+        // The fallback is read-only, unless the device supplies an enabling mode.
+        DeviceLayerInterface.AocEnablingMode enablingMode = DeviceLayerInterface.AocEnablingMode.READONLY;
 
         if (properties != null)
         {
