@@ -24,8 +24,8 @@ namespace FeatureAoc
                     }
                 }
 
-                var maxAocValue = model.AocValues.Max();
-                var minAocValue = model.AocValues.Min();
+                var maxAocValue = model.AocValues.Take(model.NumberOfPoints).Max();
+                var minAocValue = model.AocValues.Take(model.NumberOfPoints).Min();
                 int pinPwmWidthBelow;
                 int pinPwmWidthAbove;
 
@@ -45,7 +45,7 @@ namespace FeatureAoc
                 var closeBelowAocValueIndex = model.AocValues.FindIndex(x => x == closeBelowAocValue) > 0 ?
                 model.AocValues.FindIndex(x => x == closeBelowAocValue) : 0;
                 var closeAboveAocValueIndex = model.AocValues.FindIndex(x => x == closeAboveAocValue) > 0 ?
-                model.AocValues.FindIndex(x => x == closeAboveAocValue) : (model.AocValues.Count - 1);
+                model.AocValues.FindIndex(x => x == closeAboveAocValue) : (model.NumberOfPoints - 1);
 
                 pinPwmWidthBelow = model.PwmWidthValues[closeBelowAocValueIndex];
                 pinPwmWidthAbove = model.PwmWidthValues[closeAboveAocValueIndex];
