@@ -79,7 +79,10 @@ internal class CloHidFileDataHandler : FeatureDataHandlerBase, IFileDataHandler
         {
             var itemData = data.ItemData[header];
             // Only the first row is read. An empty table or a non-bool cell throws here.
-            tempModel.FeatureEnabled = (bool)itemData.FeatureData.Rows[0][FeatureSet.CloHid.Enabled];
+            if (allowLoadingEnabled)
+            {
+                tempModel.FeatureEnabled = (bool)itemData.FeatureData.Rows[0][FeatureSet.CloHid.Enabled];
+            }
         }
 
         tempModel.Validate();
