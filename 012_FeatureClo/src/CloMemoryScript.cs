@@ -87,8 +87,8 @@ internal class CloMemoryScript : CloScript
       if(message.Data.Length != 17)
          throw new InvalidOperationException(Strings.CloScheduleIncomplete);
       List<CloScene> scenes = new List<CloScene>();
-      // With 17 bytes, the final pass has i = 16 and reads Data[17].
-      for(int i = 0; i < message.Data.Length; i = i + 2)
+      // With 17 bytes, the final pass has i = 14; the spare byte at 16 is not read.
+      for(int i = 0; i + 1 < message.Data.Length; i = i + 2)
       {
          CloScene scene = new CloScene(message.Data[i], message.Data[i + 1]);
          scenes.Add(scene);
