@@ -10,12 +10,14 @@ namespace FeatureClo
     public class CLOScene : Parameter, IComparable
     {
         private readonly int _stepSize;
-        private readonly Dictionary<string, Parameter> _parameters;
+        private readonly Dictionary<string, Parameter> _parameters = new Dictionary<string, Parameter>();
         private readonly Parameter<int> _workingHours;
         private readonly Parameter<int> _dimLevel;
 
         public CLOScene(int stepSize, int maxBurningHours, int maxDimLevel) : base(Strings.CloSceneReadableName, string.Empty)
         {
+            _workingHours = new Parameter<int>(ParameterKeys2.SecondaryKey);
+            _dimLevel = new Parameter<int>(ParameterKeys2.TertiaryKey);
             _workingHours.Min = 1;
             _workingHours.Max = maxBurningHours;
             _stepSize = stepSize;
