@@ -31,12 +31,12 @@ class LightSceneScript : CloScript
 
     protected override void ReadEnabledData(NetworkNode node)
     {
-        ReadMemoryBank(FEATURE_MB, NUMBER_OF_SCENES, 0x01, HandleEnabledData, node);
+        ReadMemoryBank(FEATURE_MB, ENABLED_ADDR, 0x01, HandleEnabledData, node);
     }
 
     protected override void ReadValuesData(NetworkNode node)
     {
-        ReadMemoryBank(FEATURE_MB, 0x03, 0x11, HandleValuesData, node);
+        ReadMemoryBank(FEATURE_MB, VALUES_ADDR, 0x11, HandleValuesData, node);
     }
 
     /// <summary>
@@ -51,7 +51,7 @@ class LightSceneScript : CloScript
         UnlockMemoryBank(FEATURE_MB, node);
 
         // Write clo enabled value
-        WriteMemoryBank(FEATURE_MB, NUMBER_OF_SCENES, data, node);
+        WriteMemoryBank(FEATURE_MB, ENABLED_ADDR, data, node);
 
         // Lock OTP memory bank
         LockMemoryBank(FEATURE_MB, node);
@@ -91,7 +91,7 @@ class LightSceneScript : CloScript
         UnlockMemoryBank(FEATURE_MB, node);
 
         // Write clo scene values
-        WriteMemoryBank(FEATURE_MB, 0x03, data, node);
+        WriteMemoryBank(FEATURE_MB, VALUES_ADDR, data, node);
 
         // Lock OTP memory bank
         LockMemoryBank(FEATURE_MB, node);
@@ -121,7 +121,7 @@ class LightSceneScript : CloScript
 
         var i = 0;
 
-        while (i < message.Data.Length)
+        while (i + 1 < message.Data.Length)
         {
             // Each pair of bytes becomes one scene, time first and dim level second, matching the
             // write layout.
