@@ -73,7 +73,7 @@ internal static class ScheduleValidator
         {
             // This removes Count minus MaxNumberOfScenes items, leaving exactly MaxNumberOfScenes.
             // For example, with 10 scenes and a limit of 8, 2 are removed and 8 remain.
-            cloViewModel.Schedule.Parameters.RemoveRange(cloViewModel.MaxNumberOfScenes - 1, cloViewModel.Schedule.Parameters.Count - cloViewModel.MaxNumberOfScenes);
+            cloViewModel.Schedule.Parameters.RemoveRange(cloViewModel.MaxNumberOfScenes, cloViewModel.Schedule.Parameters.Count - cloViewModel.MaxNumberOfScenes);
         }
 
         // Corrections run on the trimmed list and before sorting, so each scene is compared with
@@ -181,10 +181,13 @@ internal static class ScheduleValidator
             {
                 if (scene.WorkingHours.Value < previousWorkingHours)
                 {
-                    // A time earlier than the previous scene's is raised to equal it. Because of
-                    // the dim-level rule, the two scenes then form an equal-time pair.
+                    // A time earlier than the previous scene's is raised to equal it, and the
+                    // scene takes over the previous dim level, as the dim-level rule asks of an
+                    // equal-time pair.
                     viewModel.Schedule.Parameters[index].WorkingHours.Value = previousWorkingHours;
                     viewModel.Schedule.Parameters[index].WorkingHours.Status = ParameterStatus.Valid;
+                    viewModel.Schedule.Parameters[index].DimLevel.Value = previousDimLevel;
+                    viewModel.Schedule.Parameters[index].DimLevel.Status = ParameterStatus.Valid;
                 }
                 else if (scene.WorkingHours.Value == previousWorkingHours && scene.DimLevel.Value != previousDimLevel)
                 {
