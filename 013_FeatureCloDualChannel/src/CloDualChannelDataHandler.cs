@@ -183,9 +183,12 @@ internal class CloDualChannelDataHandler : FeatureDataHandlerBase, IFileDataHand
         // Loading works on a clone, so the working model stays unchanged when loading returns null
         // or throws.
         var receivedValue = (CloDualChannelViewModelData) WorkingModel.Clone();
-        var enableItem = data.ItemData[FeatureSet.CloDualChannel.Enabled];
-        // This assumes the Enabled table has at least one row.
-        receivedValue.FeatureEnabled = (bool) enableItem.FeatureData.Rows[0][FeatureSet.CloDualChannel.Enabled];
+        if (allowLoadingEnabled)
+        {
+            var enableItem = data.ItemData[FeatureSet.CloDualChannel.Enabled];
+            // This assumes the Enabled table has at least one row.
+            receivedValue.FeatureEnabled = (bool) enableItem.FeatureData.Rows[0][FeatureSet.CloDualChannel.Enabled];
+        }
 
         if (receivedValue.StepValue == 0)
         {
@@ -223,7 +226,7 @@ internal class CloDualChannelDataHandler : FeatureDataHandlerBase, IFileDataHand
         // get data from viewmodel and set it into script
         var listOfScenes = new List
                            <List
-                               <CloScene>> {ToListOfCLOScene(TempWorkingModel.ChannelOneSchedule), ToListOfCLOScene(TempWorkingModel.ChannelTwoSchedule)};
+                               <CloScene>> {ToListOfCLOScene(WorkingModel.ChannelOneSchedule), ToListOfCLOScene(WorkingModel.ChannelTwoSchedule)};
 
         ExecuteReadWriteFunction(delegate
                                  {
