@@ -63,6 +63,7 @@ class CloDualChannelScriptV2 : FeatureCloDualChannel.CloDualChannelScriptV1
         // zero.
         for (int channelCount = 0; channelCount < 2; channelCount += NUMBER_MIN_CHANNELS)
         {
+            pos = 1 + (channelCount * FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE);
             foreach (var scene in channels[channelCount])
             {
                 data[pos] = Convert.ToByte(scene.Time);
@@ -88,13 +89,13 @@ class CloDualChannelScriptV2 : FeatureCloDualChannel.CloDualChannelScriptV1
         Dictionary<int, string> channelsAssociation = new Dictionary<int, string>()
         {
             { 1, Utility.FeatureSet.CloDualChannel.ChannelOneSettings },
-            { 8, Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
+            { 1 + (FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE), Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
         };
 
         string channelBank = Utility.FeatureSet.CloDualChannel.ChannelOneSettings;
 
-        // Pairs start after the count byte. Offset 8 marks where channel two begins, the same
-        // split as in V1.
+        // Pairs start after the count byte. The offset just past channel one's fixed region marks
+        // where channel two begins, the same split as in V1.
         for (int pos = 1; pos < message.Data.Length; pos += 2)
         {
             if (channelsAssociation.ContainsKey(pos))
