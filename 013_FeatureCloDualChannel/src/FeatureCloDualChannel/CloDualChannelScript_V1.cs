@@ -62,6 +62,7 @@ namespace FeatureCloDualChannel
             var pos = 1;
             for (int channelCount = 0; channelCount < NUMBER_MAX_CHANNELS; channelCount++)
             {
+                pos = 1 + (channelCount * FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE);
                 // Needs at least two channel lists. Each scene takes two bytes, time then dim
                 // level. Convert.ToByte throws OverflowException for values outside 0..255.
                 foreach (var scene in channels[channelCount])
@@ -87,12 +88,12 @@ namespace FeatureCloDualChannel
 
         protected override void HandleValuesData(CommunicationMessage message)
         {
-            // Offset 1 starts channel one and offset 8 switches to channel two. Pairs at offsets 1
-            // to 7 go to channel one, and pairs from 9 on go to channel two.
+            // Offset 1 starts channel one, and the offset just past channel one's fixed region
+            // switches to channel two. Pairs before it go to channel one, the rest to channel two.
             Dictionary<int, string> channelsAssociation = new Dictionary<int, string>()
             {
                 { 1, Utility.FeatureSet.CloDualChannel.ChannelOneSettings },
-                { 8, Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
+                { 1 + (FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE), Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
             };
 
             // Default bank, so the first pair always has a target even before the lookup matches.
