@@ -13,10 +13,10 @@ class CodedLightConverter : IFeatureConversion
         if (data.FeatureVersion < 0)
             return false;
 
-        // Versions 0 and 1 accept any nonzero target, but ConvertData only changes data starting
+        // Versions 0 and 1 accept any target up to 1, but ConvertData only changes data starting
         // at version 0.
         if (data.FeatureVersion <= 1)
-            return targetVersion != 0;
+            return targetVersion <= 1;
 
         return false;
     }
