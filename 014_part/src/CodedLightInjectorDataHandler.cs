@@ -104,8 +104,8 @@ class CodedLightInjectorDataHandler : FeatureDataHandlerBase, IFileDataHandler
             var useRandomData = new FeatureItemData { ItemName = FeatureSet.CodedLightInjector.UseRandomData, FeatureData = useRandomDataDataTable };
             featureData.ItemData.Add(useRandomData.ItemName, useRandomData);
 
-            // The enabled item is stored only when the model has one. The load path, however,
-            // requires this item in every record.
+            // The enabled item is stored only when the model has one. The load path reads this
+            // item only when the record contains it.
             if (Model.HasEnabled)
             {
                 var enabledDataTable = new DataTable(FeatureSet.CodedLightInjector.Enabled);
@@ -198,7 +198,7 @@ class CodedLightInjectorDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // allowLoadingEnabled false, the enabled state stays as it is in the current model.
         var loadedOrDefaultModel = Model.Clone() as CodedLightInjectorViewModelData;
 
-        if (allowLoadingEnabled)
+        if (allowLoadingEnabled && data.ItemData.ContainsKey(FeatureSet.CodedLightInjector.Enabled))
         {
             var enabledData = data.ItemData[FeatureSet.CodedLightInjector.Enabled];
             // Only the first row of each item table is read. This matches the single row written
@@ -444,7 +444,8 @@ class CodedLightInjectorDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
     #region Methods
     /// <summary>
-    /// True only when every item that SetFeatureData reads is present. The Crc item is written to
+    /// True only when every item that SetFeatureData reads is present, except the enabled item,
+    /// which is saved only when the model has one. The Crc item is written to
     /// devices but is never stored, so it is not required here.
     /// </summary>
     private static bool IsLoadedDataValid(FeatureData data)
@@ -466,7 +467,7 @@ class CodedLightInjectorDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
         // Only the keys are checked. An item whose table is empty, or whose value has the wrong
         // type, still passes and will fail later when it is read.
-        return loadedItems.All(data.ItemData.ContainsKey);
+        return loadedItems.All(item => item == FeatureSet.CodedLightInjector.Enabled || data.ItemData.ContainsKey(item));
     }        
     #endregion
 }
