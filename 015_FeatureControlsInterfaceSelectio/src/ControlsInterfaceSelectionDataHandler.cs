@@ -445,13 +445,17 @@ internal class ControlsInterfaceSelectionDataHandler : FeatureDataHandlerBase, I
             }
         }
 
-        // The flags are only set to true here and are never cleared first, so overrides already
-        // enabled in the clone stay enabled. With no stored overrides, or empty lists, all flags
-        // are cleared instead.
+        // All flags are cleared first and then set to true for each stored override. With no
+        // stored overrides, or empty lists, all flags are only cleared.
         if (overrideInterfaceStrings.Any() &&
             tempModel.OverrideInterfacesEnabled.Parameters.Any() &&
             tempModel.OverrideInterfaces.Parameters.Any())
         {
+            foreach (var parameter in tempModel.OverrideInterfacesEnabled.Parameters)
+            {
+                parameter.Value = false;
+            }
+
             foreach (var overrideInterface in overrideInterfaceStrings)
             {
                 // FindIndex returns -1 for a name that is not in OverrideInterfaces, and the
