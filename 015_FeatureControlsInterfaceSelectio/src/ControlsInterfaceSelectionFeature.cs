@@ -172,13 +172,12 @@ internal class ControlsInterfaceSelectionFeature : InterfaceFeatureBase
             case ENABLED_INTERFACES_2:
                 // Interfaces 0-7 come from entry 7 and 8-15 from entry 9; BitArray reads each byte
                 // low bit first, so bit 3 of entry 9 maps to table index 11 (FlexCAN1). Indexes
-                // 16-19 (UARTs) exceed the 16 bits built here and would throw when the table has
-                // more than 16 entries.
+                // 16-19 (UARTs) exceed the 16 bits built here and are not read.
                 byte[] valueData = new byte[2] { _firstInterfacesSetData, message.Data[0] };
                 BitArray interfaceData = new BitArray(valueData);
 
                 int id = 0;
-                while (id < InterfaceTable.Length)
+                while (id < InterfaceTable.Length && id < interfaceData.Length)
                 {
                     if (interfaceData[id] != true)
                     {
