@@ -40,6 +40,7 @@ internal class InterfaceSelectionFeature : ControlsInterfaceSelectionFeature
    private const byte CODEDMAINS_OVERRIDE_ADDRESS = 5;
 
    private List<Interfaces> _enabledInterfaces;
+   private ushort _lastEnableBank;
 
    internal InterfaceSelectionFeature(CommLayer.ICommunicationManager commManager) : base(commManager) { }
 
@@ -115,6 +116,7 @@ internal class InterfaceSelectionFeature : ControlsInterfaceSelectionFeature
    {
       FeatureData[Utility.FeatureSet.ControlsInterfaceSelection.SelectedInterface]
          .Clear();
+      _lastEnableBank = GetInterfaceEnableAddresses(availableInterfaces).LastOrDefault();
 
       if (availableInterfaces.Contains(Interfaces.CodedMains)) {
          ReadMemoryBank(CODEDMAINS_MB, CODEDMAINS_ENABLED_ADDRESS, 1, OnInterfaceStateResponse, node);
@@ -196,6 +198,10 @@ internal class InterfaceSelectionFeature : ControlsInterfaceSelectionFeature
             ReadDynadim(message);
             break;
       }
+      if (memoryBank == _lastEnableBank && memoryBank != DYNADIM_MB) {
+         _lastEnableBank = 0;
+         ReapplyEnabledInterfaces();
+      }
    }
 
    protected void ReapplyEnabledInterfaces()
@@ -268,10 +274,10 @@ internal class InterfaceSelectionFeature : ControlsInterfaceSelectionFeature
          case DYNADIM_ENABLED_ADDRESS:
             if (message.Data[0] == 1)
                _enabledInterfaces.Add(Interfaces.Dynadim);
-            // Only the Dynadim read rebuilds the selected-interface rows, so that read must be
+            // The Dynadim read rebuilds the selected-interface rows, so that read must be
             // queued last. ReadAllNeeded issues it last, after every other enabled flag has landed
-            // in _enabledInterfaces. If Dynadim is not available, this rebuild never runs, and the
-            // enabled list is gathered but not reported.
+            // in _enabledInterfaces. If Dynadim is not available, OnInterfaceStateResponse rebuilds the
+            // rows after the last enabled-flag read instead.
             ReapplyEnabledInterfaces();
             break;
       }
