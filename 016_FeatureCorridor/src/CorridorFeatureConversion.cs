@@ -54,10 +54,10 @@ class CorridorFeatureConversion : IFeatureConversion
     /// <param name="targetVersion"></param>
     private void UpConvertData(FeatureData data, int targetVersion)
     {
-        // Version 1 jumps straight to version 3 without adding FadeDelayTime. The checks then run
-        // in ascending order, so 1 to 4 continues through the version 3 step in the same call.
+        // Version 1 steps to version 2. The checks then run in ascending order, so 1 to 4
+        // continues through the version 2 and version 3 steps in the same call.
         if (data.FeatureVersion == CorridorFeature.DataVersions.VERSION_1 &&
-            targetVersion >= CorridorFeature.DataVersions.VERSION_3)
+            targetVersion > CorridorFeature.DataVersions.VERSION_1)
             UpConvertDataVersion_1(data);
 
         // Each step updates FeatureVersion, so the following check sees the new version and the
@@ -98,7 +98,7 @@ class CorridorFeatureConversion : IFeatureConversion
     /// <param name="data"></param>
     private void UpConvertDataVersion_1(FeatureData data)
     {
-        data.FeatureVersion = CorridorFeature.DataVersions.VERSION_3;
+        data.FeatureVersion = CorridorFeature.DataVersions.VERSION_2;
     }
 
     /// <summary>
