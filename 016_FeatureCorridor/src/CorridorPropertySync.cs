@@ -19,7 +19,7 @@ internal static class CorridorPropertySync
                     model.FeatureId));
             }
 
-            var corridorProperties = (IPropertiesCorridor)properties;
+            var corridorProperties = properties as IPropertiesCorridor;
             if (corridorProperties != null)
             {
                 // A null CorridorEnabled leaves FeatureEnabled at its current value instead of
