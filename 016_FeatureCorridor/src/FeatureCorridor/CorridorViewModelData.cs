@@ -138,7 +138,7 @@ namespace FeatureCorridor
 
             if (!(ProlongTimeInfinite == otherCast?.ProlongTimeInfinite))
             {
-                return true;
+                return false;
             }
 
             return EqualsWithParams(other, compareEnable, compareConfiguration);
