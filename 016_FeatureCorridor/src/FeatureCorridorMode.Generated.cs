@@ -114,9 +114,9 @@ internal abstract class CorridorModeFeature : FeatureGenerics.Scripts.FeatureScr
 	internal void QueueNormalLevelUpdate(int normalLevel, NetworkLayout.NetworkNode node)
 	{
 		// The range check runs before Clear, so a rejected value throws and leaves both the cached
-		// table and the queue untouched. Exactly zero is rejected, and so is any value at or above
-		// the oa(5) bound. Other values below the bound pass this check.
-		if (normalLevel == 0 || normalLevel >= FeatureVersionLookup.oa(5)) {
+		// table and the queue untouched. Zero and negative values are rejected, and so is any value
+		// at or above the oa(5) bound. Other values below the bound pass this check.
+		if (normalLevel <= 0 || normalLevel >= FeatureVersionLookup.oa(5)) {
 			throw new System.ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Script_FeatureValueNotWithinRange, TextTable.nx(38880), TextTable.nx(38868)));
 		}
 		
@@ -135,9 +135,9 @@ internal abstract class CorridorModeFeature : FeatureGenerics.Scripts.FeatureScr
 	
 	internal void QueueBackgroundLevelUpdate(int backgroundLevel, NetworkLayout.NetworkNode node)
 	{
-		// This is the same rule as for the normal level. Zero and values at or above the oa(5)
-		// bound throw before anything is cleared or queued.
-		if (backgroundLevel == 0 || backgroundLevel >= FeatureVersionLookup.oa(5)) {
+		// This is the same rule as for the normal level. Zero, negative values and values at or
+		// above the oa(5) bound throw before anything is cleared or queued.
+		if (backgroundLevel <= 0 || backgroundLevel >= FeatureVersionLookup.oa(5)) {
 			throw new System.ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Script_FeatureValueNotWithinRange, TextTable.nx(38860), TextTable.nx(38716)));
 		}
 		
