@@ -369,6 +369,10 @@ namespace FeatureDiagnostics
             // Only the second status byte carries the flags. BitArray indexes from the least
             // significant bit, so bitStatus[0] is 0x01 and bitStatus[7] is 0x80. A value of 0x03,
             // for example, sets ShortCircuit and OpenCircuit.
+            if (message.Data == null || message.Data.Length < 2 || !FeatureAvailable(message.Data))
+            {
+                return;
+            }
             byte diagnosticStatus = message.Data[1];
             // The display order of the eight flags below follows bit order 0 through 7.
             BitArray bitStatus = new BitArray(new byte[1] { diagnosticStatus });
