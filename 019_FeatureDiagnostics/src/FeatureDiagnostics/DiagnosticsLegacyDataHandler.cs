@@ -141,6 +141,11 @@ namespace FeatureDiagnostics
             if (_deviceLayer.MemBankLoader.CurrentMemoryLayout != MemoryLayoutSwitch.MainOriginal)
                 _deviceLayer.MemBankLoader.CurrentMemoryLayout = MemoryLayoutSwitch.MainOriginal;
             LoadDiagnosticsStructure();
+            if (_deviceLayer.SelectedDevice == null)
+            {
+                SelectedDeviceOnCommInitializationDone();
+                return;
+            }
             // The handler is attached before InitializeCommunication so that a completion raised
             // during the call is still caught.
             _deviceLayer.SelectedDevice.CommInitializationDone += SelectedDeviceOnCommInitializationDone;
