@@ -52,7 +52,7 @@ namespace FeatureDiagnostics
                     var elements = topElem.Descendants("ValueItem").ToList();
                     // Exactly one nested ValueItem with a Type attribute is accepted, and that
                     // attribute chooses the value class below.
-                    var outerType = topElem.Descendants("ValueItem").Select(o => o.Attribute("Type")).Single().Value;
+                    var outerType = topElem.Descendants("ValueItem").Select(o => o.Attribute("Type")).Single(o => o != null).Value;
 
                     switch (outerType)
                     {
@@ -197,6 +197,10 @@ namespace FeatureDiagnostics
             if (data.Length > 0)
             {
                 listItemsLength = data.Length / listValue.ListItems.Count;
+            }
+            else
+            {
+                return;
             }
             do
             {
