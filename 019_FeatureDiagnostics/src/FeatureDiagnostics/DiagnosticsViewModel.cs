@@ -107,8 +107,7 @@ namespace FeatureDiagnostics
             // source model.
             _values = new List<DiagnosticsValue>(model.Values);
 
-            // Specification is copied here but not in Copy(FeatureViewModel). A cloned model and a
-            // copied one can therefore differ in Specification and in the device limits.
+            // Specification and the device limits are copied here as in Copy(FeatureViewModel).
             Specification               = model.Specification;
             MaximumNominalCurrent       = model.MaximumNominalCurrent;
             MaximumLedVoltage           = model.MaximumLedVoltage;
@@ -147,6 +146,17 @@ namespace FeatureDiagnostics
             {
                 base.Copy(model);
                 _values = feature.Values;
+                Specification               = feature.Specification;
+                MaximumNominalCurrent       = feature.MaximumNominalCurrent;
+                MaximumLedVoltage           = feature.MaximumLedVoltage;
+                DriverResistance            = feature.DriverResistance;
+                DriverBeta                  = feature.DriverBeta;
+                DiagnosticsBinSetNumber     = feature.DiagnosticsBinSetNumber;
+                MainsStartingVoltage        = feature.MainsStartingVoltage;
+                MainsNominalLowVoltage      = feature.MainsNominalLowVoltage;
+                MainsNominalHighVoltage     = feature.MainsNominalHighVoltage;
+                MainsPerformanceLowVoltage  = feature.MainsPerformanceLowVoltage;
+                MainsPerformanceHighVoltage = feature.MainsPerformanceHighVoltage;
                 // Raised once after both the base state and the values are replaced, so listeners
                 // see the finished copy.
                 InvokeViewModelChanged();
