@@ -136,7 +136,7 @@ namespace FeatureDiagnostics
                 DisplayName = LightSourceCurrent,
                 DriverValue = (message.Data[16] << 8) | message.Data[17],
                 DisplayUnit = Unit.Amperes,
-                DisplayValueScalingFactor = 100,
+                DisplayValueScalingFactor = 1000,
                 DisplayNumberOfDecimalDigits = 3,
                 NumberOfBytes = 2,
                 Availability = ValueAvailability.VALID
