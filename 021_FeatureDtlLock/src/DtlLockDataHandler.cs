@@ -30,10 +30,10 @@ internal class DtlLockDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // of the current state.
         if (allowLoadingEnabled && allowLoadingConfiguration)
         {
-            FeatureItemData itemData = data.ItemData[FeatureSet.DtlLock.Enabled];
+            FeatureItemData itemData;
 
-            // A null table or an empty one leaves FeatureEnabled at the cloned value.
-            if (itemData.FeatureData != null && itemData.FeatureData.Rows.Count > 0)
+            // A missing item, a null table or an empty one leaves FeatureEnabled at the cloned value.
+            if (data.ItemData.TryGetValue(FeatureSet.DtlLock.Enabled, out itemData) && itemData != null && itemData.FeatureData != null && itemData.FeatureData.Rows.Count > 0)
             {
                 bool isEnabled = (bool)itemData.FeatureData.Rows[0][FeatureSet.DtlLock.Enabled];
 
