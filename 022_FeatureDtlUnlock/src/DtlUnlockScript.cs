@@ -34,15 +34,15 @@ internal class DtlUnlockScript : DtlUnlockScriptBase
     {
         return new List<ushort>
         {
-            UNLOCK_COMMAND_ADDRESS
+            FEATURE_MB
         };
     }
 
     protected override void OnReadNode(NetworkNode node)
     {
-        // Reads two bytes from offset 3: the first is the unlock command, the second carries the
-        // lock status in its lowest bit.
-        ReadMemoryBank(UNLOCK_COMMAND_ADDRESS, 3, 2, OnUnlockCommandRead, node);
+        // Reads two bytes from the unlock command address: the first is the unlock command, the
+        // second carries the lock status in its lowest bit.
+        ReadMemoryBank(FEATURE_MB, UNLOCK_COMMAND_ADDRESS, 2, OnUnlockCommandRead, node);
     }
 
     /// <summary>
@@ -56,12 +56,12 @@ internal class DtlUnlockScript : DtlUnlockScriptBase
     {
         // The write sits between unlock and lock so the bank is never left open after a
         // single-byte write.
-        UnlockMemoryBank(UNLOCK_COMMAND_ADDRESS, node);
+        UnlockMemoryBank(FEATURE_MB, node);
 
         // Only one byte is written, so the lock status next to the unlock command stays untouched.
-        WriteMemoryBank(UNLOCK_COMMAND_ADDRESS, 3, new[] { values[FeatureSet.DtlUnlock.UnlockCommand] }, node);
+        WriteMemoryBank(FEATURE_MB, UNLOCK_COMMAND_ADDRESS, new[] { values[FeatureSet.DtlUnlock.UnlockCommand] }, node);
 
-        LockMemoryBank(UNLOCK_COMMAND_ADDRESS, node);
+        LockMemoryBank(FEATURE_MB, node);
     }
 
     /// <summary>
