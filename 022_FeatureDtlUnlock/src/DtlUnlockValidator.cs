@@ -67,7 +67,7 @@ internal static class DtlUnlockValidator
         if (featureViewModel.IsValid)
         {
             // Check unlock command
-            if (featureViewModel.UnlockCommandValue.Value != UNLOCK_COMMAND_DISABLED && featureViewModel.LockStatusValue.Value != LOCK_STATUS_MAX)
+            if (featureViewModel.UnlockCommandValue.Value != UNLOCK_COMMAND_DISABLED && featureViewModel.UnlockCommandValue.Value != UNLOCK_COMMAND_ENABLED)
             {
                 featureViewModel.UnlockCommandValue.Status = ParameterStatus.Warning;
                 featureViewModel.UnlockCommandValue.StatusMessage = string.Format(Strings.GenericText, Strings.UnlockCommandText);
