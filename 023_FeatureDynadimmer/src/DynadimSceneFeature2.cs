@@ -83,8 +83,9 @@ class DynadimSceneFeature2 : DynadimSceneFeature
         // disabled entries.
         WriteNbOfScenes(nbOfScenes, node);
 
-        // This pads the caller's own list in place with disabled scenes up to the slot limit, so
+        // This pads a copy of the caller's list with disabled scenes up to the slot limit, so
         // every slot is rewritten and older entries do not survive.
+        scenes = new List<DynadimScriptScene>(scenes);
         for (; nbOfScenes < ConfigValues.vc(4); nbOfScenes += ConfigValues.vc(0))
         {
             scenes.Add(new DynadimScriptScene(ConfigValues.vc(1), ConfigValues.vc(86), ConfigValues.vc(105), ConfigValues.vc(105), ConfigValues.vc(5), ConfigValues.vc(1)));
