@@ -150,7 +150,7 @@ internal abstract class DynadimScript : FeatureScript
 		// row added.
 		foreach (DynadimScriptScene scene in scenes)
 		{
-			base.FeatureData[FeatureSet.Dynadim.Scenes].Rows.Add(scene.Fade, scene.DimLevel, scene.Hour, scene.Minute, configurationValid);
+			base.FeatureData[FeatureSet.Dynadim.Scenes].Rows.Add(scene.Fade, scene.Hour, scene.DimLevel, scene.Minute, configurationValid);
 		}
 	}
 
