@@ -469,7 +469,7 @@ internal class DynadimmerDataHandler : FeatureGenerics.DataHandler.FeatureDataHa
         else
         {
             // Old files do not have this part, so we use current value
-            return tempModel.HasOverride;
+            return true;
         }
     }
 
@@ -618,16 +618,15 @@ internal class DynadimmerDataHandler : FeatureGenerics.DataHandler.FeatureDataHa
 
             foreach (DynadimScene scene in model.Schedule.Parameters)
             {
-                // Writing the marker changes the scene in the live model, not only the saved row,
-                // so after a save the model holds the marker value instead of -1 until it is
-                // loaded or read again.
-                if (scene.CctPower.Value == -1)
+                // The marker is written only to the saved row; the scene in the live model keeps -1.
+                int cctValue = scene.CctPower.Value;
+                if (cctValue == -1)
                 {
                     // -1 is the symbol of stop parameter, a marker value is stored in its place
-                    scene.CctPower.Value = ConfigValues.vc(5);
+                    cctValue = ConfigValues.vc(5);
                 }
 
-                FeatureTable.Rows.Add(scene.Time.Value.Hour, scene.Time.Value.Minute, scene.DimLevel.Value, scene.FadeTime.Value, scene.CctPower.Value);
+                FeatureTable.Rows.Add(scene.Time.Value.Hour, scene.Time.Value.Minute, scene.DimLevel.Value, scene.FadeTime.Value, cctValue);
             }
         }
         else
