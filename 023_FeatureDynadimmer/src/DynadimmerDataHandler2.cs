@@ -363,9 +363,8 @@ class DynadimmerDataHandler2 : FeatureDataHandlerBase, IFileDataHandler
             }
             catch (Exception)
             {
-                // This constructor also throws (hour 88 and minute 88 are out of range), so a bad
-                // row ends up escaping this handler as an exception.
-                scene.Time.Value = new DateTime(2000, 1, 1, 88, 88, 00);
+                // A bad row falls back to the start of the base day.
+                scene.Time.Value = new DateTime(2000, 1, 1, 0, 0, 00);
             }
 
             // There is no range check here. A missing column or a value that is not an int throws
