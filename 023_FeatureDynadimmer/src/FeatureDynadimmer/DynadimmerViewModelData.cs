@@ -105,6 +105,10 @@ namespace FeatureDynadimmer
             : base(model.FeatureId, model.ReadableName, model.FeatureVersion, model.FeatureIdExtension)
         {
             FillStartOfGraph = model.FillStartOfGraph;
+            HasFadeTime = model.HasFadeTime;
+            HasExtendedFadeTime = model.HasExtendedFadeTime;
+            HasCctPower = model.HasCctPower;
+            ClipToMinDimLevel = model.ClipToMinDimLevel;
             TimeBasedType = model.TimeBasedType;
             TwBasedType = model.TwBasedType;
             HasOverride = model.HasOverride;
