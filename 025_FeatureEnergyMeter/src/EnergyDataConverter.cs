@@ -35,18 +35,18 @@ internal static class EnergyDataConverter
     }
 
     /// <summary>
-    /// Codes fall in groups of three sharing one prefix, the first code alone giving "k".
+    /// Codes fall in groups of three sharing one prefix, the first code alone giving "M".
     /// </summary>
     public static string GetUnitText(sbyte factor)
     {
         switch (factor - ConstantLookup.pp(28))
         {
             case 0:
-                return "k";
+                return "M";
             case 1:
             case 2:
             case 3:
-                return "M";
+                return "k";
             case 4:
             case 5:
             case 6:
