@@ -264,7 +264,15 @@ class FullEnergyMeterValueBuilder : EnergyMeterValueBuilder
       DisplayValue = modelData.ActiveEnergyLoadsideResettableConsumption.Value
     };
 
-    // The resettable loadside energy has no range check and is added as read.
+    // The resettable loadside energy is checked against the same limit as active energy loadside.
+    profileMaxRange = activeEnergyLoadsideResettable.DisplayValue;
+    profileMaxRangeValue = SIX_BYTE_MAX_RANGE;
+    if (profileMaxRange > profileMaxRangeValue)
+    {
+      activeEnergyLoadsideResettable.DisplayUnit = string.Empty;
+      //not available: Active Energy Resettable Loadside
+      activeEnergyLoadsideResettable.DisplayValue = default(UInt64?);
+    }
     energyMeterValueList.Add(activeEnergyLoadsideResettable);
 
     //Active Power Loadside
