@@ -23,11 +23,10 @@ namespace FeatureFccRed
         public FccRedViewModelData() : base(FeatureSet.FccRed)
         {
 
-            // The channel range spans both interfaces, from the lowest ZigBee channel to the
-            // highest BLE channel, so 11..39 passes here; values 0..10 fail even when the
-            // interface is BLE.
+            // The channel range spans both interfaces, from the lowest BLE channel to the
+            // highest BLE channel, so 0..39 passes here for either interface.
             Channel = new ViewModelPropertyValidateable<byte>((byte)ZIGBEE_CHANNEL_MIN);
-            Channel.MinValue = ZIGBEE_CHANNEL_MIN;
+            Channel.MinValue = 0x00;
             Channel.MaxValue = BLE_CHANNEL_MAX;
             AddGenericViewModelProperty(() => { return Channel; });
 
