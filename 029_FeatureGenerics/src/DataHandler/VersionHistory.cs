@@ -168,9 +168,8 @@ namespace FeatureGenerics.DataHandler
             {
                 var row = new SerializeDataRow();
 
-                // Dropping nulls keeps DBNull values but can shift later values left, so they no
-                // longer line up with their columns.
-                row.Values = rowValue.ItemArray.Where(x => x != null).ToArray();
+                // DBNull values are written as null, so every value stays lined up with its column.
+                row.Values = rowValue.ItemArray.Select(x => x is DBNull ? null : x).ToArray();
 
                 serDataTable.Rows.Add(row);
             }
