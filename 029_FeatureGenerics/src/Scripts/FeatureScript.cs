@@ -67,8 +67,8 @@ namespace FeatureGenerics.Scripts
             _transactionIdQueue = new List<int>();
             _actionQueue = new NestedQueue<ActionNode, Action>();
 
-            // Starts true because failures are ANDed in; it is also reset at the start of every
-            // action.
+            // Starts true because failures are ANDed in; it is also reset when a subqueue is
+            // used up.
             _readWriteResult = true;
 
             FeatureData = new Dictionary<string, DataTable>();
@@ -347,11 +347,10 @@ namespace FeatureGenerics.Scripts
         /// </summary>
         private void ActionQueueDequeueAndInvoke()
         {
-            // Reset here so each action starts with a true result; the callbacks AND into it, so
-            // one failed message makes it false until the next action begins.
+            // The callbacks AND into the result, so one failed message makes it false until the
+            // subqueue is used up.
             lock (_actionQueue)
             {
-                _readWriteResult = true;
                 // Peek, not Dequeue: the action stays at the head while its transactions are
                 // pending and is removed only once they have all completed.
                 _currentAction = _actionQueue.IsEmpty ? null : _actionQueue.Peek();
@@ -398,7 +397,11 @@ namespace FeatureGenerics.Scripts
             else
                 throw new InvalidOperationException();
 
-            OnSubQueueBecameEmpty(featureName, _readWriteResult, node, eventToRaise);
+            bool result = _readWriteResult;
+            // The next subqueue starts with a true result.
+            _readWriteResult = true;
+
+            OnSubQueueBecameEmpty(featureName, result, node, eventToRaise);
         }
 
         private void OnSubQueueBecameEmpty(string featureName, bool result, NetworkNode node,
