@@ -19,8 +19,8 @@ namespace FeatureGenerics.ViewModel
         protected bool _enabled;
 
         private readonly ViewModelValidator _validator = new ViewModelValidator();
-        private bool _compareConfiguration;
-        private bool _compareEnable;
+        private bool _compareConfiguration = true;
+        private bool _compareEnable = true;
         
         /// <summary>
         /// Static, so one dictionary is shared by every feature instance.
