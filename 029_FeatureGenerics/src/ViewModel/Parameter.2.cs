@@ -30,7 +30,7 @@ namespace FeatureGenerics.ViewModel
             _min = param.Min;
             _max = param.Max;
             Unit = param.Unit;
-            _status = param.Status;
+            _status = param._status;
             _message = param.StatusMessage;
         }
 
@@ -150,7 +150,7 @@ namespace FeatureGenerics.ViewModel
             var p = (Parameter<T>)other;
             _min = p.Min;
             _max = p.Max;
-            _status = p.Status;
+            _status = p._status;
             _value = p.Value;
             _message = p.StatusMessage;
             Unit = other.Unit;
@@ -396,7 +396,7 @@ namespace FeatureGenerics.ViewModel
         /// this is always false for them.
         /// </summary>
         private static bool ValueNotSet(T type) => ReferenceEquals(default(T), type);
-        private static bool IsPrimitiveType(T value, Type type) => value.GetType() == type;
+        private static bool IsPrimitiveType(T value, Type type) => (ValueNotSet(value) ? typeof(T) : value.GetType()) == type;
 
         private static T ConvertPrimitive(string value)
         {
