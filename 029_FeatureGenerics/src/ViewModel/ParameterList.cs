@@ -127,8 +127,13 @@ namespace FeatureGenerics.ViewModel
 		/// </summary>
 		public new void Clear()
 		{
-			// Cleared items keep their ChildParameterChanged subscription, so later changes to
-			// them can still raise this list's event.
+			// Cleared items are detached first, so later changes to them no longer raise this
+			// list's event.
+			foreach (var item in this)
+			{
+				item.ParameterChanged -= ChildParameterChanged;
+			}
+
 			base.Clear();
 			OnCollectionChanged();
 		}
