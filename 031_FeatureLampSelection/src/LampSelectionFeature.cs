@@ -231,6 +231,7 @@ internal class LampSelectionFeature : LampSelectionScriptBase
     /// <param name="message"></param>
     private void PopulateSelectedLamp(CommunicationMessage message)
     {
+        if (message.Result != Result.Success) { return; }
         // Big-endian 16-bit id from the first two bytes, for example 0x00 and 0x2B give 43.
         int lampId = (message.Data[0] << 8) + message.Data[1];
         int lampVersion = message.Data[2];
@@ -245,6 +246,7 @@ internal class LampSelectionFeature : LampSelectionScriptBase
     /// <param name="node"></param>
     private void AddAndCheckPart(CommunicationMessage message, NetworkNode node)
     {
+        if (message.Result != Result.Success) { return; }
         // The same big-endian layout as the selected lamp. The third byte is read as the version.
         var partVersion = (message.Data[0] << 8) + message.Data[1];
         // Ids with no entry in the table still get a row, labelled with the undefined-mapping text
@@ -258,10 +260,10 @@ internal class LampSelectionFeature : LampSelectionScriptBase
         // key triggers another read of the same address, so the scan relies on the device
         // returning different data on each read.
         if (_retreivedTypes.Contains(z) || message.Result != Result.Success) { return; }
-        // A zero id is not recorded or shown, but the scan still goes on to the next read.
+        // A zero id is recorded but not shown, and the scan still goes on to the next read.
+        _retreivedTypes.Add(z);
         if (partVersion != 0)
         {
-            _retreivedTypes.Add(z);
             HandleLampAdded(partVersion, partVersionSwitch, type);
         }
 
