@@ -125,7 +125,7 @@ class LumiStepDataHandler : FeatureDataHandlerBase, IFileDataHandler
     public FeatureViewModel SetFeatureData(FeatureData data, bool allowLoadingEnabled, bool allowLoadingConfiguration)
     {
         //Checks whether the components of data are valid. Necessary and sufficient.
-        if (data.ItemData.ContainsKey(FeatureSet.LumiStep.Enabled) == false ||
+        if ((Model.HasEnabled && data.ItemData.ContainsKey(FeatureSet.LumiStep.Enabled) == false) ||
             data.ItemData.ContainsKey(FeatureSet.LumiStep.DimPeriod) == false ||
             data.ItemData.ContainsKey(FeatureSet.LumiStep.DimLevel) == false)
         {
@@ -140,9 +140,9 @@ class LumiStepDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // returned model.
         LumiStepViewModelData updatedModel = (LumiStepViewModelData)Model.Clone();
 
-        // Even when enabled loading is off, the Enabled key must still exist in the file, because
-        // the check above requires all three keys.
-        if (allowLoadingEnabled == true)
+        // When the model has an enabled sub-feature, the Enabled key must exist in the file even
+        // when enabled loading is off, because the check above requires it.
+        if (allowLoadingEnabled == true && data.ItemData.ContainsKey(FeatureSet.LumiStep.Enabled))
         {
             //Get tables for sub features
             DataTable enabled = data.ItemData[FeatureSet.LumiStep.Enabled].FeatureData;
