@@ -76,9 +76,9 @@ internal abstract class LumiStepScript : FeatureGenerics.Scripts.FeatureScript
         var allScenes = lumistepScenes.OrderBy(x => x.Hour)
                                       .ThenBy(x => x.Minute)
                                       .ToList();
-        // Throws on an empty list when configurationValid is true, because First() needs at least
-        // one scene.
+        // False on an empty list, because there is no first scene to check.
         var isNightFade = configurationValid &&
+                          allScenes.Count > 0 &&
                           (allScenes.First().SceneIndex == 0);
         foreach (var scene in allScenes)
         {
