@@ -63,9 +63,9 @@ namespace FeatureSrBridgeZtvOutput
 
         internal UserSpecifiedCurve(byte dimLevel, double outputVoltage) : base(Strings.DefaultFeatureName, "")
         {
-            // Scales by 0.1 and rounds to the nearest byte, so 8.583 becomes 1; a result above 255
-            // makes Convert.ToByte throw OverflowException.
-            byte oV = Convert.ToByte(OUTPUT_VOLTAGE_MULTIPLY_FACTOR * outputVoltage);
+            // Converts volts to tenths of a volt and rounds to the nearest byte, so 8.583 becomes 86;
+            // a result above 255 makes Convert.ToByte throw OverflowException.
+            byte oV = Convert.ToByte(outputVoltage / OUTPUT_VOLTAGE_MULTIPLY_FACTOR);
 
             InitializeParameters(dimLevel, oV);
         }
