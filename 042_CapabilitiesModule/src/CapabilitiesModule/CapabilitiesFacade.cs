@@ -70,9 +70,11 @@ namespace CapabilitiesModule
             DeviceNode deviceNode = _node as DeviceNode;
 
             _mode = mode;
+            InitializeCommunication();
 
-            // If a cancel came before anything was subscribed, the result is reported at once and
-            // no communication is touched.
+            // Each run starts with a new token, so a cancel of an earlier run does not stop this
+            // one. A cancel that comes before anything is subscribed reports the result at once
+            // and touches no communication.
             if (_cancellationToken.IsCancellationRequested)
             {
                 ReportResult(ConstantTable.GetValue(5) != 0);
@@ -124,7 +126,7 @@ namespace CapabilitiesModule
 
             if (_cancellationToken.IsCancellationRequested)
             {
-                ReportResult(ConstantTable.GetValue(5) != 0);
+                DeInitialize();
                 return;
             }
 
@@ -140,7 +142,7 @@ namespace CapabilitiesModule
 
             if (_cancellationToken.IsCancellationRequested)
             {
-                ReportResult(ConstantTable.GetValue(5) != 0);
+                DeInitialize();
                 return;
             }
 
@@ -174,7 +176,7 @@ namespace CapabilitiesModule
 
             if (_cancellationToken.IsCancellationRequested)
             {
-                ReportResult(ConstantTable.GetValue(5) != 0);
+                ResetAccessLevelAndDeInitialize();
                 return;
             }
 
@@ -217,7 +219,7 @@ namespace CapabilitiesModule
             {
                 // A cancel that arrives during feature loading keeps the previous SubCapabilities
                 // and Features. It still closes communication before reporting.
-                DeInitialize();
+                ResetAccessLevelAndDeInitialize();
                 return;
             }
 
@@ -245,6 +247,19 @@ namespace CapabilitiesModule
         {
             AccessControl.AccessLevelSet -= OnAccessLevelReset;
             DeInitialize();
+        }
+
+        private void ResetAccessLevelAndDeInitialize()
+        {
+            if (_deviceProperties.AccessLevelRequired)
+            {
+                AccessControl.AccessLevelSet += OnAccessLevelReset;
+                AccessControl.ResetAccessLevel(_node);
+            }
+            else
+            {
+                DeInitialize();
+            }
         }
 
         private void DeInitialize()
