@@ -153,10 +153,11 @@ internal class CapabilityReader
         if (message.Result == Result.Success)
         {
             BitArray data = new BitArray(message.Data);
-            // A reply whose bit count differs from the expected register width is ignored, and no
-            // further read is started, so the finished event is not raised.
+            // A reply whose bit count differs from the expected register width is ignored, and the
+            // next read is started.
             if (data.Length != ConstantTable.aaw(6))
             {
+                ReadLargeMemoryBank();
                 return;
             }
 
