@@ -1054,12 +1054,12 @@ internal static class FeatureResolver
 
     /// <summary>
     /// Reports whether a layout is complete. Each reported entry is checked against the layout, and
-    /// every entry that matches some row is counted. The layout counts as found when that count
+    /// every row matched by some entry is counted once. The layout counts as found when that count
     /// equals the number of rows.
     /// </summary>
     private static bool TryGetFeature(List<VersionedSubCapability> versionedSubCapabilities, List<LayoutEntry> layout)
     {
-        // Matched rows are collected in order, one for each reported entry that matched.
+        // Matched rows are collected in order, each row at most once.
         List<LayoutEntry> layoutFeatures = new List<LayoutEntry>();
 
         // The loop iterates over a copy of the caller's list.
@@ -1068,12 +1068,12 @@ internal static class FeatureResolver
             // FirstOrDefault is used here, unlike the single-feature pass, so two matching rows in
             // a layout would not throw.
             LayoutEntry record = layout.FirstOrDefault(x => x.SubCapability == cap.SubCapability && x.MemoryBankWithVersion.Version.Equals(cap.Version) && x.MemoryBankWithVersion.MemoryBankId.Code == cap.MemoryBankId);
-            if (record != null)
+            if (record != null && !layoutFeatures.Contains(record))
                 layoutFeatures.Add(record);
         }
 
-        // The count is compared, not the set of distinct rows. The result therefore depends on how
-        // many reported entries matched, not on which rows they matched.
+        // The count of distinct matched rows is compared, so the result depends on which rows
+        // matched, not on how many reported entries matched.
         if (layoutFeatures.Count != layout.Count)
             return false;
 
