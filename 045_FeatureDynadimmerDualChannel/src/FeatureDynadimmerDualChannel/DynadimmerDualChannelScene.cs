@@ -8,7 +8,7 @@ namespace FeatureDynadimmerDualChannel
 {
     public class DynadimmerDualChannelScene : Parameter, IComparable
     {
-        private readonly Dictionary<string, Parameter> _parameters;
+        private readonly Dictionary<string, Parameter> _parameters = new Dictionary<string, Parameter>();
         private readonly Parameter<DateTime> _time;
         private readonly Parameter<int> _dimLevel;
         private readonly Parameter<int> _fadeTime;
