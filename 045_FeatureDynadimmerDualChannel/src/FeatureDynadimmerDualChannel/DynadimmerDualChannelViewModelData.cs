@@ -61,6 +61,8 @@ namespace FeatureDynadimmerDualChannel
             : base(model.FeatureId, model.ReadableName, model.FeatureVersion, model.FeatureIdExtension)
         {
             FillStartOfGraph = model.FillStartOfGraph;
+            HasFadeTime = model.HasFadeTime;
+            HasExtendedFadeTime = model.HasExtendedFadeTime;
             TimeBasedType = model.TimeBasedType;
             HasOverride = model.HasOverride;
             OverrideHandledByInterfaceSelection = model.OverrideHandledByInterfaceSelection;
