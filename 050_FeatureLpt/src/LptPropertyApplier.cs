@@ -76,9 +76,9 @@ internal static class LptPropertyApplier
 
         model.AvailableTestId.Clear();
 
-        // Each id in the TestId range is used directly as a bit index, so a mask with fewer than
-        // Max + 1 bits makes the indexer throw ArgumentOutOfRangeException.
-        for(int bitIndex = model.TestId.Min; bitIndex <= model.TestId.Max; bitIndex++)
+        // Each id in the TestId range is used directly as a bit index; ids beyond the bits of the
+        // mask are treated as unavailable.
+        for(int bitIndex = model.TestId.Min; bitIndex <= model.TestId.Max && bitIndex < bitArray.Length; bitIndex++)
         {
             if(bitArray[bitIndex])
             {
