@@ -17,12 +17,14 @@ internal static class FeatureListBuilder
         var featuresInfosFoundOnDevice = featureFactory.InitializeFeatures(readDevice.Features, readDevice).ToList();
         var featureInfosReadFromDevice = featureFactory.InitializeFeatures(featuresToWrite, readDevice);
 
-        // Runs after the infos for the requested settings are built, so a merged replacement entry
-        // added here gets no info of its own; the filter below then drops infos whose settings
-        // were removed.
+        // Runs after the infos for the requested settings are built, so the factory has already
+        // merged the two older features into the combined entry, which carries a version of its
+        // own; the filter below keeps that entry by its id and drops infos whose settings were
+        // removed.
         ApplyFeatureDefaults(featuresToWrite);
 
-        var featureInfos = featureInfosReadFromDevice.Where(f => featuresToWrite.Contains(f.FeatureSettings)).ToList();
+        var featureInfos = featureInfosReadFromDevice.Where(f => featuresToWrite.Contains(f.FeatureSettings)
+            || (f.FeatureSettings.FeatureId == FeatureSet.FttOsdh.FeatureId && featuresToWrite.Any(s => s.FeatureId == FeatureSet.FttOsdh.FeatureId))).ToList();
 
         // Union keeps the device entry when both lists hold the same feature id and extension, so
         // a requested feature adds an item only if the device lacks it.
