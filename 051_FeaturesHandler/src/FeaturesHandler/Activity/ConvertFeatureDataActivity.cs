@@ -205,7 +205,7 @@ namespace FeaturesHandler.Activity
             #region Write features from file into read device
 
             var listToWriteToLogWindow = new List<string>();
-            var dict = new Dictionary<string, int>();
+            var deviceCounters = phyiscalDevices.Keys.ToDictionary(d => d, d => new Dictionary<string, int>());
             var specialFeatures = saveData.Features.Where(x => x.FeatureId == ResourceStrings.LookupString(47600) || x.FeatureId == ResourceStrings.LookupString(48652)).ToList();
 
             foreach (var featureFromFile in saveData.Features)
@@ -215,6 +215,8 @@ namespace FeaturesHandler.Activity
 
                 foreach (var keyValuePair in phyiscalDevices)
                 {
+                    var dict = deviceCounters[keyValuePair.Key];
+
                     // SingleOrDefault throws if one device's handlers hold more than one feature
                     // with the same id and extension, so each id/extension pair must be unique per
                     // physical device.
@@ -278,8 +280,7 @@ namespace FeaturesHandler.Activity
                             // The master is validated only once the number of file entries matched
                             // to it equals its count of child view models. For example, a master
                             // with 3 children is checked after the third matching entry, not
-                            // before. The count is kept across all physical devices, so with
-                            // several devices it can pass that number without ever equalling it.
+                            // before. The count is kept separately for each physical device.
                             if (dict[filteredFeatures.Feature.FeatureId] == ((FeaturesHandler.ViewModel.MasterViewModel)filteredFeatures.ViewModel).ViewModels.Count)
                             {
                                 filteredFeatures.ViewModel.Validate();
