@@ -177,6 +177,7 @@ namespace FeaturesHandler.Export.Diagnostics
             if (!tmpDevicesList.Any(x => x.ExportState != ExportProcessState.Exported) ||
                 IsCancellationRequested(cancellationToken))
             {
+                ExportFinished();
                 return;
             }
 
@@ -283,6 +284,25 @@ namespace FeaturesHandler.Export.Diagnostics
 
             if (selectedDataHandler == null)
             {
+                bool isAnyDeviceLeft;
+
+                lock (_devicesToProcess)
+                {
+                    _devicesToProcess.Remove(deviceToProcess);
+                    isAnyDeviceLeft = _devicesToProcess.Any();
+                }
+
+                deviceToProcess.ExportState = ExportProcessState.Error;
+
+                if (isAnyDeviceLeft)
+                {
+                    SelectDeviceToProcess();
+                }
+                else
+                {
+                    ExportFinished();
+                }
+
                 return;
             }
 
