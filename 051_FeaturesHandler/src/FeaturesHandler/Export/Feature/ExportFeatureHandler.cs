@@ -109,6 +109,12 @@ namespace FeaturesHandler.Export.Feature
                 _cancellationRegistration = _cancellationToken.Register(ExportCanceled);
             }
 
+            // A token cancelled before this point has already ended the export in ExportCanceled.
+            if (_cancellationToken.IsCancellationRequested)
+            {
+                return;
+            }
+
             IsExporting = true;
 
             List<IExportDevice> devices = _viewModel.Devices.Where(x => x.Selected).ToList();
@@ -118,6 +124,7 @@ namespace FeaturesHandler.Export.Feature
             // early when no device is selected.
             if (!devices.Any(x => x.ExportState != ExportProcessState.ExportDone))
             {
+                EndExport();
                 return;
             }
 
@@ -125,17 +132,16 @@ namespace FeaturesHandler.Export.Feature
             // device under process, and the export stops when the list is empty.
             _devicesToProcess = devices.Where(x => x.ExportState != ExportProcessState.ExportDone).ToList();
 
-            // Initialize the device comm for the first device.
-            InitializeNextDeviceComm();
-
-            // This loop runs after InitializeNextDeviceComm has started on the first device. If
-            // its CommInitializationDone fires synchronously, this loop can set that device back
-            // to Exporting later.
+            // This loop runs before InitializeNextDeviceComm starts on the first device, so no
+            // device state set by the export chain is overwritten here.
             foreach (IExportDevice exportDevice in _devicesToProcess)
             {
                 exportDevice.DeviceFailed = false;
                 exportDevice.ExportState = ExportProcessState.Exporting;
             }
+
+            // Initialize the device comm for the first device.
+            InitializeNextDeviceComm();
         }
 
         private void ExportCanceled()
@@ -146,7 +152,10 @@ namespace FeaturesHandler.Export.Feature
             }
 
             // Unregister the events.
-            _deviceUnderProcess.Device.CommInitializationDone -= DeviceCommInitDone;
+            if (_deviceUnderProcess != null)
+            {
+                _deviceUnderProcess.Device.CommInitializationDone -= DeviceCommInitDone;
+            }
 
             // Set the state to failed for the devices that are not exported yet.
             IEnumerable<IExportDevice> devices = _viewModel.Devices.Where(x => x.Selected).ToList();
@@ -236,13 +245,12 @@ namespace FeaturesHandler.Export.Feature
                 }
             }
 
-            // A device with no readable features ends the whole export at this point. Any other
-            // devices still in _devicesToProcess are left unprocessed.
+            // A device with no readable features is finished at this point, and the export moves
+            // on to any other devices still in _devicesToProcess.
             var featureHandlerNode = _featuresToRead.First;
             if (featureHandlerNode == null)
             {
-                IsExporting = false;
-                EndExport();
+                FinishDeviceUnderProcess();
             }
             else
             {
@@ -280,28 +288,36 @@ namespace FeaturesHandler.Export.Feature
             else
             {
                 // All feature handlers are handled, set the data to the device.
-                if (_deviceUnderProcess.ExportState != ExportProcessState.Failed)
-                {
-                    _deviceUnderProcess.ExportState = ExportProcessState.ExportDone;
-                }
+                FinishDeviceUnderProcess();
+            }
+        }
 
-                // Partial data is stored even for a failed device.
-                _deviceUnderProcess.ExportData = _serializedFeatureList;
+        /// <summary>
+        /// Stores the device's data, then moves on to the next device or ends the export.
+        /// </summary>
+        private void FinishDeviceUnderProcess()
+        {
+            if (_deviceUnderProcess.ExportState != ExportProcessState.Failed)
+            {
+                _deviceUnderProcess.ExportState = ExportProcessState.ExportDone;
+            }
 
-                // Removing the head device lets InitializeNextDeviceComm take the next device with
-                // First().
-                _devicesToProcess.Remove(_deviceUnderProcess);
+            // Partial data is stored even for a failed device.
+            _deviceUnderProcess.ExportData = _serializedFeatureList;
 
-                // Next device needs to be inited, or we are ready.
-                if (_devicesToProcess.Any())
-                {
-                    InitializeNextDeviceComm();
-                }
-                else
-                {
-                    IsExporting = false;
-                    EndExport();
-                }
+            // Removing the head device lets InitializeNextDeviceComm take the next device with
+            // First().
+            _devicesToProcess.Remove(_deviceUnderProcess);
+
+            // Next device needs to be inited, or we are ready.
+            if (_devicesToProcess.Any())
+            {
+                InitializeNextDeviceComm();
+            }
+            else
+            {
+                IsExporting = false;
+                EndExport();
             }
         }
 
