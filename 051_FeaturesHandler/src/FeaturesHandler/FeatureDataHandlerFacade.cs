@@ -135,6 +135,7 @@ namespace FeaturesHandler
             // The state must be set before HandlerWrite, because each script handler's WriteDone
             // reaches HandlerWriteDoneEventListener, which reads it to chain into the verify read.
             _state = FeatureDataHandlerState.WritingBeforeVerify;
+            _pendingVerifyWrites = _scriptHandlers.Count;
             _writtenViewModels.Clear();
             foreach (var scriptHandler in _scriptHandlers)
             {
@@ -287,6 +288,12 @@ namespace FeaturesHandler
 
         private void ReadAfterWriting(ResultEventArgs resultEventArgs)
         {
+            // The verify read starts only once every script handler has finished its write.
+            _pendingVerifyWrites--;
+            if (_pendingVerifyWrites > 0)
+            {
+                return;
+            }
             // This state makes HandlerRead report a refusal as VerifyEnd through WriteDone, and
             // makes the read-done listener go on to HandlerVerifying.
             _state = FeatureDataHandlerState.ReadingBeforeVerifyAfterWriting;
@@ -482,5 +489,7 @@ namespace FeaturesHandler
         }
 
         private FeatureDataHandlerState _state;
+
+        private int _pendingVerifyWrites;
     }
 }
