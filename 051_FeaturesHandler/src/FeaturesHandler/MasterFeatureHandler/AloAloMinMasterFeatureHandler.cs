@@ -49,6 +49,7 @@ namespace FeaturesHandler.MasterFeatureHandler
                     _aloMinFeatureInfo.DataHandlerFacade.ReadDone -= CommunicationDone;
                     _aloMinFeatureInfo.DataHandlerFacade.ReadDone += AloMinReadDone;
                     _aloMinFeatureInfo.DataHandlerFacade.Read();
+                    return;
                 }
                 if (featureInfo.FeatureSettings.FeatureId == FeatureSet.Alo.FeatureId)
                 {
