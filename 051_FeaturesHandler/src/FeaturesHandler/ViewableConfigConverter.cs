@@ -1368,7 +1368,13 @@ namespace FeaturesHandler
                 // The minimum version implied by the supplied arguments must not exceed the
                 // version the device reports for this feature. Otherwise the settings are refused
                 // rather than silently dropped.
-                int deviceVersion = device.Features.Find(x => x.FeatureId == FeatureSet.TouchAndDim.FeatureId).FeatureVersion;
+                IFeatureSettings touchAndDimFeature = device.Features.Find(x => x.FeatureId == FeatureSet.TouchAndDim.FeatureId);
+                if (touchAndDimFeature == null)
+                {
+                    return new ViewableConfigConverterResult(FeatureSet.TouchAndDim.FeatureId, false, LanguageResources.ViewableConfigConverter_UnknownTouchNdDim);
+                }
+
+                int deviceVersion = touchAndDimFeature.FeatureVersion;
 
                 if (version > deviceVersion)
                 {
