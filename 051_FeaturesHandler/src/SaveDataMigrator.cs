@@ -910,10 +910,10 @@ internal static class SaveDataMigrator
     /// <param name="properties">The device properties.</param>
     private static void AdjustMtpMinimumDimLevel(SaveData data, IPropertiesMtpIndoor properties)
     {
-        // This throws when the device properties do not implement the MTP indoor interface,
-        // because the cast above yields null. It runs on every load, including for data that
+        // When the device properties do not implement the MTP indoor interface, the cast above
+        // yields null and nothing is adjusted. It runs on every load, including for data that
         // needed no upgrade.
-        int? value = properties.MinimumDimLevel;
+        int? value = properties != null ? properties.MinimumDimLevel : null;
         if (value != null)
         {
             foreach (FeatureData feature in data.Features)
