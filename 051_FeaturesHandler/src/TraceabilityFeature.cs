@@ -74,14 +74,14 @@ internal class TraceabilityFeature : FeatureBase
             throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "interfaceType", 63), ResourceStrings.LookupString(39977));
         if (userId < 0 || userId >= 4294967296)
             throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "userId", 4294967295), ResourceStrings.LookupString(40003));
-        if (programmerVersion.Major < 0 || programmerVersion.Major > 100)
-            throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "programmerVersion.Major", 100), ResourceStrings.LookupString(40041));
+        if (programmerVersion.Major < 0 || programmerVersion.Major > 15)
+            throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "programmerVersion.Major", 15), ResourceStrings.LookupString(40041));
         if (programmerVersion.Minor < 0 || programmerVersion.Minor > 13)
             throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "programmerVersion.Minor", 13), ResourceStrings.LookupString(40041));
-        if (programmerVersion.Micro < 0 || programmerVersion.Micro > 100)
-            throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "programmerVersion.Micro", 100), ResourceStrings.LookupString(40041));
-        if (programmerVersion.Update < 0 || programmerVersion.Update > 63)
-            throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "programmerVersion.Update", 63), ResourceStrings.LookupString(40041));
+        if (programmerVersion.Micro < 0 || programmerVersion.Micro > 15)
+            throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "programmerVersion.Micro", 15), ResourceStrings.LookupString(40041));
+        if (programmerVersion.Update < 0 || programmerVersion.Update > 7)
+            throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "programmerVersion.Update", 7), ResourceStrings.LookupString(40041));
         if (timeStamp > 106)
             throw new ArgumentException(string.Format(TraceabilityComm_SetSessionData__0__is_out_of_range__Use_value_between__0__and__1_, "timeStamp", 106), ResourceStrings.LookupString(40113));
         // The write is queued with LOW status rather than run at once, so it runs later on the
