@@ -170,8 +170,8 @@ namespace Utility.DebugLog
       result.DC = (string)(msg.DeviceControl.ToString());
       result.Addr = (string)(msg.Addr.ToString());
       result.DataType = (string)(msg.DataType?.ToString());
-      // Unlike the log text, Data must not be null here, or the dynamic call throws.
-      result.Node = (string)(msg.Data.Node.ToString());
+      // As in the log text, a null Data leaves Node null.
+      result.Node = (string)(msg.Data?.Node.ToString());
       result.NrOfBytes = (string)(msg.NrOfBytes.ToString());
       return result;
     }
