@@ -930,7 +930,8 @@ namespace Utility
             Dali207MC,
 			Dali102MC,
 		    UART,
-		    Dipswitch
+		    Dipswitch,
+            ActiLumeWiredMode
         };
         
         /// <summary>
