@@ -21,8 +21,8 @@ namespace Utility
             // A null or empty path returns without doing anything.
             if (String.IsNullOrEmpty(fullPath)) return;
 
-            // Returns without changes unless File.Exists reports the path as an existing file.
-            if (!File.Exists(fullPath)) return;
+            // Returns without changes unless the path exists as a file or a directory.
+            if (!File.Exists(fullPath) && !Directory.Exists(fullPath)) return;
 
             // Mono has no Windows access control lists; there the file keeps the mode its umask gave it.
             if (Environment.OSVersion.Platform == PlatformID.Unix) return;
