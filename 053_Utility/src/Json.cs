@@ -20,20 +20,18 @@ namespace Utility
         /// </returns>
         public static T Deserialize<T>(string json)
         {
-            // Activator.CreateInstance<T> requires T to have a public parameterless constructor,
-            // even though the instance is replaced by ReadObject below; types without one throw
-            // here.
-            T data = Activator.CreateInstance<T>();
+            // The result is produced by ReadObject below; no instance of T is created up front,
+            // so T needs no public parameterless constructor.
+            T data;
 
             // Important to use the Unicode encoding; it's the only one that'll
             // deserialize correctly. No idea why.
             using (MemoryStream memoryStream = new MemoryStream(
                 System.Text.Encoding.Unicode.GetBytes(json)))
             {
-                // The serializer is built from the runtime type of the throwaway instance, which
-                // for a constructed T is T itself.
+                // The serializer is built from T itself.
                 DataContractJsonSerializer serializer =
-                    new DataContractJsonSerializer(data.GetType());
+                    new DataContractJsonSerializer(typeof(T));
 
                 // The cast throws InvalidCastException if the JSON yields an object not assignable
                 // to T; a JSON null gives null for reference types.
@@ -58,15 +56,16 @@ namespace Utility
         /// </returns>
         public static T Deserialize<T>(MemoryStream memoryStrm)
         {
-            // Same parameterless-constructor requirement as the string overload.
-            T data = Activator.CreateInstance<T>();
+            // As in the string overload, the result comes from ReadObject below, so T needs no
+            // public parameterless constructor.
+            T data;
 
             // The caller's stream is disposed here, so it cannot be reused after this call;
             // reading starts at its current Position, not at zero.
             using (memoryStrm)
             {
                 DataContractJsonSerializer serializer =
-                    new DataContractJsonSerializer(data.GetType());
+                    new DataContractJsonSerializer(typeof(T));
 
                 data = (T)serializer.ReadObject(memoryStrm);
 
