@@ -86,6 +86,7 @@ namespace Utility
                 // is cleared regardless of which waiter it was meant for.
                 received = (timeout > 0) ? Monitor.Wait(_waitObject, timeout) :
                                        Monitor.Wait(_waitObject);
+                received = received || _eventRaised;
             }
 
             // Set the event to false.
