@@ -11,9 +11,9 @@ internal static class ActiLumeModeValidator
         if (!(viewModel is ActiLumeModeViewModelData model))
             throw new ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Validator_IncorrectModelProvided, nameof(ActiLumeModeViewModelData)));
 
-        // The inner check can only flag a value that is both above the 120 minute entry and below
+        // The inner check flags a value that is at or below the 120 minute entry and below
         // the 15 minute entry.
-        if (model.ProlongTimer.Value > (int)ActiLumeTimerProlongValue.ProlongValue120Min)
+        if (model.ProlongTimer.Value <= (int)ActiLumeTimerProlongValue.ProlongValue120Min)
         {
             if (model.ProlongTimer.Value < (int)ActiLumeTimerProlongValue.ProlongValue15Min)
             {
