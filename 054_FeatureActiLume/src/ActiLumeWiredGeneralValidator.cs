@@ -30,15 +30,11 @@ internal static class ActiLumeWiredGeneralValidator
             model.PresenceSensorSensitivity.StatusMessage = ResourceStrings.GetString(21961);
         }
 
-        // The inner check can only flag a value that is both above the 120 minute entry and below
-        // the 15 minute entry.
-        if (model.NightModeProlongTime.Value > (int)ActiLumeWiredTimerNightModeProlong.NightModeProlong120Min)
+        // A value below the 15 minute entry is flagged.
+        if (model.NightModeProlongTime.Value < (int)ActiLumeWiredTimerNightModeProlong.NightModeProlong15Min)
         {
-            if (model.NightModeProlongTime.Value < (int)ActiLumeWiredTimerNightModeProlong.NightModeProlong15Min)
-            {
-                model.NightModeProlongTime.Status = ParameterStatus.InvalidValue;
-                model.NightModeProlongTime.StatusMessage = ValueMustBeGreaterThanOrEqual15;
-            }
+            model.NightModeProlongTime.Status = ParameterStatus.InvalidValue;
+            model.NightModeProlongTime.StatusMessage = ValueMustBeGreaterThanOrEqual15;
         }
     }
 
