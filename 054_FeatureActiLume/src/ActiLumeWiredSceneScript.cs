@@ -143,7 +143,7 @@ internal class ActiLumeWiredSceneScript : FeatureScript
         }
 
         // Queue all the actions
-        QueueActions(actions, valueName, ReadWriteStatus.Write, node);
+        QueueActions(actions, valueName, ReadWriteStatus.Read, node);
     }
 
     /// <summary>
