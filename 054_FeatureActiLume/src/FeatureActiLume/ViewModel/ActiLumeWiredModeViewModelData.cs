@@ -329,6 +329,7 @@ namespace FeatureActiLume.ViewModel
                                                      model.FeatureIdExtension)
         {
             this._mode = model.Mode;
+            _numberOfModes = model._numberOfModes;
             HasGroupBasedLinking = model.HasGroupBasedLinking;
             HasModeBasedLinking = model.HasModeBasedLinking;
             FullFunctionality = model.FullFunctionality;
