@@ -40,6 +40,9 @@ namespace FeatureActiLume.ViewModel
             // here.
             Dictionary<int, string> occupancyModes = ActiLumeWirelessModeViewModelDefaults.OccupancyModes;
 
+            _parameters = new Dictionary<string, Parameter>();
+            _occupancyMode = new Parameter<int>(ResourceStrings.GetString(24689));
+
             // Registered before handlers are attached so RegisterHandlers subscribes to it.
             _parameters.Add(ResourceStrings.GetString(24689), _occupancyMode);
 
