@@ -171,7 +171,7 @@ namespace CommLayer
                     selectedInterface = settingsInterface;
                     selectedPort = settingsPort;
                 }
-                else if (communicationHandler.GetConnectedPorts().Length == 1)
+                else if (communicationHandler.GetConnectedPorts()?.Length == 1)
                 {
                     LoadFirstInterface(out selectedInterface, communicationHandler, ref selectedPort);
                 }
@@ -458,6 +458,7 @@ namespace CommLayer
             {
                 message.Result = Result.Failure;
                 message.Data = new byte[1];
+                _dataCollector.MessageReceived(message);
             }
         }
 
