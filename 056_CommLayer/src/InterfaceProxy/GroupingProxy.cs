@@ -330,17 +330,19 @@ namespace CommLayer.InterfaceProxy
 
         /// <summary>
         /// Detaches itself before forwarding, so each subscription made by QueryGroups reports
-        /// exactly one result. It detaches from whatever _grouping holds now, which may be a
-        /// different handler if another call has replaced it since the subscription.
+        /// exactly one result. It detaches from the handler that raised the event, falling back
+        /// to _grouping only when the sender is not a grouping handler.
         /// </summary>
         private void OnGroupsQueried(object sender, ResultEventArgs args)
         {
-            if (_grouping != null)
-            {
-                _grouping.GroupsQueried -= OnGroupsQueried;
+            IGrouping grouping = sender as IGrouping ?? _grouping;
 
-                OnGroupsQueried(args.Result);
+            if (grouping != null)
+            {
+                grouping.GroupsQueried -= OnGroupsQueried;
             }
+
+            OnGroupsQueried(args.Result);
         }
 
         /// <summary>
@@ -349,32 +351,38 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         private void OnDeviceAddedToGroup(object sender, ResultEventArgs args)
         {
-            if (_grouping != null)
-            {
-                _grouping.DeviceAddedToGroup -= OnDeviceAddedToGroup;
+            IGrouping grouping = sender as IGrouping ?? _grouping;
 
-                OnDeviceAddedToGroup(args.Result);
+            if (grouping != null)
+            {
+                grouping.DeviceAddedToGroup -= OnDeviceAddedToGroup;
             }
+
+            OnDeviceAddedToGroup(args.Result);
         }
 
         private void OnDeviceRemovedFromGroup(object sender, ResultEventArgs args)
         {
-            if (_grouping != null)
-            {
-                _grouping.DeviceRemovedFromGroup -= OnDeviceRemovedFromGroup;
+            IGrouping grouping = sender as IGrouping ?? _grouping;
 
-                OnDeviceRemovedFromGroup(args.Result);
+            if (grouping != null)
+            {
+                grouping.DeviceRemovedFromGroup -= OnDeviceRemovedFromGroup;
             }
+
+            OnDeviceRemovedFromGroup(args.Result);
         }
 
         private void OnGroupRemoved(object sender, ResultEventArgs args)
         {
-            if (_grouping != null)
-            {
-                _grouping.GroupRemoved -= OnGroupRemoved;
+            IGrouping grouping = sender as IGrouping ?? _grouping;
 
-                OnGroupRemoved(args.Result);
+            if (grouping != null)
+            {
+                grouping.GroupRemoved -= OnGroupRemoved;
             }
+
+            OnGroupRemoved(args.Result);
         }
 
         /// <summary>
