@@ -91,9 +91,9 @@ class FeatureConverter : IFeatureConversion
         bool canConvert;
 
         if ((data.FeatureVersion == 5 && targetVersion == 3) ||
-            ((data.FeatureVersion == 4 || data.FeatureVersion == 5) && targetVersion == 4))
+            ((data.FeatureVersion == 6 || data.FeatureVersion == 5) && targetVersion == 4))
         {
-            // This assumes the UseDeviceUid item exists and has at least one row. Versions 4 and 5
+            // This assumes the UseDeviceUid item exists and has at least one row. Versions 5 and 6
             // are expected to carry it.
             FeatureItemData useDeviceUidItemData = data.ItemData[OemTraceability.UseDeviceUid];
             bool useDeviceUidData = (bool)useDeviceUidItemData.FeatureData.Rows[0][OemTraceability.UseDeviceUid];
