@@ -598,11 +598,13 @@ namespace FeatureOemTraceability
         private void UpdateBoundariesOfMultipleParameters()
         {
             SuspendEvents();
-            // Format 0 sets only AdditionalInfo.Max, so Cct and NominalLightOutput keep the limits
-            // of whichever format was selected before.
+            // Format 0 sets AdditionalInfo.Max and restores the default limits of Cct and
+            // NominalLightOutput.
             if (FormatIdentifier.Value == DEFAULT_FORMAT_IDENTIFIER)
             {
                 InitializeParameterForFormat0();
+                Cct.Max = CCT_DEFAULT_MAX_VALUE;
+                NominalLightOutput.Max = NOMINAL_LIGHT_OUTPUT_DEFAULT_MAX_VALUE;
             }
             else if (FormatIdentifier.Value == 1)
             {
