@@ -139,7 +139,7 @@ internal class OemTraceabilityCodec : OemTraceabilityEncoder
 
         SetByte(Convert.ToByte(model.DistributionType.Value), ConstantTable.qz(15), ref outputBytes);
 
-        // These three fields go through EncodeAscii, while the fields below use UTF8. UTF8 can
+        // These three fields and the text fields below go through EncodeAscii. UTF8 can
         // produce more bytes than there are characters.
         WriteBytesAt(EncodeAscii(model.LuminaireColor.Value), 
             ConstantTable.qz(27), ref outputBytes, ConstantTable.qz(2) != 0);
@@ -150,16 +150,16 @@ internal class OemTraceabilityCodec : OemTraceabilityEncoder
         WriteBytesAt(EncodeAscii(model.LightDistribution.Value), 
             ConstantTable.qz(30), ref outputBytes, ConstantTable.qz(2) != 0);
 
-        WriteBytesAt(Encoding.UTF8.GetBytes(model.OemName.Value), 
+        WriteBytesAt(EncodeAscii(model.OemName.Value), 
             ConstantTable.qz(31), ref outputBytes, ConstantTable.qz(2) != 0);
 
-        WriteBytesAt(Encoding.UTF8.GetBytes(model.CustomerStockingNumber.Value), 
+        WriteBytesAt(EncodeAscii(model.CustomerStockingNumber.Value), 
             ConstantTable.qz(33), ref outputBytes, ConstantTable.qz(2) != 0);
 
         WriteBytesAt(BitConverter.GetBytes(Convert.ToUInt16(model.LampCurrentAt100ArcPower.Value)), 
             ConstantTable.qz(34), ref outputBytes, ConstantTable.qz(3) != 0);
 
-        WriteBytesAt(Encoding.UTF8.GetBytes(model.FreeUseCharacters.Value), 
+        WriteBytesAt(EncodeAscii(model.FreeUseCharacters.Value), 
             ConstantTable.qz(35), ref outputBytes, ConstantTable.qz(2) != 0);
     }
 
