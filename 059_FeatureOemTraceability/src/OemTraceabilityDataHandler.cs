@@ -258,12 +258,12 @@ internal class OemTraceabilityDataHandler : FeatureDataHandlerBase, IFileDataHan
         ExecuteReadWriteFunction(() => { script.QueueWriteOemGtin(ModelData.Gtin.Value, WriteNode); }, FeatureSet.OemTraceability.OemGtin);
         ExecuteReadWriteFunction(() => { script.QueueWriteOemIdentificationNumber(ModelData.IdentificationNumber.Value, WriteNode); }, FeatureSet.OemTraceability.OemIdentificationNumber);
         ExecuteReadWriteFunction(() => { script.QueueWriteFormatIdentifier(ModelData.FormatIdentifier.Value, WriteNode); }, FeatureSet.OemTraceability.FormatIdentifier);
-        // The codec is picked from the temp model's format, while the bytes come from the live
+        // The codec is picked from the live model's format, and the bytes come from the live
         // model.
         ExecuteReadWriteFunction(() =>
         {
             script.QueueWriteAdditionalInfo(
-                FieldCodecFactory.CreateCodec(TempModelData.FormatIdentifier.Value).ExportBytes(ModelData),
+                FieldCodecFactory.CreateCodec(ModelData.FormatIdentifier.Value).ExportBytes(ModelData),
                 WriteNode);
         }, FeatureSet.OemTraceability.AdditionalInfo);
         if (ModelData.HasUseDeviceUid)
