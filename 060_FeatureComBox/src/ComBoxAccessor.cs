@@ -91,9 +91,11 @@ internal class ComBoxAccessor : ComBoxScript
         analogInput[ColumnIndex.mq(0)] = (byte)(analog >> ColumnIndex.mq(9));
         analogInput[ColumnIndex.mq(1)] = (byte)analog;
 
-        // All writes sit between the unlock and the lock. If a write throws, the lock below is
-        // never reached and the bank stays unlocked.
+        // All writes sit between the unlock and the lock. If a write throws, the lock below still
+        // runs, so the bank does not stay unlocked.
         UnlockMemoryBank(bank, node);
+        try
+        {
 
         // The address-to-slot pairs must match those in HandleMessage, so a written row
         // round-trips to the same slots.
@@ -110,8 +112,11 @@ internal class ComBoxAccessor : ComBoxScript
         WriteSingleValue(bank, ColumnIndex.mq(28), values[ColumnIndex.mq(4)], node);
 
         WriteMemoryBank(bank, (byte)ColumnIndex.mq(29), analogInput, node);
-
-        LockMemoryBank(bank, node);
+        }
+        finally
+        {
+            LockMemoryBank(bank, node);
+        }
     }
 
     /// <summary>
