@@ -23,9 +23,9 @@ namespace FeatureComBox
 
             }
 
-            // The switching check runs only when the model already reports itself invalid; a valid
+            // The switching check runs only when the model otherwise reports itself valid; an invalid
             // model is left untouched and no status is reset to cleared.
-            if (!model.IsValid)
+            if (model.IsValid)
             {
 
                
