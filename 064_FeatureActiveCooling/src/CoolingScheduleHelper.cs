@@ -126,6 +126,7 @@ internal static class CoolingScheduleHelper
         if (nearestValue[3] > nearestValue[4])
         {
             viewModel.Schedule.FanStartLevel.Value = nearestValue[4];
+            nearestValue[3] = nearestValue[4];
             crossed = true;
         }
 
@@ -139,9 +140,9 @@ internal static class CoolingScheduleHelper
         ////Auto correct the start temperature exceeding the max temperature
         if (nearestValue[0] > nearestValue[1])
         {
-            // The start temperature is set to the converted max value from the array, not to the
-            // raw max temperature entry.
-            viewModel.Schedule.RFanStartTemperature.Value = nearestValue[1];
+            // The start temperature is set to the raw max temperature entry, not to the converted
+            // max value from the array.
+            viewModel.Schedule.RFanStartTemperature.Value = model.Schedule.RFanMaxTemperature.Value;
             crossed = true;
         }
 
