@@ -90,9 +90,10 @@ namespace FeatureActiveCooling
             _fanStartLevel = (Parameter<int>) schedule.FanStartLevel.Clone();
             _fanMaxLevel = (Parameter<int>) schedule.FanMaxLevel.Clone();
             _rFanMaxTemperature = (Parameter<int>) schedule.RFanMaxTemperature.Clone();
-            // Unlike the default constructor, no parameter events are registered here, so changes
-            // to a copy's settings are not forwarded until Copy runs.
+            // As in the default constructor, parameter events are registered here, so changes
+            // to a copy's settings are forwarded.
             AddParameters();
+            RegisterParameterEvents();
             // Status and message are taken over as they are rather than revalidated.
             _status = schedule.Status;
             _message = schedule.StatusMessage;
