@@ -247,7 +247,7 @@ namespace FeatureActiveCooling
             parameter.Max = DefaultValues.TempSensorBetaMax;
 
             parameter = (Parameter<int>)Parameters[ActiveCoolingParameters.Resistancevalue];
-            parameter.Min = DefaultValues.TempSensorBetaMax;
+            parameter.Min = DefaultValues.GlobalMinControlledDevice;
             parameter.Max = DefaultValues.GlobalMaxControlledDevice;
         }
 
