@@ -113,7 +113,7 @@ internal static class FeaturePropertyMapper
 		// stop-dim value.
 		if (properties.DtlShutdown.HasValue)
 		{
-			if (properties.DtlShutdown.Value != properties.DtlStopdim.Value)
+			if (properties.DtlShutdown != properties.DtlStopdim)
 			{
 				trDevice = ConstantHelper.mm(0) != 0;
 			}
@@ -182,10 +182,13 @@ internal static class FeaturePropertyMapper
 			model.ShutDown.Value = Convert.ToByte(properties.DtlShutdown.Value);
 			// Equal shutdown and stop-dim values make stop-dim follow shutdown and reload
 			// start-dim.
-			if (properties.DtlShutdown.Value == properties.DtlStopdim.Value)
+			if (properties.DtlShutdown == properties.DtlStopdim)
 			{
 				model.StopDim.Value = model.ShutDown.Value;
-				model.StartDim.Value = Convert.ToByte(properties.DtlStartdim.Value);
+				if (properties.DtlStartdim.HasValue)
+				{
+					model.StartDim.Value = Convert.ToByte(properties.DtlStartdim.Value);
+				}
 			}
 		}
 		if (properties.DtlDimlevel.HasValue)
@@ -195,7 +198,7 @@ internal static class FeaturePropertyMapper
 		if (properties.DtlEnable.HasValue)
 		{
 			// The enable flag is taken only when the enable control is not hidden.
-			if (!properties.HideEnable.Value)
+			if (!properties.HideEnable.GetValueOrDefault())
 			{
 				model.HasDtlEnable = properties.DtlEnable.Value;
 			}
