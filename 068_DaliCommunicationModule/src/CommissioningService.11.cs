@@ -34,8 +34,11 @@ internal sealed partial class CommissioningService : ICommissioning
                     result = _comm.Read(daliAddress.Address, MemoryBankConverter.ConvertMemorybankNumber((ushort)NumericConstants.td(22), supportsFirmWareWithDS, node.SupportsSubMemoryBanks), 0, (byte)NumericConstants.td(4));
                     // Type and subtype come from the same read; the subtype is byte 0 and the type
                     // a later byte, so the read length must cover that index.
-                    deviceType = result.Data[NumericConstants.td(11)];
-                    deviceSubType = result.Data[0];
+                    if (result.Result == CommunicationResult.OK)
+                    {
+                        deviceType = result.Data[NumericConstants.td(11)];
+                        deviceSubType = result.Data[0];
+                    }
 
                     // Unknown type/subtype pairs fall back to a fixed default pair so the
                     // parameter lookups below still find offsets.
@@ -86,10 +89,13 @@ internal sealed partial class CommissioningService : ICommissioning
                         }
 
                         result = _comm.Read(daliAddress.Address, MemoryBankConverter.ConvertMemorybankNumber(0, supportsFirmWareWithDS, node.SupportsSubMemoryBanks), (byte)NumericConstants.td(26), (byte)NumericConstants.td(3));
-                        // Unlike the other reads, the result status is not checked before indexing
+                        // As with the other reads, the result status is checked before indexing
                         // the data.
-                        info.HardwareVersionMajor = result.Data[0];
-                        info.HardwareVersionMinor = result.Data[1];
+                        if (result.Result == CommunicationResult.OK)
+                        {
+                            info.HardwareVersionMajor = result.Data[0];
+                            info.HardwareVersionMinor = result.Data[1];
+                        }
                     }
 
                     values = _memoryBanksDatabaseHandler.GetParameterValues(NumericConstants.td(22), deviceType, deviceSubType, EmbeddedCodeLoader.LookupString(14888));
@@ -114,9 +120,9 @@ internal sealed partial class CommissioningService : ICommissioning
                     {
                         result = _comm.Read(daliAddress.Address, MemoryBankConverter.ConvertMemorybankNumber((ushort)NumericConstants.td(22), supportsFirmWareWithDS, node.SupportsSubMemoryBanks), Convert.ToByte(values.Offset), Convert.ToByte(values.BytesToRead));
 
-                        // Only null is checked here, not the result status, so a failed read still
+                        // Both null and the result status are checked, so only a successful read
                         // sets the release level from byte 0.
-                        if (result != null)
+                        if (result != null && result.Result == CommunicationResult.OK)
                         {
                             char releaseLevel = (char)result.Data[0];
                             info.FirmwareReleaseLevel = releaseLevel.ToString();
