@@ -148,13 +148,13 @@ sealed partial class CommissioningService : ICommissioning, ICommunicationInterf
         byte? shortAddress = null;
         try
         {
-            // A cancelled scan leaves shortAddress null and falls through to commissioning a
-            // single device.
+            // A cancelled scan reports failure and ends without commissioning a device.
             shortAddress = _comm.ScanSingleDeviceByShortAddress(_cancellationToken);
         }
         catch (OperationCanceledException)
         {
-
+            OnScanSingleDeviceAndCommissionDone(null, false);
+            return;
         }
 
         if (shortAddress.HasValue)
@@ -172,7 +172,8 @@ sealed partial class CommissioningService : ICommissioning, ICommunicationInterf
             return;
         }
 
-        // Success is false only when neither the scan nor commissioning produced an address.
+        // Success is false when the scan was cancelled or neither the scan nor commissioning
+        // produced an address.
         OnScanSingleDeviceAndCommissionDone(null, false);
          
     }
