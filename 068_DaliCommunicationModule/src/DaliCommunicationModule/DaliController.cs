@@ -985,8 +985,8 @@ namespace DaliCommunicationModule
         private bool AddrDiscoverySearch (bool extraSafe, out DaliAddress[] shortAddressList)
         {
             // The global default address is switched to broadcast for the whole search and put
-            // back only after the first phase; an early return on RecvTimeout inside the search
-            // loop leaves it set to broadcast.
+            // back after the first phase, or before an early return on RecvTimeout inside the
+            // search loop.
             var defaultAddress = DaliObjectBase.DefaultAddress;
             DaliObjectBase.DefaultAddress = DaliObjectBase.BROADCAST_ADDRESS;
 
@@ -1044,6 +1044,7 @@ namespace DaliCommunicationModule
                     // discovery is abandoned rather than treated as an empty bus.
                     if (result == DaliResults.RecvTimeout)
                     {
+                        DaliObjectBase.DefaultAddress = defaultAddress;
                         return false;
                     }
 
