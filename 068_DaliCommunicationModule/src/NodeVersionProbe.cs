@@ -56,7 +56,7 @@ static class NodeVersionProbe
         if (familyType == (int)DaliFamilyTypes.Universal && subFamilyType == (int)DaliBallasterTypes.Converter)
             return Languages.IDS_STR_ISCAN;
         else if (familyType == (int)DaliFamilyTypes.Ballaster
-            && subFamilyType == (int)DaliBallasterTypes.MultifunctionISCE && versionMaj > 1 && versionMin > 0)
+            && subFamilyType == (int)DaliBallasterTypes.MultifunctionISCE && (versionMaj > 1 || (versionMaj == 1 && versionMin > 0)))
             return Languages.IDS_STR_BALLUNIVERSAL;
         else if (familyType == (int)DaliFamilyTypes.Ballaster && subFamilyType == (int)DaliBallasterTypes.MultifunctionISCE)
             return Languages.IDS_STR_NODELIGHT;
