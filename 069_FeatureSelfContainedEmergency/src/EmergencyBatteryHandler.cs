@@ -47,7 +47,7 @@ internal partial class EmergencyBatteryHandler : NetworkLayoutFeature {
         base.UnlockMemoryBank((ushort)ConstantTable.mn(7), node);
         byte[] v = new byte[ConstantTable.mn(2)];
         v[ConstantTable.mn(1)] = value;
-        base.WriteMemoryBank((ushort)ConstantTable.mn(7), (byte)ConstantTable.mn(START_BATTERY_CAPACITY_ADDR), v, node);
+        base.WriteMemoryBank((ushort)ConstantTable.mn(7), (byte)ConstantTable.mn(START_BATTERY_TYPE_ADDR), v, node);
         base.LockMemoryBank((ushort)ConstantTable.mn(7), node);
     }
 
