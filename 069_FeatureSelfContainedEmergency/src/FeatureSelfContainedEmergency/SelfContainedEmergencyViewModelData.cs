@@ -299,8 +299,8 @@ namespace FeatureSelfContainedEmergency
             this.EmFunctionTestInterval.Value = FUNCTION_TEST_INTERVAL_DEFAULT;
 
             this.EmDurationTestInterval.Min = 0;
-            this.EmDurationTestInterval.Max = 42;
-            // The default of 52 lies above Max (42), and DurationTestIntervalFixedMode (24) lies
+            this.EmDurationTestInterval.Max = DURATION_TEST_INTERVAL_DEFAULT;
+            // The default of 52 equals Max, and DurationTestIntervalFixedMode (24) lies
             // within it.
             this.EmDurationTestInterval.Value = DURATION_TEST_INTERVAL_DEFAULT;
 
