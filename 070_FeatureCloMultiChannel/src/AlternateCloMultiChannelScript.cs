@@ -60,6 +60,7 @@ internal class AlternateCloMultiChannelScript : LegacyCloMultiChannelScript {
         int address = 0x01;
 
         for (int i = 0; i < numberOfChannels; i++) {
+            address = 0x01 + i * NUMBER_MAX_CHANNELS * 2;
             foreach (FeatureClo.CloScene scene in channels[i]) {
                 // Convert.ToByte throws OverflowException for values outside 0 to 255.
                 values[address] = Convert.ToByte(scene.Time);
@@ -94,7 +95,6 @@ internal class AlternateCloMultiChannelScript : LegacyCloMultiChannelScript {
                 {IntConstants.le(10), FeatureSet.CloMultiChannel.ChannelFiveSettings},
                 {IntConstants.le(11), FeatureSet.CloMultiChannel.ChannelSixSettings}
             };
-        FeatureData[FeatureSet.CloMultiChannel.NumberOfActiveChannels].Rows.Add(message.Data[0]);
         // Pairs stay under the current key until an offset found in dict moves to the next
         // channel.
         var featureKey = FeatureSet.CloMultiChannel.ChannelOneSettings;
