@@ -78,15 +78,26 @@ namespace FeatureCloMultiChannel
 
                 scene.WorkingHours.Value = model.StepValue * channelNumber;
                 scene.DimLevel.Value = (int)FadeLevels.MaxFade;
-                // The same scene instance is added to all six channel schedules, so editing one
-                // scene changes it for every channel.
+                // Each channel schedule gets its own scene instance, so channels are edited
+                // independently.
                 model.ChannelOneSchedule.Parameters.Add(scene);
-                model.ChannelTwoSchedule.Parameters.Add(scene);
-                model.ChannelThreeSchedule.Parameters.Add(scene);
-                model.ChannelFourSchedule.Parameters.Add(scene);
-                model.ChannelFiveSchedule.Parameters.Add(scene);
-                model.ChannelSixSchedule.Parameters.Add(scene);
+                model.ChannelTwoSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
+                model.ChannelThreeSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
+                model.ChannelFourSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
+                model.ChannelFiveSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
+                model.ChannelSixSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
             }
+        }
+
+        private static CLOScene CreateScene(int stepValue, int maxDimLevel, int channelNumber)
+        {
+            var scene = new CLOScene(stepValue,
+                (int)FeatureClo.Constants.IGNORE_END_TIME,
+                maxDimLevel);
+
+            scene.WorkingHours.Value = stepValue * channelNumber;
+            scene.DimLevel.Value = (int)FadeLevels.MaxFade;
+            return scene;
         }
     }
 }
