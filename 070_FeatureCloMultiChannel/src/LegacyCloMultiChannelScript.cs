@@ -60,6 +60,7 @@ internal class LegacyCloMultiChannelScript : FeatureCloMultiChannel.CloMultiChan
         data[0] = (byte) numberOfActiveChannels;
         int address = 0x01;
         for (int i = 0; i < numberOfChannels; i++) {
+            address = 0x01 + i * NUMBER_MAX_CHANNELS * 2;
             foreach (FeatureClo.CloScene scene in channels[i]) {
                 // Convert.ToByte throws OverflowException for values outside 0 to 255, so scene
                 // values must fit in one byte.
