@@ -138,7 +138,7 @@ internal class SrBridgeLoadScript : SrBridgeLoadScriptBase
         ReadMemoryBank(FEATURE_MB, LOAD_SPECIFICATION_START, CommunicationMessage.MAX_DATA_SIZE, message =>
         {
             // Save the power limit
-            FeatureData[FeatureSet.SrBridgeLoadSpecification.PowerLimit].Rows.Add((message.Data[1] << FIRST_BYTE_SHIFT) + message.Data[0]);
+            FeatureData[FeatureSet.SrBridgeLoadSpecification.PowerLimit].Rows.Add((message.Data[0] << FIRST_BYTE_SHIFT) + message.Data[1]);
 
             // Save the minimum lamp detection dim level
             FeatureData[FeatureSet.SrBridgeLoadSpecification.MinimumLampDetectionDimLevel].Rows.Add(message.Data[5]);
