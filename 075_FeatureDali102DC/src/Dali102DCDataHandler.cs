@@ -374,7 +374,6 @@ internal class Dali102DCDataHandler : FeatureDataHandlerBase, IFileDataHandler
                 if (item.FeatureData.Rows[0x0][FeatureSet.Dali102DC.Scene11_1] != DBNull.Value)
                 {
                     model.Scene11.Value = (Byte)item.FeatureData.Rows[0x0][FeatureSet.Dali102DC.Scene11_1];
-                    model.Scene11.Value = (Byte)item.FeatureData.Rows[0x0].ItemArray[0x16];
                 }
             }
             else
