@@ -42,10 +42,9 @@ namespace FeatureOccupancyDaylight
             // lower version they keep whatever the Parameter constructor gave them.
             if (featureVersion >= 1)
             {
-                OccupancyMode.Min = 2;
-                // Min is larger than Max here, so any range check that assumes Min is at most Max
-                // sees an empty range.
-                OccupancyMode.Max = 1;
+                OccupancyMode.Min = 0;
+                // The range covers modes 0 to 2.
+                OccupancyMode.Max = 2;
                 OccupancyMode.Value = 2;
                 EcoLevel.Min = 8;
                 EcoLevel.Max = 12;
@@ -113,7 +112,7 @@ namespace FeatureOccupancyDaylight
         }
 
         /// <summary>
-        /// A difference in ProlongTimeInfinite returns true right away without comparing
+        /// A difference in ProlongTimeInfinite returns false right away without comparing
         /// parameters; otherwise the result comes from EqualsWithParams. Passing any other view
         /// model type throws ArgumentException.
         /// </summary>
@@ -121,7 +120,7 @@ namespace FeatureOccupancyDaylight
         {
             OccupancyDaylightViewModelData data = other as OccupancyDaylightViewModelData;
             if (data == null) throw new ArgumentException("other is not of type OccupancyDaylightViewModelData");
-            if (this.ProlongTimeInfinite != data.ProlongTimeInfinite) return true;
+            if (this.ProlongTimeInfinite != data.ProlongTimeInfinite) return false;
             return base.EqualsWithParams(other, compareEnable, compareConfiguration);
         }
 
