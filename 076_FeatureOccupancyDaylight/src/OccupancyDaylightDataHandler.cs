@@ -99,7 +99,7 @@ internal class OccupancyDaylightDataHandler : FeatureDataHandlerBase, IFileDataH
         modelData.HoldTime.Value =
             featureValues.FeatureData.Rows[0].Field<int>(FeatureSet.OccupancyDaylight.HoldTime);
         prolongTime =
-            featureValues.FeatureData.Rows[0].Field<int>(FeatureSet.CorridorMode.ProlongTime);
+            featureValues.FeatureData.Rows[0].Field<int>(FeatureSet.OccupancyDaylight.ProlongTime);
         modelData.ProlongTimeInfinite = (prolongTime == INFINITE_VALUE);
         // Example: a stored 255 sets ProlongTimeInfinite and ProlongTime 150; a stored 30 clears
         // the flag and keeps 30.
