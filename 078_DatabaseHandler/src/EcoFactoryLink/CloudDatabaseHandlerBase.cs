@@ -54,9 +54,8 @@ namespace DatabaseHandler.EcoFactoryLink
             // and its tables are not checked.
             if (CreateDatabase())
             {
-                // The second format argument is not used by the format string; the password only
-                // goes to ChangePassword during creation.
-                string connectionString = string.Format(CultureInfo.InvariantCulture, "Data Source={0};Version=3;", GetDatabasePath(), SqliteDataAccess.SqliteVersion);
+                // The second format argument is the password set by ChangePassword during creation.
+                string connectionString = string.Format(CultureInfo.InvariantCulture, "Data Source={0};Version=3;Password={1};", GetDatabasePath(), SqliteDataAccess.SqliteVersion);
 
                 // Create a connection
                 return _databaseHandler.OpenConnection(connectionString);
@@ -91,8 +90,10 @@ namespace DatabaseHandler.EcoFactoryLink
                     connection.ChangePassword(SqliteDataAccess.SqliteVersion);
                     if (!CreateDatabaseScheme(connection))
                     {
-                        // If table creation fails, the file has already been made and stays on
-                        // disk, so the next call finds it and skips creation.
+                        // If table creation fails, the file is removed so the next call creates
+                        // it again.
+                        connection.Close();
+                        File.Delete(path);
                         return false;
                     }
                     connection.Close();
@@ -130,13 +131,12 @@ namespace DatabaseHandler.EcoFactoryLink
                 DeleteOldDatabases();
 
                 string appData = AssemblyInfo.GetApplicationDataPath();
-                // These checks repeat the ones in DeleteOldDatabases; cloud.db3 and cloud_dev.db3
-                // themselves are never deleted here.
-                if (File.Exists(appData + OLD_DATABASE))
-                    File.Delete(appData + OLD_DATABASE);
+                // cloud.db3 and cloud_dev.db3 themselves are deleted here.
+                if (File.Exists(appData + DATABASE))
+                    File.Delete(appData + DATABASE);
 
-                if (File.Exists(appData + OLD_DATABASE_DEV))
-                    File.Delete(appData + OLD_DATABASE_DEV);
+                if (File.Exists(appData + DATABASE_DEV))
+                    File.Delete(appData + DATABASE_DEV);
             }
             catch (Exception)
             {
