@@ -144,6 +144,8 @@ internal abstract class LineSwitchScript : FeatureScript
             this.QueueActionsToExistingSubQueue(new List<Action>(new Action[]{() => ReadMinDimLevelFromMemoryBank(node)}), FeatureSet.LineSwitch.MinDimLevel, CommLayerInterface.ReadWriteStatus.Read, node);
             return;
         }
+        if (message.Result != Constants.COMM_RESULT_OK)
+            return;
         int minDimLevel = message.Data[0];
         // A value that arrives on a NoResponse-typed message is taken as arc power and converted
         // to a light level. Any other value is stored as read.
@@ -156,8 +158,8 @@ internal abstract class LineSwitchScript : FeatureScript
     {
         const byte DALI_ADDR_LEN_1 = 1;
 
-        // This read reuses the same handler. If it also fails with no response, another fallback
-        // read is queued.
+        // This read reuses the same handler. Its reply is a memory-bank read, not a command
+        // reply, so a failed one is dropped there and no further fallback read is queued.
         this.ReadMemoryBank(PRODUCT_PROPERTIES_MB, MIN_DIM_LEVEL_ADDR, DALI_ADDR_LEN_1, (message) => InternalResponseReadMinDimmingLevel(message, node), node);
     }
 }
