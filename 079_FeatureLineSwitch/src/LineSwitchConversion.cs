@@ -67,6 +67,10 @@ internal class LineSwitchConversion : IFeatureConversion
     /// </summary>
     private static void ConvertDataDown(FeatureData data, int targetVersion)
     {
+        if (data.FeatureVersion == 4 && targetVersion < 4)
+        {
+            ConvertDownFromFour(data);
+        }
         if (data.FeatureVersion == 3 && targetVersion < 3)
         {
             ConvertDownFromThree(data);
@@ -165,6 +169,15 @@ internal class LineSwitchConversion : IFeatureConversion
     }
 
     //DOWN
+    /// <summary>
+    /// Version 3 changes no items, only the version number. The level-two items stay, because
+    /// they are saved for any model with a second level, and loading checks them against the model.
+    /// </summary>
+    private static void ConvertDownFromFour(FeatureData data)
+    {
+        data.FeatureVersion = 3;
+    }
+
     private static void ConvertDownFromThree(FeatureData data)
     {
         data.FeatureVersion = 2;
