@@ -285,6 +285,11 @@ namespace FeatureWelvilor
             int[] bitIndices;
             int bitIndex;
             List<string> features = new List<string>();
+            // Failed replies are ignored, so a failed read never adds a row.
+            if (message.Result != Result.Success)
+            {
+                return;
+            }
             // The bit count comes from the reply length, so a reply shorter than the highest
             // mapped index makes the indexer throw.
             BitArray receivedBitArray = new BitArray(message.Data);
@@ -321,8 +326,8 @@ namespace FeatureWelvilor
                     while (enumerator.MoveNext());
                 }
             }
-            // A row is always added, even when the list is empty. This marks that the read
-            // completed.
+            // A row is added for every successful read, even when the list is empty. This marks
+            // that the read completed.
             HandleFeatures(features);
         }
 
