@@ -91,9 +91,9 @@ namespace FeatureWelvilor
             foreach (WelvilorFeature feature in Features)
             {
                 feature.Selected = list.Contains(feature.FeatureId);
-                // The Welvilor entry is forced on once any earlier entry in Features is selected.
-                // Entries after it have not been updated yet, so its result depends on list order.
-                if (feature.FeatureId == FeatureSet.Welvilor.FeatureId && Features.Any(x => x.Selected))
+                // The Welvilor entry is forced on once any entry in Features is in the new list.
+                // The list is checked rather than Selected, so the result does not depend on list order.
+                if (feature.FeatureId == FeatureSet.Welvilor.FeatureId && Features.Any(x => list.Contains(x.FeatureId)))
                     feature.Selected = true;
             }
             // Listeners are notified only after every feature's Selected flag has been set, and
