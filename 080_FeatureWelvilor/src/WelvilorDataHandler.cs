@@ -528,17 +528,22 @@ internal class WelvilorDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
             var passwordData = data.ItemData[FeatureSet.Welvilor.Password];
             var passwordString = (string)passwordData.FeatureData.Rows[0][FeatureSet.Welvilor.Password];
-            var passwordArray = ConversionDllWrapper.DeConvert(passwordString);
 
-            tempModel.Password0.Value = passwordArray[0].ToString(CultureInfo.InvariantCulture);
-            tempModel.Password1.Value = passwordArray[1].ToString(CultureInfo.InvariantCulture);
-            tempModel.Password2.Value = passwordArray[2].ToString(CultureInfo.InvariantCulture);
-            tempModel.Password3.Value = passwordArray[3].ToString(CultureInfo.InvariantCulture);
+            // An empty stored key is not decoded into zeros.
+            if (passwordString != string.Empty)
+            {
+                var passwordArray = ConversionDllWrapper.DeConvert(passwordString);
 
-            tempModel.Verify0.Value = passwordArray[0].ToString(CultureInfo.InvariantCulture);
-            tempModel.Verify1.Value = passwordArray[1].ToString(CultureInfo.InvariantCulture);
-            tempModel.Verify2.Value = passwordArray[2].ToString(CultureInfo.InvariantCulture);
-            tempModel.Verify3.Value = passwordArray[3].ToString(CultureInfo.InvariantCulture);
+                tempModel.Password0.Value = passwordArray[0].ToString(CultureInfo.InvariantCulture);
+                tempModel.Password1.Value = passwordArray[1].ToString(CultureInfo.InvariantCulture);
+                tempModel.Password2.Value = passwordArray[2].ToString(CultureInfo.InvariantCulture);
+                tempModel.Password3.Value = passwordArray[3].ToString(CultureInfo.InvariantCulture);
+
+                tempModel.Verify0.Value = passwordArray[0].ToString(CultureInfo.InvariantCulture);
+                tempModel.Verify1.Value = passwordArray[1].ToString(CultureInfo.InvariantCulture);
+                tempModel.Verify2.Value = passwordArray[2].ToString(CultureInfo.InvariantCulture);
+                tempModel.Verify3.Value = passwordArray[3].ToString(CultureInfo.InvariantCulture);
+            }
         }
 
         return true;
