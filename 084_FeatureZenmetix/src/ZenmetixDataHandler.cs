@@ -76,7 +76,7 @@ internal class ZenmetixDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
         // This runs after conversion, because a conversion step may add or rename items that this
         // check then requires.
-        if (IsDataAgree(data) == false)
+        if (IsDataAgree(data) == false || (base.Model.HasEnabled == true && data.ItemData.ContainsKey(FeatureSet.Zenmetix.Enabled) == false))
         {
             InvokeErrorMessage(string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId));
             return null;
@@ -85,7 +85,7 @@ internal class ZenmetixDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // The loaded values go into a clone, so the live model changes only if the caller takes
         // the returned view model. An early null return leaves everything as it was.
         ZenmetixViewModelData viewModel = (ZenmetixViewModelData)_zenmetixViewModel.Clone();
-        if (allowLoadingEnabled)
+        if (allowLoadingEnabled && data.ItemData.ContainsKey(FeatureSet.Zenmetix.Enabled))
         {
             FeatureItemData itemData = data.ItemData[FeatureSet.Zenmetix.Enabled];
             // Each item is read from row 0 of a single-column table named after the item. A stored
@@ -142,8 +142,8 @@ internal class ZenmetixDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // With allowSaving false, the result carries only the header: id, extension and version.
         if (allowSaving == true)
         {
-            // The Enabled item is written only for models that have it. When it is missing,
-            // IsDataAgree rejects the saved data if it is loaded again.
+            // The Enabled item is written only for models that have it. Loading requires it
+            // only for such models.
             if (base.Model.HasEnabled == true)
             {
                 //enabled
@@ -404,15 +404,14 @@ internal class ZenmetixDataHandler : FeatureDataHandlerBase, IFileDataHandler
     #region Private methods
 
     /// <summary>
-    /// Loading goes ahead only if every one of these ten item names is present in the data. The
+    /// Loading goes ahead only if every one of these nine item names is present in the data. The
     /// check looks only at the keys, not at the rows or value types inside each item. Enabled is
-    /// required here even when the model has no Enabled item.
+    /// not required here; it is checked by the caller only for models that have an Enabled item.
     /// </summary>
     private static bool IsDataAgree(FeatureData data)
     {
         string[] items = new[] {
                 FeatureSet.Zenmetix.ActiveDimLevel,
-                FeatureSet.Zenmetix.Enabled,
                 FeatureSet.Zenmetix.EnableOutputOff,
                 FeatureSet.Zenmetix.FadeOffTime,
                 FeatureSet.Zenmetix.FadeOnTime,
