@@ -194,9 +194,9 @@ internal class MinDimLevelConverter : IFeatureConversion
 		if (data.FeatureVersion == ConstantResolver.qd(11) && targetVersion > ConstantResolver.qd(11))
 			IncrementToDimToOffRevision(data);
 
-		// This step runs only when the target is above qd(11), so qd(8) is reached after the curve
+		// This step runs only when the target is above qd(12), so qd(8) is reached after the curve
 		// and dim-to-off steps.
-		if (data.FeatureVersion == ConstantResolver.qd(8) && targetVersion > ConstantResolver.qd(11))
+		if (data.FeatureVersion == ConstantResolver.qd(12) && targetVersion > ConstantResolver.qd(12))
 			IncrementToMinDimCurrentVersion(data);
 	}
 
@@ -207,8 +207,11 @@ internal class MinDimLevelConverter : IFeatureConversion
 	/// <param name="targetVersion">The target version.</param>
 	private static void DecrementVersion(FeatureData data, int targetVersion)
 	{
-		// The checks run in the reverse of the upgrade chain: qd(12) to qd(11) to qd(10) to qd(14)
+		// The checks run in the reverse of the upgrade chain: qd(8) to qd(12) to qd(11) to qd(10) to qd(14)
 		// to qd(13) to qd(7). Each step must lower FeatureVersion before the next check runs.
+		if (data.FeatureVersion == ConstantResolver.qd(8) && targetVersion < ConstantResolver.qd(8))
+			DecrementFromMinDimCurrentVersion(data);
+
 		if (data.FeatureVersion == ConstantResolver.qd(12) && targetVersion < ConstantResolver.qd(12))
 			DecrementFromDimToOffRevision(data);
 
@@ -243,12 +246,10 @@ internal class MinDimLevelConverter : IFeatureConversion
 	{
 		data.FeatureVersion = ConstantResolver.qd(14);
 
-		// If Enabled already exists, this returns before CurveSelection is added, which avoids a
+		// If Enabled already exists, it is kept as it is, which avoids a
 		// duplicate-key Add on Enabled.
-		if (data.ItemData.ContainsKey(FeatureSet.MinDimLevelOneToTenVolt.Enabled))
-			return;
-
-		AddEnabledValue(data);
+		if (!data.ItemData.ContainsKey(FeatureSet.MinDimLevelOneToTenVolt.Enabled))
+			AddEnabledValue(data);
 
 		DataTable curveSelectionTable = new DataTable(FeatureSet.MinDimLevelOneToTenVolt.CurveSelection);
 
@@ -291,6 +292,11 @@ internal class MinDimLevelConverter : IFeatureConversion
 	private static void IncrementToMinDimCurrentVersion(FeatureData data)
 	{
 		data.FeatureVersion = ConstantResolver.qd(8);
+	}
+
+	private static void DecrementFromMinDimCurrentVersion(FeatureData data)
+	{
+		data.FeatureVersion = ConstantResolver.qd(12);
 	}
 
 	/// <summary>
