@@ -308,7 +308,8 @@ class MinDimLevelOneToTenVoltDataHandler : FeatureDataHandlerBase, IFileDataHand
         
         
         // CheckData confirms the MinDimLevel item is present before the unguarded lookup below,
-        // and rejects a file whose dim-to-off flag is false while the model supports dim to off.
+        // and rejects a DimToOffValues item without a dim-to-off flag column while the model
+        // supports dim to off.
         if(!CheckData(data, tempModel)){
             return null;
         }
@@ -446,7 +447,11 @@ class MinDimLevelOneToTenVoltDataHandler : FeatureDataHandlerBase, IFileDataHand
 
         // Every device reply sets the shared ClearConfiguration app setting to "False" before the
         // value is taken.
-        appSettings["ClearConfiguration"] = "False";
+        Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+        configuration.AppSettings.Settings.Remove("ClearConfiguration");
+        configuration.AppSettings.Settings.Add("ClearConfiguration", "False");
+        configuration.Save(ConfigurationSaveMode.Modified);
+        ConfigurationManager.RefreshSection("appSettings");
 
         // Each branch handles one item name and returns; a name with no branch leaves TempModel
         // unchanged.
@@ -628,9 +633,8 @@ class MinDimLevelOneToTenVoltDataHandler : FeatureDataHandlerBase, IFileDataHand
             if (data.ItemData.ContainsKey(FeatureSet.MinDimLevelOneToTenVolt.DimToOffValues))
             {
                 FeatureItemData fadePowerOnData = data.ItemData[FeatureSet.MinDimLevelOneToTenVolt.DimToOffValues];
-                // Row 0 is read without a count check, so an empty DimToOffValues table throws
-                // rather than returning false.
-                if (!fadePowerOnData.FeatureData.Rows[0].Field<bool>(FeatureSet.MinDimLevelOneToTenVolt.EnabledDimToOff))
+                // Only the presence of the flag column is checked; its value is read on load.
+                if (!fadePowerOnData.FeatureData.Columns.Contains(FeatureSet.MinDimLevelOneToTenVolt.EnabledDimToOff))
                 {
                     InvokeErrorMessage(string.Format(FeatureGenericStrings.DataHandler_Error_LoadedDataIsNotValid, FeatureId), null);
                     return false;
