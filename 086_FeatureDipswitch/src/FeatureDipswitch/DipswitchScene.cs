@@ -172,15 +172,15 @@ namespace FeatureDipswitch
 
         public override void Clip()
         {
-            // This calls Validate on each setting, the same as Validate below, and then recomputes
+            // This calls Clip on each setting, bringing its value into range, and then recomputes
             // the combined status.
             foreach (Parameter parameter in _parameters.Values)
             {
-                parameter.Validate();
+                parameter.Clip();
             }
 
             // The scene's status and message are rebuilt from all eight settings after each one
-            // has been validated, so a call to IsValid or a status read after this reflects the
+            // has been clipped, so a call to IsValid or a status read after this reflects the
             // current values.
             _status = ViewModelUtility.GetCombinedStatus(_parameters.Values.ToList(), ref _message);
         }
