@@ -134,9 +134,9 @@ namespace FeatureDipswitch
             var isEqual = HasEnabled == otherData.HasEnabled
                           && FeatureVersion == otherData.FeatureVersion;
 
-            // FeatureEnabled only counts when compareEnable is false; HasEnabled and
+            // FeatureEnabled only counts when compareEnable is true; HasEnabled and
             // FeatureVersion always count.
-            if (!compareEnable)
+            if (compareEnable)
                 isEqual &= FeatureEnabled == otherData.FeatureEnabled;
 
             // Parameter values are compared last, only when the flags and version already match.
