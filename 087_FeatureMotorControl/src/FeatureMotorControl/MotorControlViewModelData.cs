@@ -186,8 +186,9 @@ namespace FeatureMotorControl
             // base.Copy is called directly instead of this.Copy. That skips the type check, which
             // is already guaranteed by the parameter type, and raises no ViewModelChanged
             // notification while the object is still being built. CreateViewModel is not called,
-            // and RangeMultiplyFactor is not assigned in this constructor.
+            // so RangeMultiplyFactor is taken from the source instead.
             base.Copy(model);
+            this.RangeMultiplyFactor = model.RangeMultiplyFactor;
         }
 
         #endregion // Constructor
@@ -300,8 +301,8 @@ namespace FeatureMotorControl
         private void CreateViewModel()
         {
             ((Parameter<bool>)this.Parameters[ParameterNames.EnableTiltKey]).Value = ConstantProvider.ni(6) != 0;
-            // Only constructor-built instances set this factor here; the copy constructor does not
-            // assign it. For each int parameter below, Max is set before Min and Value. Keep the
+            // Constructor-built instances set this factor here; the copy constructor copies it
+            // from the source. For each int parameter below, Max is set before Min and Value. Keep the
             // Value assignment last, so that the default is applied once its limits are already in
             // place.
             this.RangeMultiplyFactor = ConstantProvider.vi(0);
