@@ -264,7 +264,7 @@ internal class FeatureDataConverter : IFeatureConversion
         // The version is lowered before the column is removed, and the table is changed in place.
         data.FeatureVersion = 2;
         dt = data.ItemData[FeatureSet.MtpIndoor.Values].FeatureData;
-        dt.Columns.Remove("AverageGuiView");
+        dt.Columns.Remove("IsInternallyAverage");
     }
 
     private static void ConvertDown4(FeatureData data)
