@@ -103,11 +103,16 @@ namespace FeatureMtpIndoor.Outdoor
                     ((Parameter<int>)Parameters[MTPOutdoorParameters.SelectedResistance]).Min
                         = ConstantTable.FromCode(2);
                     // Enabling the extended mode also forces the selected resistance. Disabling
-                    // only narrows Max and keeps the current Value.
+                    // narrows Max and moves an extended Value back to the new Max.
                     if (_hasMTPExtend)
                     {
                         ((Parameter<int>)Parameters[MTPOutdoorParameters.SelectedResistance]).Value
                           = ConstantTable.FromCode(3);
+                    }
+                    else if (((Parameter<int>)Parameters[MTPOutdoorParameters.SelectedResistance]).Value == ConstantTable.FromCode(3))
+                    {
+                        ((Parameter<int>)Parameters[MTPOutdoorParameters.SelectedResistance]).Value
+                          = ConstantTable.FromCode(0);
                     }
                 }
             }
