@@ -125,15 +125,15 @@ internal class MtpIndoorFileDataHandler : FeatureDataHandlerBase, IFileDataHandl
 
         // The clone keeps the current model unchanged if loading stops part way.
         var viewModel = (MTPIndoorViewModelData)Model.Clone();
+        var valuesTable = data.ItemData[FeatureSet.MtpIndoor.Values].FeatureData;
+
+        if (allowLoadingEnabled && viewModel.HasEnabled && valuesTable.Columns.Contains(ResourceStrings.LookupString(33616)))
+        {
+            viewModel.FeatureEnabled = (bool)valuesTable.Rows[StaticValues.TableIndex][ResourceStrings.LookupString(33616)];
+        }
+
         if (allowLoadingConfiguration)
         {
-            var valuesTable = data.ItemData[FeatureSet.MtpIndoor.Values].FeatureData;
-
-            if (viewModel.HasEnabled && valuesTable.Columns.Contains(ResourceStrings.LookupString(33616)))
-            {
-                viewModel.FeatureEnabled = (bool)valuesTable.Rows[StaticValues.TableIndex][ResourceStrings.LookupString(33616)];
-            }
-
             var selectedResistance = CreateBetaAndResistanceValues(valuesTable);
             // IndexOf returns -1 when the returned entry is not in the list, and that includes a
             // null from CreateBetaAndResistanceValues.
