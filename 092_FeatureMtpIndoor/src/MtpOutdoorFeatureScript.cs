@@ -64,8 +64,8 @@ internal abstract class MtpOutdoorFeatureScript : FeatureScript
         // All three checks run after the table is cleared, so a rejected argument still leaves the
         // Values table empty and nothing is queued.
         if (highTempPerc < 0 || highTempPerc > 80) throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "HighTempPercentage", "[0..80]"));
-        // The accepted range is 0 to 80 inclusive, and 0 is allowed.
-        if (dimStart < 0 || dimStart > 80) throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Dim Start", "[0..95["));
+        // The accepted range is 0 up to but not including 95, and 0 is allowed.
+        if (dimStart < 0 || dimStart >= 95) throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Dim Start", "[0..95["));
         // Dim Stop must be above 5 and at most 100, so 5 itself is rejected.
         if (dimStop <= 5 || dimStop > 100) throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Dim Stop", "]5..100]"));
         // The incoming percentage is divided by 1.8 and rounded before queuing, so 80 becomes 44
