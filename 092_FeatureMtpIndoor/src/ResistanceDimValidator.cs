@@ -83,11 +83,11 @@ internal static class ResistanceDimValidator
             concreteViewModel.ResistanceStopDim.Status = ParameterStatus.Normal;
             concreteViewModel.ResistanceStopDim.StatusMessage = string.Empty;
 
-            // Start is set to its upper limit and stop to its lower limit. If those two limits
+            // Start is set to its lower limit and stop to its upper limit. If those two limits
             // overlap, or sit closer than the minimum distance, the Validate call below flags them
             // again.
-            concreteViewModel.ResistanceStartDim.Value = concreteViewModel.ResistanceStartDim.Max;
-            concreteViewModel.ResistanceStopDim.Value = concreteViewModel.ResistanceStopDim.Min;
+            concreteViewModel.ResistanceStartDim.Value = concreteViewModel.ResistanceStartDim.Min;
+            concreteViewModel.ResistanceStopDim.Value = concreteViewModel.ResistanceStopDim.Max;
 
             // Validation runs again on the reset values so their status and messages match those
             // values.
