@@ -51,7 +51,7 @@ internal class ThermalDimmingConfig : MtpOutdoorFeatureScript {//MTPV3
 		// Writes sit between unlock and lock; a lock issued before the writes would leave them
 		// unapplied.
 		UnlockMemoryBank(FEATURE_MB, node);
-		WriteMemoryBank(FEATURE_MB, NTC_MAX_ADDR , new byte[1]{(byte)(highTempPerc)} , node);
+		WriteMemoryBank(FEATURE_MB, NTC_MAX_ADDR , new byte[1]{(byte)Math.Round(highTempPerc * 2.55)} , node);
 		WriteMemoryBank(FEATURE_MB, DIMLEVEL_ADDR , new byte[1]{(byte)(dimStart)} , node);
 		WriteMemoryBank(FEATURE_MB, NTC_WARN_ADDR , new byte[1]{(byte)(dimStop)} , node);
 		LockMemoryBank(FEATURE_MB, node);
@@ -85,8 +85,8 @@ internal class ThermalDimmingConfig : MtpOutdoorFeatureScript {//MTPV3
 	override protected void HandleValuesReply(CommunicationMessage message) {//callbackWriteReadMTPSettings
 		byte addr = message.Addr;
 		// The stored byte is a 0–255 scale shown as a percentage: a raw 255 gives 100, a raw 128
-		// gives round(50.2) = 50. The write path sends highTempPerc as a byte without scaling
-		// back.
+		// gives round(50.2) = 50. The write path scales highTempPerc back by 2.55 before
+		// sending it as a byte.
 		if(addr == NTC_MAX_ADDR)
 			_highTempPerc = (int)Math.Round(message.Data[0] / 2.55);
 		else if(addr == DIMLEVEL_ADDR)
