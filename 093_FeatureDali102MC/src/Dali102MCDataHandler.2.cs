@@ -335,7 +335,6 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 if (itemData.FeatureData.Rows[ConfigValues.oi(1)][FeatureSet.Dali102MC.Scene11_MC_1] != DBNull.Value)
                 {
                     featureVm.Scene11.Value = (byte)itemData.FeatureData.Rows[ConfigValues.oi(1)][FeatureSet.Dali102MC.Scene11_MC_1];
-                    featureVm.Scene11.Value = (byte)itemData.FeatureData.Rows[ConfigValues.oi(1)].ItemArray[ConfigValues.oi(2)];
                 }
             }
             else
