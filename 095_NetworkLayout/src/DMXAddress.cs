@@ -27,9 +27,10 @@ namespace NetworkLayout {
             // Validation runs before assignment so that an invalid string never ends up stored in
             // the object.
             this.AddressValidation(dmxAddress);                      //Address validation, if address is wrong, exception will be thrown and initialization will be skipped.
-            // IsBroadcastAddress is not set here, so an instance built from "FF:FF:FF:FF:FF:FF"
-            // (including BroadCastAddress) reports false until Address is set again.
+            // IsBroadcastAddress is set here as well, so an instance built from "FF:FF:FF:FF:FF:FF"
+            // (including BroadCastAddress) reports true.
             this._dmxAddress = dmxAddress;
+            this.IsBroadcastAddress = string.CompareOrdinal(this._dmxAddress, BROADCAST_ADDRESS) == 0;
         }
         #endregion
 
