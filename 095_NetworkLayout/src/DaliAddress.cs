@@ -16,6 +16,7 @@ namespace NetworkLayout
         public DaliAddress(byte shortAddress)
         {
             _shortAddress = shortAddress;
+            IsBroadcastAddress = _shortAddress == BROADCAST_ADDRESS;
         }
 
         public static DaliAddress BroadCastAddress
@@ -38,8 +39,7 @@ namespace NetworkLayout
                 if (_shortAddress != value)
                 {
                     _shortAddress = value;
-                    // IsBroadcastAddress is refreshed only here, so an address passed to the
-                    // constructor does not set it.
+                    // IsBroadcastAddress is refreshed here and in the constructor.
                     IsBroadcastAddress = _shortAddress == BROADCAST_ADDRESS;
                     InvokeAddressChanged();
                 }
