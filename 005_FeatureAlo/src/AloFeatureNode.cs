@@ -78,7 +78,14 @@ class AloFeatureNode : AloFeatureScript
         
         if ( (message.DC == CodeTable.nc(9)) && (message.Addr == CodeTable.nc(11)) )
         {
-            ushort address = BitConverter.ToUInt16(message.Data, CodeTable.nc(1));
+            // The address is stored high byte first, so it is read like HandlePwmMessage reads it,
+            // on a copy so that message.Data keeps its order.
+            byte[] addressBytes = (byte[])message.Data.Clone();
+            if (BitConverter.IsLittleEndian)
+            {
+                Array.Reverse(addressBytes);
+            }
+            ushort address = BitConverter.ToUInt16(addressBytes, CodeTable.nc(1));
             // An address read back only counts as valid when the enabled byte from the earlier
             // read matched. This depends on that response being handled first, because it sets
             // _AOC_ENABLED_VALUE.
