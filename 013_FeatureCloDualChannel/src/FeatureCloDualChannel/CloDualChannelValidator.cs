@@ -112,9 +112,11 @@ namespace FeatureCloDualChannel
                     if (cloSchedule.WorkingHours.Value < lastWorkingHours)
                     {
                         // index - 1 is the position of cloSchedule, so the current step is raised
-                        // to the previous hours.
+                        // to the previous hours and takes the previous dim level.
                         channel.Parameters[index - 1].WorkingHours.Value = lastWorkingHours;
                         channel.Parameters[index - 1].WorkingHours.Status = ParameterStatus.Valid;
+                        channel.Parameters[index - 1].DimLevel.Value = lastDimLevel;
+                        channel.Parameters[index - 1].DimLevel.Status = ParameterStatus.Valid;
                     }
                     else if (cloSchedule.WorkingHours.Value == lastWorkingHours && cloSchedule.DimLevel.Value != lastDimLevel)
                     {
