@@ -522,7 +522,8 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
         // scenes, while the padded slots are still written.
         WriteNumberOfScenesFoundForMidnight(sceneCount, node);
         // The slots are filled up to a fixed number with filler scenes carrying the skip marker
-        // used in HandleSceneMessage. This adds to the caller's list itself.
+        // used in HandleSceneMessage. They are added to a copy of the caller's list.
+        scenes = new List<DynadimScriptScene>(scenes);
         for (; sceneCount < ConfigValues.vc(4); sceneCount += ConfigValues.vc(0))
         {
             scenes.Add(new DynadimScriptScene(ConfigValues.vc(1), ConfigValues.vc(86), ConfigValues.vc(105), ConfigValues.vc(105)));
