@@ -50,7 +50,7 @@ namespace FeatureFccRed
         /// <summary>
         /// Limits and defaults of the view model's parameters, as the properties of the view model
         /// data's other copy set them: full byte range for the execution state and test id,
-        /// ZigBee to BLE for the interface, the lowest ZigBee to the highest BLE channel, and the
+        /// ZigBee to BLE for the interface, the lowest to the highest BLE channel, and the
         /// light level range. No interface is known to be supported until the device reports it.
         /// </summary>
         public const byte FRT_Execution_State = 0xFF;
@@ -59,7 +59,7 @@ namespace FeatureFccRed
         public const byte FRT_Wireless_Interface = INTERFACE_ZIGBEE;
         public const byte FRT_Wireless_Interface_MAX = INTERFACE_BLE;
         public const byte FRT_Channel_ID = ZIGBEE_CHANNEL_MIN;
-        public const byte FRT_Channel_ID_MIN = ZIGBEE_CHANNEL_MIN;
+        public const byte FRT_Channel_ID_MIN = BLE_CHANNEL_MIN;
         public const byte FRT_Channel_ID_MAX_PHYGFSK = BLE_CHANNEL_MAX;
         public const byte LightLevel = LIGHT_LEVEL_MIN;
         public const byte LightLevel_Min = LIGHT_LEVEL_MIN;
