@@ -25,12 +25,12 @@ internal class FccRedDataHandler : FeatureDataHandlerBase ,IFileDataHandler
 
     /// <summary>
     /// Loads into a clone so the current model stays unchanged; the caller receives the clone,
-    /// validated, even when configuration loading is not allowed.
+    /// validated, even when configuration loading is not allowed or the data holds no items.
     /// </summary>
     public FeatureViewModel SetFeatureData(FeatureData data, bool allowLoadingEnabled, bool allowLoadingConfiguration)
     {
         var tmp = (FccRedViewModelData)CurrModel.Clone();
-        if (allowLoadingConfiguration)
+        if (allowLoadingConfiguration && data.ItemData.Count > 0)
         {
             // Events are suspended so the five assignments do not raise changes or validation one
             // at a time; the single Validate call below covers them all.
