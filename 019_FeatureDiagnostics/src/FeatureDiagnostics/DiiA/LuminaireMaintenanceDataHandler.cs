@@ -81,8 +81,8 @@ namespace FeatureDiagnostics.DiiA
             // Execute on a deep clone to avoid PropertyChanged events to cancel the execution of this code
             DiiADiagnosticsLuminaireMaintenanceViewModelData clonedViewModelData = (DiiADiagnosticsLuminaireMaintenanceViewModelData)ViewModelData.Clone();
 
-            // Only continue if loading of configuration is allowed
-            if (allowLoadingConfiguration)
+            // Only continue if loading of configuration is allowed and the data holds items
+            if (allowLoadingConfiguration && data.ItemData.Count > 0)
             {
                 // Disable validaiton during loading
                 clonedViewModelData.SuspendEvents();
