@@ -164,6 +164,7 @@ namespace FeatureLampSelection
 
         private void HandleSelectedLamp(CommunicationMessage message)
         {
+            if ((int)message.Result != ConstantTable.my(2)) { return; }
             int id = message.Data[ConstantTable.my(1)];
             int version = message.Data[ConstantTable.my(2)];
 
@@ -173,6 +174,7 @@ namespace FeatureLampSelection
         //Get Network Lamp Table -> Get Generic Lamp Type
         private void HandleLampType(CommunicationMessage message, NetworkNode node)
         {
+            if ((int)message.Result != ConstantTable.my(2)) { return; }
             int lampId = message.Data[ConstantTable.my(1)];
 
             // Ids the device reports but the map does not know still get a row, under a fallback
