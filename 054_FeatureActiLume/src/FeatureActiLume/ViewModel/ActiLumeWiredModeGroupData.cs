@@ -14,12 +14,12 @@ namespace FeatureActiLume.ViewModel
         /// act only on what is registered here.
         /// </summary>
         private readonly Dictionary<string, Parameter> _parameters;
-        private readonly Parameter<int> _occupancyMode;
-        private readonly Parameter<bool> _daylightOverride;
-        private readonly Parameter<bool> _daylightSwitching;
-        private readonly Parameter<bool> _daylightRegulation;
-        private readonly Parameter<int> _daylightOffset;
-        private readonly Parameter<int> _switchOnLevel;
+        private readonly Parameter<int> _occupancyMode = new Parameter<int>(ActiLumeWiredModeParameters.GroupModeValue);
+        private readonly Parameter<bool> _daylightOverride = new Parameter<bool>(ParameterConstants.ACTILUME_DAYLIGHT_OVERRIDE);
+        private readonly Parameter<bool> _daylightSwitching = new Parameter<bool>(ParameterConstants.ACTILUME_DAYLIGHT_SWITCHING);
+        private readonly Parameter<bool> _daylightRegulation = new Parameter<bool>(ParameterConstants.ACTILUME_DAYLIGHT_REGULATION);
+        private readonly Parameter<int> _daylightOffset = new Parameter<int>(ActiLumeWiredModeParameters.DaylightRegulationCutoff);
+        private readonly Parameter<int> _switchOnLevel = new Parameter<int>(ActiLumeWiredModeParameters.BackgroundLevel);
 
         public ActiLumeWiredModeGroupData(string name, string readableName = "") : base(name, readableName)
         {
