@@ -10,8 +10,8 @@ namespace FeatureActiLume.ViewModel
         #region Fields
 
         private readonly Dictionary<string, Parameter> _parameters = new Dictionary<string, Parameter>();
-        private readonly Parameter<int> _dimBehavior;
-        private readonly Parameter<int> _dimLevel;
+        private readonly Parameter<int> _dimBehavior = new Parameter<int>(FeatureGenericStrings.SetDimBehavior_Parameter);
+        private readonly Parameter<int> _dimLevel = new Parameter<int>(FeatureGenericStrings.SetDimLevel_Parameter);
 
         #endregion
 
