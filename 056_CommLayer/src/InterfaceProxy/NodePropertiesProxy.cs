@@ -39,8 +39,8 @@ namespace CommLayer.InterfaceProxy
 
         public string GetUniqueChipId(NetworkNode node)
         {
-            // This overwrites the stored handler, so a pending change from an earlier read would
-            // unsubscribe from this handler instead.
+            // This overwrites the stored handler; a pending change from an earlier read still
+            // unsubscribes from the handler that raised it.
             _nodeProperties = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(node.Type)) as INodeProperties;
 
             if (_nodeProperties == null)
@@ -73,7 +73,7 @@ namespace CommLayer.InterfaceProxy
         private void _nodeProperties_NodePropertiesChanged(object sender, EventArgs e)
         {
             // unsubscribe
-            _nodeProperties.NodePropertiesChanged -= _nodeProperties_NodePropertiesChanged;
+            (sender as INodeProperties ?? _nodeProperties).NodePropertiesChanged -= _nodeProperties_NodePropertiesChanged;
             OnNodePropertiesChanged();
         }
 
