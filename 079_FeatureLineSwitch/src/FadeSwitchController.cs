@@ -132,6 +132,9 @@ internal class FadeSwitchController : FadeSwitchFeature
     #region Private Methods
     protected void HandleLevelResponse(CommunicationMessage message)
     {
+        // A failed reply carries no valid data, so no row is added.
+        if (message.Result != Constants.COMM_RESULT_OK)
+            return;
         // The raw byte is passed on unchanged, with no mapping applied.
         int polarity = (int)message.Data[0];
         AddMinDimLevelRow(polarity);
