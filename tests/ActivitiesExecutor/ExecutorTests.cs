@@ -121,6 +121,27 @@ namespace ActivitiesExecutorTests
         }
 
         [Fact]
+        public void Start_AfterACompletedRun_RunsAgainFromTheStartActivity()
+        {
+            var machine = new StateMachine();
+            Add(machine, new Step("start", _ran, n => new SuccessPurpose()), onSuccess: "end");
+            Add(machine, new Step("end", _ran, n => new SuccessPurpose()));
+            machine.StartActivityId = "start";
+            machine.FinalActivitiesIds = new List<string> { "end" };
+            var executor = new TestExecutor(machine);
+            var runs = new SemaphoreSlim(0);
+            executor.Done += (s, e) => runs.Release();
+
+            executor.Start();
+            Assert.True(runs.Wait(10000));
+            executor.Start();
+            Assert.True(runs.Wait(10000));
+
+            Assert.Equal(new[] { "start", "end", "start", "end" }, _ran);
+            Assert.Equal(ExecutionDone.SingleShot, executor.Reason);
+        }
+
+        [Fact]
         public void ActivityTrace_KeepsTheLast100LinesBehindAClippedMarker()
         {
             var machine = new StateMachine();

@@ -114,6 +114,25 @@ namespace Tests.CommLayerInterfaceTests
         }
 
         [Fact]
+        public void ASavedListIsSkippedForALiveItemWithoutItems()
+        {
+            ItemValue Speed(string value) => new ItemValue { Name = value, Value = value };
+            var saved = new CommunicationSetting { Groups = new[] { new SettingsGroup { Name = "Connection", Values = new[] { new ItemValue { Name = "Baud", Value = "9600", Items = new[] { Speed("9600"), Speed("19200") } } } } } };
+            var live = new CommunicationSetting { Groups = new[] { new SettingsGroup { Name = "Connection", Values = new[] { new ItemValue { Name = "Baud", Value = "4800" } } } } };
+
+            Assert.False(live.LoadSettings(SaveAndLoad(saved)));
+            Assert.Equal("9600", live.Groups[0].Values[0].Value);
+        }
+
+        [Fact]
+        public void GroupsWithoutValuesCompareEqual()
+        {
+            CommunicationSetting Setting() => new CommunicationSetting { Groups = new[] { new SettingsGroup { Name = "Connection" } } };
+
+            Assert.Equal(Setting(), Setting());
+        }
+
+        [Fact]
         public void ItemValuesAndSettingsCompareByContent()
         {
             ItemValue Item(string value) => new ItemValue { Name = "Port", Value = value, ChosenValue = new ItemValue { Name = "COM1", Value = "1" } };

@@ -192,6 +192,86 @@ namespace Tests.DevLayerParts
             Assert.Equal(LoggableEventArgs.Levels.Error, Assert.Single(logged));
         }
 
+        [Fact]
+        public void AGearLoadedAgainKeepsItsFeatures()
+        {
+            DaliChannel();
+            var gear = Gear(10, "LED40 DALI", "2.0");
+            var layer = global::DevLayer.DeviceLayer.GetInstance;
+            layer.ClearDevices();
+            layer.LoadDevices(gear, ApplicationProfile.Expert);
+
+            layer.LoadDevices(gear, ApplicationProfile.Expert);
+
+            Assert.Equal(3, layer.GetPhysicalDevices().Single().Features.Count);
+        }
+
+        [Fact]
+        public void AResetSelectionCanSelectTheSameGearAgain()
+        {
+            DaliChannel();
+            var gear = Gear(8, "LED25 DALI");
+            var layer = global::DevLayer.DeviceLayer.GetInstance;
+            layer.ClearDevices();
+            layer.LoadDevices(gear, ApplicationProfile.Expert);
+            layer.SetSelectedDevice(gear);
+
+            layer.ResetSelectedDevice();
+            layer.SetSelectedDevice(gear);
+
+            Assert.Same(gear, layer.SelectedDevice?.Node);
+        }
+
+        [Fact]
+        public void OneGearPassesTheComparisonOfACommissionAllRunWithVerification()
+        {
+            DaliChannel();
+            var layer = global::DevLayer.DeviceLayer.GetInstance;
+            layer.ClearDevices();
+            layer.LoadDevices(Gear(9, "LED25 DALI"), ApplicationProfile.Expert);
+            var storage = new RunStorage { DevLayer = layer };
+            var activity = new IdenticalDeviceComparisonActivity(storage, false);
+            IMessagePurpose purpose = null;
+            activity.Done += (s, e) => purpose = e.Purpose;
+
+            activity.Run();
+
+            Assert.IsType<SuccessPurpose>(purpose);
+        }
+
+        [Fact]
+        public void WaitingForADeviceAfterAnEarlierFailureStillEnds()
+        {
+            DaliChannel();
+            var storage = new RunStorage { CommunicationManager = CommunicationManager.Instance, EarlierActivityFailed = true };
+            var activity = new WaitForDeviceActivity(storage, false);
+            var done = new List<IMessagePurpose>();
+            activity.Done += (s, e) => done.Add(e.Purpose);
+
+            activity.Run();
+
+            Assert.IsType<SuccessPurpose>(Assert.Single(done));
+        }
+
+        /// <summary>The workflow storage as the comparison and wait activities see it.</summary>
+        private class RunStorage : IIdenticalDeviceComparisonActivityContent, IWaitForDeviceActivityBaseContent
+        {
+            public event EventHandler StorageChangedEvent;
+            public UserAction UserAction { get; set; }
+            public bool EarlierActivityFailed { get; set; }
+            public ExitCode LastExitCode { get; set; }
+            public Tuple<string, string> StepAndGuiMessage { get; set; }
+            public Tuple<string, string, object[]> StepAndGuiMessageParams { get; set; }
+            public void SetCurrentStep(string step) { }
+            public void SetStepResult(string step, object result) { }
+            public ICommunicationManager CommunicationManager { get; set; }
+            public CommType CommunicationType => CommType.DALI;
+            public IDeviceLayer DevLayer { get; set; }
+            public bool CommissionAll => true;
+            public bool MultipleDeviceConfiguring => true;
+            public bool WriteAndVerify => true;
+        }
+
         /// <summary>The workflow storage as the identify activity sees it.</summary>
         private class IdentifyStorage : IIdentifyDeviceActivityContent
         {

@@ -26,5 +26,25 @@ namespace Tests.FeatureAloTests
             Assert.Equal(new[] { "02:55", "04:01-28", "02:FF" }, bus.Writes);
             Assert.Equal(40, ((AloViewModelData)handler.TempModel).AloValue.Value);
         }
+
+        [Fact]
+        public void APwmCurrentAboveTheLastUsedPointGivesThatPointsWidth()
+        {
+            var plugin = new global::FeatureAlo.FeatureAlo();
+            var model = (AloViewModel)plugin.GetViewModel(1);
+            var properties = new DeviceLayerInterface.DeviceProperties
+            {
+                AocPwmNumberOfPoints = 3,
+                AocPwmCurrentPoint1 = 100, AocPwmPulseWidthPoint1 = 1000,
+                AocPwmCurrentPoint2 = 200, AocPwmPulseWidthPoint2 = 2000,
+                AocPwmCurrentPoint3 = 300, AocPwmPulseWidthPoint3 = 3000,
+                AocPwmCurrentPoint4 = 400, AocPwmPulseWidthPoint4 = 4000,
+            };
+            plugin.InitializeViewModel(properties, model);
+            model.AocEnabled = true;
+            model.AocValue = 350;
+
+            Assert.Equal(3000, AloUtility.CalculatePwmWidthValue(model));
+        }
     }
 }

@@ -27,6 +27,38 @@ namespace Tests.FeatureAocTests
         }
 
         [Fact]
+        public void APwmCurrentAboveTheLastUsedPointGivesThatPointsWidth()
+        {
+            var plugin = new global::FeatureAoc.FeatureAoc();
+            var model = (AocViewModel)plugin.GetViewModel(1);
+            var properties = new DeviceProperties
+            {
+                AocPwmNumberOfPoints = 3,
+                AocPwmCurrentPoint1 = 100, AocPwmPulseWidthPoint1 = 1000,
+                AocPwmCurrentPoint2 = 200, AocPwmPulseWidthPoint2 = 2000,
+                AocPwmCurrentPoint3 = 300, AocPwmPulseWidthPoint3 = 3000,
+                AocPwmCurrentPoint4 = 400, AocPwmPulseWidthPoint4 = 4000,
+            };
+            plugin.InitializeViewModel(properties, model);
+
+            model.AocValue.Value = 350;
+
+            Assert.Equal(3000, AocUtility.CalculatePwmWidthValue(model));
+        }
+
+        [Fact]
+        public void WithoutADeviceModeTheCurrentStaysReadOnlyWhenInitializedAgain()
+        {
+            var plugin = new global::FeatureAoc.FeatureAoc();
+            var model = (AocViewModel)plugin.GetViewModel(1);
+
+            plugin.InitializeViewModel(new DeviceProperties(), model);
+            plugin.InitializeViewModel(new DeviceProperties(), model);
+
+            Assert.Equal(AocViewModelData.AocEnablingMode.AOC_READONLY, model.EnablingMode);
+        }
+
+        [Fact]
         public void ReadingThePwmScriptEndsAtItsHiddenBank()
         {
             var plugin = new global::FeatureAoc.FeatureAoc();
