@@ -6,6 +6,7 @@ using DeviceLayerInterface;
 using FeatureDiagnostics;
 using FileHandler.MemoryMap;
 using NetworkLayout;
+using Tests.FeatureGenericsTests;
 using Xunit;
 
 namespace FeatureDiagnosticsTests
@@ -121,6 +122,43 @@ namespace FeatureDiagnosticsTests
             Assert.True(done);
             Assert.Equal(3600u, value.DriverValue);
             Assert.Equal(60, DiagnosticsLegacyDataHandler.CalculateDisplayValue(value.MathOperator, (int?)value.DriverValue, value.AlterationFactor));
+        }
+
+        [Fact]
+        public void BitCollection_WithNestedBits_IsParsed()
+        {
+            var reader = new DiagnosticsLegacyReader(new MemoryBankLoader());
+
+            var values = reader.GetDiagnosticsStructureFromXml("<Diagnostics><MessageQueue><ValueItem><MemoryBank>Diag</MemoryBank><DisplayUnit></DisplayUnit>"
+                + "<MathOperator></MathOperator><AlterationFactor></AlterationFactor><ValueItem Type=\"BitCollectionDiagnosticsLegacyValue\"><BitCollectionDiagnosticsLegacyValue>"
+                + "<SwName>Status</SwName><ValueItem><DisplayName>Open</DisplayName><DisplayBit>0</DisplayBit></ValueItem>"
+                + "<ValueItem><DisplayName>Short</DisplayName><DisplayBit>1</DisplayBit></ValueItem></BitCollectionDiagnosticsLegacyValue></ValueItem></ValueItem></MessageQueue></Diagnostics>");
+
+            var bits = ((BitCollectionDiagnosticsLegacyValue)values.Single()).BitValues;
+            Assert.Equal(new[] { ("Open", 0), ("Short", 1) }, bits.Select(bit => (bit.DisplayName, bit.DisplayBit.Value)));
+        }
+    }
+
+    [Collection("CommunicationManager")]
+    public class DiiADiagnosticsTests
+    {
+        [Fact]
+        public void LightSourceCurrent_IsShownInAmperes()
+        {
+            var device = new MemoryBankBus();
+            device.Banks[52736] = new byte[256];
+            device.Banks[52736][20] = 0x01;
+            device.Banks[52736][21] = 0xF4;
+            var plugin = new FeatureDiiADiagnostics();
+            var model = (DiagnosticsViewModel)plugin.GetViewModel(1);
+            var handler = plugin.GetDataHandler(model);
+            var dali = new FeatureBus(handler, device, m => plugin.GetScript("DiiADiagnostics_DiiADiagnosticsWrite", m));
+            handler.TempModel = (DiagnosticsViewModel)model.Clone();
+
+            dali.Read();
+
+            var current = ((DiagnosticsViewModel)handler.TempModel).SingleDiagnosticsValues.Single(value => value.DisplayName == DiagnosticsTextResource.LightSourceCurrent);
+            Assert.Equal("0.500" + DiagnosticsTextResource.Unit.Amperes, DiagnosticsValueConverter.ConvertSingleDiagnosticsValueToDisplayValue(current, DiagnosticsValueSpecification.Generic));
         }
     }
 }

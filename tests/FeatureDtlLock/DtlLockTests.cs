@@ -31,6 +31,19 @@ namespace Tests.FeatureDtlLockTests
         }
 
         [Fact]
+        public void DataSavedWithoutTheLockItemLoadsWithTheCurrentValue()
+        {
+            var plugin = new global::FeatureDtlLock.FeatureDtlLock();
+            var model = (DtlLockViewModel)plugin.GetViewModel(1);
+            var handler = (IFileDataHandler)plugin.GetDataHandler(model);
+            plugin.InitializeViewModel(new DeviceProperties { EnableDtlLock = 1 }, model);
+
+            var loaded = (DtlLockViewModelData)handler.SetFeatureData(handler.GetFeatureData(false), true, true);
+
+            Assert.True(loaded.FeatureEnabled);
+        }
+
+        [Fact]
         public void ReadingTheLockEndsAtTheHiddenMemoryBankNumber()
         {
             var plugin = new global::FeatureDtlLock.FeatureDtlLock();

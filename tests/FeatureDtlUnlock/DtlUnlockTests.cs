@@ -33,11 +33,11 @@ namespace Tests.FeatureDtlUnlockTests
             model.UnlockCommandValue.Value = 1;
 
             dali.Write();
-            device.Banks[4][4] = 3;
+            device.Banks[0x8700][5] = 3;
             handler.TempModel = (DtlUnlockViewModelData)model.Clone();
             dali.Read();
 
-            Assert.Equal(new[] { "0004/02:55", "0004/03:01", "0004/02:FF" }, device.Writes);
+            Assert.Equal(new[] { "8700/02:55", "8700/04:01", "8700/02:FF" }, device.Writes);
             var temp = (DtlUnlockViewModelData)handler.TempModel;
             Assert.Equal(((byte)1, (byte)1), (temp.UnlockCommandValue.Value, temp.LockStatusValue.Value));
             Assert.True(model.IsUnlockStatusAvailable);
