@@ -78,6 +78,17 @@ namespace Tests.FeatureGenericsTests
         }
 
         [Fact]
+        public void AFailedReplyFailsTheWholeSubqueueEvenWhenItsLastActionSucceeds()
+        {
+            var (handler, bus, done) = Connect();
+            bus.Failing.Add(0x31);
+
+            ((LevelScript)handler.Script).ReadBankThenLevel(0x31, handler.ReadNode);
+
+            Assert.False(Take(done).Result);
+        }
+
+        [Fact]
         public void ErrorMessageIsReportedAsAFailedExceptionWithADefaultTitle()
         {
             var handler = new LevelDataHandler(new LevelViewModel());

@@ -94,6 +94,16 @@ namespace Tests.FeatureGenericsTests
                 FeatureData["Level"] = table;
             }, node), "Level", ReadWriteStatus.READ, node);
         }
+
+        /// <summary>Reads the given bank and then the level bank, both as one subqueue.</summary>
+        public void ReadBankThenLevel(ushort bank, NetworkNode node)
+        {
+            QueueActions(new List<Action>
+            {
+                () => ReadMemoryBank(bank, 0x0B, 1, message => { }, node),
+                () => ReadMemoryBank(Bank, 0x0B, 1, message => { }, node)
+            }, "Level", ReadWriteStatus.READ, node);
+        }
     }
 
     internal sealed class LevelDataHandler : FeatureDataHandlerBase

@@ -79,6 +79,17 @@ namespace Tests.FeatureGenericsTests
         }
 
         [Fact]
+        public void TextParameterNeverAssignedIsValidatedAndClippedToEmptyText()
+        {
+            var name = new Parameter<string>("Name") { Min = "2", Max = "4" };
+
+            name.Validate();
+            Assert.True(name.IsValid);
+            name.Clip();
+            Assert.Equal(string.Empty, name.Value);
+        }
+
+        [Fact]
         public void ParametersAreEqualByValueAndNotifyOnlyRealChanges()
         {
             var a = new Parameter<int>("A") { Max = 10, Value = 5 };

@@ -33,6 +33,18 @@ namespace Tests.FeatureLptTests
         }
 
         [Fact]
+        public void AMaskShorterThanTheTestIdRangeOffersTheTestsOfItsBits()
+        {
+            var plugin = new global::FeatureLpt.FeatureLpt();
+            var model = (LptViewModel)plugin.GetViewModel(1);
+
+            plugin.InitializeViewModel(new DeviceProperties { LptTestIdMask = new List<byte> { 0x06, 0x01 } }, model);
+
+            Assert.Equal(new byte[] { 1, 2, 8 }, model.AvailableTestId);
+            Assert.Equal(1, model.TestId.Value);
+        }
+
+        [Fact]
         public void ReadingTheDeviceEndsAtTheHiddenMemoryBankNumber()
         {
             var plugin = new global::FeatureLpt.FeatureLpt();

@@ -28,5 +28,14 @@ namespace Tests.FeatureSrBridgeZtvOutputTests
             Assert.Equal(15, temp.UserSpecifiedCurves.Parameters.Count);
             Assert.Equal(new byte[] { 10, 50, 20, 80 }, new[] { temp.UserSpecifiedCurves.Parameters[0].DimLevel.Value, temp.UserSpecifiedCurves.Parameters[0].OutputVoltage.Value, temp.UserSpecifiedCurves.Parameters[1].DimLevel.Value, temp.UserSpecifiedCurves.Parameters[1].OutputVoltage.Value });
         }
+
+        [Fact]
+        public void DefaultUserCurvePointsHoldTheirVoltagesInTenthsOfAVolt()
+        {
+            var model = (SrBridgeZtvOutputViewModel)new global::FeatureSrBridgeZtvOutput.FeatureSrBridgeZtvOutput().GetViewModel(1);
+
+            // The default table's first points are 0.999 V and 9.960 V.
+            Assert.Equal(new byte[] { 10, 100 }, new[] { model.UserSpecifiedCurves.Parameters[0].OutputVoltage.Value, model.UserSpecifiedCurves.Parameters[1].OutputVoltage.Value });
+        }
     }
 }
