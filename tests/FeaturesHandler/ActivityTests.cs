@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using ActivitiesInterface;
 using CommLayer;
 using CommLayerInterface;
@@ -14,6 +15,7 @@ using FeatureGenerics.FileHandler;
 using FeaturesHandler;
 using FeaturesHandler.Activity;
 using FeaturesHandler.Export;
+using FeaturesHandler.Export.Diagnostics;
 using FeaturesHandler.Export.Feature;
 using FeaturesHandler.FeatureFactories;
 using FeaturesHandler.MasterFeatureHandler;
@@ -139,6 +141,33 @@ namespace Tests.FeaturesHandlerTests
             new ExportFeatureHandler(view, ApplicationProfile.Expert, null).AddDevice(_device);
 
             Assert.Equal(new[] { ExportSupportedState.Supported, ExportSupportedState.NotSupported }, view.Devices.Select(d => d.SupportedState).ToArray());
+        }
+
+        [Fact]
+        public void AFeatureExportWithNoSelectedDeviceEndsSoItsWindowCanClose()
+        {
+            var handler = new ExportFeatureHandler(new ExportView(), ApplicationProfile.Expert, null);
+            var finished = new BlockingCollection<bool>();
+            handler.ActionFinished += (s, e) => finished.Add(true);
+            handler.ExportClosing();
+
+            handler.Export(null, CancellationToken.None);
+
+            Assert.True(Take(finished));
+            Assert.False(handler.IsExporting);
+        }
+
+        [Fact]
+        public void ADiagnosticsExportWithNoSelectedDeviceReportsItsEnd()
+        {
+            var handler = new ExportDiagnosticsHandler(new ExportView(), null, ApplicationProfile.Expert);
+            var finished = new BlockingCollection<bool>();
+            handler.ActionFinished += (s, e) => finished.Add(true);
+
+            handler.Export(null);
+
+            Assert.True(Take(finished));
+            Assert.False(handler.IsExporting);
         }
 
         private sealed class ExportView : IExportViewModel

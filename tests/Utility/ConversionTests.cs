@@ -37,5 +37,12 @@ namespace Tests.UtilityParts
             Assert.Throws<ArgumentOutOfRangeException>(() => new byte[5].ToUInt());
             Assert.Throws<ArgumentOutOfRangeException>(() => new byte[0].ToUShort());
         }
+
+        [Fact]
+        public void JsonIsReadIntoArraysAndStrings()
+        {
+            Assert.Equal(new[] { 1, 2 }, Json.Deserialize<int[]>(Json.Serialize(new[] { 1, 2 })));
+            Assert.Equal("abc", Json.Deserialize<string>(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes("\"abc\""))));
+        }
     }
 }
