@@ -143,6 +143,36 @@ namespace Tests.CommLayerTests
         }
 
         [Fact]
+        public void RequestForAChannelThatWasNeverInitialisedIsAnsweredAsFailed()
+        {
+            var manager = FreshManager();
+            CommunicationMessage answer = null;
+
+            manager.DataContainerRead(new NetworkNode(ProtocolType.DaliNetwork), 0x21, 2, 1, m => answer = m, null);
+
+            Assert.Equal(Result.Failure, answer?.Result);
+        }
+
+        [Fact]
+        public void GroupQueryResultIsForwardedAfterACallForAChannelWithoutGrouping()
+        {
+            var manager = FreshManager();
+            var dali = new FakeGroupingHandler();
+            manager.InitProtocol(CommType.DALI, dali);
+            manager.InitProtocol(CommType.NFC, new FakeCommHandler());
+            var proxy = new GroupingProxy(manager);
+            int forwarded = 0;
+            proxy.GroupsQueried += (s, e) => forwarded++;
+
+            proxy.QueryGroups(new NetworkNode(ProtocolType.DaliNetwork));
+            proxy.QueryGroupsAllowed(new NetworkNode(ProtocolType.Nfc));
+            dali.Complete();
+            dali.Complete();
+
+            Assert.Equal(1, forwarded);
+        }
+
+        [Fact]
         public void SenderHandsMessagesOnInOrderAndAbortDropsTheWaitingOnes()
         {
             var handler = new FakeCommHandler { Gate = new ManualResetEventSlim(false) };

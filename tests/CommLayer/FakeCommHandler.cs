@@ -51,4 +51,23 @@ namespace Tests.CommLayerTests
             AddressSet?.Invoke(this, new ResultEventArgs(false, null, null));
         }
     }
+
+    /// <summary>A handler that can group; a query stays pending until Complete raises GroupsQueried.</summary>
+    internal class FakeGroupingHandler : FakeCommHandler, IGrouping
+    {
+        public event EventHandler<ResultEventArgs> GroupsQueried;
+        public event EventHandler<ResultEventArgs> DeviceAddedToGroup;
+        public event EventHandler<ResultEventArgs> DeviceRemovedFromGroup;
+        public event EventHandler<ResultEventArgs> GroupRemoved;
+
+        public void Complete() => GroupsQueried?.Invoke(this, new ResultEventArgs(true, null, null));
+        public bool QueryGroupsAllowed(NetworkNode node) => true;
+        public bool QueryGroups(NetworkNode node) => true;
+        public bool AddToNewGroup(NetworkNode network, NetworkNode device, GroupType type) => true;
+        public bool AddToGroup(NetworkNode device, NetworkNode group) => true;
+        public bool RemoveFromGroup(NetworkNode node, NetworkNode group) => true;
+        public bool MoveToGroup(NetworkNode node, NetworkNode originGroup, NetworkNode destinationGroup) => true;
+        public bool RemoveGroup(NetworkNode network, NetworkNode group) => true;
+        public void ClearGroups(NetworkNode network) { }
+    }
 }

@@ -31,5 +31,17 @@ namespace Tests.FeatureActiveCoolingTests
             Assert.Equal(100, schedule.FanMaxLevel.Value);
             Assert.True(schedule.IsValid);
         }
+
+        [Fact]
+        public void AnEditOfAClonedScheduleIsForwardedToItsListeners()
+        {
+            var clone = (ActiveCoolingSchedule)new ActiveCoolingSchedule().Clone();
+            int changes = 0;
+            clone.ParameterChanged += (s, e) => changes++;
+
+            clone.FanStartLevel.Value = 5;
+
+            Assert.NotEqual(0, changes);
+        }
     }
 }
