@@ -38,5 +38,17 @@ namespace DatabaseHandlerTests
             Assert.True(cloud.CleanUp());
             Assert.False(File.Exists(appData + "luminaires_dev.db3"));
         }
+
+        [Fact]
+        public void CleanUpRemovesTheCloudDatabase()
+        {
+            string appData = AssemblyInfo.GetApplicationDataPath();
+            CloudDatabaseHandler cloud = new CloudDatabaseHandler(DatabaseEnvironment.Development);
+            cloud.GetFixtureTypes();
+            Assert.True(File.Exists(appData + "cloud_dev.db3"));
+
+            Assert.True(cloud.CleanUp());
+            Assert.False(File.Exists(appData + "cloud_dev.db3"));
+        }
     }
 }

@@ -40,6 +40,18 @@ namespace Tests.FeatureSelfContainedEmergencyTests
         }
 
         [Fact]
+        public void TheDefaultDurationTestIntervalLiesInItsRangeAndIsKeptOnAnEdit()
+        {
+            var model = (SelfContainedEmergencyViewModel)new global::FeatureSelfContainedEmergency.FeatureSelfContainedEmergency().GetViewModel(1);
+
+            model.EmSelfTestMode.Value = (byte)SelfTestMode.Visual;
+            model.Validate();
+
+            Assert.Equal(52, model.EmDurationTestInterval.Value);
+            Assert.True(model.EmDurationTestInterval.IsValid);
+        }
+
+        [Fact]
         public void ReadingTheDeviceEndsAtTheHiddenMemoryBankNumber()
         {
             var plugin = new global::FeatureSelfContainedEmergency.FeatureSelfContainedEmergency();
