@@ -47,5 +47,33 @@ namespace Tests.FeatureLineSwitchTests
             Assert.Equal(new[] { 4, 3 }, new[] { read.HighVoltageLevel.Value, read.LowVoltageLevel.Value });
             Assert.Equal(new[] { 4, 3 }, new[] { loaded.HighVoltageLevel.Value, loaded.LowVoltageLevel.Value });
         }
+
+        [Fact]
+        public void AMinimumLevelThatCannotBeReadStoresNoValue()
+        {
+            var plugin = new global::FeatureLineSwitch.FeatureLineSwitch();
+            var viewModel = (LineSwitchViewModel)plugin.GetViewModel(1, null, null);
+            var handler = plugin.GetDataHandler(viewModel, null);
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            var bus = new MemoryBankBus();
+            manager.InitProtocol(CommType.DALI, bus);
+            bus.Banks[0x6432] = new byte[256];
+            bus.Banks[0x6432][65] = 7;
+            bus.Failing.Add(0); // the minimum level query fails
+            bus.Failing.Add(0x6432); // and so does the read from its bank
+            var received = new BlockingCollection<FeatureEventArgs>();
+            handler.FeatureDataReceived += (s, e) => received.Add(e);
+            handler.ReadNode = manager.GetNetworkLayout(CommType.DALI).Root;
+            handler.Script = plugin.GetScript(Utility.ScriptName.LineSwitchReadScript, manager);
+            handler.TempModel = (LineSwitchViewModelData)viewModel.Clone();
+
+            handler.ReadConfiguration();
+            FeatureEventArgs minDimLevel;
+            do Assert.True(received.TryTake(out minDimLevel, 5000)); while (minDimLevel.FeatureName != "MinDimLevel");
+
+            Assert.False(minDimLevel.Result);
+            Assert.Equal(0, handler.Script.GetData("MinDimLevel").Rows.Count);
+        }
     }
 }

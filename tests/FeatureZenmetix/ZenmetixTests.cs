@@ -22,5 +22,20 @@ namespace Tests.FeatureZenmetixTests
             Assert.Equal(200, loaded.ActiveDimLevel.Value);
             Assert.True(loaded.EnableOutputOff.Value);
         }
+
+        [Fact]
+        public void SettingsOfAModelWithoutAnEnabledFlagLoadBack()
+        {
+            var plugin = new global::FeatureZenmetix.FeatureZenmetix();
+            var viewModel = (ZenmetixViewModelData)plugin.GetViewModel(2);
+            viewModel.HasEnabled = false;
+            viewModel.ActiveDimLevel.Value = 200;
+            var handler = (IFileDataHandler)plugin.GetDataHandler(viewModel);
+
+            var loaded = (ZenmetixViewModelData)handler.SetFeatureData(handler.GetFeatureData(true), true, true);
+
+            Assert.NotNull(loaded);
+            Assert.Equal(200, loaded.ActiveDimLevel.Value);
+        }
     }
 }
