@@ -167,11 +167,11 @@ internal static class FeaturePropertyMapper
 			model.StartDim.Value = Convert.ToByte(properties.DtlStartdim.Value);
 			// Records in app settings whether the device reported a start-dim value, for readers
 			// elsewhere.
-			ConfigurationManager.AppSettings["IsStartDimValid"] = "true";
+			SaveAppSetting("IsStartDimValid", "true");
 		}
 		else
 		{
-			ConfigurationManager.AppSettings["IsStartDimValid"] = "false";
+			SaveAppSetting("IsStartDimValid", "false");
 		}
 		if (properties.DtlStopdim.HasValue)
 		{
@@ -203,5 +203,18 @@ internal static class FeaturePropertyMapper
 				model.HasDtlEnable = properties.DtlEnable.Value;
 			}
 		}
+	}
+
+	/// <summary>
+	/// The running application's settings are read-only, so a value is set by saving it to the
+	/// program's configuration file and reloading the section.
+	/// </summary>
+	private static void SaveAppSetting(string key, string value)
+	{
+		Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+		configuration.AppSettings.Settings.Remove(key);
+		configuration.AppSettings.Settings.Add(key, value);
+		configuration.Save(ConfigurationSaveMode.Modified);
+		ConfigurationManager.RefreshSection("appSettings");
 	}
 }
