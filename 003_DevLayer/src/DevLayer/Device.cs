@@ -305,8 +305,7 @@ namespace DevLayer
         /// </summary>
         public void AbortLoadDevices()
         {
-            // This flag is never reset, so once set, this device instance never marks its node as
-            // initialized through the capabilities path.
+            // The flag holds until the capabilities facade is started again for a new load.
             _isInstantlyAborted = true;
             _capabilitiesFacade.AbortLoadDevices();
         }
@@ -903,6 +902,7 @@ namespace DevLayer
         /// </summary>
         private void InitializeCapabilitiesFacade()
         {
+            _isInstantlyAborted = false;
             _capabilitiesFacade.InitializationDone += OnCapabilitiesFacadeInitializationDone;
             _capabilitiesFacade.Initialize(ReadWriteStatus.Read, CapabilitiesMode.Initialize);
         }
