@@ -157,11 +157,14 @@ namespace FeatureCloMultiChannel
             // a missing channel key throws partway through.
             CloMultiChannelViewModelData data1 = (CloMultiChannelViewModelData)viewModelData.Clone();
             FeatureItemData featureItem;
-            featureItem = data.ItemData[FeatureSet.CloMultiChannel.Enabled];
-            data1.FeatureEnabled =
-                (bool)
-                    featureItem.FeatureData.Rows[0][
-                        FeatureSet.CloMultiChannel.Enabled];
+            if (allowLoadingEnabled)
+            {
+                featureItem = data.ItemData[FeatureSet.CloMultiChannel.Enabled];
+                data1.FeatureEnabled =
+                    (bool)
+                        featureItem.FeatureData.Rows[0][
+                            FeatureSet.CloMultiChannel.Enabled];
+            }
             featureItem = data.ItemData[FeatureSet.CloMultiChannel.NumberOfActiveChannels];
             data1.NumberOfActiveChannels.Value =
                 (int)
