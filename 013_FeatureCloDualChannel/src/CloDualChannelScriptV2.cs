@@ -63,7 +63,7 @@ class CloDualChannelScriptV2 : FeatureCloDualChannel.CloDualChannelScriptV1
         // zero.
         for (int channelCount = 0; channelCount < 2; channelCount += NUMBER_MIN_CHANNELS)
         {
-            pos = 1 + (channelCount * FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE);
+            pos = ChannelStart(channelCount);
             foreach (var scene in channels[channelCount])
             {
                 data[pos] = Convert.ToByte(scene.Time);
@@ -89,7 +89,7 @@ class CloDualChannelScriptV2 : FeatureCloDualChannel.CloDualChannelScriptV1
         Dictionary<int, string> channelsAssociation = new Dictionary<int, string>()
         {
             { 1, Utility.FeatureSet.CloDualChannel.ChannelOneSettings },
-            { 1 + (FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE), Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
+            { ChannelStart(1), Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
         };
 
         string channelBank = Utility.FeatureSet.CloDualChannel.ChannelOneSettings;

@@ -28,6 +28,14 @@ namespace FeatureCloDualChannel
             return new List<ushort>() { FEATURE_MB };
         }
 
+        /// <summary>
+        /// The offset of a channel's first pair: each channel has a fixed region after the count byte.
+        /// </summary>
+        protected static int ChannelStart(int channel)
+        {
+            return 1 + (channel * FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE);
+        }
+
         protected override void ReadEnabledData(NetworkNode node)
         {
             ReadMemoryBank(FEATURE_MB, ENABLED_ADDR, 0x01, (m) => HandleEnabledData(m), node);
@@ -62,7 +70,7 @@ namespace FeatureCloDualChannel
             var pos = 1;
             for (int channelCount = 0; channelCount < NUMBER_MAX_CHANNELS; channelCount++)
             {
-                pos = 1 + (channelCount * FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE);
+                pos = ChannelStart(channelCount);
                 // Needs at least two channel lists. Each scene takes two bytes, time then dim
                 // level. Convert.ToByte throws OverflowException for values outside 0..255.
                 foreach (var scene in channels[channelCount])
@@ -93,7 +101,7 @@ namespace FeatureCloDualChannel
             Dictionary<int, string> channelsAssociation = new Dictionary<int, string>()
             {
                 { 1, Utility.FeatureSet.CloDualChannel.ChannelOneSettings },
-                { 1 + (FeatureCloScript.NUMBER_SUB_CHANNELS * FeatureCloScript.TIMEXDIM_ARRAY_SIZE), Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
+                { ChannelStart(1), Utility.FeatureSet.CloDualChannel.ChannelTwoSettings }
             };
 
             // Default bank, so the first pair always has a target even before the lookup matches.
