@@ -72,15 +72,9 @@ namespace FeatureCloMultiChannel
             // 30, 60, 90, 120, 150.
             for (int channelNumber = (int)CloMultiChannelValidationValues.CloStartChan; channelNumber < (int)CloMultiChannelValidationValues.CloMaxChannels; channelNumber++)
             {
-                var scene = new CLOScene(model.StepValue,
-                    (int)FeatureClo.Constants.IGNORE_END_TIME,
-                    maxDimLevel);
-
-                scene.WorkingHours.Value = model.StepValue * channelNumber;
-                scene.DimLevel.Value = (int)FadeLevels.MaxFade;
                 // Each channel schedule gets its own scene instance, so channels are edited
                 // independently.
-                model.ChannelOneSchedule.Parameters.Add(scene);
+                model.ChannelOneSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
                 model.ChannelTwoSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
                 model.ChannelThreeSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
                 model.ChannelFourSchedule.Parameters.Add(CreateScene(model.StepValue, maxDimLevel, channelNumber));
