@@ -22,8 +22,8 @@ namespace NetworkLayout
         public override DataTable GetProperties()
         {
             DataTable dataTable = new DataTable();
-            dataTable.Columns.Add(Strings.HardwareVersion, typeof(string));
-            dataTable.Columns.Add(Strings.PhysicalSelection, typeof(string));
+            dataTable.Columns.Add(Strings.Property, typeof(string));
+            dataTable.Columns.Add(Strings.Value, typeof(string));
             dataTable.Rows.Add(Strings.DaliVersion, GetDisplayableDaliVersion());
             dataTable.Rows.Add(Strings.HardwareVersion, GetDisplayableHardwareVersion());
             dataTable.Rows.Add(Strings.FirmwareVersion, GetDisplayableFirmwareVersion());
