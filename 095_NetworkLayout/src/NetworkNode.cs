@@ -52,10 +52,9 @@ namespace NetworkLayout
             _name = node.Name;
             _supportStatus = node.SupportStatus;
             MemorybankType = node.MemorybankType;
-            // The copy leaves the address null, so Address returns null until it is assigned. The
-            // first assignment attaches the handler, and the null check in the setter skips the
-            // detach step.
-            _address = null;
+            // The copy shares the source address object. Assigning it through the setter attaches
+            // the handler, so changes to that address raise this copy's event too.
+            Address = node.Address;
             _state = node.State;
             // The child lists are shallow copies that share the same child instances. The copy
             // does not subscribe to the children's NodeChanged, so their changes do not reach this
@@ -117,8 +116,7 @@ namespace NetworkLayout
                 // still replaces the old one and fires NodeChanged.
                 if (!ReferenceEquals(_address, value))
                 {
-                    // _address is null only on a node made by the copy constructor whose address
-                    // has not been set yet.
+                    // _address is not expected to be null here; the check guards the detach step.
                     if (_address != null)
                     {
                         // The handler is detached from the old address so that its later changes
