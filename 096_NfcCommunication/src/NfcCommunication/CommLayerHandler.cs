@@ -759,9 +759,9 @@ namespace NfcCommunication
                 return;
             }
 
-            // A handler is added on every successful initialization and is never removed in this
-            // class. Repeated sessions add further handlers, so one capabilities read can then
-            // raise CommInitializationDone more than once.
+            // The handler is removed before it is added, so repeated sessions keep a single
+            // handler and one capabilities read raises CommInitializationDone once.
+            _memoryManager.ReadWelvilorCapabilitiesDone -= OnCommInitializationDone;
             _memoryManager.ReadWelvilorCapabilitiesDone += OnCommInitializationDone;
             _memoryManager.ReadWelvilorCapabilities(node, status);
         }
