@@ -194,7 +194,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
         {
             // Header fields are single bytes, so a multi-byte read that starts on one is rejected
             // instead of being spread across the header.
-            if ((address == MEMORYBANK_LENGTH_ADDRESS || address == LOCKBYTE_ADDRESS) && numberOfBytes > 1)
+            if ((address == MEMORYBANK_LENGTH_ADDRESS || address == DALI_MB_VERSION_ADDRESS || address == LOCKBYTE_ADDRESS) && numberOfBytes > 1)
             {
                 return new CommunicationResult(ResultValue.InvalidParameter, new Byte[numberOfBytes]);
             }
