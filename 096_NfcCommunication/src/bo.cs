@@ -310,8 +310,8 @@ internal static class NfcBlockHelper
         if (byteIndexInBlock + numberOfBytes > BYTES_PER_RF_BLOCK)
         {
             // Counts extra blocks when the span runs past the first block. Example: byte index 3
-            // with 2 bytes gives 1 + 5/4 = 2 blocks. Byte index 0 with 8 bytes gives 1 + 8/4 = 3.
-            blockCount += (numberOfBytes + byteIndexInBlock) / BYTES_PER_RF_BLOCK;
+            // with 2 bytes gives 1 + 4/4 = 2 blocks. Byte index 0 with 8 bytes gives 1 + 7/4 = 2.
+            blockCount += (numberOfBytes + byteIndexInBlock - 1) / BYTES_PER_RF_BLOCK;
         }
         return blockCount;
     }
