@@ -223,6 +223,8 @@ namespace CalleNia
         /// </summary>
         private void btn_increment_click(object sender, RoutedEventArgs e)
         {
+            if (textBox == null)
+                return;
             if (!string.IsNullOrEmpty(textBox.Text))
             {
                 try
@@ -277,6 +279,8 @@ namespace CalleNia
         /// </summary>
         private void btn_decrement_click(object sender, RoutedEventArgs e)
         {
+            if (textBox == null)
+                return;
             if (!string.IsNullOrEmpty(textBox.Text))
             {
                 try
