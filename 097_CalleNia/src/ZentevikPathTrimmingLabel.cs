@@ -89,6 +89,8 @@ namespace CalleNia
                     if (dir.Length == 0)
                         return string.Format(@"\{0}", fileName);
                 }
+                else
+                    return FilePath;
             }
 
             // This flag is set only when at least one measurement did not fit, which means dir was
