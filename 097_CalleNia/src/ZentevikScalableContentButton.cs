@@ -7,7 +7,7 @@ namespace CalleNia
 {
     /// <summary>
     /// Button whose font shrinks or grows so the longest line of its content fits the control,
-    /// between MINIMUM_FONTSIZE and the font size it had when loaded.
+    /// between MINIMUM_FONTSIZE and the font size it had when first loaded.
     /// </summary>
     public class ZentevikScalableContentButton : Button
     {
@@ -21,9 +21,11 @@ namespace CalleNia
 
         void ResizeText(object sender, RoutedEventArgs e)
         {
-            // The size at load becomes the ceiling; IsTextFit rejects any size at or above it.
-            _maxFontSize = FontSize;
+            // The size at first load becomes the ceiling; IsTextFit rejects any size at or above it.
+            if (_maxFontSize == 0)
+                _maxFontSize = FontSize;
             // Subscribed only after load so the ceiling is captured before any resize runs.
+            SizeChanged -= new SizeChangedEventHandler(ResizeText);
             SizeChanged += new SizeChangedEventHandler(ResizeText);
             FontSize = FindProperFontSize(ActualWidth, ActualHeight);
         }
