@@ -37,10 +37,12 @@ namespace CalleNia
 
         void ResizeText(object sender, RoutedEventArgs e)
         {
-            // The font size at load is the upper limit; sizes must stay strictly below it to count
+            // The font size at first load is the upper limit; sizes must stay strictly below it to count
             // as fitting.
-            _maxFontSize = this.FontSize;
+            if (_maxFontSize == 0)
+                _maxFontSize = this.FontSize;
             // Hooked after load so every later resize recalculates against the captured limit.
+            this.SizeChanged -= new SizeChangedEventHandler(ResizeText);
             this.SizeChanged += new SizeChangedEventHandler(ResizeText);
             this.FontSize = FindProperFontSize(this.ActualWidth, this.ActualHeight);
         }
