@@ -257,6 +257,10 @@ namespace Scheduler
             {
                 Array.Copy( tempData, offset, parsedData, 0, _dataSize );
             }
+            else
+            {
+                Array.Copy( tempData, 0, parsedData, -offset, tempData.Length );
+            }
 
             return true;
         }
