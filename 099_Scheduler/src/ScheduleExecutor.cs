@@ -592,7 +592,7 @@ namespace Scheduler
         {
             CommType currentCommType = _commManager.CurrentCommType;
             // Commands are only allowed over the PCC communication type; the schedule is stopped
-            // here, yet the write below is still issued for this item.
+            // here and the write below is not issued for this item.
             if (currentCommType != CommType.PCC)
             {
                 if (_running)
@@ -600,6 +600,8 @@ namespace Scheduler
                     Stop();
                     StopMessage(string.Format(SchedulerResources.ExecutorCmdWriteNotForCommType, _commManager.CurrentCommType));
                 }
+
+                return;
             }
 
             NetworkNode node = _selectedNode;
@@ -882,14 +884,14 @@ namespace Scheduler
             CommunicationMessage key = args.CommunicationMessage;
 
             // make sure that the data (if any) is in the correct endianness
-            if (BitConverter.IsLittleEndian)
+            if (BitConverter.IsLittleEndian && key.Data != null)
             {
                 Array.Reverse(key.Data);
             }
 
             // A failed read also counts as a verification failure, which stops the schedule and
             // reports the error.
-            if (!key.Data.SequenceEqual(_dataToVerify) || key.Result != Result.NoError)
+            if (!(key.Data ?? new byte[0]).SequenceEqual(_dataToVerify) || key.Result != Result.NoError)
             {
                 StopMessage(SchedulerResources.ExecutorVerificationFailed);
                 _running = false;
