@@ -154,10 +154,10 @@ namespace Security.Activity
                 var welvilor = eventArgs as WelvilorInitializeEventArgs;
                 var workflowFactory = FeatureFactoryFactory.GetWorkflowFeatureFactory();
                 var featuresInDevices = workflowFactory.InitializeFeatures(_activityContent.WriteDevice.Features, _activityContent.WriteDevice);
-                // Find returns null for a config feature missing on the device. Such entries stay
-                // in the list, and the IsOemWriteProtectable check below would dereference them.
+                // Find returns null for a config feature missing on the device. Such entries are
+                // dropped from the list before the IsOemWriteProtectable check below.
                 var welvilorFeatureInfos = _activityContent.ConvertedFeatureConfigFileData
-                    .Select(feature => featuresInDevices.Find(f => f.Feature.FeatureId == feature.FeatureId)).ToList();
+                    .Select(feature => featuresInDevices.Find(f => f.Feature.FeatureId == feature.FeatureId)).Where(f => f != null).ToList();
                 if (welvilor?.FeatureResult != null)
                 {
                     // The device feature is read back only when some feature being written is OEM
