@@ -101,7 +101,7 @@ internal class NfcCliStateMachineFactory : StateMachineHandler.IAbstractStateMac
 
         stateMachine.AddTransition(SET_ACCESS_LEVEL, new Transition(
                                        new SetAccessLevelActivity(workflowStorage, waitForUserInput))
-                                       { OnSuccess = TRACEABILITY });
+                                       { OnSuccess = TRACEABILITY, OnFailure = STOP });
 
         // From here on every failure goes to DataLoggingFail before Stop, so any run that reached
         // the write stage is logged.
