@@ -132,10 +132,10 @@ namespace StateMachineHandler.WorkflowCliStateMachineFactories
                 new Security.Activity.HandleWelvilorActivity(workflowStorage, waitForUserInput))
             { OnSuccess = SET_ACCESS_LEVEL, OnFailure = STOP });
 
-            // Only a success target is given for SetAccessLevel, unlike the states around it.
+            // SetAccessLevel fails straight to Stop, like the states before it.
             stateMachine.AddTransition(SET_ACCESS_LEVEL, new Transition(
                 new DevLayer.Activity.SetAccessLevelActivity(workflowStorage, waitForUserInput))
-            { OnSuccess = TRACEABILITY });
+            { OnSuccess = TRACEABILITY, OnFailure = STOP });
 
             // Set between transitions, but this can move anywhere before the return because it is
             // read only when the machine runs.
