@@ -445,7 +445,7 @@ internal partial class WorkflowStateMachineFactory3 : IAbstractStateMachineFacto
                 new Transition(new AddSpecificLabelDataActivity(workflowStorage, waitForUserInput))
                 {
                     OnSuccess = workflowStorage.ConfigurationMode == DeviceConfigurationMode.EcoRework ? ASSIGN_CONFIG_RESULT : DATA_LOGGING,
-                    OnCancel = DefaultCancelTarget
+                    OnCancel = DATA_LOGGING_FAIL_ON_CANCEL
                 });
 
             // Puts the specific label data step between printing and what printing led to before.
