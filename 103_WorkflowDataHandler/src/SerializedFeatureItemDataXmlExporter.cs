@@ -155,7 +155,7 @@ namespace WorkflowDataHandler
         i++;
       }
 
-      return sb.ToString();
+      return sb.ToString().Replace("&", XmlConvert.EncodeLocalName("&"));
     }
 
   }
