@@ -35,6 +35,7 @@ namespace CalleNia
 
         private void trimming_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
+            SizeChanged -= trimming_SizeChanged;
             SizeChanged += trimming_SizeChanged;
             Content = TrimText(ActualWidth);
         }
