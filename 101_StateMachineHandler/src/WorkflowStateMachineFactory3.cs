@@ -209,13 +209,13 @@ internal partial class WorkflowStateMachineFactory3 : IAbstractStateMachineFacto
                 OnFailure = STOP
             });
 
-        // No failure target is set, so this state can end only by success or cancel.
         stateMachine.AddTransition(
             SET_ACCESS_LEVEL,
             new Transition(new SetAccessLevelActivity(workflowStorage, waitForUserInput))
             {
                 OnSuccess = TRACEABILITY,
-                OnCancel = DATA_LOGGING_FAIL_ON_CANCEL
+                OnCancel = DATA_LOGGING_FAIL_ON_CANCEL,
+                OnFailure = STOP
             });
 
         // A skip from traceability onward logs the result and waits for the device to leave, so
