@@ -484,7 +484,8 @@ partial class WorkflowStateMachineFactory : IAbstractStateMachineFactory
             new Transition(new SetAccessLevelActivity(workflowStorage, waitForUserInput))
             {
                 OnSuccess = TRACEABILITY,
-                OnCancel = DATA_LOGGING_ON_CANCEL
+                OnCancel = DATA_LOGGING_ON_CANCEL,
+                OnFailure = STOP
             });
 
         stateMachine.AddTransition(TRACEABILITY,
@@ -612,7 +613,7 @@ partial class WorkflowStateMachineFactory : IAbstractStateMachineFactory
                 new Transition(new AddSpecificLabelDataActivity(workflowStorage, waitForUserInput))
                 {
                     OnSuccess = workflowStorage.ConfigurationMode == ConfigurationMode.WRITE_ONLY ? GENERATE_AND_EXPORT_LABEL_DATA : GET_DEVICE_PROPERTIES,
-                    OnCancel = CancelActivityId
+                    OnCancel = DATA_LOGGING_ON_CANCEL
                 });
 
             stateMachine.ModifyTransition(READ_FEATURE_DATA, TransitionType.OnSuccess, ADD_SPECIFIC_LABEL_DATA);
