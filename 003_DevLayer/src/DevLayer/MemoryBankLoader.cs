@@ -346,7 +346,7 @@ namespace DevLayer
                 if (item != null)
                 {
                     //Convert the byte array to right order for bit fields
-                    if (MemoryLayout.BigEndian)
+                    if (MemoryLayout.BigEndian && message.Data != null)
                     {
                         // This applies the same per-item swap as DataContainerWrite, so a
                         // big-endian array reply is returned in host order. For example, with
