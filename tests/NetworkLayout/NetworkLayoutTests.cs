@@ -183,5 +183,16 @@ namespace Tests.NetworkLayoutTests
             info.SupportedDaliVersionMajor = 0xFF;
             Assert.Equal("Unknown", info.GetProperties().Rows[0][1]);
         }
+
+        [Fact]
+        public void DaliDevicePropertiesMergeIntoPropertyAndValueColumns()
+        {
+            var device = new DeviceNode(ProtocolType.DALI) { Name = "Lamp", Version = "1.0", NodeInfo = new DaliNodeInfo { SupportedDaliVersionMajor = 1, DeviceIdentifier = "ID-1" } };
+
+            var table = device.GetProperties();
+
+            Assert.Equal(2, table.Columns.Count);
+            Assert.Equal(new[] { "Lamp", "1.0", "1", "Not available", string.Empty, "ID-1" }, table.Rows.Cast<System.Data.DataRow>().Select(r => r[1] as string));
+        }
     }
 }

@@ -162,6 +162,20 @@ namespace Tests.WorkflowDataHandlerTests
         }
 
         [Fact]
+        public void XmlExportEncodesTheAmpersandOfAnInvertedQuestionMark()
+        {
+            var path = Path.Combine(NewFolder(), "out");
+            var data = new List<SerializedFeatureItemData> { new SerializedFeatureItemData("lamp", "", "", new List<SerializedFeatureItemData> { new SerializedFeatureItemData("r¿d", "7") }) };
+            SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.XML).Export(data, path);
+
+            var doc = new XmlDocument();
+            doc.Load(path + ".xml");
+            var node = doc.SelectSingleNode("/commissioning_data/Lamp").FirstChild;
+            Assert.Equal("R&d", XmlConvert.DecodeName(node.Name));
+            Assert.Equal("7", node.InnerText);
+        }
+
+        [Fact]
         public void DataLoggingWritesTheDeviceFeaturesAndResult()
         {
             var log = new Datalogging { Version = 2 };
