@@ -25,13 +25,13 @@ namespace Tests.SchedulerTests
     [Collection("CommunicationManager")]
     public class ExecutorTests
     {
-        private const string Map = "<MemoryMap><DataContainer DC=\"5\" DCName=\"MB5\"><Item Identifier=\"Level\" Addr=\"0x03\" Size=\"2\" Count=\"1\" /><Item Identifier=\"Pair\" Addr=\"0x05\" Size=\"2\" Count=\"2\" /></DataContainer></MemoryMap>";
+        private const string Map = "<MemoryMap><DataContainer DC=\"5\" DCName=\"MB5\"><Item Identifier=\"Level\" Addr=\"0x03\" Size=\"2\" Count=\"1\" /><Item Identifier=\"Pair\" Addr=\"0x05\" Size=\"2\" Count=\"2\" /><Item Identifier=\"Serial\" Addr=\"0x10\" Size=\"10\" Count=\"1\" /></DataContainer></MemoryMap>";
 
-        private static MemoryBankBus DaliChannel()
+        private static MemoryBankBus DaliChannel(MemoryBankBus bus = null)
         {
             var manager = CommunicationManager.Instance;
             manager.StopServices();
-            var bus = new MemoryBankBus();
+            bus = bus ?? new MemoryBankBus();
             manager.InitProtocol(CommType.DALI, bus);
             manager.SwitchToProtocol(CommType.DALI);
             bus.Banks[5] = new byte[256];
@@ -119,6 +119,53 @@ namespace Tests.SchedulerTests
             DaliChannel();
 
             Assert.Equal("Commands cannot be sent over DALI.", Run(Of(new CmdItem { CmdId = 3, TimeOut = 0, AddressType = AddressType.None })));
+        }
+
+        [Fact]
+        public void ACommandOutsideThePccChannelIsNotSent()
+        {
+            var bus = DaliChannel();
+
+            Run(Of(new CmdItem { CmdId = 3, TimeOut = 0, AddressType = AddressType.None }));
+
+            Assert.False(bus.Sent.TryTake(out _, 1000), "the command was sent over DALI");
+        }
+
+        [Fact]
+        public void AVerifyWhoseReadFailsWithoutDataStopsTheSchedule()
+        {
+            var bus = DaliChannel(new NoDataFailureBus());
+
+            var message = Run(Of(Dc(DcItem.DcItemType.Verify, "Level", "1:2"), Dc(DcItem.DcItemType.Write, "Level", "1:2")));
+
+            Assert.Equal("Verification failed.", message);
+            Assert.Empty(bus.Writes);
+        }
+
+        [Fact]
+        public void ADecimalValueLongerThanEightBytesIsWrittenRightAligned()
+        {
+            var bus = DaliChannel();
+            var executed = new BlockingCollection<ScheduleItemExecutedEventArgs>();
+            var write = new DcItem { ItemType = DcItem.DcItemType.Write, Dc = "MB5", Field = "Serial", DataSize = 10, Data = "258", TimeOut = 0, AddressType = AddressType.None };
+            var executor = new ScheduleExecutor(CommunicationManager.Instance, new MappedDeviceLayer(Map), new NullTraceabilityController()) { Schedule = Of(write, Dc(DcItem.DcItemType.Read, "Serial")) };
+            executor.ScheduleItemExecuted += (s, e) => executed.Add(e);
+
+            executor.Start(CommunicationManager.Instance.GetNetworkLayout(CommType.DALI).Root);
+
+            Assert.True(executed.TryTake(out _, 5000), "the read was not executed within 5 s");
+            Assert.Equal(new[] { "10:00-00-00-00-00-00-00-00-01-02" }, bus.Writes);
+        }
+
+        /// <summary>A bus whose every answer is a failure carrying no data.</summary>
+        private sealed class NoDataFailureBus : MemoryBankBus
+        {
+            public override void Send(CommunicationMessage message)
+            {
+                Sent.Add(message);
+                message.Result = Result.Failure;
+                Reply(message);
+            }
         }
 
         [Fact]
