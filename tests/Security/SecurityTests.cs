@@ -56,7 +56,7 @@ namespace Tests.SecurityTests
         public string MbContent => null;
         public List<IFeatureSettings> Features { get; } = new List<IFeatureSettings>();
         public string DiagnosticsFileContent => null;
-        public IDeviceProperties DeviceProperties => null;
+        public IDeviceProperties DeviceProperties { get; } = new DeviceProperties();
         public void AbortLoadDevices() { }
         public void SetDeviceNode(DeviceNode node) { }
         public bool HasFeature(string featureId, int? featureIdExtension = null) => false;
@@ -255,6 +255,30 @@ namespace Tests.SecurityTests
 
             Assert.IsType<SuccessPurpose>(Assert.Single(done));
             Assert.Empty(bus.Sent);
+        }
+
+        // A file feature the device does not report is no feature WELVILOR protects: the initialized
+        // device's step succeeds.
+        [Fact]
+        public void WelvilorStepSucceedsWhenTheFileHoldsAFeatureTheDeviceDoesNotReport()
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            var bus = new InitBus { Outcome = new WelvilorInitializeEventArgs(true, new FeatureResult(null, null)) };
+            manager.InitProtocol(CommType.DALI, bus);
+            manager.InitProtocol(CommType.USB, new MemoryBankBus());
+            manager.SwitchToProtocol(CommType.USB);
+            var device = new WriteDevice { Node = Node() };
+            device.Features.Add(new FeatureSettings(FeatureSet.Welvilor.FeatureId, 2));
+            var storage = new WelvilorStorage { CommunicationManager = manager, WriteDevice = device };
+            storage.ConvertedFeatureConfigFileData.Add(new FeatureSettings(FeatureSet.Alo.FeatureId, 1));
+            var (activity, done) = Activity(storage);
+
+            activity.Run();
+
+            Assert.True(bus.Answered.Wait(5000));
+            Assert.Null(bus.Thrown);
+            Assert.IsType<SuccessPurpose>(Assert.Single(done));
         }
 
         // The simplified step initializes a device with WELVILOR: a read without a WELVILOR result

@@ -93,6 +93,20 @@ namespace Tests.StateMachineHandlerTests
 			Assert.Equal(onCancel, machine.GetNextActivity(next.ActivityId, TransitionType.OnCancel).ActivityId);
 		}
 
+		// A device cancelled at the specific label data step is logged like at every other step of the loop.
+		[Theory]
+		[InlineData(CommType.NFC, DeviceConfigurationMode.EcoRework, "DataLoggingFailOnCancel")]
+		[InlineData(CommType.DALI, DeviceConfigurationMode.WRITE_ONLY, "DataLoggingCancel")]
+		public void ACancelAtTheSpecificLabelDataIsLogged(CommType commType, DeviceConfigurationMode mode, string onCancel)
+		{
+			var storage = new WorkflowStorage { CommunicationType = commType, ConfigurationMode = mode, DataLoggingEnabled = true, DataLoggingReadDevicePropertiesEnabled = true };
+			var factory = new WorkflowStateMachineFactory(commType, ExecutionDone.Finished, mode);
+			var machine = factory.GetStateMachine(storage, true, false);
+			factory.ModifyStateMachine(machine, storage, true);
+
+			Assert.Equal(onCancel, machine.GetNextActivity("AddSpecificLabelData", TransitionType.OnCancel).ActivityId);
+		}
+
 		[Theory]
 		[InlineData(typeof(StateMachineHandler.MultiOneBasicStateMachineFactories.PreparationStateMachineFactory), "PrepareBasicSystem ChooseAction Stop")]
 		[InlineData(typeof(StateMachineHandler.MultiOneBasicStateMachineFactories.ReadActionStateMachineFactory), "PrepareBasicSystem WaitForDeviceToRead InitializeNfcCommunication IdentifyDevice GetDeviceProperties ReadAocValue BasicReadFinalizeNfcCommunication MultiOneBasicStop")]
