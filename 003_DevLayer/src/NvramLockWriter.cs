@@ -18,10 +18,10 @@ class NvramLockWriter : StoreHandlerBase
 
 	internal override void Commence(NetworkNode node)
 	{
-		setPin(node);
+		WriteStoreCommand(node);
 	}
 
-	private void setPin(NetworkNode node)
+	private void WriteStoreCommand(NetworkNode node)
 	{
 		// Order matters: unlock, request the EEPROM store, then lock again; only the final lock
 		// write has a callback.
@@ -29,11 +29,11 @@ class NvramLockWriter : StoreHandlerBase
 
 		commManager.DataContainerWrite(node, COMMAND_STORE_TO_NVRAM, LOCK_ADDR, new byte[] { UNLOCK_BYTE });
 		commManager.DataContainerWrite(node, COMMAND_STORE_TO_NVRAM, ACTIVATION_STATUCS_ADDR, new byte[] { STORE_TO_EEPROM_COMMAND });
-		commManager.DataContainerWrite(node, COMMAND_STORE_TO_NVRAM, LOCK_ADDR, new byte[] { LOCK_BYTE }, setPin);
+		commManager.DataContainerWrite(node, COMMAND_STORE_TO_NVRAM, LOCK_ADDR, new byte[] { LOCK_BYTE }, CommandFinished);
 
 	}
 
-	private void setPin(CommunicationMessage message)
+	private void CommandFinished(CommunicationMessage message)
 	{
 		if (message == null) return;
 		// Only the reply carrying the lock byte ends the sequence.
