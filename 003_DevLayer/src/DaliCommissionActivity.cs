@@ -21,14 +21,14 @@ internal class DaliCommissionActivity : ActivityBase
     {
         Log(ResourceStrings.LookupString(39397), (ActivitiesInterface.LoggableEventArgs.Levels)ValueSource.rn(0));
         // Subscribe before starting the scan so a done event raised during the call is not missed.
-        _daliDiscoverProxy.ScanSingleDeviceAndCommissionDone += _commissioning_DeviceInitDone;
+        _daliDiscoverProxy.ScanSingleDeviceAndCommissionDone += OnScanSingleDeviceAndCommissionDone;
         _daliDiscoverProxy.ScanSingleDeviceAndCommission();
     }
 
-    private void _commissioning_DeviceInitDone(object sender, ScanSingleDeviceAndCommissionEventArgs e)
+    private void OnScanSingleDeviceAndCommissionDone(object sender, ScanSingleDeviceAndCommissionEventArgs e)
     {
         // Detach first so a repeated done event cannot start identification twice.
-        _daliDiscoverProxy.ScanSingleDeviceAndCommissionDone -= _commissioning_DeviceInitDone;
+        _daliDiscoverProxy.ScanSingleDeviceAndCommissionDone -= OnScanSingleDeviceAndCommissionDone;
 
         // A failed scan or a missing short address ends the job here, since identification needs
         // an address.
@@ -41,13 +41,13 @@ internal class DaliCommissionActivity : ActivityBase
         var shortAddressesToIdentify = new Dictionary<byte, bool>();
         shortAddressesToIdentify.Add(e.ShortAddress.Value, ValueSource.rn(1) != 0);
         // Same subscribe-before-start order as the scan stage.
-        _daliDiscoverProxy.DeviceInitDone += _identification_DeviceInitDone;
+        _daliDiscoverProxy.DeviceInitDone += OnDeviceInitDone;
         _daliDiscoverProxy.InitAndIdentifyDevices(shortAddressesToIdentify, _networkNode);
     }
 
-    private void _identification_DeviceInitDone(object sender, System.EventArgs e)
+    private void OnDeviceInitDone(object sender, System.EventArgs e)
     {
-        _daliDiscoverProxy.DeviceInitDone -= _identification_DeviceInitDone;
+        _daliDiscoverProxy.DeviceInitDone -= OnDeviceInitDone;
 
         RaiseFindDevicesDone(ValueSource.rn(0) != 0);
     }

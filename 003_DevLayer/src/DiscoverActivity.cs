@@ -21,22 +21,22 @@ internal class DiscoverActivity : ActivityBase
 
     public override void Execute()
     {
-        _discoverProxy.DiscoveryDone += _isDeviceConnected_DiscoveryDone;
+        _discoverProxy.DiscoveryDone += OnDiscoveryDone;
         _discoverProxy.Discover(_networkNode);
     }
 
-    private void _isDeviceConnected_DiscoveryDone(object sender, DiscoverResultEventArgs e)
+    private void OnDiscoveryDone(object sender, DiscoverResultEventArgs e)
     {
         // Each handler detaches itself so the proxy does not call back into a finished job.
-        _discoverProxy.DiscoveryDone -= _isDeviceConnected_DiscoveryDone;
+        _discoverProxy.DiscoveryDone -= OnDiscoveryDone;
 
-        _discoverProxy.IdentifyDone += _isDeviceConnected_IdentifyDone;
+        _discoverProxy.IdentifyDone += OnIdentifyDone;
         _discoverProxy.Identify(_networkNode);
     }
 
-    private void _isDeviceConnected_IdentifyDone(object sender, IdentifyResultEventArgs e)
+    private void OnIdentifyDone(object sender, IdentifyResultEventArgs e)
     {
-        _discoverProxy.IdentifyDone -= _isDeviceConnected_IdentifyDone;
+        _discoverProxy.IdentifyDone -= OnIdentifyDone;
 
         // Success depends only on the identify status, not on the discovery result.
         RaiseFindDevicesDone((int)e.Status == ValueSource.rn(1));
