@@ -30,29 +30,29 @@ internal class NodeInitializationController
     {
         add
         {
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
+            System.EventHandler<CommLayerInterface.StatusEventArgs> updated = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
             System.EventHandler<CommLayerInterface.StatusEventArgs> eventHandler = DeviceCommInitializeDone;
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs2;
+            System.EventHandler<CommLayerInterface.StatusEventArgs> previous;
             do
             {
-                lhs2 = eventHandler;
-                lhs = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Combine((System.Delegate)lhs2, (System.Delegate)value);
-                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommInitializeDone, lhs, lhs2);
+                previous = eventHandler;
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Combine((System.Delegate)previous, (System.Delegate)value);
+                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommInitializeDone, updated, previous);
             }
-            while ((object)eventHandler != lhs2);
+            while ((object)eventHandler != previous);
         }
         remove
         {
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
+            System.EventHandler<CommLayerInterface.StatusEventArgs> updated = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
             System.EventHandler<CommLayerInterface.StatusEventArgs> eventHandler = DeviceCommInitializeDone;
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs2;
+            System.EventHandler<CommLayerInterface.StatusEventArgs> previous;
             do
             {
-                lhs2 = eventHandler;
-                lhs = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Remove((System.Delegate)lhs2, (System.Delegate)value);
-                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommInitializeDone, lhs, lhs2);
+                previous = eventHandler;
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Remove((System.Delegate)previous, (System.Delegate)value);
+                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommInitializeDone, updated, previous);
             }
-            while ((object)eventHandler != lhs2);
+            while ((object)eventHandler != previous);
         }
     }
 
@@ -60,29 +60,29 @@ internal class NodeInitializationController
     {
         add
         {
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
+            System.EventHandler<CommLayerInterface.StatusEventArgs> updated = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
             System.EventHandler<CommLayerInterface.StatusEventArgs> eventHandler = DeviceCommFinalizeDone;
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs2;
+            System.EventHandler<CommLayerInterface.StatusEventArgs> previous;
             do
             {
-                lhs2 = eventHandler;
-                lhs = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Combine((System.Delegate)lhs2, (System.Delegate)value);
-                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommFinalizeDone, lhs, lhs2);
+                previous = eventHandler;
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Combine((System.Delegate)previous, (System.Delegate)value);
+                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommFinalizeDone, updated, previous);
             }
-            while ((object)eventHandler != lhs2);
+            while ((object)eventHandler != previous);
         }
         remove
         {
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
+            System.EventHandler<CommLayerInterface.StatusEventArgs> updated = default(System.EventHandler<CommLayerInterface.StatusEventArgs>);
             System.EventHandler<CommLayerInterface.StatusEventArgs> eventHandler = DeviceCommFinalizeDone;
-            System.EventHandler<CommLayerInterface.StatusEventArgs> lhs2;
+            System.EventHandler<CommLayerInterface.StatusEventArgs> previous;
             do
             {
-                lhs2 = eventHandler;
-                lhs = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Remove((System.Delegate)lhs2, (System.Delegate)value);
-                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommFinalizeDone, lhs, lhs2);
+                previous = eventHandler;
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Remove((System.Delegate)previous, (System.Delegate)value);
+                eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommFinalizeDone, updated, previous);
             }
-            while ((object)eventHandler != lhs2);
+            while ((object)eventHandler != previous);
         }
     }
 
