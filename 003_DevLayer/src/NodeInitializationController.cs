@@ -36,7 +36,7 @@ internal class NodeInitializationController
             do
             {
                 previous = eventHandler;
-                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Combine((System.Delegate)previous, (System.Delegate)value);
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)System.Delegate.Combine(previous, value);
                 eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommInitializeDone, updated, previous);
             }
             while ((object)eventHandler != previous);
@@ -49,7 +49,7 @@ internal class NodeInitializationController
             do
             {
                 previous = eventHandler;
-                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Remove((System.Delegate)previous, (System.Delegate)value);
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)System.Delegate.Remove(previous, value);
                 eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommInitializeDone, updated, previous);
             }
             while ((object)eventHandler != previous);
@@ -66,7 +66,7 @@ internal class NodeInitializationController
             do
             {
                 previous = eventHandler;
-                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Combine((System.Delegate)previous, (System.Delegate)value);
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)System.Delegate.Combine(previous, value);
                 eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommFinalizeDone, updated, previous);
             }
             while ((object)eventHandler != previous);
@@ -79,7 +79,7 @@ internal class NodeInitializationController
             do
             {
                 previous = eventHandler;
-                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)(object)System.Delegate.Remove((System.Delegate)previous, (System.Delegate)value);
+                updated = (System.EventHandler<CommLayerInterface.StatusEventArgs>)System.Delegate.Remove(previous, value);
                 eventHandler = System.Threading.Interlocked.CompareExchange<System.EventHandler<CommLayerInterface.StatusEventArgs>>(ref DeviceCommFinalizeDone, updated, previous);
             }
             while ((object)eventHandler != previous);

@@ -1061,9 +1061,9 @@ namespace DevLayer
 
         private string GetDeviceTypeFromConnectivityProtocol()
         {
-            // The cast picks the protocol type from the network node; protocols not listed map to
+            // The protocol type is read from the network node; protocols not listed map to
             // an empty device type string for the database queries.
-            var protocolType = ((NetworkNode)_deviceNode).Type;
+            var protocolType = _deviceNode.Type;
             switch (protocolType)
             {
                 case ProtocolType.HidAtt:

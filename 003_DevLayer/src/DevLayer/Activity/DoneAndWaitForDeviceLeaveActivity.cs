@@ -49,7 +49,7 @@ namespace DevLayer.Activity
 
         private void DeviceStateChanged(object sender, EventArgs eventArgs)
         {
-            if ((int) ActivityContent.UserAction == (int) UserAction.Cancel)
+            if (ActivityContent.UserAction == UserAction.Cancel)
             {
                 Canceling = true;
             }

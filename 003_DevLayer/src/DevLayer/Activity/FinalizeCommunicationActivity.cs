@@ -19,8 +19,8 @@ namespace DevLayer.Activity
 			{
 				if (ActivityContent.WriteDevice is not null)
 				{
-					// The node info is cast through object; this throws if it is not a NodeInfo.
-					var serialNr = ((NodeInfo)(object)ActivityContent.WriteDevice.Node.NodeInfo).DeviceIdentifier;
+					// The node info is cast to NodeInfo; this throws if it is not a NodeInfo.
+					var serialNr = ((NodeInfo)ActivityContent.WriteDevice.Node.NodeInfo).DeviceIdentifier;
 					// Clears first so the list holds exactly this device's serial number.
 					ActivityContent.UniqueDeviceIds.Clear();
 					ActivityContent.UniqueDeviceIds.Add(serialNr);
