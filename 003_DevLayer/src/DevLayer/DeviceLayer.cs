@@ -201,7 +201,7 @@ namespace DevLayer
         /// <summary>
         /// Suspends events to complete all operations before the GUI and platform review events.
         /// </summary>
-        [Obsolete("MONE-1609 Patch to prevent events to generate too many user objects")]
+        [Obsolete("Patch to prevent events to generate too many user objects")]
         public void SuspendEvents()
         {
             this._fireEvents = false;
@@ -210,7 +210,7 @@ namespace DevLayer
         /// <summary>
         /// Resumes events to show real time fields for batch mode of commissioning.
         /// </summary>
-        [Obsolete("MONE-1609 Patch to prevent events to generate too many user objects")]
+        [Obsolete("Patch to prevent events to generate too many user objects")]
         public void ResumeEvents()
         {
             this._fireEvents = true;
