@@ -42,12 +42,12 @@ namespace NetworkLayout
         public override int CompareTo(object obj)
         {
             // Any other type, including null, compares as equal (0) rather than throwing.
-            var objB = obj as ZigbeeAddress;
-            if (objB != null)
+            var otherAddress = obj as ZigbeeAddress;
+            if (otherAddress != null)
             {
-                if (address < objB.Address)
+                if (address < otherAddress.Address)
                     return -1;
-                return address <= objB.Address ? 0 : 1;
+                return address <= otherAddress.Address ? 0 : 1;
             }
             return 0;
         }
