@@ -97,12 +97,12 @@ namespace NetworkLayout
                 return 0;
             }
 
-            if (otherAddress.Address == 0xff)
+            if (otherAddress.Address == BROADCAST_ADDRESS)
             {
                 return 1;
             }
 
-            if (this._shortAddress == 0xff)
+            if (this._shortAddress == BROADCAST_ADDRESS)
             {
                 return -1;
             }
