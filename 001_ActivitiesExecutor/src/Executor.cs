@@ -380,14 +380,14 @@ namespace ActivitiesExecutor
 
 		private void OnActivityEvent(object sender, LoggableEventArgs e)
 		{
-			OnLoggableEventReify(e);
+			OnLoggableEvent(e);
 		}
 
 		/// <summary>
 		/// Provides the ability to fire <see cref="LoggableEvent"/>.
 		/// </summary>
 		/// <param name="e">The event argument.</param>
-		private void OnLoggableEventReify(LoggableEventArgs e)
+		private void OnLoggableEvent(LoggableEventArgs e)
 		{
 			// Copying the delegate first avoids a race where the last subscriber is removed
 			// between the null check and the call.
