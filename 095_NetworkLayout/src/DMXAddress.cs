@@ -80,7 +80,7 @@ namespace NetworkLayout {
         /// <returns>A formatted string.</returns>
         public override string ToString() {
             // Case-sensitive, like the broadcast check in the setter.
-            return this._dmxAddress.Equals("FF:FF:FF:FF:FF:FF") ? Strings.Broadcast : this._dmxAddress;
+            return this._dmxAddress.Equals(BROADCAST_ADDRESS) ? Strings.Broadcast : this._dmxAddress;
         }
         #endregion
 
