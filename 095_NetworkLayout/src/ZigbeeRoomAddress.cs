@@ -27,12 +27,12 @@ namespace NetworkLayout
         /// </summary>
         public override int CompareTo(object obj)
         {
-            var za = obj as ZigbeeRoomAddress;
-            if (za != null)
+            var otherAddress = obj as ZigbeeRoomAddress;
+            if (otherAddress != null)
             {
-                if (RoomId < za.RoomId)
+                if (RoomId < otherAddress.RoomId)
                     return -1;
-                return RoomId <= za.RoomId ? 0 : 1;
+                return RoomId <= otherAddress.RoomId ? 0 : 1;
             }
             return 0;
         }

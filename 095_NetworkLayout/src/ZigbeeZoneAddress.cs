@@ -28,12 +28,12 @@ namespace NetworkLayout
         /// </summary>
         public override int CompareTo(object obj)
         {
-            var za = obj as ZigbeeZoneAddress;
-            if (za != null)
+            var otherAddress = obj as ZigbeeZoneAddress;
+            if (otherAddress != null)
             {
-                if (ZoneId < za.ZoneId)
+                if (ZoneId < otherAddress.ZoneId)
                     return -1;
-                return ZoneId <= za.ZoneId ? 0 : 1;
+                return ZoneId <= otherAddress.ZoneId ? 0 : 1;
             }
             return 0;
         }
