@@ -317,13 +317,11 @@ namespace ActivitiesExecutor
 
             // Dictionary order and final list order both count, so two machines built in a
             // different order compare unequal.
-            bool isEqual =
+            return
                 _transitions.SequenceEqual(other._transitions, new TransitionPairComparer()) &&
                 _startActivityId == other._startActivityId &&
                 _finalActivitiesIds.SequenceEqual(other._finalActivitiesIds) &&
                 _shutdownActivityId == other._shutdownActivityId;
-
-            return isEqual;
         }
 
         /// <summary>
