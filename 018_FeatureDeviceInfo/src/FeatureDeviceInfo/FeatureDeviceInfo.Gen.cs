@@ -156,8 +156,8 @@ namespace FeatureDeviceInfo
             this.SetDefaultValues(featureVersion);
             // The validate and correct delegates are assigned after SetDefaultValues has already
             // run, so its ValidateAndCorrect call cannot use them.
-            this.ValidateModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.ValidateModel(f.dp);
-            this.CorrectModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.CorrectModel(f.dq);
+            this.ValidateModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.ValidateModel(DeviceInfoModelValidator.ValidateModel);
+            this.CorrectModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.CorrectModel(DeviceInfoModelValidator.CorrectModel);
         }
         
         /// <summary>
@@ -169,8 +169,8 @@ namespace FeatureDeviceInfo
         private DeviceInfoViewModelData(DeviceInfoViewModelData model) : 
                 base(model.FeatureId, model.ReadableName, model.FeatureVersion, model.FeatureIdExtension)
         {
-            this.ValidateModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.ValidateModel(f.dp);
-            this.CorrectModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.CorrectModel(f.dq);
+            this.ValidateModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.ValidateModel(DeviceInfoModelValidator.ValidateModel);
+            this.CorrectModelDelegate = new FeatureGenerics.Validator.ViewModelValidator.CorrectModel(DeviceInfoModelValidator.CorrectModel);
             this.InitializeParameterDictionary();
             base.Copy(model);
         }

@@ -6,12 +6,12 @@ using FeatureGenerics.ViewModel;
 namespace FeatureDeviceInfo
 {
     /// <summary>
-    /// The validate (dp) and correct (dq) rules of the DeviceInfo view model: the order code holds
+    /// The validate and correct rules of the DeviceInfo view model: the order code holds
     /// digits only, as the script demands before it writes one.
     /// </summary>
-    internal static class f
+    internal static class DeviceInfoModelValidator
     {
-        internal static void dp(FeatureViewModel viewModel)
+        internal static void ValidateModel(FeatureViewModel viewModel)
         {
             DeviceInfoViewModelData model = Cast(viewModel);
             if (!(model.OrderCode.Value ?? string.Empty).Trim().All(char.IsDigit))
@@ -21,7 +21,7 @@ namespace FeatureDeviceInfo
             }
         }
 
-        internal static void dq(FeatureViewModel viewModel)
+        internal static void CorrectModel(FeatureViewModel viewModel)
         {
             DeviceInfoViewModelData model = Cast(viewModel);
             model.OrderCode.Value = model.OrderCode.Value?.Trim();
