@@ -209,41 +209,41 @@ internal class AmpDimFeature2 : AmpDimScriptBase
 		startLevelValue = startlevel * IndexHelper.mr(6);
 		stopLevelvalue = stopLevel * IndexHelper.mr(6);
 		// Byte to downloadtable
-		byte[] calementDatvSetOutput = new byte[8];
+		byte[] commandData = new byte[8];
 
 		// Start level high byte
-		calementDatvSetOutput[IndexHelper.mr(3)] = (byte)((startLevelValue >> 8) & 0xff);
+		commandData[IndexHelper.mr(3)] = (byte)((startLevelValue >> 8) & 0xff);
 
 		// Start level low byte
-		calementDatvSetOutput[IndexHelper.mr(4)] = (byte)(startLevelValue & 0xff);
+		commandData[IndexHelper.mr(4)] = (byte)(startLevelValue & 0xff);
 
 		// Stop level high byte
-		calementDatvSetOutput[0] = (byte)((stopLevelvalue >> 8) & 0xff);
+		commandData[0] = (byte)((stopLevelvalue >> 8) & 0xff);
 
 		// Stop level low byte
-		calementDatvSetOutput[1] = (byte)(stopLevelvalue & 0xff);
+		commandData[1] = (byte)(stopLevelvalue & 0xff);
 
 		// Start voltage low byte
 		startvoltagelower = startVoltage & 0xFF;
 		// Each voltage is split into a high and a low byte. With startVoltage 4660, the low byte
 		// is 0x34 and the high byte is 0x12.
-		calementDatvSetOutput[IndexHelper.mr(20)] = (byte)startvoltagelower;
+		commandData[IndexHelper.mr(20)] = (byte)startvoltagelower;
 
 		// Start voltage high byte
 		startvoltageUpper = (startVoltage >> 8) & 0xFF;
-		calementDatvSetOutput[IndexHelper.mr(12)] = (byte)startvoltageUpper;
+		commandData[IndexHelper.mr(12)] = (byte)startvoltageUpper;
 
 		// Stop voltage low byte
 		stopvoltagelower = stopVoltage & 0xFF;
-		calementDatvSetOutput[IndexHelper.mr(13)] = (byte)stopvoltagelower;
+		commandData[IndexHelper.mr(13)] = (byte)stopvoltagelower;
 
 		// Stop voltage high byte
 		stopvoltageupper = (stopVoltage >> 8) & 0xFF;
-		calementDatvSetOutput[IndexHelper.mr(2)] = (byte)stopvoltageupper;
+		commandData[IndexHelper.mr(2)] = (byte)stopvoltageupper;
 
 		// Write the settings and read them back from the 
 		// device to verify they have been set correctly
-		WriteCommandEntry((ushort)IndexHelper.mr(22), (byte)IndexHelper.mr(23), calementDatvSetOutput, node, true);
+		WriteCommandEntry((ushort)IndexHelper.mr(22), (byte)IndexHelper.mr(23), commandData, node, true);
 	}
 
 	/// <summary>
@@ -255,14 +255,14 @@ internal class AmpDimFeature2 : AmpDimScriptBase
 	{
 		// The last argument of WriteCommandEntry is true here as well, matching the values write,
 		// which the comment above describes as writing and then reading back.
-		byte[] calementDatvSetOutput = new byte[IndexHelper.mr(3)];
+		byte[] commandData = new byte[IndexHelper.mr(3)];
 
-		calementDatvSetOutput[1] = (byte)IndexHelper.mr(20);
+		commandData[1] = (byte)IndexHelper.mr(20);
 		// Only 0x00 or 0x01 is written to this byte. The read side tests it against mask mr(24).
-		calementDatvSetOutput[0] = (byte)((!enabled) ? 0x00 : 0x01);
+		commandData[0] = (byte)((!enabled) ? 0x00 : 0x01);
 		// Uses the same command index as the values write, but with a different sub-index and
 		// length, so the two writes do not overlap.
-		WriteCommandEntry((ushort)IndexHelper.mr(22), (byte)IndexHelper.mr(3), calementDatvSetOutput, node, true);
+		WriteCommandEntry((ushort)IndexHelper.mr(22), (byte)IndexHelper.mr(3), commandData, node, true);
 	}
 	#endregion
 }
