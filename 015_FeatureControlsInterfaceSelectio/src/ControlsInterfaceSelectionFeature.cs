@@ -101,14 +101,14 @@ internal class ControlsInterfaceSelectionFeature : InterfaceFeatureBase
         // Payload is the enable flag (1 or 0) followed by the id.
         byte[] data = new byte[2] { (byte)(enabled ? 1 : 0), featureId };
 
-        WriteCommandEntry(CONTROLS_CMD_ENTRY_MB, (byte)SET_CONTROL_FEATURE_CMD, data, node, true);
+        WriteCommandEntry(CONTROLS_CMD_ENTRY_MB, SET_CONTROL_FEATURE_CMD, data, node, true);
     }
 
     protected virtual void WriteInterfaceEnabled(byte interfaceId, bool enabled, NetworkNode node)
     {
         byte[] data = new byte[2] { (byte)(enabled ? 1 : 0), interfaceId };
 
-        WriteCommandEntry(CONTROLS_CMD_ENTRY_MB, (byte)SET_INTERFACE_CMD, data, node, true);
+        WriteCommandEntry(CONTROLS_CMD_ENTRY_MB, SET_INTERFACE_CMD, data, node, true);
     }
 
     protected virtual IEnumerable<Action> BuildInterfaceActions(FeatureControlsInterfaceSelection.Interfaces selectedInterface, List<FeatureControlsInterfaceSelection.Interfaces> availableInterfaces, NetworkNode node)
