@@ -119,7 +119,7 @@ internal class ControlsInterfaceSelectionFeature : InterfaceFeatureBase
         {
             // The dimmer feature is on when DynamicControl or BackDoor is chosen and off
             // otherwise; it is written only when the device reported the feature.
-            actions.Add(() => WriteFeatureEnabled(DYNADIMMER_FEATURE_ID, (selectedInterface == FeatureControlsInterfaceSelection.Interfaces.DynamicControl || selectedInterface == FeatureControlsInterfaceSelection.Interfaces.BackDoor ? true : false), node));
+            actions.Add(() => WriteFeatureEnabled(DYNADIMMER_FEATURE_ID, (selectedInterface == FeatureControlsInterfaceSelection.Interfaces.DynamicControl || selectedInterface == FeatureControlsInterfaceSelection.Interfaces.BackDoor), node));
         }
 
         byte id = 0;

@@ -156,7 +156,7 @@ class CorridorFeatureConversion : IFeatureConversion
 
         // A stored activation value of 5 maps to disabled; every other value maps to enabled. For
         // example, 5 gives false and 3 gives true.
-        boolValue = (itemValue != 5) ? true : false;
+        boolValue = itemValue != 5;
         dataTable.Rows.Add(new Object[] { boolValue });
         itemData = new FeatureItemData { ItemName = Utility.FeatureSet.CorridorMode.Enabled, FeatureData = dataTable };
         // Add throws if an Enabled entry is already present.
