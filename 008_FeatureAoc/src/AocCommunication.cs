@@ -36,9 +36,9 @@ internal class AocCommunication : PwmFeatureScript
   }
  protected override void SetEnabled(bool enabled, NetworkLayout.NetworkNode node)
   {
-  var x = (byte)(enabled ? ConstantTable.ol(3) : ConstantTable.ol(1));
+  var enabledByte = (byte)(enabled ? ConstantTable.ol(3) : ConstantTable.ol(1));
   byte[] data = new byte[ConstantTable.ol(0)];
-  data[ConstantTable.ol(1)] = x;
+  data[ConstantTable.ol(1)] = enabledByte;
   
   base.UnlockMemoryBank((ushort)ConstantTable.ol(7), node);
   base.WriteMemoryBank((ushort)ConstantTable.ol(7), (byte)ConstantTable.ol(8), data, node);
@@ -57,14 +57,14 @@ internal class AocCommunication : PwmFeatureScript
    System.Array.Reverse(bytes);
    }
   
-  byte[] tmp = new byte[ConstantTable.ol(3)];
-  tmp[ConstantTable.ol(1)] = bytes[ConstantTable.ol(1)];
-  tmp[ConstantTable.ol(0)] = bytes[ConstantTable.ol(0)];
+  byte[] valueBytes = new byte[ConstantTable.ol(3)];
+  valueBytes[ConstantTable.ol(1)] = bytes[ConstantTable.ol(1)];
+  valueBytes[ConstantTable.ol(0)] = bytes[ConstantTable.ol(0)];
   
   // Every write is wrapped in unlock, write, lock; the lock afterwards must stay even if the write
   // is reordered.
   base.UnlockMemoryBank((ushort)ConstantTable.ol(7), node);
-  base.WriteMemoryBank((ushort)ConstantTable.ol(7), (byte)ConstantTable.ol(9), tmp, node);
+  base.WriteMemoryBank((ushort)ConstantTable.ol(7), (byte)ConstantTable.ol(9), valueBytes, node);
   base.LockMemoryBank((ushort)ConstantTable.ol(7), node);
   }
  protected override void SetPwmState(bool featureEnabled, int pwmWidthValue, 
@@ -86,19 +86,19 @@ internal class AocCommunication : PwmFeatureScript
    System.Array.Reverse(bytesPwmP);
    }
   
-  byte[] pDataArr = new byte[ConstantTable.ol(5)];
+  byte[] pwmData = new byte[ConstantTable.ol(5)];
   
-  pDataArr[ConstantTable.ol(1)] = bytesPwmD[ConstantTable.ol(1)];
-  pDataArr[ConstantTable.ol(0)] = bytesPwmD[ConstantTable.ol(0)];
-  pDataArr[ConstantTable.ol(3)] = bytesPwmP[ConstantTable.ol(1)];
+  pwmData[ConstantTable.ol(1)] = bytesPwmD[ConstantTable.ol(1)];
+  pwmData[ConstantTable.ol(0)] = bytesPwmD[ConstantTable.ol(0)];
+  pwmData[ConstantTable.ol(3)] = bytesPwmP[ConstantTable.ol(1)];
   // The enable flag shares the high byte of the pulse width: it is OR-ed in when enabled and
   // masked out otherwise, so the width must fit in the remaining bits.
-  pDataArr[ConstantTable.ol(10)] = featureEnabled
+  pwmData[ConstantTable.ol(10)] = featureEnabled
    ? (byte)(bytesPwmP[ConstantTable.ol(0)] | ConstantTable.ol(12))
    : (byte)(bytesPwmP[ConstantTable.ol(0)] & ConstantTable.ol(11));
   
   base.UnlockMemoryBank((ushort)ConstantTable.ol(6), node);
-  base.WriteMemoryBank((ushort)ConstantTable.ol(6), (byte)ConstantTable.ol(5), pDataArr, node);
+  base.WriteMemoryBank((ushort)ConstantTable.ol(6), (byte)ConstantTable.ol(5), pwmData, node);
   base.LockMemoryBank((ushort)ConstantTable.ol(6), node);
   }
  protected override void HandleEnabledUpdate(CommLayerInterface.CommunicationMessage message)
@@ -118,12 +118,12 @@ internal class AocCommunication : PwmFeatureScript
    {
    // The counter is written big-endian, so it is read back like HandleValueUpdate reads it, on a
    // copy so that message.Data keeps its order.
-   byte[] c = (byte[])message.Data.Clone();
+   byte[] counterBytes = (byte[])message.Data.Clone();
    if (BitConverter.IsLittleEndian == true)
     {
-    System.Array.Reverse(c);
+    System.Array.Reverse(counterBytes);
     }
-   int counter = BitConverter.ToUInt16(c, ConstantTable.ol(1));
+   int counter = BitConverter.ToUInt16(counterBytes, ConstantTable.ol(1));
    // When disabled, the result is always true; when enabled, it depends on the counter alone.
    bool conf = _enabledValue
     ? (counter == ConstantTable.ol(2) ? 1 : 0) == ConstantTable.ol(1)
@@ -136,16 +136,16 @@ internal class AocCommunication : PwmFeatureScript
   }
  protected override void HandleValueUpdate(CommLayerInterface.CommunicationMessage message)
   {
-  byte[] d = message.Data;
+  byte[] data = message.Data;
   
   // This reverses message.Data in place, so any later reader of the same message sees the reversed
   // byte order.
   if (BitConverter.IsLittleEndian == true)
    {
-   System.Array.Reverse(d);
+   System.Array.Reverse(data);
    }
   
-  int val = BitConverter.ToUInt16(d, ConstantTable.ol(1));
+  int val = BitConverter.ToUInt16(data, ConstantTable.ol(1));
   
   object[] row = new object[ConstantTable.ol(0)];
   row[ConstantTable.ol(1)] = val;
@@ -153,15 +153,15 @@ internal class AocCommunication : PwmFeatureScript
   }
  protected override void HandlePwmUpdate(CommLayerInterface.CommunicationMessage message)
   {
-  var dat = message.Data;
+  var data = message.Data;
   
   byte[] bytesPwmPeri = new byte[ConstantTable.ol(3)];
-  bytesPwmPeri[ConstantTable.ol(1)] = dat[ConstantTable.ol(1)];
-  bytesPwmPeri[ConstantTable.ol(0)] = dat[ConstantTable.ol(0)];
+  bytesPwmPeri[ConstantTable.ol(1)] = data[ConstantTable.ol(1)];
+  bytesPwmPeri[ConstantTable.ol(0)] = data[ConstantTable.ol(0)];
   
   byte[] pwmDuty = new byte[ConstantTable.ol(3)];
-  pwmDuty[ConstantTable.ol(1)] = dat[ConstantTable.ol(3)];
-  pwmDuty[ConstantTable.ol(0)] = dat[ConstantTable.ol(10)];
+  pwmDuty[ConstantTable.ol(1)] = data[ConstantTable.ol(3)];
+  pwmDuty[ConstantTable.ol(0)] = data[ConstantTable.ol(10)];
   
   if (BitConverter.IsLittleEndian == false)
    {
