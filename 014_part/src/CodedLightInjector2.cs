@@ -40,13 +40,13 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 	/// </summary>
 	protected override void WriteUseRandomData(bool enabled, NetworkNode node)
 	{
-		byte b = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
+		byte enabledByte = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
 		// Dictionary.Add throws on a duplicate key. Writing the same offset twice without calling
 		// ApplyDefaults in between throws before anything reaches the device.
-		this._calculateCrc.Add((byte)ConstantTable.pk(9), new List<byte> { b });
+		this._calculateCrc.Add((byte)ConstantTable.pk(9), new List<byte> { enabledByte });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
 		byte[] bytes = new byte[ConstantTable.pk(0)];
-		bytes[ConstantTable.pk(2)] = b;
+		bytes[ConstantTable.pk(2)] = enabledByte;
 		base.WriteMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(9), bytes, node);
 		base.LockMemoryBank((ushort)ConstantTable.pk(15), node);
 	}
@@ -58,11 +58,11 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 
 	protected override void WriteEnabled(bool enabled, NetworkNode node)
 	{
-		byte b = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
-		this._calculateCrc.Add((byte)ConstantTable.pk(10), new List<byte> { b });
+		byte enabledByte = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
+		this._calculateCrc.Add((byte)ConstantTable.pk(10), new List<byte> { enabledByte });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
 		byte[] bytes = new byte[ConstantTable.pk(0)];
-		bytes[ConstantTable.pk(2)] = b;
+		bytes[ConstantTable.pk(2)] = enabledByte;
 		base.WriteMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(10), bytes, node);
 		base.LockMemoryBank((ushort)ConstantTable.pk(15), node);
 	}
@@ -123,11 +123,11 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 
 	protected override void WriteUseCrc(bool enabled, NetworkNode node)
 	{
-		byte b = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
-		this._calculateCrc.Add((byte)ConstantTable.pk(6), new List<byte> { b });
+		byte enabledByte = (byte)(enabled ? ConstantTable.pk(0) : ConstantTable.pk(2));
+		this._calculateCrc.Add((byte)ConstantTable.pk(6), new List<byte> { enabledByte });
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
 		byte[] bytes = new byte[ConstantTable.pk(0)];
-		bytes[ConstantTable.pk(2)] = b;
+		bytes[ConstantTable.pk(2)] = enabledByte;
 		base.WriteMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(6), bytes, node);
 		base.LockMemoryBank((ushort)ConstantTable.pk(15), node);
 	}
@@ -237,14 +237,14 @@ internal class CodedLightInjector2 : CodedLightInjectorScript
 	{
 		// An empty dictionary means the CRC is computed over an empty array, so this still writes
 		// a value.
-		byte item = Calculation.Calculate8BitPolynomialCrcWithInversedOutput((from i in this._calculateCrc
+		byte crc = Calculation.Calculate8BitPolynomialCrcWithInversedOutput((from i in this._calculateCrc
 		                                                                      orderby i.Key
 		                                                                      select i).ToArray<KeyValuePair<byte, List<byte>>>().SelectMany((KeyValuePair<byte, List<byte>> l) => l.Value).ToArray<byte>());
 		// The CRC goes through the same unlock, write, lock order as the settings. It is not
 		// itself added to _calculateCrc, so it never becomes part of its own input.
 		base.UnlockMemoryBank((ushort)ConstantTable.pk(15), node);
 		byte[] bytes = new byte[ConstantTable.pk(0)];
-		bytes[ConstantTable.pk(2)] = item;
+		bytes[ConstantTable.pk(2)] = crc;
 		base.WriteMemoryBank((ushort)ConstantTable.pk(15), (byte)ConstantTable.pk(20), bytes, node);
 		base.LockMemoryBank((ushort)ConstantTable.pk(15), node);
 	}
