@@ -133,11 +133,11 @@ internal class CorridorDataHandler : FeatureDataHandlerBase, IFileDataHandler
     public override void ReadConfiguration()
     {
         var script = (CorridorModeFeature)Script;
-        ExecuteReadWriteFunction(() => script.QueueStageOne(ReadNode), FeatureSet.CorridorMode.NormalLevel);
-        ExecuteReadWriteFunction(() => script.QueueStageTwo(ReadNode), FeatureSet.CorridorMode.BackgroundLevel);
-        ExecuteReadWriteFunction(() => script.QueueStageThree(ReadNode), FeatureSet.CorridorMode.FadeTime);
-        ExecuteReadWriteFunction(() => script.QueueStageFour(ReadNode), FeatureSet.CorridorMode.ProlongTime);
-        ExecuteReadWriteFunction(() => script.QueueStageFive(ReadNode), FeatureSet.CorridorMode.ActivationTime);
+        ExecuteReadWriteFunction(() => script.QueueNormalLevelRead(ReadNode), FeatureSet.CorridorMode.NormalLevel);
+        ExecuteReadWriteFunction(() => script.QueueBackgroundLevelRead(ReadNode), FeatureSet.CorridorMode.BackgroundLevel);
+        ExecuteReadWriteFunction(() => script.QueueFadeTimeRead(ReadNode), FeatureSet.CorridorMode.FadeTime);
+        ExecuteReadWriteFunction(() => script.QueueProlongTimeRead(ReadNode), FeatureSet.CorridorMode.ProlongTime);
+        ExecuteReadWriteFunction(() => script.QueueActivationTimeRead(ReadNode), FeatureSet.CorridorMode.ActivationTime);
         if (Model.HasFadeDelayTime && Script is CorridorLightingController delayScript)
         {
             ExecuteReadWriteFunction(() => delayScript.QueueFadeDelayRead(ReadNode), FeatureSet.CorridorMode.FadeDelayTime);

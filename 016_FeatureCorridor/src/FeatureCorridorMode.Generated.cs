@@ -6,18 +6,18 @@ internal abstract class CorridorModeFeature : FeatureGenerics.Scripts.FeatureScr
 	#region Abstract methods
 	
 	/// <summary>
-	/// Each stage reads one parameter from the node. Its table is cleared before the stage is
-	/// queued, so the stage is expected to refill it through the matching Add...Row method.
+	/// Each read fetches one parameter from the node. Its table is cleared before the read is
+	/// queued, so the read is expected to refill it through the matching Add...Row method.
 	/// </summary>
-	protected abstract void ApplyStageOne(NetworkLayout.NetworkNode node);
+	protected abstract void ReadNormalLevel(NetworkLayout.NetworkNode node);
 	
-	protected abstract void ApplyStageTwo(NetworkLayout.NetworkNode node);
+	protected abstract void ReadBackgroundLevel(NetworkLayout.NetworkNode node);
 	
-	protected abstract void ApplyStageThree(NetworkLayout.NetworkNode node);
+	protected abstract void ReadFadeTime(NetworkLayout.NetworkNode node);
 	
-	protected abstract void ApplyStageFour(NetworkLayout.NetworkNode node);
+	protected abstract void ReadProlongTime(NetworkLayout.NetworkNode node);
 	
-	protected abstract void ApplyStageFive(NetworkLayout.NetworkNode node);
+	protected abstract void ReadActivationTime(NetworkLayout.NetworkNode node);
 	
 	/// <summary>
 	/// This writes the normal level to the node. It is only queued after the value has passed the
@@ -66,40 +66,40 @@ internal abstract class CorridorModeFeature : FeatureGenerics.Scripts.FeatureScr
 	}
 	
 	/// <summary>
-	/// Stage one belongs to the normal level table. The other stages map to the background level,
+	/// The reads below map to the normal level, background level,
 	/// fade time, prolong time and activation time tables in that order.
 	/// </summary>
-	internal void QueueStageOne(NetworkLayout.NetworkNode node)
+	internal void QueueNormalLevelRead(NetworkLayout.NetworkNode node)
 	{
 		FeatureData[Utility.FeatureSet.CorridorMode.NormalLevel].Clear();
 		// The cached normal level rows are dropped before the read is queued, so the table stays
-		// empty until the queued stage adds a fresh row. The lambda captures node, so the stage
+		// empty until the queued read adds a fresh row. The lambda captures node, so the read
 		// runs against the node passed here.
-		QueueAction(() => { this.ApplyStageOne(node); }, Utility.FeatureSet.CorridorMode.NormalLevel, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
+		QueueAction(() => { this.ReadNormalLevel(node); }, Utility.FeatureSet.CorridorMode.NormalLevel, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
 	}
 	
-	internal void QueueStageTwo(NetworkLayout.NetworkNode node)
+	internal void QueueBackgroundLevelRead(NetworkLayout.NetworkNode node)
 	{
 		FeatureData[Utility.FeatureSet.CorridorMode.BackgroundLevel].Clear();
-		QueueAction(() => { this.ApplyStageTwo(node); }, Utility.FeatureSet.CorridorMode.BackgroundLevel, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
+		QueueAction(() => { this.ReadBackgroundLevel(node); }, Utility.FeatureSet.CorridorMode.BackgroundLevel, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
 	}
 	
-	internal void QueueStageThree(NetworkLayout.NetworkNode node)
+	internal void QueueFadeTimeRead(NetworkLayout.NetworkNode node)
 	{
 		FeatureData[Utility.FeatureSet.CorridorMode.FadeTime].Clear();
-		QueueAction(() => { this.ApplyStageThree(node); }, Utility.FeatureSet.CorridorMode.FadeTime, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
+		QueueAction(() => { this.ReadFadeTime(node); }, Utility.FeatureSet.CorridorMode.FadeTime, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
 	}
 	
-	internal void QueueStageFour(NetworkLayout.NetworkNode node)
+	internal void QueueProlongTimeRead(NetworkLayout.NetworkNode node)
 	{
 		FeatureData[Utility.FeatureSet.CorridorMode.ProlongTime].Clear();
-		QueueAction(() => { this.ApplyStageFour(node); }, Utility.FeatureSet.CorridorMode.ProlongTime, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
+		QueueAction(() => { this.ReadProlongTime(node); }, Utility.FeatureSet.CorridorMode.ProlongTime, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
 	}
 	
-	internal void QueueStageFive(NetworkLayout.NetworkNode node)
+	internal void QueueActivationTimeRead(NetworkLayout.NetworkNode node)
 	{
 		FeatureData[Utility.FeatureSet.CorridorMode.ActivationTime].Clear();
-		QueueAction(() => { this.ApplyStageFive(node); }, Utility.FeatureSet.CorridorMode.ActivationTime, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
+		QueueAction(() => { this.ReadActivationTime(node); }, Utility.FeatureSet.CorridorMode.ActivationTime, (CommLayerInterface.ReadWriteStatus)FeatureVersionLookup.oa(3), node);
 	}
 	
 	protected void AddNormalLevelRow(int normalLevel)

@@ -14,7 +14,7 @@ internal class LightingController : CorridorModeFeature
     #region Constants
 
     /// <summary>
-    /// The feature memory bank that every stage reads from. UsedMemoryBanks reports it, and the
+    /// The feature memory bank that every read uses. UsedMemoryBanks reports it, and the
     /// subclass repeats the same value for its own read.
     /// </summary>
     private const ushort FEATURE_MB = 25606;
@@ -79,7 +79,7 @@ internal class LightingController : CorridorModeFeature
     /// of the network node
     /// </summary>
     /// <param name="node">Node which the read should be sent to</param>
-    protected override void ApplyStageOne(NetworkNode node)
+    protected override void ReadNormalLevel(NetworkNode node)
     {
         // Build command entry and have command layer send it
         ReadMemoryBank(FEATURE_MB, NORMAL_LEVEL_ADDR, 1,
@@ -91,10 +91,10 @@ internal class LightingController : CorridorModeFeature
     /// of the network node
     /// </summary>
     /// <param name="node">Node which the read should be sent to</param>
-    protected override void ApplyStageThree(NetworkNode node)
+    protected override void ReadFadeTime(NetworkNode node)
     {
-        // Stage three reads the fade time, while stage two (below) reads the background level. The
-        // stage numbers, not the order in this file, set the sequence: normal, background, fade,
+        // The fade time is read here, the background level below. The data handler, not the
+        // order in this file, sets the sequence: normal, background, fade,
         // prolong, activation.
         ReadMemoryBank(FEATURE_MB, FADE_TIME_ADDR, 1,
                         new Action<CommunicationMessage>(SetDomainFadeTime), node);
@@ -105,7 +105,7 @@ internal class LightingController : CorridorModeFeature
     /// of the network node
     /// </summary>
     /// <param name="node">Node which the read should be sent to</param>
-    protected override void ApplyStageTwo(NetworkNode node)
+    protected override void ReadBackgroundLevel(NetworkNode node)
     {
         // Build command entry and have command layer send it
         ReadMemoryBank(FEATURE_MB, BACKGROUND_LEVEL_ADDR, 1,
@@ -117,7 +117,7 @@ internal class LightingController : CorridorModeFeature
     /// of the network node
     /// </summary>
     /// <param name="node">Node which the read should be sent to</param>
-    protected override void ApplyStageFour(NetworkNode node)
+    protected override void ReadProlongTime(NetworkNode node)
     {
         // Same single-byte read pattern. The reply is handled by SetDomainProlongTime.
         ReadMemoryBank(FEATURE_MB, PROLONG_TIME_ADDR, 1,
@@ -129,9 +129,9 @@ internal class LightingController : CorridorModeFeature
     /// of the network node
     /// </summary>
     /// <param name="node">Node which the read should be sent to</param>
-    protected override void ApplyStageFive(NetworkNode node)
+    protected override void ReadActivationTime(NetworkNode node)
     {
-        // Last of the five stage reads. Each stage sends one independent read with its own
+        // Last of the five reads. Each sends one independent read with its own
         // callback.
         ReadMemoryBank(FEATURE_MB, ACTIVATION_TIME_ADDR, 1,
                         new Action<CommunicationMessage>(SetDomainActivationTime), node);
