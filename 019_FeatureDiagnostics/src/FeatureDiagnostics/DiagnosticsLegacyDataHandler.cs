@@ -101,7 +101,7 @@ namespace FeatureDiagnostics
                 return val;
             var funcName = cfg[0];
             var funcParameters = cfg.Length > 1 ? cfg[1] : string.Empty;
-            var temp = funcParameters.Split('_');
+            var parameterParts = funcParameters.Split('_');
             if (funcName != @"TAC")
                 return val;
             // The raw readings 0 and 255 give no value for TAC instead of a temperature.
@@ -109,10 +109,10 @@ namespace FeatureDiagnostics
                 return null;
             // Any parameter count other than four returns the raw reading unconverted; int.Parse
             // throws if either of the first two parameters is not an integer.
-            if (temp.Length != 4)
+            if (parameterParts.Length != 4)
                 return val;
-            var schmittTrigger = int.Parse(temp[0]);
-            var measCurrent = int.Parse(temp[1]);
+            var schmittTrigger = int.Parse(parameterParts[0]);
+            var measCurrent = int.Parse(parameterParts[1]);
             // Scales the raw reading by 2^12 before conversion; a reading of 100 becomes 409600.
             // Only the first two "_"-separated parameters are used, although exactly four must be
             // present.
