@@ -94,10 +94,10 @@ namespace FeatureDtlLock
 				base.FeatureEnabled = value;
 				// Keep the Enabled parameter matching the base flag, and only assign it when it
 				// differs so no extra change is raised.
-				bool flag = this.FeatureEnabled ? true : false;
-				if (this.EnableDtlLockValue.Value != flag)
+				bool enabled = this.FeatureEnabled;
+				if (this.EnableDtlLockValue.Value != enabled)
 				{
-					this.EnableDtlLockValue.Value = flag;
+					this.EnableDtlLockValue.Value = enabled;
 				}
 			}
 		}
