@@ -34,16 +34,15 @@ internal static class DynadimmerPropertyLoader {
           DeviceLayerInterface.DynadimTimeBased dynadimTimeBased = showTimeBased.Value;
           dynadimmerViewModelData.TimeBasedType = dynadimTimeBased;
         }
-        bool? nullable = properties.ShowOverride;
-        if (nullable.HasValue) {
+        bool? showOverride = properties.ShowOverride;
+        if (showOverride.HasValue) {
           FeatureDynadimmer.DynadimmerViewModelData dynadimmerViewModelData = model;
-          nullable = properties.ShowOverride;
-          int num3 = nullable.Value ? 1 : 0;
-          dynadimmerViewModelData.HasOverride = num3 != 0;
+          showOverride = properties.ShowOverride;
+          dynadimmerViewModelData.HasOverride = showOverride.Value;
         }
-        int? nullable1 = properties.MinimumDimLevel;
-        if (nullable1.HasValue)
-          model.MinDimLevel.Value = nullable1.Value;
+        int? minimumDimLevel = properties.MinimumDimLevel;
+        if (minimumDimLevel.HasValue)
+          model.MinDimLevel.Value = minimumDimLevel.Value;
         // The scene limit is set only when dimming properties are present. Otherwise the model
         // keeps its current maximum.
         model.MaxNumberOfScenes = ConfigValues.vc(4);

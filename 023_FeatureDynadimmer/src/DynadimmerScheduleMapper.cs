@@ -57,14 +57,13 @@ internal static class DynadimmerScheduleMapper {
         if (nullable.HasValue) {
           FeatureDynadimmer.DynadimmerViewModelData dynadimmerViewModelData = model;
           nullable = properties.ShowOverride;
-          int num3 = nullable.Value ? 1 : 0;
-          dynadimmerViewModelData.HasOverride = num3 != 0;
+          dynadimmerViewModelData.HasOverride = nullable.Value;
         }
         if (properties.DynadimMaxNumberOfScenes.HasValue)
           model.MaxNumberOfScenes = properties.DynadimMaxNumberOfScenes.Value;
-        int? nullable1 = properties.MinimumDimLevel;
-        if (nullable1.HasValue) {
-          model.MinDimLevel.Value = nullable1.Value;
+        int? minimumDimLevel = properties.MinimumDimLevel;
+        if (minimumDimLevel.HasValue) {
+          model.MinDimLevel.Value = minimumDimLevel.Value;
         }
         nullable = properties.ClipToMinDimLevel;
         if (nullable.HasValue) {
