@@ -15,12 +15,12 @@ public class LampSelectionViewModelData : FeatureViewModel
 		{
 			// A lamp that fails validation makes the whole model invalid even when the base checks
 			// pass.
-			bool flag = base.IsValid;
+			bool isValid = base.IsValid;
 			foreach (LampSelection parameter in ((ContainerParameter<LampSelection>)base.Parameters[FeatureLampSelectionParameterNames.SelectableLamps]).Parameters)
 			{
-				flag &= parameter.IsValid;
+				isValid &= parameter.IsValid;
 			}
-			return flag;
+			return isValid;
 		}
 	}
 
@@ -61,23 +61,23 @@ public class LampSelectionViewModelData : FeatureViewModel
 		{
 			return false;
 		}
-		bool flag = true;
+		bool isEqual = true;
 		if (compareEnable)
 		{
-			flag &= base.HasEnabled == lampSelectionViewModelData.HasEnabled;
-			flag &= base.FeatureVersion == lampSelectionViewModelData.FeatureVersion;
+			isEqual &= base.HasEnabled == lampSelectionViewModelData.HasEnabled;
+			isEqual &= base.FeatureVersion == lampSelectionViewModelData.FeatureVersion;
 		}
 		if (compareConfiguration)
 		{
-			flag &= SelectedLampIndex.Value == lampSelectionViewModelData.SelectedLampIndex.Value;
+			isEqual &= SelectedLampIndex.Value == lampSelectionViewModelData.SelectedLampIndex.Value;
 			// Lamps are matched by Id only and in any order; this side's lamps must all appear on
 			// the other side, but extra lamps on the other side are not checked.
 			foreach (LampSelection parameter in SelectableLamps.Parameters)
 			{
-				flag &= lampSelectionViewModelData.SelectableLamps.Parameters.Any((LampSelection x) => x.Id.Value == parameter.Id.Value);
+				isEqual &= lampSelectionViewModelData.SelectableLamps.Parameters.Any((LampSelection x) => x.Id.Value == parameter.Id.Value);
 			}
 		}
-		return flag;
+		return isEqual;
 	}
 
 	public override void Copy(FeatureViewModel model)
