@@ -21,20 +21,20 @@ internal class DynadimmerFeature : SceneScriptCache
 		// Writing depends on the bank being unlocked first. It is locked again only after the
 		// write.
 		UnlockMemoryBank((ushort)ConstantProvider.oo(26), node);
-		ushort num2 = (ushort)ConstantProvider.oo(26);
-		byte num3 = (byte)ConstantProvider.oo(3);
-		byte[] array = new byte[ConstantProvider.oo(0)];
-		array[ConstantProvider.oo(1)] = Convert.ToByte(enabled);
-		WriteMemoryBank(num2, num3, array, node);
+		ushort memoryBank = (ushort)ConstantProvider.oo(26);
+		byte address = (byte)ConstantProvider.oo(3);
+		byte[] data = new byte[ConstantProvider.oo(0)];
+		data[ConstantProvider.oo(1)] = Convert.ToByte(enabled);
+		WriteMemoryBank(memoryBank, address, data, node);
 		LockMemoryBank((ushort)ConstantProvider.oo(26), node);
 	}
 
 	protected override void ApplyNodeState(NetworkNode node)
 	{
-		ushort addr = (ushort)ConstantProvider.oo(26);
-		byte b = (byte)ConstantProvider.oo(3);
-		byte b2 = (byte)ConstantProvider.oo(0);
-		ReadMemoryBank(addr, b, b2, OnEnabledRead, node);
+		ushort memoryBank = (ushort)ConstantProvider.oo(26);
+		byte address = (byte)ConstantProvider.oo(3);
+		byte numberOfBytes = (byte)ConstantProvider.oo(0);
+		ReadMemoryBank(memoryBank, address, numberOfBytes, OnEnabledRead, node);
 	}
 
 	protected override void WriteSettings(int midnightLine, bool timeReference, bool overrideEnabled, NetworkNode node)
@@ -42,36 +42,36 @@ internal class DynadimmerFeature : SceneScriptCache
 		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(17), Conversion.ToBigEndianByteArray((uint)midnightLine), node);
 		int flags = timeReference ? ConstantProvider.oo(0) : ConstantProvider.oo(1);
 		flags += overrideEnabled ? ConstantProvider.oo(1) : ConstantProvider.oo(2);
-		byte[] array = new byte[ConstantProvider.oo(0)];
-		array[ConstantProvider.oo(1)] = (byte)flags;
-		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(15), array, node);
+		byte[] data = new byte[ConstantProvider.oo(0)];
+		data[ConstantProvider.oo(1)] = (byte)flags;
+		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(15), data, node);
 	}
 
 	protected override void WriteSceneCount(int scenesCount, NetworkNode node)
 	{
-		byte[] array = new byte[ConstantProvider.oo(0)];
+		byte[] data = new byte[ConstantProvider.oo(0)];
 		// The count is truncated to a single byte, so values above 255 wrap.
-		array[ConstantProvider.oo(1)] = (byte)scenesCount;
-		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(14), array, node);
+		data[ConstantProvider.oo(1)] = (byte)scenesCount;
+		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)ConstantProvider.oo(14), data, node);
 	}
 
 	protected override void WriteScene(DynadimScriptScene scene, int sceneNumber, NetworkNode node)
 	{
 		// The base and stride here must match ReadSceneAtIndex and OnSceneRead. Otherwise reads
 		// land on a different slot than writes, and the decoded scene number is wrong.
-		int num = ConstantProvider.oo(27) + sceneNumber * ConstantProvider.oo(17);
+		int sceneAddress = ConstantProvider.oo(27) + sceneNumber * ConstantProvider.oo(17);
 		byte[] hour = new byte[ConstantProvider.oo(0)];
 		hour[ConstantProvider.oo(1)] = (byte)scene.Hour;
-		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)num, hour, node);
+		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)sceneAddress, hour, node);
 		byte[] minute = new byte[ConstantProvider.oo(0)];
 		minute[ConstantProvider.oo(1)] = (byte)scene.Minute;
-		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)(num + ConstantProvider.oo(0)), minute, node);
+		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)(sceneAddress + ConstantProvider.oo(0)), minute, node);
 		byte[] dimLevel = new byte[ConstantProvider.oo(0)];
 		dimLevel[ConstantProvider.oo(1)] = (byte)scene.DimLevel;
-		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)(num + ConstantProvider.oo(2)), dimLevel, node);
+		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)(sceneAddress + ConstantProvider.oo(2)), dimLevel, node);
 		// Fade goes out as a big-endian uint. OnSceneRead rebuilds it from two of the returned
 		// bytes.
-		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)(num + ConstantProvider.oo(7)), Conversion.ToBigEndianByteArray((uint)scene.Fade), node);
+		WriteMemoryBank((ushort)ConstantProvider.oo(26), (byte)(sceneAddress + ConstantProvider.oo(7)), Conversion.ToBigEndianByteArray((uint)scene.Fade), node);
 	}
 
 	protected override void ReadSceneCount(NetworkNode node)
