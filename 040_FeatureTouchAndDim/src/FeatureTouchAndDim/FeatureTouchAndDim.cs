@@ -26,23 +26,19 @@ namespace FeatureTouchAndDim
         /// </summary>
         public FeatureScript GetScript(string scriptId, ICommunicationManager commManager, object specialParametersObject = null)
         {
-            bool flag = scriptId == ResourceStrings.GetString(19178);
-            if (flag)
+            if (scriptId == ResourceStrings.GetString(19178))
             {
                 return new BrownOutLevelScript(commManager);
             }
-            bool flag2 = scriptId == ResourceStrings.GetString(18950);
-            if (flag2)
+            if (scriptId == ResourceStrings.GetString(18950))
             {
                 return new IgnoreToggleLimitsScript(commManager);
             }
-            bool flag3 = scriptId == ResourceStrings.GetString(18962);
-            if (flag3)
+            if (scriptId == ResourceStrings.GetString(18962))
             {
                 return new TouchAndDimFeature(commManager);
             }
-            bool flag4 = scriptId == ResourceStrings.GetString(18990);
-            if (flag4)
+            if (scriptId == ResourceStrings.GetString(18990))
             {
                 return new TouchAndDimNetworkFeature(commManager);
             }
