@@ -23,13 +23,13 @@ internal class BrownOutLevelScript : BrownOutScriptBase
 	{
 		return new List<ushort>
 		{
-			25617
+			FEATURE_MB
 		};
 	}
 
 	protected override void ReadBrownOutLevel(NetworkNode node)
 	{
-		ReadMemoryBank(25617, 4, 1, HandleBrownOutLevelMessage, node);
+		ReadMemoryBank(FEATURE_MB, BROWN_OUT_LEVEL_ADDR, 1, HandleBrownOutLevelMessage, node);
 	}
 
 	protected override void WriteBrownOutLevel(int brownOutLevel, NetworkNode node)
@@ -39,11 +39,11 @@ internal class BrownOutLevelScript : BrownOutScriptBase
 		array[0] = (byte)brownOutLevel;
 		// The level is stored in bank 25617 at address 4 first, and the command entry that follows
 		// is written only after it.
-		WriteMemoryBank(25617, 4, array, node);
+		WriteMemoryBank(FEATURE_MB, BROWN_OUT_LEVEL_ADDR, array, node);
 		// The command entry gets its own buffer, command code 117 and a zero byte: the level write
 		// above may still be queued and holds the first one.
 		array = new byte[] { 117, 0 };
-		WriteCommandEntry(25602, 117, array, node, lockMembank: true);
+		WriteCommandEntry(CONTROLS_CMD_MB, TOUCH_AND_DIM_CMD, array, node, lockMembank: true);
 	}
 
 	protected void HandleBrownOutLevelMessage(CommunicationMessage message)

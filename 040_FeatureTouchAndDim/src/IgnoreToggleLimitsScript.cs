@@ -31,7 +31,7 @@ internal class IgnoreToggleLimitsScript : BrownOutLevelScript
 	/// </summary>
 	internal void ReadIgnoreToggleLimits(NetworkNode node)
 	{
-		ReadMemoryBank(25617, 5, 1, HandleIgnoreToggleMessage, node);
+		ReadMemoryBank(FEATURE_MB, IGNORE_TOGGLE_LIMITS_LEVEL_ADDR, 1, HandleIgnoreToggleMessage, node);
 	}
 
 	internal void RequestIgnoreToggleRead(NetworkNode node)
@@ -52,11 +52,11 @@ internal class IgnoreToggleLimitsScript : BrownOutLevelScript
 		array = new byte[1];
 		// Convert.ToByte maps true to 1 and false to 0.
 		array[0] = Convert.ToByte(ignoreToggleLimits);
-		WriteMemoryBank(25617, 5, array, node);
+		WriteMemoryBank(FEATURE_MB, IGNORE_TOGGLE_LIMITS_LEVEL_ADDR, array, node);
 		// The command entry gets its own buffer holding command code 120: the memory write above
 		// may still be queued and holds the first one.
 		array = new byte[] { 120 };
-		WriteCommandEntry(25602, 120, array, node, lockMembank: true);
+		WriteCommandEntry(CONTROLS_CMD_MB, TOUCH_AND_DIM_IGNORE_TOGGLE_LIMITS_CMD, array, node, lockMembank: true);
 	}
 
 	protected void HandleIgnoreToggleMessage(CommunicationMessage message)
