@@ -34,16 +34,16 @@ internal class BrownOutLevelScript : BrownOutScriptBase
 
 	protected override void WriteBrownOutLevel(int brownOutLevel, NetworkNode node)
 	{
-		byte[] array;
-		array = new byte[2];
-		array[0] = (byte)brownOutLevel;
+		byte[] data;
+		data = new byte[2];
+		data[0] = (byte)brownOutLevel;
 		// The level is stored in bank 25617 at address 4 first, and the command entry that follows
 		// is written only after it.
-		WriteMemoryBank(FEATURE_MB, BROWN_OUT_LEVEL_ADDR, array, node);
+		WriteMemoryBank(FEATURE_MB, BROWN_OUT_LEVEL_ADDR, data, node);
 		// The command entry gets its own buffer, command code 117 and a zero byte: the level write
 		// above may still be queued and holds the first one.
-		array = new byte[] { 117, 0 };
-		WriteCommandEntry(CONTROLS_CMD_MB, TOUCH_AND_DIM_CMD, array, node, lockMembank: true);
+		data = new byte[] { 117, 0 };
+		WriteCommandEntry(CONTROLS_CMD_MB, TOUCH_AND_DIM_CMD, data, node, lockMembank: true);
 	}
 
 	protected void HandleBrownOutLevelMessage(CommunicationMessage message)

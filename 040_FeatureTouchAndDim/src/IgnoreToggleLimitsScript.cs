@@ -48,15 +48,15 @@ internal class IgnoreToggleLimitsScript : BrownOutLevelScript
 
 	protected virtual void WriteIgnoreToggleLimits(bool ignoreToggleLimits, NetworkNode node)
 	{
-		byte[] array;
-		array = new byte[1];
+		byte[] data;
+		data = new byte[1];
 		// Convert.ToByte maps true to 1 and false to 0.
-		array[0] = Convert.ToByte(ignoreToggleLimits);
-		WriteMemoryBank(FEATURE_MB, IGNORE_TOGGLE_LIMITS_LEVEL_ADDR, array, node);
+		data[0] = Convert.ToByte(ignoreToggleLimits);
+		WriteMemoryBank(FEATURE_MB, IGNORE_TOGGLE_LIMITS_LEVEL_ADDR, data, node);
 		// The command entry gets its own buffer holding command code 120: the memory write above
 		// may still be queued and holds the first one.
-		array = new byte[] { 120 };
-		WriteCommandEntry(CONTROLS_CMD_MB, TOUCH_AND_DIM_IGNORE_TOGGLE_LIMITS_CMD, array, node, lockMembank: true);
+		data = new byte[] { 120 };
+		WriteCommandEntry(CONTROLS_CMD_MB, TOUCH_AND_DIM_IGNORE_TOGGLE_LIMITS_CMD, data, node, lockMembank: true);
 	}
 
 	protected void HandleIgnoreToggleMessage(CommunicationMessage message)
