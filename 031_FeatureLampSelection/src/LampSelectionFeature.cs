@@ -255,13 +255,13 @@ internal class LampSelectionFeature : LampSelectionScriptBase
         byte type = message.Data[2];
         // The key joins the label and the version, so two unknown ids with the same version
         // produce the same key and only the first is listed.
-        var z = partVersionSwitch + '-' + type;
+        var partKey = partVersionSwitch + '-' + type;
         // A repeated key or a failed read is the only way the scan stops. Each success with a new
         // key triggers another read of the same address, so the scan relies on the device
         // returning different data on each read.
-        if (_retreivedTypes.Contains(z) || message.Result != Result.Success) { return; }
+        if (_retreivedTypes.Contains(partKey) || message.Result != Result.Success) { return; }
         // A zero id is recorded but not shown, and the scan still goes on to the next read.
-        _retreivedTypes.Add(z);
+        _retreivedTypes.Add(partKey);
         if (partVersion != 0)
         {
             HandleLampAdded(partVersion, partVersionSwitch, type);
