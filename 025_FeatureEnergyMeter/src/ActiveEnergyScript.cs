@@ -44,18 +44,18 @@ internal class ActiveEnergyScript : EnergyMeterScriptBase
     {
         // The scale byte is read as signed, so a negative exponent picks a sub-unit prefix and a
         // matching scale factor.
-        sbyte b = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(3), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
+        sbyte powerScale = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(3), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
         EnergyMeterValue item = new EnergyMeterValue
         {
             DisplayName = FeatureEnergyMeter.DiiA.Strings.MeterStatusText,
-            DisplayUnit = EnergyDataConverter.GetUnitText(b) + "W",
+            DisplayUnit = EnergyDataConverter.GetUnitText(powerScale) + "W",
             DisplayValue = EnergyDataConverter.ReadEnergyCounter(EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(13), ConstantLookup.pp(8), (byte)ConstantLookup.pp(3))),
-            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(b)
+            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(powerScale)
         };
-        ulong? num = item.DisplayValue;
+        ulong? powerValue = item.DisplayValue;
         // A raw reading above the counter's range is blanked: value becomes null and the unit
         // empty, so no scaled figure is shown.
-        if (num > (ulong)ConstantLookup.wm(0))
+        if (powerValue > (ulong)ConstantLookup.wm(0))
         {
             item.DisplayUnit = string.Empty;
             EnergyMeterValue energyMeterValue = item;
@@ -67,18 +67,18 @@ internal class ActiveEnergyScript : EnergyMeterScriptBase
         EnergyValues.Add(item);
         // The second reading has its own scale byte, so its prefix and factor can differ from the
         // first.
-        sbyte b2 = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(26), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
+        sbyte energyScale = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(26), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
         EnergyMeterValue item2 = new EnergyMeterValue
         {
             DisplayName = FeatureEnergyMeter.DiiA.Strings.ErrorMessageText,
-            DisplayUnit = EnergyDataConverter.GetUnitText(b2) + "Wh",
+            DisplayUnit = EnergyDataConverter.GetUnitText(energyScale) + "Wh",
             DisplayValue = EnergyDataConverter.ReadEnergyCounter(EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(17), ConstantLookup.pp(3), (byte)ConstantLookup.pp(3))),
-            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(b2)
+            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(energyScale)
         };
-        ulong? num2 = item2.DisplayValue;
+        ulong? energyValue = item2.DisplayValue;
         // This reading is checked against a different limit from the first because its counter
         // field is narrower.
-        if (num2 > (uint)ConstantLookup.pp(2))
+        if (energyValue > (uint)ConstantLookup.pp(2))
         {
             item2.DisplayUnit = string.Empty;
             EnergyMeterValue energyMeterValue2 = item2;

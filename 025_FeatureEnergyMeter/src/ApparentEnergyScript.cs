@@ -47,18 +47,18 @@ internal class ApparentEnergyScript : EnergyMeterScriptBase
     {
         // Signed scale byte for the power reading; it gives both the unit prefix and the scale
         // factor.
-        sbyte b = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(3), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
+        sbyte powerScale = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(3), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
         EnergyMeterValue item = new EnergyMeterValue
         {
             DisplayName = FeatureEnergyMeter.DiiA.Strings.TimeoutMessageText,
-            DisplayUnit = EnergyDataConverter.GetUnitText(b) + "VA",
+            DisplayUnit = EnergyDataConverter.GetUnitText(powerScale) + "VA",
             DisplayValue = EnergyDataConverter.ReadEnergyCounter(EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(13), ConstantLookup.pp(8), (byte)ConstantLookup.pp(3))),
-            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(b)
+            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(powerScale)
         };
-        ulong? num = item.DisplayValue;
+        ulong? powerValue = item.DisplayValue;
         // Raw values above the counter range are shown as blank with no unit, not as a scaled
         // number.
-        if (num > (ulong)ConstantLookup.wm(0))
+        if (powerValue > (ulong)ConstantLookup.wm(0))
         {
             item.DisplayUnit = string.Empty;
             EnergyMeterValue energyMeterValue = item;
@@ -67,17 +67,17 @@ internal class ApparentEnergyScript : EnergyMeterScriptBase
         item.DisplayNumberOfDecimalDigits = ConstantLookup.pp(0);
         EnergyValues.Add(item);
         // The energy reading uses its own scale byte, read separately from the power one.
-        sbyte b2 = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(26), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
+        sbyte energyScale = (sbyte)EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(26), ConstantLookup.pp(1), (byte)ConstantLookup.pp(3))[ConstantLookup.pp(0)];
         EnergyMeterValue item2 = new EnergyMeterValue
         {
             DisplayName = FeatureEnergyMeter.DiiA.Strings.NotFoundMessageText,
-            DisplayUnit = EnergyDataConverter.GetUnitText(b2) + "VAh",
+            DisplayUnit = EnergyDataConverter.GetUnitText(energyScale) + "VAh",
             DisplayValue = EnergyDataConverter.ReadEnergyCounter(EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(17), ConstantLookup.pp(3), (byte)ConstantLookup.pp(3))),
-            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(b2)
+            DisplayValueFactor = EnergyDataConverter.GetScaleFactor(energyScale)
         };
-        ulong? num2 = item2.DisplayValue;
+        ulong? energyValue = item2.DisplayValue;
         // The narrower counter field has its own upper limit, different from the power reading's.
-        if (num2 > (uint)ConstantLookup.pp(2))
+        if (energyValue > (uint)ConstantLookup.pp(2))
         {
             item2.DisplayUnit = string.Empty;
             EnergyMeterValue energyMeterValue2 = item2;
