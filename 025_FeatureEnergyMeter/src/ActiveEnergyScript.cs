@@ -58,8 +58,7 @@ internal class ActiveEnergyScript : EnergyMeterScriptBase
         if (powerValue > (ulong)ConstantLookup.wm(0))
         {
             item.DisplayUnit = string.Empty;
-            EnergyMeterValue energyMeterValue = item;
-            energyMeterValue.DisplayValue = null;
+            item.DisplayValue = null;
         }
         // Decimal digits are set after the range check, so a blanked value keeps the same display
         // settings.
@@ -81,8 +80,7 @@ internal class ActiveEnergyScript : EnergyMeterScriptBase
         if (energyValue > (uint)ConstantLookup.pp(2))
         {
             item2.DisplayUnit = string.Empty;
-            EnergyMeterValue energyMeterValue2 = item2;
-            energyMeterValue2.DisplayValue = null;
+            item2.DisplayValue = null;
         }
         item2.DisplayNumberOfDecimalDigits = ConstantLookup.pp(0);
         EnergyValues.Add(item2);

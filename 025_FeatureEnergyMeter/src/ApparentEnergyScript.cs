@@ -61,8 +61,7 @@ internal class ApparentEnergyScript : EnergyMeterScriptBase
         if (powerValue > (ulong)ConstantLookup.wm(0))
         {
             item.DisplayUnit = string.Empty;
-            EnergyMeterValue energyMeterValue = item;
-            energyMeterValue.DisplayValue = null;
+            item.DisplayValue = null;
         }
         item.DisplayNumberOfDecimalDigits = ConstantLookup.pp(0);
         EnergyValues.Add(item);
@@ -80,8 +79,7 @@ internal class ApparentEnergyScript : EnergyMeterScriptBase
         if (energyValue > (uint)ConstantLookup.pp(2))
         {
             item2.DisplayUnit = string.Empty;
-            EnergyMeterValue energyMeterValue2 = item2;
-            energyMeterValue2.DisplayValue = null;
+            item2.DisplayValue = null;
         }
         item2.DisplayNumberOfDecimalDigits = ConstantLookup.pp(0);
         EnergyValues.Add(item2);
