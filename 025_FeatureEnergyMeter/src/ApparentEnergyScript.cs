@@ -51,7 +51,7 @@ internal class ApparentEnergyScript : EnergyMeterScriptBase
         EnergyMeterValue item = new EnergyMeterValue
         {
             DisplayName = FeatureEnergyMeter.DiiA.Strings.TimeoutMessageText,
-            DisplayUnit = EnergyDataConverter.GetUnitText(powerScale) + "VA",
+            DisplayUnit = EnergyDataConverter.GetUnitText(powerScale) + APPARENT_POWER_UNIT,
             DisplayValue = EnergyDataConverter.ReadEnergyCounter(EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(13), ConstantLookup.pp(8), (byte)ConstantLookup.pp(3))),
             DisplayValueFactor = EnergyDataConverter.GetScaleFactor(powerScale)
         };
@@ -70,7 +70,7 @@ internal class ApparentEnergyScript : EnergyMeterScriptBase
         EnergyMeterValue item2 = new EnergyMeterValue
         {
             DisplayName = FeatureEnergyMeter.DiiA.Strings.NotFoundMessageText,
-            DisplayUnit = EnergyDataConverter.GetUnitText(energyScale) + "VAh",
+            DisplayUnit = EnergyDataConverter.GetUnitText(energyScale) + APPARENT_ENERGY_UNIT,
             DisplayValue = EnergyDataConverter.ReadEnergyCounter(EnergyDataConverter.SliceBytes(message.Data, ConstantLookup.pp(17), ConstantLookup.pp(3), (byte)ConstantLookup.pp(3))),
             DisplayValueFactor = EnergyDataConverter.GetScaleFactor(energyScale)
         };
