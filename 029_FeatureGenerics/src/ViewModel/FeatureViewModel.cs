@@ -378,26 +378,26 @@ namespace FeatureGenerics.ViewModel
         }
         protected void InvokeFeatureEnabledChanged()
         {
-            EventHandler ecy = FeatureEnabledChanged;
+            EventHandler handler = FeatureEnabledChanged;
 
-            if (ecy == null)
+            if (handler == null)
             {
                 return;
             }
 
-            ecy(this, new EventArgs());
+            handler(this, new EventArgs());
         }
 
         protected void InvokePropertyChanged(string paramName)
         {
-            PropertyChangedEventHandler epc = PropertyChanged;
+            PropertyChangedEventHandler handler = PropertyChanged;
 
-            if (epc == null)
+            if (handler == null)
             {
                 return;
             }
 
-            epc(this, new PropertyChangedEventArgs(paramName));
+            handler(this, new PropertyChangedEventArgs(paramName));
         }
 
         /// <summary>
