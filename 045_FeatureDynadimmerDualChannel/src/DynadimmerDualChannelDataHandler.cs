@@ -333,20 +333,20 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 
 	private void SortSchedule()
 	{
-		List<DynadimmerDualChannelScene> list = TempViewModelData.Schedule.Parameters.ToList();
+		List<DynadimmerDualChannelScene> readScenes = TempViewModelData.Schedule.Parameters.ToList();
 		// Sorts by hour then minute only, so two scenes in the same minute keep their read order;
 		// any other reordering shows the device list was not in time order.
-		List<DynadimmerDualChannelScene> list2 = TempViewModelData.Schedule.Parameters.OrderBy((DynadimmerDualChannelScene x) => x.Time.Value.Hour).ThenBy((DynadimmerDualChannelScene x) => x.Time.Value.Minute).ToList();
-		bool flag = false;
-		for (int i = 0; i < list2.Count; i++)
+		List<DynadimmerDualChannelScene> sortedScenes = TempViewModelData.Schedule.Parameters.OrderBy((DynadimmerDualChannelScene x) => x.Time.Value.Hour).ThenBy((DynadimmerDualChannelScene x) => x.Time.Value.Minute).ToList();
+		bool outOfOrder = false;
+		for (int i = 0; i < sortedScenes.Count; i++)
 		{
 			// Indexes the original list by the sorted position; both lists come from the same
 			// Parameters, so their lengths always match.
-			flag |= !list2[i].Equals(list[i]);
+			outOfOrder |= !sortedScenes[i].Equals(readScenes[i]);
 		}
 		// ChannelOneActive is true exactly when the device schedule was out of time order, and in
 		// that case the read schedule is emptied.
-		TempViewModelData.ChannelOneActive = flag;
+		TempViewModelData.ChannelOneActive = outOfOrder;
 		if (TempViewModelData.ChannelOneActive)
 		{
 			TempViewModelData.Schedule.Parameters.Clear();
@@ -355,16 +355,16 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 
 	private void SortScheduleTwo()
 	{
-		List<DynadimmerDualChannelScene> list = TempViewModelData.ScheduleTwo.Parameters.ToList();
+		List<DynadimmerDualChannelScene> readScenes = TempViewModelData.ScheduleTwo.Parameters.ToList();
 		// Same check as SortSchedule, for the channel two schedule; ChannelTwoActive follows the
 		// same rule.
-		List<DynadimmerDualChannelScene> list2 = TempViewModelData.ScheduleTwo.Parameters.OrderBy((DynadimmerDualChannelScene x) => x.Time.Value.Hour).ThenBy((DynadimmerDualChannelScene x) => x.Time.Value.Minute).ToList();
-		bool flag = false;
-		for (int i = 0; i < list2.Count; i++)
+		List<DynadimmerDualChannelScene> sortedScenes = TempViewModelData.ScheduleTwo.Parameters.OrderBy((DynadimmerDualChannelScene x) => x.Time.Value.Hour).ThenBy((DynadimmerDualChannelScene x) => x.Time.Value.Minute).ToList();
+		bool outOfOrder = false;
+		for (int i = 0; i < sortedScenes.Count; i++)
 		{
-			flag |= !list2[i].Equals(list[i]);
+			outOfOrder |= !sortedScenes[i].Equals(readScenes[i]);
 		}
-		TempViewModelData.ChannelTwoActive = flag;
+		TempViewModelData.ChannelTwoActive = outOfOrder;
 		if (TempViewModelData.ChannelTwoActive)
 		{
 			TempViewModelData.ScheduleTwo.Parameters.Clear();
@@ -398,13 +398,13 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 	/// </summary>
 	private bool TryReadValues(FeatureData data, DynadimmerDualChannelViewModelData tempModel)
 	{
-		bool flag = (bool)data.ItemData[FeatureSet.DynadimmerDualChannel.TimeBased].FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.TimeBased];
-		if (flag && tempModel.TimeBasedType == DynadimTimeBased.Hours)
+		bool fileTimeBased = (bool)data.ItemData[FeatureSet.DynadimmerDualChannel.TimeBased].FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.TimeBased];
+		if (fileTimeBased && tempModel.TimeBasedType == DynadimTimeBased.Hours)
 		{
 			base.InvokeErrorMessage(string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, base.FeatureId), null);
 			return false;
 		}
-		if (!flag && tempModel.TimeBasedType == DynadimTimeBased.Minutes)
+		if (!fileTimeBased && tempModel.TimeBasedType == DynadimTimeBased.Minutes)
 		{
 			base.InvokeErrorMessage(string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, base.FeatureId), null);
 			return false;
@@ -604,11 +604,11 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 	/// </summary>
 	private bool IsProgramMemoryDataValid(DataTable table)
 	{
-		bool flag = true;
+		bool allRowsValid = true;
 		foreach (DataRow row in table.Rows)
 		{
-			flag &= (bool)row["State"];
+			allRowsValid &= (bool)row["State"];
 		}
-		return flag;
+		return allRowsValid;
 	}
 }
