@@ -63,52 +63,52 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 			};
 			featureData.ItemData.Add(featureItemData.ItemName, featureItemData);
 		}
-		DataTable dataTable2 = CreateChannelOneScenes(ViewModelData);
-		FeatureItemData featureItemData2 = new FeatureItemData
+		DataTable channelOneScenesTable = CreateChannelOneScenes(ViewModelData);
+		FeatureItemData channelOneScenesItem = new FeatureItemData
 		{
 			ItemName = FeatureSet.DynadimmerDualChannel.ChannelOneScenes,
-			FeatureData = dataTable2
+			FeatureData = channelOneScenesTable
 		};
-		featureData.ItemData.Add(featureItemData2.ItemName, featureItemData2);
-		DataTable dataTable3 = CreateChannelTwoScenes(ViewModelData);
-		FeatureItemData featureItemData3 = new FeatureItemData
+		featureData.ItemData.Add(channelOneScenesItem.ItemName, channelOneScenesItem);
+		DataTable channelTwoScenesTable = CreateChannelTwoScenes(ViewModelData);
+		FeatureItemData channelTwoScenesItem = new FeatureItemData
 		{
 			ItemName = FeatureSet.DynadimmerDualChannel.ChannelTwoScenes,
-			FeatureData = dataTable3
+			FeatureData = channelTwoScenesTable
 		};
-		featureData.ItemData.Add(featureItemData3.ItemName, featureItemData3);
-		DataTable dataTable4 = new DataTable(FeatureSet.DynadimmerDualChannel.TimeBased);
-		dataTable4.Columns.Add(FeatureSet.DynadimmerDualChannel.TimeBased, typeof(bool));
+		featureData.ItemData.Add(channelTwoScenesItem.ItemName, channelTwoScenesItem);
+		DataTable timeBasedTable = new DataTable(FeatureSet.DynadimmerDualChannel.TimeBased);
+		timeBasedTable.Columns.Add(FeatureSet.DynadimmerDualChannel.TimeBased, typeof(bool));
 		// TimeBased and MidnightLine are always written, since TryInit requires them on load.
-		dataTable4.Rows.Add(ViewModelData.TimeBased.Value);
-		FeatureItemData featureItemData4 = new FeatureItemData
+		timeBasedTable.Rows.Add(ViewModelData.TimeBased.Value);
+		FeatureItemData timeBasedItem = new FeatureItemData
 		{
 			ItemName = FeatureSet.DynadimmerDualChannel.TimeBased,
-			FeatureData = dataTable4
+			FeatureData = timeBasedTable
 		};
-		featureData.ItemData.Add(featureItemData4.ItemName, featureItemData4);
-		DataTable dataTable5 = new DataTable(FeatureSet.DynadimmerDualChannel.MidnightLine);
-		dataTable5.Columns.Add(FeatureSet.DynadimmerDualChannel.MidnightLine, typeof(int));
-		dataTable5.Rows.Add(ViewModelData.MidnightOffset.Value);
-		FeatureItemData featureItemData5 = new FeatureItemData
+		featureData.ItemData.Add(timeBasedItem.ItemName, timeBasedItem);
+		DataTable midnightLineTable = new DataTable(FeatureSet.DynadimmerDualChannel.MidnightLine);
+		midnightLineTable.Columns.Add(FeatureSet.DynadimmerDualChannel.MidnightLine, typeof(int));
+		midnightLineTable.Rows.Add(ViewModelData.MidnightOffset.Value);
+		FeatureItemData midnightLineItem = new FeatureItemData
 		{
 			ItemName = FeatureSet.DynadimmerDualChannel.MidnightLine,
-			FeatureData = dataTable5
+			FeatureData = midnightLineTable
 		};
-		featureData.ItemData.Add(featureItemData5.ItemName, featureItemData5);
+		featureData.ItemData.Add(midnightLineItem.ItemName, midnightLineItem);
 		// The Override item is optional in the same way as Enabled; TryReadOverride expects it
 		// only when HasOverride is set.
 		if (ViewModelData.HasOverride)
 		{
-			DataTable dataTable6 = new DataTable(FeatureSet.DynadimmerDualChannel.Override);
-			dataTable6.Columns.Add(FeatureSet.DynadimmerDualChannel.Override, typeof(bool));
-			dataTable6.Rows.Add(ViewModelData.OverrideEnabled.Value);
-			FeatureItemData featureItemData6 = new FeatureItemData
+			DataTable overrideTable = new DataTable(FeatureSet.DynadimmerDualChannel.Override);
+			overrideTable.Columns.Add(FeatureSet.DynadimmerDualChannel.Override, typeof(bool));
+			overrideTable.Rows.Add(ViewModelData.OverrideEnabled.Value);
+			FeatureItemData overrideItem = new FeatureItemData
 			{
 				ItemName = FeatureSet.DynadimmerDualChannel.Override,
-				FeatureData = dataTable6
+				FeatureData = overrideTable
 			};
-			featureData.ItemData.Add(featureItemData6.ItemName, featureItemData6);
+			featureData.ItemData.Add(overrideItem.ItemName, overrideItem);
 		}
 		return featureData;
 	}
@@ -127,8 +127,8 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 		DynadimmerDualChannelViewModelData dynadimmerDualChannelViewModelData = (DynadimmerDualChannelViewModelData)base.Model.Clone();
 		if (!TryReadEnabled(data, dynadimmerDualChannelViewModelData))
 		{
-			string message2 = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, base.FeatureId);
-			base.InvokeErrorMessage(message2, null);
+			string message = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, base.FeatureId);
+			base.InvokeErrorMessage(message, null);
 			return null;
 		}
 		if (!TryReadOverride(data, dynadimmerDualChannelViewModelData))
@@ -304,10 +304,10 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 		}
 		else if (featureName == FeatureSet.DynadimmerDualChannel.ChannelTwoScenes)
 		{
-			DataTable data2 = dataTable.Copy();
-			data2.TableName = FeatureSet.DynadimmerDualChannel.ChannelTwoScenes;
-			TempViewModelData.ScheduleTwo.Copy(ParseChannelTwoScenes(data2));
-			base.RecoverableErrorDetectedDuringRead = !IsProgramMemoryDataValid(data2);
+			DataTable channelTwoData = dataTable.Copy();
+			channelTwoData.TableName = FeatureSet.DynadimmerDualChannel.ChannelTwoScenes;
+			TempViewModelData.ScheduleTwo.Copy(ParseChannelTwoScenes(channelTwoData));
+			base.RecoverableErrorDetectedDuringRead = !IsProgramMemoryDataValid(channelTwoData);
 			SortScheduleTwo();
 			if (ViewModelData.TimeBasedType != DynadimTimeBased.Ignore)
 			{
@@ -463,19 +463,19 @@ internal class DynadimmerDualChannelDataHandler : FeatureDataHandlerBase, IFileD
 	{
 		if (allow)
 		{
-			FeatureItemData featureItemData = data.ItemData[FeatureSet.DynadimmerDualChannel.TimeBased];
-			tempModel.TimeBased.Value = (bool)featureItemData.FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.TimeBased];
-			ContainerParameter<DynadimmerDualChannelScene> parameter = ParseChannelOneScenes(data.ItemData[FeatureSet.DynadimmerDualChannel.ChannelOneScenes].FeatureData);
-			ContainerParameter<DynadimmerDualChannelScene> parameter2 = ParseChannelTwoScenes(data.ItemData[FeatureSet.DynadimmerDualChannel.ChannelTwoScenes].FeatureData);
-			FeatureItemData featureItemData2 = data.ItemData[FeatureSet.DynadimmerDualChannel.MidnightLine];
-			tempModel.MidnightOffset.Value = (int)featureItemData2.FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.MidnightLine];
-			tempModel.Schedule.Copy(parameter);
-			tempModel.ScheduleTwo.Copy(parameter2);
+			FeatureItemData timeBasedItem = data.ItemData[FeatureSet.DynadimmerDualChannel.TimeBased];
+			tempModel.TimeBased.Value = (bool)timeBasedItem.FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.TimeBased];
+			ContainerParameter<DynadimmerDualChannelScene> channelOneScenes = ParseChannelOneScenes(data.ItemData[FeatureSet.DynadimmerDualChannel.ChannelOneScenes].FeatureData);
+			ContainerParameter<DynadimmerDualChannelScene> channelTwoScenes = ParseChannelTwoScenes(data.ItemData[FeatureSet.DynadimmerDualChannel.ChannelTwoScenes].FeatureData);
+			FeatureItemData midnightLineItem = data.ItemData[FeatureSet.DynadimmerDualChannel.MidnightLine];
+			tempModel.MidnightOffset.Value = (int)midnightLineItem.FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.MidnightLine];
+			tempModel.Schedule.Copy(channelOneScenes);
+			tempModel.ScheduleTwo.Copy(channelTwoScenes);
 			// Override is optional in the file and is loaded only when present.
 			if (data.ItemData.ContainsKey(FeatureSet.DynadimmerDualChannel.Override))
 			{
-				FeatureItemData featureItemData3 = data.ItemData[FeatureSet.DynadimmerDualChannel.Override];
-				tempModel.OverrideEnabled.Value = (bool)featureItemData3.FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.Override];
+				FeatureItemData overrideItem = data.ItemData[FeatureSet.DynadimmerDualChannel.Override];
+				tempModel.OverrideEnabled.Value = (bool)overrideItem.FeatureData.Rows[0][FeatureSet.DynadimmerDualChannel.Override];
 			}
 		}
 	}
