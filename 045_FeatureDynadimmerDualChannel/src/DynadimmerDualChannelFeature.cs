@@ -19,7 +19,7 @@ internal class DynadimmerDualChannelFeature : DynadimmerDualChannelScript
         FeatureData.Add(Utility.FeatureSet.DynadimmerDualChannel.MidnightLine, midnightLineTable);
     }
 
-    private int gl;
+    private int _sceneCount;
 
     private List<DynadimmerDualChannelScriptScene> _scenes;
 
@@ -31,11 +31,11 @@ internal class DynadimmerDualChannelFeature : DynadimmerDualChannelScript
     {
         get
         {
-            return gl;
+            return _sceneCount;
         }
         set
         {
-            gl = value;
+            _sceneCount = value;
         }
     }
 
