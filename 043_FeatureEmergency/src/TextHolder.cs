@@ -5,16 +5,16 @@ using FeatureGenerics.ViewModel;
 /// </summary>
 internal class TextHolder
 {
-    private string eb;
+    private string text;
 
     public string Text
     {
-        get { return eb; }
-        set { eb = value; }
+        get { return text; }
+        set { text = value; }
     }
 
     public TextHolder(string text)
     {
-        this.eb = text;
+        this.text = text;
     }
 }
