@@ -92,7 +92,7 @@ namespace FeatureAocMultiChannel
         protected override void HandleEnabledData(CommunicationMessage message)
         {
             // Any byte other than 0x01 is taken as disabled.
-            bool enabled = message.Data[0] == 0x01 ? true : false;
+            bool enabled = message.Data[0] == 0x01;
 
             FeatureData[FeatureSet.AocMultiChannel.Enabled].Rows.Add(enabled);
         }

@@ -98,7 +98,7 @@ namespace FeatureAocMultiChannel
         protected override void HandleEnabledData(CommunicationMessage message)
         {
             // Only 0x01 counts as enabled; any other byte reads as disabled.
-            bool enabled = message.Data[0] == 0x01 ? true : false;
+            bool enabled = message.Data[0] == 0x01;
 
             FeatureData[FeatureSet.AocMultiChannel.Enabled].Rows.Add(enabled);
         }
