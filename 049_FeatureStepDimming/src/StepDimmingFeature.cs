@@ -30,7 +30,7 @@ class StepDimmingFeature : StepDimmingScript
         // it equals it.
         ReadMemoryBank((ushort)RowIndex.lq(4), (byte)RowIndex.lq(3), (byte)RowIndex.lq(1), (CommunicationMessage message) =>
         {
-            FeatureData[FeatureSet.StepDimming.Enabled].Rows.Add(((message.Data[RowIndex.lq(0)] >= RowIndex.lq(1)) ? true : false));
+            FeatureData[FeatureSet.StepDimming.Enabled].Rows.Add(message.Data[RowIndex.lq(0)] >= RowIndex.lq(1));
             
         }, node);
     }
