@@ -21,23 +21,23 @@ internal abstract class StepDimmingScript : FeatureScript
         : base(commManager)
     {
         // Enabled is stored as bool; the mode and dim levels below are bytes.
-        DataTable dataTable2 = new DataTable(FeatureSet.StepDimming.Enabled);
-        dataTable2.Columns.Add(FeatureSet.StepDimming.Enabled, typeof(bool));
-        base.FeatureData.Add(FeatureSet.StepDimming.Enabled, dataTable2);
-        DataTable dataTable4 = new DataTable(FeatureSet.StepDimming.Mode);
-        dataTable4.Columns.Add(FeatureSet.StepDimming.Mode, typeof(byte));
-        base.FeatureData.Add(FeatureSet.StepDimming.Mode, dataTable4);
+        DataTable enabledTable = new DataTable(FeatureSet.StepDimming.Enabled);
+        enabledTable.Columns.Add(FeatureSet.StepDimming.Enabled, typeof(bool));
+        base.FeatureData.Add(FeatureSet.StepDimming.Enabled, enabledTable);
+        DataTable modeTable = new DataTable(FeatureSet.StepDimming.Mode);
+        modeTable.Columns.Add(FeatureSet.StepDimming.Mode, typeof(byte));
+        base.FeatureData.Add(FeatureSet.StepDimming.Mode, modeTable);
         // The variable is reused for the tri-level tables, so each table must be added to
         // FeatureData before it is reassigned.
-        DataTable dataTable3 = new DataTable(FeatureSet.StepDimming.BiLevelActiveDimLevel);
-        dataTable3.Columns.Add(FeatureSet.StepDimming.BiLevelActiveDimLevel, typeof(byte));
-        base.FeatureData.Add(FeatureSet.StepDimming.BiLevelActiveDimLevel, dataTable3);
-        dataTable3 = new DataTable(FeatureSet.StepDimming.TriLevelLine1ActiveDimLevel);
-        dataTable3.Columns.Add(FeatureSet.StepDimming.TriLevelLine1ActiveDimLevel, typeof(byte));
-        base.FeatureData.Add(FeatureSet.StepDimming.TriLevelLine1ActiveDimLevel, dataTable3);
-        dataTable3 = new DataTable(FeatureSet.StepDimming.TriLevelLine2ActiveDimLevel);
-        dataTable3.Columns.Add(FeatureSet.StepDimming.TriLevelLine2ActiveDimLevel, typeof(byte));
-        base.FeatureData.Add(FeatureSet.StepDimming.TriLevelLine2ActiveDimLevel, dataTable3);
+        DataTable dimLevelTable = new DataTable(FeatureSet.StepDimming.BiLevelActiveDimLevel);
+        dimLevelTable.Columns.Add(FeatureSet.StepDimming.BiLevelActiveDimLevel, typeof(byte));
+        base.FeatureData.Add(FeatureSet.StepDimming.BiLevelActiveDimLevel, dimLevelTable);
+        dimLevelTable = new DataTable(FeatureSet.StepDimming.TriLevelLine1ActiveDimLevel);
+        dimLevelTable.Columns.Add(FeatureSet.StepDimming.TriLevelLine1ActiveDimLevel, typeof(byte));
+        base.FeatureData.Add(FeatureSet.StepDimming.TriLevelLine1ActiveDimLevel, dimLevelTable);
+        dimLevelTable = new DataTable(FeatureSet.StepDimming.TriLevelLine2ActiveDimLevel);
+        dimLevelTable.Columns.Add(FeatureSet.StepDimming.TriLevelLine2ActiveDimLevel, typeof(byte));
+        base.FeatureData.Add(FeatureSet.StepDimming.TriLevelLine2ActiveDimLevel, dimLevelTable);
     }
 
     internal void RefreshEnabled(NetworkLayout.NetworkNode node)
