@@ -54,7 +54,7 @@ internal class MemoryBankReader2 : VersionReader
 			base.OnVersionRead();
 			return;
 		}
-		CommunicationMessage item = new CommunicationMessage
+		CommunicationMessage lastLocationRequest = new CommunicationMessage
 		{
 			Node = _node,
 			DC = _memoryBankId,
@@ -62,7 +62,7 @@ internal class MemoryBankReader2 : VersionReader
 		};
 		// One bank id reads its content version from the SubBankMask address; all others use
 		// MaxSubBank. OnDataRead accepts either address.
-		CommunicationMessage item2 = ((_memoryBankId != ConstantTable.aaw(136)) ? new CommunicationMessage
+		CommunicationMessage contentVersionRequest = ((_memoryBankId != ConstantTable.aaw(136)) ? new CommunicationMessage
 		{
 			Node = _node,
 			DC = _memoryBankId,
@@ -75,8 +75,8 @@ internal class MemoryBankReader2 : VersionReader
 		});
 		// Queue order sets the request order: the last addressable location is read first, then
 		// the content version.
-		_keysToRead.Enqueue(item);
-		_keysToRead.Enqueue(item2);
+		_keysToRead.Enqueue(lastLocationRequest);
+		_keysToRead.Enqueue(contentVersionRequest);
 		ReadNextKey();
 	}
 
