@@ -65,37 +65,37 @@ namespace FeatureActiLume.ViewModel
 			}
 			// Each check is accumulated rather than returned early, so the result is true only if
 			// every compared field matches.
-			bool flag = base.HasEnabled == actiLumeSceneViewModelData.HasEnabled;
-			flag &= Scene == actiLumeSceneViewModelData.Scene;
-			flag &= ((!compareEnable) ? true : (FeatureEnabled == actiLumeSceneViewModelData.FeatureEnabled));
-			flag &= base.FeatureVersion == actiLumeSceneViewModelData.FeatureVersion;
-			flag &= FullFunctionality == actiLumeSceneViewModelData.FullFunctionality;
+			bool equal = base.HasEnabled == actiLumeSceneViewModelData.HasEnabled;
+			equal &= Scene == actiLumeSceneViewModelData.Scene;
+			equal &= ((!compareEnable) ? true : (FeatureEnabled == actiLumeSceneViewModelData.FeatureEnabled));
+			equal &= base.FeatureVersion == actiLumeSceneViewModelData.FeatureVersion;
+			equal &= FullFunctionality == actiLumeSceneViewModelData.FullFunctionality;
 			if (!compareConfiguration)
 			{
-				return flag;
+				return equal;
 			}
 			// Unequal group counts are reported as a mismatch before any group is read, and a list
-			// shorter than num also fails, so the index loop below stays in range.
+			// shorter than numberOfGroups also fails, so the index loop below stays in range.
 			if (GroupData.Parameters.Count != actiLumeSceneViewModelData.GroupData.Parameters.Count)
 			{
 				return false;
 			}
 			// Only the first group is compared without full functionality; with it, all five are.
 			// Trailing groups are ignored for a reduced scene even if they differ.
-			int num = (FullFunctionality ? 5 : 1);
-			if (GroupData.Parameters.Count < num)
+			int numberOfGroups = (FullFunctionality ? 5 : 1);
+			if (GroupData.Parameters.Count < numberOfGroups)
 			{
 				return false;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < numberOfGroups; i++)
 			{
-				ActiLumeSceneGroupData actiLumeSceneGroupData = GroupData.Parameters[i];
-				ActiLumeSceneGroupData actiLumeSceneGroupData2 = actiLumeSceneViewModelData.GroupData.Parameters[i];
-				flag &= actiLumeSceneGroupData.EnableDaylight.Equals(actiLumeSceneGroupData2.EnableDaylight);
-				flag &= actiLumeSceneGroupData.DimLevel.Equals(actiLumeSceneGroupData2.DimLevel);
-				flag &= actiLumeSceneGroupData.OverrideDaylight.Equals(actiLumeSceneGroupData2.OverrideDaylight);
+				ActiLumeSceneGroupData thisGroup = GroupData.Parameters[i];
+				ActiLumeSceneGroupData otherGroup = actiLumeSceneViewModelData.GroupData.Parameters[i];
+				equal &= thisGroup.EnableDaylight.Equals(otherGroup.EnableDaylight);
+				equal &= thisGroup.DimLevel.Equals(otherGroup.DimLevel);
+				equal &= thisGroup.OverrideDaylight.Equals(otherGroup.OverrideDaylight);
 			}
-			return flag;
+			return equal;
 		}
 
 		public override void Copy(FeatureViewModel model)
