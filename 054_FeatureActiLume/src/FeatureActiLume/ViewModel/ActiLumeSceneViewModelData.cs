@@ -82,7 +82,7 @@ namespace FeatureActiLume.ViewModel
 			}
 			// Only the first group is compared without full functionality; with it, all five are.
 			// Trailing groups are ignored for a reduced scene even if they differ.
-			int numberOfGroups = (FullFunctionality ? 5 : 1);
+			int numberOfGroups = (FullFunctionality ? NUMBER_OF_GROUPS : 1);
 			if (GroupData.Parameters.Count < numberOfGroups)
 			{
 				return false;
@@ -131,7 +131,7 @@ namespace FeatureActiLume.ViewModel
 			ContainerParameter<ActiLumeSceneGroupData> containerParameter = new ContainerParameter<ActiLumeSceneGroupData>("GroupData", "");
 			// Always five groups, matching NUMBER_OF_GROUPS, even without full functionality, so
 			// index access up to 4 stays valid.
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < NUMBER_OF_GROUPS; i++)
 			{
 				containerParameter.Parameters.Add(new ActiLumeSceneGroupData());
 			}
@@ -148,7 +148,7 @@ namespace FeatureActiLume.ViewModel
 		/// </summary>
 		internal void ApplyDeviceDefaults(IActiLumeSceneDeviceSpecificDefaults deviceDefaults)
 		{
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < NUMBER_OF_GROUPS; i++)
 			{
 				GroupData.Parameters[i].EnableDaylight.Value = deviceDefaults.GetEnableDaylight(_scene, i);
 				GroupData.Parameters[i].DimLevel.Value = deviceDefaults.GetDimLevel(_scene, i);
