@@ -197,7 +197,7 @@ internal class TraceabilityFeature : FeatureBase
     /// </summary>
     private void OnTraceabilityDataReceived(CommunicationMessage response)
     {
-        int[] array;
+        int[] versionNumbers;
         switch (response.Addr)
         {
             case SESSION_COUNT_ADDRESS:
@@ -220,11 +220,11 @@ internal class TraceabilityFeature : FeatureBase
                 _traceabilityData.TraceabilityRecords[0].UserId = TraceabilityFieldCodec.ComposeUserId(response.Data[0], response.Data[1], response.Data[2], response.Data[3], response.Data[4]);
                 break;
             case RECORD0_PROGRAMMER_VERSION_ADDRESS:
-                array = TraceabilityFieldCodec.SplitVersion(response.Data[0], response.Data[1]);
-                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionMajor = array[0];
-                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionMinor = array[1];
-                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionMicro = array[2];
-                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionUpdate = array[3];
+                versionNumbers = TraceabilityFieldCodec.SplitVersion(response.Data[0], response.Data[1]);
+                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionMajor = versionNumbers[0];
+                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionMinor = versionNumbers[1];
+                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionMicro = versionNumbers[2];
+                _traceabilityData.TraceabilityRecords[0].ProgrammerVersionUpdate = versionNumbers[3];
                 break;
             case RECORD0_SESSION_TIMESTAMP_ADDRESS:
                 TraceabilityFieldCodec.SetSessionTimeStamp(response.Data[0], response.Data[1], response.Data[2], _traceabilityData.TraceabilityRecords[0]);
@@ -239,11 +239,11 @@ internal class TraceabilityFeature : FeatureBase
                 _traceabilityData.TraceabilityRecords[1].UserId = TraceabilityFieldCodec.ComposeUserId(response.Data[0], response.Data[1], response.Data[2], response.Data[3], response.Data[4]);
                 break;
             case RECORD1_PROGRAMMER_VERSION_ADDRESS:
-                array = TraceabilityFieldCodec.SplitVersion(response.Data[0], response.Data[1]);
-                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionMajor = array[0];
-                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionMinor = array[1];
-                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionMicro = array[2];
-                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionUpdate = array[3];
+                versionNumbers = TraceabilityFieldCodec.SplitVersion(response.Data[0], response.Data[1]);
+                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionMajor = versionNumbers[0];
+                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionMinor = versionNumbers[1];
+                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionMicro = versionNumbers[2];
+                _traceabilityData.TraceabilityRecords[1].ProgrammerVersionUpdate = versionNumbers[3];
                 break;
             case RECORD1_SESSION_TIMESTAMP_ADDRESS:
                 TraceabilityFieldCodec.SetSessionTimeStamp(response.Data[0], response.Data[1], response.Data[2], _traceabilityData.TraceabilityRecords[1]);
@@ -258,11 +258,11 @@ internal class TraceabilityFeature : FeatureBase
                 _traceabilityData.TraceabilityRecords[2].UserId = TraceabilityFieldCodec.ComposeUserId(response.Data[0], response.Data[1], response.Data[2], response.Data[3], response.Data[4]);
                 break;
             case RECORD2_PROGRAMMER_VERSION_ADDRESS:
-                array = TraceabilityFieldCodec.SplitVersion(response.Data[0], response.Data[1]);
-                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionMajor = array[0];
-                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionMinor = array[1];
-                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionMicro = array[2];
-                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionUpdate = array[3];
+                versionNumbers = TraceabilityFieldCodec.SplitVersion(response.Data[0], response.Data[1]);
+                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionMajor = versionNumbers[0];
+                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionMinor = versionNumbers[1];
+                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionMicro = versionNumbers[2];
+                _traceabilityData.TraceabilityRecords[2].ProgrammerVersionUpdate = versionNumbers[3];
                 break;
             case RECORD2_SESSION_TIMESTAMP_ADDRESS:
                 TraceabilityFieldCodec.SetSessionTimeStamp(response.Data[0], response.Data[1], response.Data[2], _traceabilityData.TraceabilityRecords[2]);
