@@ -52,24 +52,24 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 
 	public FeatureGenerics.ViewModel.FeatureViewModel SetFeatureData(FeatureGenerics.DataHandler.FeatureData data, bool allowLoadingEnabled, bool allowLoadingConfiguration)
 	{
-		FeatureGenerics.DataHandler.FeatureItemData featureItemData;
-		FeatureGenerics.DataHandler.FeatureItemData featureItemData2;
+		FeatureGenerics.DataHandler.FeatureItemData valuesItemData;
+		FeatureGenerics.DataHandler.FeatureItemData burnInItemData;
 		if (data.ItemData.ContainsKey(Utility.FeatureSet.ActiLumeWirelessGeneral.Values))
 		{
 			// The loaded values go into a clone of the current model, so the live model is left
 			// unchanged and the caller receives a separate object.
 			FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData actiLumeWirelessGeneralViewModelData = (FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData)((FeatureGenerics.ViewModel.FeatureViewModel)base.Model).Clone();
-			featureItemData = data.ItemData[Utility.FeatureSet.ActiLumeWirelessGeneral.Values];
+			valuesItemData = data.ItemData[Utility.FeatureSet.ActiLumeWirelessGeneral.Values];
 			// The burn-in item is looked up without a ContainsKey check; only the values item is
 			// checked, so data that has values but no burn-in item throws here.
-			featureItemData2 = data.ItemData[Utility.FeatureSet.ActiLumeWirelessGeneral.BurnIn];
+			burnInItemData = data.ItemData[Utility.FeatureSet.ActiLumeWirelessGeneral.BurnIn];
 			// Only the first row of each table is read; an empty table throws here rather than
 			// loading defaults.
-			actiLumeWirelessGeneralViewModelData.Mode.Value = featureItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.Mode);
-			actiLumeWirelessGeneralViewModelData.IrChannel.Value = featureItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.IrChannel);
-			actiLumeWirelessGeneralViewModelData.SetpointCorrectionFactor.Value = featureItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.SetpointCorrectionFactor);
-			actiLumeWirelessGeneralViewModelData.OccupancyModeOverride.Value = featureItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.OccupancyModeOverride);
-			actiLumeWirelessGeneralViewModelData.BurnIn.Value = featureItemData2.FeatureData.Rows[0].Field<bool>(Utility.FeatureSet.ActiLumeWirelessGeneral.BurnIn);
+			actiLumeWirelessGeneralViewModelData.Mode.Value = valuesItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.Mode);
+			actiLumeWirelessGeneralViewModelData.IrChannel.Value = valuesItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.IrChannel);
+			actiLumeWirelessGeneralViewModelData.SetpointCorrectionFactor.Value = valuesItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.SetpointCorrectionFactor);
+			actiLumeWirelessGeneralViewModelData.OccupancyModeOverride.Value = valuesItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.OccupancyModeOverride);
+			actiLumeWirelessGeneralViewModelData.BurnIn.Value = burnInItemData.FeatureData.Rows[0].Field<bool>(Utility.FeatureSet.ActiLumeWirelessGeneral.BurnIn);
 			((FeatureGenerics.ViewModel.FeatureViewModel)actiLumeWirelessGeneralViewModelData).Validate();
 			return (FeatureGenerics.ViewModel.FeatureViewModel)(object)actiLumeWirelessGeneralViewModelData;
 		}
