@@ -758,12 +758,12 @@ namespace FeaturesHandler.FeatureFactories
         {
             // Both source features must be present at the minimum versions shown, both in the
             // device list and in the built list. Otherwise the list is left unchanged.
-            IFeatureSettings featureSetting1 = deviceFeatures.FirstOrDefault(t => t.FeatureId == FeatureSet.OccupancyDaylight.FeatureId && t.FeatureVersion >= 2);
-            IFeatureSettings featureSetting2 = deviceFeatures.FirstOrDefault(t => t.FeatureId == FeatureSet.FieldTaskTuning.FeatureId && t.FeatureVersion >= 1);
-            if (featureSetting1 == null || featureSetting2 == null) return;
+            IFeatureSettings osdhSetting = deviceFeatures.FirstOrDefault(t => t.FeatureId == FeatureSet.OccupancyDaylight.FeatureId && t.FeatureVersion >= 2);
+            IFeatureSettings fttSetting = deviceFeatures.FirstOrDefault(t => t.FeatureId == FeatureSet.FieldTaskTuning.FeatureId && t.FeatureVersion >= 1);
+            if (osdhSetting == null || fttSetting == null) return;
 
-            IFeatureInfo osdh = featureList.FirstOrDefault(t => t.ViewModel.FeatureId == featureSetting1.FeatureId);
-            IFeatureInfo ftt = featureList.FirstOrDefault(t => t.ViewModel.FeatureId == featureSetting2.FeatureId);
+            IFeatureInfo osdh = featureList.FirstOrDefault(t => t.ViewModel.FeatureId == osdhSetting.FeatureId);
+            IFeatureInfo ftt = featureList.FirstOrDefault(t => t.ViewModel.FeatureId == fttSetting.FeatureId);
             if (osdh == null || ftt == null) return;
 
             // The combined view model and facade keep the order OSDH first, then FTT, and are
