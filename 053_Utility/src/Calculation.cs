@@ -78,12 +78,12 @@ namespace Utility
                     crc <<= 1;
                     // Data bits are shifted in MSB first at the low end of the register, with no
                     // zero-padding pass afterwards.
-                    bool inputMSB = ((dataByte & (1 << 7)) == 0) ? false : true;
+                    bool inputMSB = (dataByte & (1 << 7)) != 0;
                     if (inputMSB)
                     {
                         crc |= 1;
                     }
-                    if ((CRCMSB & (1 << 15)) == 0 ? false : true)
+                    if ((CRCMSB & (1 << 15)) != 0)
                     {
                         crc ^= 0x1021;
                     }
@@ -202,7 +202,7 @@ namespace Utility
                 msb = (ushort)(i << 8);
                 for (j = 0; j < 8; j += 1)
                 {
-                    bool inputMSB = ((crcPoly ^ msb) & 0x8000) == 0 ? false : true;
+                    bool inputMSB = ((crcPoly ^ msb) & 0x8000) != 0;
                     if (inputMSB)
                     {
                         crcPoly = (ushort)((crcPoly << 1) ^ (polynomial));
