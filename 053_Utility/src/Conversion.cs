@@ -182,12 +182,12 @@ namespace Utility
 
         public static byte[] ToByteArray(this int[] value)
         {
-            var array = new byte[value.Length * AppLiterals.INT_ASSISTENCE_4];
+            var bytes = new byte[value.Length * AppLiterals.INT_ASSISTENCE_4];
 
             // BlockCopy copies each int in the host's byte order, not in a fixed endianness.
-            Buffer.BlockCopy(value, AppLiterals.INT_ASSISTENCE_0, array, AppLiterals.INT_ASSISTENCE_0, array.Length);
+            Buffer.BlockCopy(value, AppLiterals.INT_ASSISTENCE_0, bytes, AppLiterals.INT_ASSISTENCE_0, bytes.Length);
 
-            return array;
+            return bytes;
         }
 
         public static byte[] ToBigEndianByteArray(this short value)
