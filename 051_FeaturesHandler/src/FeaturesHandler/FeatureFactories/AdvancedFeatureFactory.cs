@@ -26,9 +26,9 @@ namespace FeaturesHandler.FeatureFactories
                 featureDataHandler = (FeatureGenerics.DataHandler.FeatureDataHandlerBase)ecFactoryLinkPlugin.GetDataHandler(ecFactoryLinkViewModel, (IFeatures)null, (FeatureGenerics.DataHandler.PrivilegesData)null);
                 // The script handler wraps the plugin's data handler and takes the profile from
                 // GetApplicationProfile, so a subclass passes its own profile here.
-                ecFactoryLinkDataHandler = new FeatureDataScriptHandler((FeatureDataHandlerBase)(object)featureDataHandler, privileges, GetApplicationProfile(), false);
+                ecFactoryLinkDataHandler = new FeatureDataScriptHandler(featureDataHandler, privileges, GetApplicationProfile(), false);
                 
-                featureListToBuild.Add(new FeatureInfo(ecFactoryLinkDataHandler, (IFileDataHandler)(object)featureDataHandler, (Utility.IFeatures)(object)Utility.FeatureSet.EcoFactoryLink, ecFactoryLinkViewModel, 4, privileges, null, true, default(Utility.FeatureType)));
+                featureListToBuild.Add(new FeatureInfo(ecFactoryLinkDataHandler, (IFileDataHandler)featureDataHandler, (Utility.IFeatures)Utility.FeatureSet.EcoFactoryLink, ecFactoryLinkViewModel, 4, privileges, null, true, default(Utility.FeatureType)));
             }
         }
 

@@ -12,8 +12,8 @@ namespace FeaturesHandler.FeatureFactories
         {
             List<IFeatures> codedLightFeatures = new List<IFeatures>
             {
-                (IFeatures) (object) Utility.FeatureSet.CodedLightInjector,
-                (IFeatures) (object) Utility.FeatureSet.CodedLightPwm
+                Utility.FeatureSet.CodedLightInjector,
+                Utility.FeatureSet.CodedLightPwm
             };
 
             // Base features are added first, so the coded-light entries follow them in the list.
