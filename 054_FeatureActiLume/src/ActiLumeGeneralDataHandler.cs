@@ -22,9 +22,9 @@ internal class ActiLumeGeneralDataHandler : FeatureDataHandlerBase, IFileDataHan
     /// These typed views cast the base models, so they assume the base was given
     /// ActiLumeGeneralViewModelData.
     /// </summary>
-    private ActiLumeGeneralViewModelData Model => (ActiLumeGeneralViewModelData)((object)base.Model);
+    private ActiLumeGeneralViewModelData Model => (ActiLumeGeneralViewModelData)base.Model;
 
-    private ActiLumeGeneralViewModelData TempModel => (ActiLumeGeneralViewModelData)((object)base.TempModel);
+    private ActiLumeGeneralViewModelData TempModel => (ActiLumeGeneralViewModelData)base.TempModel;
 
     public bool IsDataValidForSaving()
     {

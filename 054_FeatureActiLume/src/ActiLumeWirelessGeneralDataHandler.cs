@@ -2,12 +2,12 @@ using System.Data;
 
 internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.FeatureDataHandlerBase, FeatureGenerics.DataHandler.IFileDataHandler
 {
-	private FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData Data => (FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData)(object)base.Model;
+	private FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData Data => (FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData)base.Model;
 
-	private FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData TempData => (FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData)(object)base.TempModel;
+	private FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData TempData => (FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModelData)base.TempModel;
 
 	public ActiLumeWirelessGeneralDataHandler(FeatureActiLume.ViewModel.ActiLumeWirelessGeneralViewModel viewModel)
-		: base((FeatureGenerics.ViewModel.FeatureViewModel)(object)viewModel, (Utility.IFeatures)(object)Utility.FeatureSet.ActiLumeWirelessGeneral)
+		: base((FeatureGenerics.ViewModel.FeatureViewModel)viewModel, (Utility.IFeatures)Utility.FeatureSet.ActiLumeWirelessGeneral)
 	{
 	}
 
@@ -71,7 +71,7 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 			actiLumeWirelessGeneralViewModelData.OccupancyModeOverride.Value = valuesItemData.FeatureData.Rows[0].Field<int>(Utility.FeatureSet.ActiLumeWirelessGeneral.OccupancyModeOverride);
 			actiLumeWirelessGeneralViewModelData.BurnIn.Value = burnInItemData.FeatureData.Rows[0].Field<bool>(Utility.FeatureSet.ActiLumeWirelessGeneral.BurnIn);
 			((FeatureGenerics.ViewModel.FeatureViewModel)actiLumeWirelessGeneralViewModelData).Validate();
-			return (FeatureGenerics.ViewModel.FeatureViewModel)(object)actiLumeWirelessGeneralViewModelData;
+			return actiLumeWirelessGeneralViewModelData;
 		}
 		base.InvokeErrorMessage(string.Format(FeatureGenerics.FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, (object)base.FeatureId), null);
 		return null;
@@ -83,7 +83,7 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 	/// </summary>
 	public override void ReadConfiguration()
 	{
-		WirelessGeneralFeature actilumeScript = (WirelessGeneralFeature)(object)base.Script;
+		WirelessGeneralFeature actilumeScript = (WirelessGeneralFeature)base.Script;
 		base.ExecuteReadWriteFunction(delegate
 		{
 			actilumeScript.QueueGeneralRead(ReadNode);
@@ -96,7 +96,7 @@ internal class ActiLumeWirelessGeneralDataHandler : FeatureGenerics.DataHandler.
 
 	public override void WriteConfiguration()
 	{
-		WirelessGeneralFeature actilumeScript = (WirelessGeneralFeature)(object)base.Script;
+		WirelessGeneralFeature actilumeScript = (WirelessGeneralFeature)base.Script;
 		// The settings and the burn-in flag are queued as two separate writes, each tagged with
 		// its own item name.
 		base.ExecuteReadWriteFunction(delegate
