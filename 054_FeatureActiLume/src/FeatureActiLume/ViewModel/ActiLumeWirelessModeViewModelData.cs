@@ -36,56 +36,56 @@ namespace FeatureActiLume.ViewModel
             InitializeParameterDictionary();
 
             // default value of light hold timer (hms) bulb ON time
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText1]).Value = ActiLumeWirelessModeViewModelDefaults.MinHoldTimer;
+            ((Parameter<int>)Parameters[ResourceTexts.HoldTimer]).Value = ActiLumeWirelessModeViewModelDefaults.MinHoldTimer;
 
             // minimum value of light hold timer (hms) bulb ON time
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText1]).Min = ActiLumeWirelessModeViewModelDefaults.MinHoldTimer;
+            ((Parameter<int>)Parameters[ResourceTexts.HoldTimer]).Min = ActiLumeWirelessModeViewModelDefaults.MinHoldTimer;
 
             // maximum value of light hold timer (hms) bulb ON time
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText1]).Max = ActiLumeWirelessModeViewModelDefaults.MaxHoldTimer;
+            ((Parameter<int>)Parameters[ResourceTexts.HoldTimer]).Max = ActiLumeWirelessModeViewModelDefaults.MaxHoldTimer;
 
             // default value of Prolong Time Infinite
-            ((Parameter<bool>)Parameters[ResourceTexts.ResourceText3]).Value = false;
+            ((Parameter<bool>)Parameters[ResourceTexts.ProlongTimeInfinite]).Value = false;
 
             // default value of  prolong timer (hms) Bulb Stay ON after Occupancy
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText2]).Value = 0;
+            ((Parameter<int>)Parameters[ResourceTexts.ProlongTimer]).Value = 0;
 
             // minimum value of of prolong timer (hms) Bulb Stay ON after Occupancy
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText2]).Min = ActiLumeWirelessModeViewModelDefaults.MinProlongTimer;
+            ((Parameter<int>)Parameters[ResourceTexts.ProlongTimer]).Min = ActiLumeWirelessModeViewModelDefaults.MinProlongTimer;
 
             // maximum value of prolong timer (hms) Bulb Stay ON after Occupancy
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText2]).Max = ActiLumeWirelessModeViewModelDefaults.MaxProlongTimer;
+            ((Parameter<int>)Parameters[ResourceTexts.ProlongTimer]).Max = ActiLumeWirelessModeViewModelDefaults.MaxProlongTimer;
 
             // Light status range comes from the keys of this table, so the lowest key is both the
             // default and the minimum.
             Dictionary<int, string> lightStatusValues = ActiLumeWirelessModeViewModelDefaults.LightStatusValues;
 
             // default value of light status 
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText4]).Value = lightStatusValues.Keys.Min();
+            ((Parameter<int>)Parameters[ResourceTexts.LightStatus]).Value = lightStatusValues.Keys.Min();
 
             // minimum value of light status 
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText4]).Min = lightStatusValues.Keys.Min();
+            ((Parameter<int>)Parameters[ResourceTexts.LightStatus]).Min = lightStatusValues.Keys.Min();
 
             // maximum value of light status 
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText4]).Max = lightStatusValues.Keys.Max();
+            ((Parameter<int>)Parameters[ResourceTexts.LightStatus]).Max = lightStatusValues.Keys.Max();
 
             // default value of Prolong Time background level 
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText5]).Value = ActiLumeWirelessModeViewModelDefaults.MinBackgroundLevel;
+            ((Parameter<int>)Parameters[ResourceTexts.ProlongTimeBackgroundLevel]).Value = ActiLumeWirelessModeViewModelDefaults.MinBackgroundLevel;
 
             // minimum value of Prolong Time background level 
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText5]).Min = ActiLumeWirelessModeViewModelDefaults.MinBackgroundLevel;
+            ((Parameter<int>)Parameters[ResourceTexts.ProlongTimeBackgroundLevel]).Min = ActiLumeWirelessModeViewModelDefaults.MinBackgroundLevel;
 
             // maximum value of Prolong Time background level 
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText5]).Max = ActiLumeWirelessModeViewModelDefaults.MaxBackgroundLevel;
+            ((Parameter<int>)Parameters[ResourceTexts.ProlongTimeBackgroundLevel]).Max = ActiLumeWirelessModeViewModelDefaults.MaxBackgroundLevel;
 
             // default value of calibrated setpoint
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText7]).Value = ActiLumeWirelessModeViewModelDefaults.MinCalibratedSetpoint;
+            ((Parameter<int>)Parameters[ResourceTexts.CalibratedSetpoint]).Value = ActiLumeWirelessModeViewModelDefaults.MinCalibratedSetpoint;
 
             // minimum value of calibrated setpoint from HVAC
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText7]).Min = ActiLumeWirelessModeViewModelDefaults.MinCalibratedSetpoint;
+            ((Parameter<int>)Parameters[ResourceTexts.CalibratedSetpoint]).Min = ActiLumeWirelessModeViewModelDefaults.MinCalibratedSetpoint;
 
             // maximum value of calibrated setpoint from HVAC
-            ((Parameter<int>)Parameters[ResourceTexts.ResourceText7]).Max = ActiLumeWirelessModeViewModelDefaults.MaxCalibratedSetpoint;
+            ((Parameter<int>)Parameters[ResourceTexts.CalibratedSetpoint]).Max = ActiLumeWirelessModeViewModelDefaults.MaxCalibratedSetpoint;
 
             // Retention time limits are set only when the feature version is above 1; otherwise
             // the parameter stays in the dictionary with its constructor defaults.
@@ -118,26 +118,26 @@ namespace FeatureActiLume.ViewModel
 
         public bool HasRetentionTime { get; set; }
 
-        public Parameter<int> HoldTimer => (Parameter<int>)Parameters[ResourceTexts.ResourceText1];
+        public Parameter<int> HoldTimer => (Parameter<int>)Parameters[ResourceTexts.HoldTimer];
 
-        public Parameter<int> ProlongTimer => (Parameter<int>)Parameters[ResourceTexts.ResourceText2];
+        public Parameter<int> ProlongTimer => (Parameter<int>)Parameters[ResourceTexts.ProlongTimer];
 
-        public Parameter<int> LightStatus => (Parameter<int>)Parameters[ResourceTexts.ResourceText4];
+        public Parameter<int> LightStatus => (Parameter<int>)Parameters[ResourceTexts.LightStatus];
 
-        public Parameter<int> ProlongTimeBackgroundLevel => (Parameter<int>)Parameters[ResourceTexts.ResourceText5];
+        public Parameter<int> ProlongTimeBackgroundLevel => (Parameter<int>)Parameters[ResourceTexts.ProlongTimeBackgroundLevel];
 
-        public Parameter<bool> ProlongTimeInfinite => (Parameter<bool>)Parameters[ResourceTexts.ResourceText3];
+        public Parameter<bool> ProlongTimeInfinite => (Parameter<bool>)Parameters[ResourceTexts.ProlongTimeInfinite];
 
-        public Parameter<int> CalibratedSetpoint => (Parameter<int>)Parameters[ResourceTexts.ResourceText7];
+        public Parameter<int> CalibratedSetpoint => (Parameter<int>)Parameters[ResourceTexts.CalibratedSetpoint];
 
         // retention time is in deci hours
-        public Parameter<int> RetentionTime => (Parameter<int>)Parameters[ResourceTexts.ResourceText8];
+        public Parameter<int> RetentionTime => (Parameter<int>)Parameters[ResourceTexts.RetentionTime];
 
 
         /// <summary>
         /// Container that holds one occupancy group per entry, NUMBER_OF_GROUPS entries in total.
         /// </summary>
-        public ContainerParameter<ActiLumeWirelessModeGroupData> GroupData => (ContainerParameter<ActiLumeWirelessModeGroupData>)Parameters[ResourceTexts.ResourceText6];
+        public ContainerParameter<ActiLumeWirelessModeGroupData> GroupData => (ContainerParameter<ActiLumeWirelessModeGroupData>)Parameters[ResourceTexts.GroupData];
 
         public override object Clone()
         {
@@ -172,7 +172,7 @@ namespace FeatureActiLume.ViewModel
                 // Prolong timer is left out of the general parameter comparison and checked
                 // separately below.
                 isEqual &= ParametersAreEqualExcept(
-                    new List<string>() { ResourceTexts.ResourceText2 },
+                    new List<string>() { ResourceTexts.ProlongTimer },
                     otherActiLumeWirelessViewModel
                 );
 
@@ -234,7 +234,7 @@ namespace FeatureActiLume.ViewModel
         {
             // *** Group Data Container Initialization ***
             var groupDataContainer =
-                new ContainerParameter<ActiLumeWirelessModeGroupData>(ResourceTexts.ResourceText6, "");
+                new ContainerParameter<ActiLumeWirelessModeGroupData>(ResourceTexts.GroupData, "");
 
 
             // Fills the container with fresh group objects, which ApplyDeviceDefaults then indexes
@@ -249,8 +249,8 @@ namespace FeatureActiLume.ViewModel
             Parameters = new Dictionary<string, Parameter>
             {
                 {
-                    ResourceTexts.ResourceText1,
-                    new Parameter<int>(ResourceTexts.ResourceText1,
+                    ResourceTexts.HoldTimer,
+                    new Parameter<int>(ResourceTexts.HoldTimer,
                         Strings.ActiLumeWirelessMode_LightHoldTimerLabel, true, (ulong)ConstantTable.arr(19), false)
                     {
                         Unit = FeatureGenericStrings.ViewModel_Minutes
@@ -258,8 +258,8 @@ namespace FeatureActiLume.ViewModel
                 },
 
                 {
-                    ResourceTexts.ResourceText2,
-                    new Parameter<int>(ResourceTexts.ResourceText2,
+                    ResourceTexts.ProlongTimer,
+                    new Parameter<int>(ResourceTexts.ProlongTimer,
                         Strings.ActiLumeWirelessMode_ProlongTimerLabel, true, (ulong)ConstantTable.arr(19), false)
                     {
                         Unit = FeatureGenericStrings.ViewModel_Minutes
@@ -267,36 +267,36 @@ namespace FeatureActiLume.ViewModel
                 },
 
                 {
-                    ResourceTexts.ResourceText4,
-                    new Parameter<int>(ResourceTexts.ResourceText4,
+                    ResourceTexts.LightStatus,
+                    new Parameter<int>(ResourceTexts.LightStatus,
                         Strings.ActiLumeWirelessMode_LightStatusLabel, true, (ulong)ConstantTable.arr(19), false)
                 },
                 {
-                    ResourceTexts.ResourceText5,
-                    new Parameter<int>(ResourceTexts.ResourceText5,
+                    ResourceTexts.ProlongTimeBackgroundLevel,
+                    new Parameter<int>(ResourceTexts.ProlongTimeBackgroundLevel,
                         Strings.ActiLumeWirelessMode_ProlongBackgroundLevelLabel, true, (ulong)ConstantTable.arr(19), false)
                     {
                         Unit = FeatureGenericStrings.ViewModel_Percentage
                     }
                 },
                 {
-                    ResourceTexts.ResourceText6,
+                    ResourceTexts.GroupData,
                     groupDataContainer
                 },
 
                 {
-                    ResourceTexts.ResourceText3,
-                    new Parameter<bool>(ResourceTexts.ResourceText3,
+                    ResourceTexts.ProlongTimeInfinite,
+                    new Parameter<bool>(ResourceTexts.ProlongTimeInfinite,
                         Strings.ActiLumeWirelessMode_ProlongTimeInfiniteLabel, true, (ulong)ConstantTable.arr(19), false)
                 },
                 {
-                    ResourceTexts.ResourceText7,
-                    new Parameter<int>(ResourceTexts.ResourceText7,
+                    ResourceTexts.CalibratedSetpoint,
+                    new Parameter<int>(ResourceTexts.CalibratedSetpoint,
                         Strings.ActiLumeWirelessMode_CalibratedSetpointLabel, true, (ulong)ConstantTable.arr(19), false)
                 },
                 {
-                    ResourceTexts.ResourceText8,
-                    new Parameter<int>(ResourceTexts.ResourceText8,
+                    ResourceTexts.RetentionTime,
+                    new Parameter<int>(ResourceTexts.RetentionTime,
                         Strings.ActiLumeWirelessMode_RetentionTimeLabel, true, (ulong)ConstantTable.arr(19), false)
                 }
             };
@@ -317,15 +317,15 @@ namespace FeatureActiLume.ViewModel
             // stored as 0 and the infinite flag is set.
             if (prolongTime == ConstantTable.arr(20))
             {
-                ((Parameter<int>)Parameters[ResourceTexts.ResourceText2]).Value = 0;
-                ((Parameter<bool>)Parameters[ResourceTexts.ResourceText3]).Value =
+                ((Parameter<int>)Parameters[ResourceTexts.ProlongTimer]).Value = 0;
+                ((Parameter<bool>)Parameters[ResourceTexts.ProlongTimeInfinite]).Value =
                     true;
             }
             else
             {
-                ((Parameter<bool>)Parameters[ResourceTexts.ResourceText3]).Value =
+                ((Parameter<bool>)Parameters[ResourceTexts.ProlongTimeInfinite]).Value =
                     false;
-                ((Parameter<int>)Parameters[ResourceTexts.ResourceText2]).Value = prolongTime;
+                ((Parameter<int>)Parameters[ResourceTexts.ProlongTimer]).Value = prolongTime;
             }
 
             LightStatus.Value = deviceDefaults.GetLightStatus(_mode);
