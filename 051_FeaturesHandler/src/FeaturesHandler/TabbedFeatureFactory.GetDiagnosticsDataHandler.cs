@@ -402,7 +402,7 @@ namespace FeaturesHandler
 
                     FeatureDataHandlerBase dataHandler = plugin.GetDataHandler(viewmodel, null);
 
-                    IScriptDataHandler handler1 = new FeatureDataScriptHandler(
+                    IScriptDataHandler scriptDataHandler = new FeatureDataScriptHandler(
                         dataHandler, privileges, profile, false);
 
                     string scriptId = device.GetFeatureScriptId(feature.FeatureId);
@@ -416,7 +416,7 @@ namespace FeaturesHandler
 
                         // Every info is registered under DiiAEnergyMeter, whichever energy feature
                         // it was built from.
-                        return new FeatureInfo(handler1, null, FeatureSet.DiiAEnergyMeter, viewmodel, 
+                        return new FeatureInfo(scriptDataHandler, null, FeatureSet.DiiAEnergyMeter, viewmodel, 
                             featureVersion, privileges, null);
                     }
                 }
