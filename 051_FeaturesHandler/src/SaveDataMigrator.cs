@@ -187,22 +187,22 @@ internal static class SaveDataMigrator
             // The table is rebuilt instead of renamed in place, because the new columns differ in
             // name and order from the old ones.
             FeatureItemData dimmingCurveData = feature.ItemData[ResourceStrings.LookupString(36603)];
-            DataTable data1 = new DataTable(ResourceStrings.LookupString(36603));
-            data1.Columns.Add(ResourceStrings.LookupString(36619), typeof(int));
-            data1.Columns.Add(ResourceStrings.LookupString(36612), typeof(int));
-            data1.Columns.Add(ResourceStrings.LookupString(36594), typeof(int));
+            DataTable newTable = new DataTable(ResourceStrings.LookupString(36603));
+            newTable.Columns.Add(ResourceStrings.LookupString(36619), typeof(int));
+            newTable.Columns.Add(ResourceStrings.LookupString(36612), typeof(int));
+            newTable.Columns.Add(ResourceStrings.LookupString(36594), typeof(int));
 
             foreach (DataRow drAloExpVal in dimmingCurveData.FeatureData.Rows)
             {
                 // Level values are divided by a scale constant and rounded to the nearest integer.
                 // The result goes into the third column of the rebuilt table.
                 int lvl = (int)Math.Round((int)drAloExpVal[ResourceStrings.LookupString(36639)] / ConstantProvider.bhy(0));
-                data1.Rows.Add(drAloExpVal[ResourceStrings.LookupString(36626)],
+                newTable.Rows.Add(drAloExpVal[ResourceStrings.LookupString(36626)],
                                drAloExpVal[ResourceStrings.LookupString(36648)],
                                lvl);
             }
 
-            dimmingCurveData.FeatureData = data1;
+            dimmingCurveData.FeatureData = newTable;
         }
     }
 
@@ -232,13 +232,13 @@ internal static class SaveDataMigrator
 
                 if (!ledOutdoor)
                 {
-                    DataTable data1 = new DataTable();
+                    DataTable newTable = new DataTable();
 
                     // Create the new columns.
-                    data1.Columns.Add(ResourceStrings.LookupString(36726), typeof(int));
-                    data1.Columns.Add(ResourceStrings.LookupString(36705), typeof(int));
-                    data1.Columns.Add(ResourceStrings.LookupString(36713), typeof(int));
-                    data1.Columns.Add(ResourceStrings.LookupString(36691), typeof(int));
+                    newTable.Columns.Add(ResourceStrings.LookupString(36726), typeof(int));
+                    newTable.Columns.Add(ResourceStrings.LookupString(36705), typeof(int));
+                    newTable.Columns.Add(ResourceStrings.LookupString(36713), typeof(int));
+                    newTable.Columns.Add(ResourceStrings.LookupString(36691), typeof(int));
 
                     foreach (DataRow dr in feature.ItemData[ResourceStrings.LookupString(36747)].FeatureData.Rows)
                     {
@@ -253,13 +253,13 @@ internal static class SaveDataMigrator
                         int switchOffResistance = Calculation.TemperatureToResistance(tcSwitchOff, ConstantProvider.awe(116), ConstantProvider.awe(117), 0);
 
                         // Translate the Tc properties to the R property.
-                        data1.Rows.Add(dimLevel,
+                        newTable.Rows.Add(dimLevel,
                                        resistanceStart,
                                        resistanceStop,
                                        switchOffResistance);
                     }
 
-                    feature.ItemData[ResourceStrings.LookupString(36747)].FeatureData = data1;
+                    feature.ItemData[ResourceStrings.LookupString(36747)].FeatureData = newTable;
                     // The user is warned because the converted values may not match the earlier
                     // temperature settings exactly.
                     warnings.Add(FeaturesHandler.FileHandler.StringsFileHandler.LocalizedTextTwo);
