@@ -222,8 +222,8 @@ internal sealed partial class CommissioningService :
         {
             // A command with no data sends 0 as its argument; only the first byte of Data and of
             // Cmd is used.
-            byte[] array = message.Data ?? new byte[1];
-            data = _comm.CommandSend(deviceAddress, message.Cmd[0], array[0]);
+            byte[] commandData = message.Data ?? new byte[1];
+            data = _comm.CommandSend(deviceAddress, message.Cmd[0], commandData[0]);
             message.Data = data.Data;
             message.TimeStamp = DateTime.Now;
         }
@@ -274,9 +274,9 @@ internal sealed partial class CommissioningService :
     {
         ItemValue[] ports = new ItemValue[0];
         ItemValue[] interfaces = Settings.Groups[0].Values[0].Items[0].Items[0].Items;
-        for (int num = 0; num < interfaces.Length; num++)
+        for (int i = 0; i < interfaces.Length; i++)
         {
-            ItemValue itemValue = interfaces[num];
+            ItemValue itemValue = interfaces[i];
             if (itemValue.Items == null)
             {
                 ports = ports.Concat(new[] { itemValue }).ToArray();

@@ -54,9 +54,9 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
             return NumericConstants.td(2) != 0;
         }
 
-        bool num = LoadGroupMembership(node);
-        RaiseGroupingCompleted(num);
-        return num;
+        bool loaded = LoadGroupMembership(node);
+        RaiseGroupingCompleted(loaded);
+        return loaded;
     }
 
     public bool AddToNewGroup(NetworkNode network, NetworkNode node, GroupType type)
@@ -162,13 +162,13 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         }
 
         // The local model is changed only after the device confirms the removal.
-        bool num = RemoveDeviceFromGroup((object)node.Address as DaliAddress, (object)group.Address as DaliAddress);
-        if (num)
+        bool removed = RemoveDeviceFromGroup((object)node.Address as DaliAddress, (object)group.Address as DaliAddress);
+        if (removed)
         {
             group.RemoveNode(node);
         }
 
-        RaiseAddressingCompleted(num);
+        RaiseAddressingCompleted(removed);
         return NumericConstants.td(1) != 0;
     }
 
@@ -200,8 +200,8 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
         // The device is removed from the origin group before it is added to the destination. If
         // the add fails, the node is left out of both groups and no rollback is attempted.
-        bool num = RemoveDeviceFromGroup((object)node.Address as DaliAddress, (object)originGroup.Address as DaliAddress);
-        if (!num)
+        bool succeeded = RemoveDeviceFromGroup((object)node.Address as DaliAddress, (object)originGroup.Address as DaliAddress);
+        if (!succeeded)
         {
             return NumericConstants.td(2) != 0;
         }
@@ -209,14 +209,14 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         // The local model is updated straight after the removal succeeds, so it stays in step with
         // the device even when the later add fails.
         originGroup.RemoveNode(node);
-        num = AddDeviceToGroup((object)node.Address as DaliAddress, (object)destinationGroup.Address as DaliAddress);
-        if (num)
+        succeeded = AddDeviceToGroup((object)node.Address as DaliAddress, (object)destinationGroup.Address as DaliAddress);
+        if (succeeded)
         {
             destinationGroup.AddNode(node);
         }
 
-        RaiseCommandCompleted(num);
-        return num;
+        RaiseCommandCompleted(succeeded);
+        return succeeded;
     }
 
     public bool RemoveGroup(NetworkNode network, NetworkNode group)
@@ -243,7 +243,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         }
 
         List<DeviceNode> devices = new List<DeviceNode>();
-        bool flag = NumericConstants.td(1) != 0;
+        bool allDevicesValid = NumericConstants.td(1) != 0;
         // The scan stops at the first entry that is not a device node or has no DaliAddress, but
         // the thread below still starts with whatever devices were gathered before that entry.
         foreach (NetworkNode item in group.Nodes)
@@ -251,7 +251,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
             DeviceNode deviceNode = item as DeviceNode;
             if (!IsDeviceNode(deviceNode))
             {
-                flag = NumericConstants.td(2) != 0;
+                allDevicesValid = NumericConstants.td(2) != 0;
                 break;
             }
 
@@ -260,7 +260,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
                 DaliAddress address = (object)deviceNode.Address as DaliAddress;
                 if (address == null)
                 {
-                    flag = NumericConstants.td(2) != 0;
+                    allDevicesValid = NumericConstants.td(2) != 0;
                     break;
                 }
             }
@@ -273,7 +273,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         // flag reflects only the checks made here.
         Thread thread = new Thread(() => RemoveDevicesFromGroup(group, devices));
         thread.Start();
-        return flag;
+        return allDevicesValid;
     }
 
     public void ClearGroups(NetworkNode network)
@@ -297,11 +297,11 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
     private void RemoveDevicesFromGroup(NetworkNode group, IEnumerable<DeviceNode> devices)
     {
-        bool val = NumericConstants.td(1) != 0;
+        bool allRemoved = NumericConstants.td(1) != 0;
         DaliAddress groupAddress = (object)group.Address as DaliAddress;
         if (groupAddress != null)
         {
-            int num = ToGroupNumber(groupAddress.Address);
+            int groupNumber = ToGroupNumber(groupAddress.Address);
             foreach (DeviceNode item in devices)
             {
                 DaliAddress address = (object)item.Address as DaliAddress;
@@ -314,15 +314,15 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
                 // for the whole run.
                 if (address.ToString() == EmbeddedCodeLoader.LookupString(15070))
                 {
-                    val = NumericConstants.td(2) != 0;
+                    allRemoved = NumericConstants.td(2) != 0;
                     continue;
                 }
 
-                CommunicationData communicationData = _comm.RemoveFromGroup(address.Address, num);
+                CommunicationData communicationData = _comm.RemoveFromGroup(address.Address, groupNumber);
                 bool removed = (int)communicationData.Result == NumericConstants.td(2);
                 // One failed device makes the overall result false, but the remaining devices are
                 // still processed.
-                val &= removed;
+                allRemoved &= removed;
                 if (removed)
                 {
                     // The node is dropped from the local group model only for devices whose
@@ -332,6 +332,6 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
             }
         }
 
-        RaiseRevealingCompleted(val);
+        RaiseRevealingCompleted(allRemoved);
     }
 }
