@@ -90,7 +90,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
         // The node is added to the local group model only when the device command succeeds, so the
         // model only reflects confirmed membership.
-        bool added = AddDeviceToGroup((object)node.Address as DaliAddress, (object)value.Address as DaliAddress);
+        bool added = AddDeviceToGroup(node.Address as DaliAddress, value.Address as DaliAddress);
         if (added)
         {
             value.AddNode(node);
@@ -124,7 +124,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
             return NumericConstants.td(2) != 0;
         }
 
-        bool added = AddDeviceToGroup((object)node.Address as DaliAddress, (object)group.Address as DaliAddress);
+        bool added = AddDeviceToGroup(node.Address as DaliAddress, group.Address as DaliAddress);
         if (added)
         {
             group.AddNode(node);
@@ -162,7 +162,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         }
 
         // The local model is changed only after the device confirms the removal.
-        bool removed = RemoveDeviceFromGroup((object)node.Address as DaliAddress, (object)group.Address as DaliAddress);
+        bool removed = RemoveDeviceFromGroup(node.Address as DaliAddress, group.Address as DaliAddress);
         if (removed)
         {
             group.RemoveNode(node);
@@ -200,7 +200,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
         // The device is removed from the origin group before it is added to the destination. If
         // the add fails, the node is left out of both groups and no rollback is attempted.
-        bool succeeded = RemoveDeviceFromGroup((object)node.Address as DaliAddress, (object)originGroup.Address as DaliAddress);
+        bool succeeded = RemoveDeviceFromGroup(node.Address as DaliAddress, originGroup.Address as DaliAddress);
         if (!succeeded)
         {
             return NumericConstants.td(2) != 0;
@@ -209,7 +209,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         // The local model is updated straight after the removal succeeds, so it stays in step with
         // the device even when the later add fails.
         originGroup.RemoveNode(node);
-        succeeded = AddDeviceToGroup((object)node.Address as DaliAddress, (object)destinationGroup.Address as DaliAddress);
+        succeeded = AddDeviceToGroup(node.Address as DaliAddress, destinationGroup.Address as DaliAddress);
         if (succeeded)
         {
             destinationGroup.AddNode(node);
@@ -257,7 +257,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
             if (deviceNode != null)
             {
-                DaliAddress address = (object)deviceNode.Address as DaliAddress;
+                DaliAddress address = deviceNode.Address as DaliAddress;
                 if (address == null)
                 {
                     allDevicesValid = NumericConstants.td(2) != 0;
@@ -298,13 +298,13 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
     private void RemoveDevicesFromGroup(NetworkNode group, IEnumerable<DeviceNode> devices)
     {
         bool allRemoved = NumericConstants.td(1) != 0;
-        DaliAddress groupAddress = (object)group.Address as DaliAddress;
+        DaliAddress groupAddress = group.Address as DaliAddress;
         if (groupAddress != null)
         {
             int groupNumber = ToGroupNumber(groupAddress.Address);
             foreach (DeviceNode item in devices)
             {
-                DaliAddress address = (object)item.Address as DaliAddress;
+                DaliAddress address = item.Address as DaliAddress;
                 if (address == null)
                 {
                     continue;
