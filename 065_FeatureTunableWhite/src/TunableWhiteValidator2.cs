@@ -30,41 +30,41 @@ internal static class TunableWhiteValidator2
 
         // Physical Tc limits apply only in Tc mode. With FlexTune enabled the band widens from
         // 2116..7042 to 1625..9999.
-        if (viewModel.ConfigurationMethod.Value == (int)TunableWhiteDefaults.CONFIGURATION_BY_TC)
+        if (viewModel.ConfigurationMethod.Value == TunableWhiteDefaults.CONFIGURATION_BY_TC)
         {
             if (viewModel.FlexTuneProperties.Value == (uint)FlexTunableProperty.Enable)
             {
                 // Only the warmest value is checked against the lower limit and only the coolest
                 // against the upper, so each field gets a single bound here.
-                if (viewModel.TcPhysicalWarmest.Value < (int)TunableWhiteDefaults.EXTEND_MIN_TC_VALUE)
+                if (viewModel.TcPhysicalWarmest.Value < TunableWhiteDefaults.EXTEND_MIN_TC_VALUE)
                 {
-                    viewModel.TcPhysicalWarmest.StatusMessage = string.Format(Strings.LocalizedText24, (int)TunableWhiteDefaults.EXTEND_MIN_TC_VALUE);
+                    viewModel.TcPhysicalWarmest.StatusMessage = string.Format(Strings.LocalizedText24, TunableWhiteDefaults.EXTEND_MIN_TC_VALUE);
                     viewModel.TcPhysicalWarmest.Status = ParameterStatus.Error;
                 }
-                if (viewModel.TcPhysicalCoolest.Value > (int)TunableWhiteDefaults.EXTEND_MAX_TC_VALUE)
+                if (viewModel.TcPhysicalCoolest.Value > TunableWhiteDefaults.EXTEND_MAX_TC_VALUE)
                 {
-                    viewModel.TcPhysicalCoolest.StatusMessage = string.Format(Strings.LocalizedText23, (int)TunableWhiteDefaults.EXTEND_MAX_TC_VALUE);
+                    viewModel.TcPhysicalCoolest.StatusMessage = string.Format(Strings.LocalizedText23, TunableWhiteDefaults.EXTEND_MAX_TC_VALUE);
                     viewModel.TcPhysicalCoolest.Status = ParameterStatus.Error;
                 }
             }
 
             else
             {
-                if (viewModel.TcPhysicalWarmest.Value < (int)TunableWhiteDefaults.MIN_TC_VALUE)
+                if (viewModel.TcPhysicalWarmest.Value < TunableWhiteDefaults.MIN_TC_VALUE)
                 {
-                    viewModel.TcPhysicalWarmest.StatusMessage = string.Format(Strings.LocalizedText24, (int)TunableWhiteDefaults.MIN_TC_VALUE);
+                    viewModel.TcPhysicalWarmest.StatusMessage = string.Format(Strings.LocalizedText24, TunableWhiteDefaults.MIN_TC_VALUE);
                     viewModel.TcPhysicalWarmest.Status = ParameterStatus.Error;
                 }
-                if (viewModel.TcPhysicalCoolest.Value > (int)TunableWhiteDefaults.MAX_TC_VALUE)
+                if (viewModel.TcPhysicalCoolest.Value > TunableWhiteDefaults.MAX_TC_VALUE)
                 {
-                    viewModel.TcPhysicalCoolest.StatusMessage = string.Format(Strings.LocalizedText23, (int)TunableWhiteDefaults.MAX_TC_VALUE);
+                    viewModel.TcPhysicalCoolest.StatusMessage = string.Format(Strings.LocalizedText23, TunableWhiteDefaults.MAX_TC_VALUE);
                     viewModel.TcPhysicalCoolest.Status = ParameterStatus.Error;
                 }
             }
         }
 
         // Validate White_xy values
-        if (viewModel.ConfigurationMethod.Value == (int)TunableWhiteDefaults.CONFIGURATION_BY_XY)
+        if (viewModel.ConfigurationMethod.Value == TunableWhiteDefaults.CONFIGURATION_BY_XY)
         {
             // In xy mode the bounds are still compared against the TcPhysical values, but the
             // errors are reported on the WarmX/WarmY and CoolX/CoolY fields. With FlexTune enabled
@@ -73,11 +73,11 @@ internal static class TunableWhiteValidator2
             {
                 // Both warm coordinates are flagged together, because the compared value is the
                 // same one for both.
-                if (viewModel.TcPhysicalWarmest.Value < (int)TunableWhiteDefaults.EXTEND_MIN_XY_VALUE)
+                if (viewModel.TcPhysicalWarmest.Value < TunableWhiteDefaults.EXTEND_MIN_XY_VALUE)
                 {
-                    viewModel.WarmX.StatusMessage = string.Format(Strings.LocalizedText02, (int)TunableWhiteDefaults.EXTEND_MIN_XY_VALUE);
+                    viewModel.WarmX.StatusMessage = string.Format(Strings.LocalizedText02, TunableWhiteDefaults.EXTEND_MIN_XY_VALUE);
                     viewModel.WarmX.Status = ParameterStatus.Error;
-                    viewModel.WarmY.StatusMessage = string.Format(Strings.LocalizedText02, (int)TunableWhiteDefaults.EXTEND_MIN_XY_VALUE);
+                    viewModel.WarmY.StatusMessage = string.Format(Strings.LocalizedText02, TunableWhiteDefaults.EXTEND_MIN_XY_VALUE);
                     viewModel.WarmY.Status = ParameterStatus.Error;
                 }
             }
@@ -97,11 +97,11 @@ internal static class TunableWhiteValidator2
             // 10000 without.
             if (viewModel.FlexTuneProperties.Value == (uint)FlexTunableProperty.Enable)
             {
-                if (viewModel.TcPhysicalCoolest.Value > (int)TunableWhiteDefaults.EXTEND_MAX_XY_VALUE)
+                if (viewModel.TcPhysicalCoolest.Value > TunableWhiteDefaults.EXTEND_MAX_XY_VALUE)
                 {
-                    viewModel.CoolX.StatusMessage = string.Format(Strings.LocalizedText01, (int)TunableWhiteDefaults.EXTEND_MAX_XY_VALUE);
+                    viewModel.CoolX.StatusMessage = string.Format(Strings.LocalizedText01, TunableWhiteDefaults.EXTEND_MAX_XY_VALUE);
                     viewModel.CoolX.Status = ParameterStatus.Error;
-                    viewModel.CoolY.StatusMessage = string.Format(Strings.LocalizedText01, (int)TunableWhiteDefaults.EXTEND_MAX_XY_VALUE);
+                    viewModel.CoolY.StatusMessage = string.Format(Strings.LocalizedText01, TunableWhiteDefaults.EXTEND_MAX_XY_VALUE);
                     viewModel.CoolY.Status = ParameterStatus.Error;
                 }
             }
@@ -110,9 +110,9 @@ internal static class TunableWhiteValidator2
             {
                 if (viewModel.TcPhysicalCoolest.Value > TunableWhiteDefaults.MAX_XY_VALUE)
                 {
-                    viewModel.CoolX.StatusMessage = string.Format(Strings.LocalizedText01, (int)TunableWhiteDefaults.MAX_XY_VALUE);
+                    viewModel.CoolX.StatusMessage = string.Format(Strings.LocalizedText01, TunableWhiteDefaults.MAX_XY_VALUE);
                     viewModel.CoolX.Status = ParameterStatus.Error;
-                    viewModel.CoolY.StatusMessage = string.Format(Strings.LocalizedText01, (int)TunableWhiteDefaults.MAX_XY_VALUE);
+                    viewModel.CoolY.StatusMessage = string.Format(Strings.LocalizedText01, TunableWhiteDefaults.MAX_XY_VALUE);
                     viewModel.CoolY.Status = ParameterStatus.Error;
                 }
             }

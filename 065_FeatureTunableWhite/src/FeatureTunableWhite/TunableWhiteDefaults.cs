@@ -10,92 +10,92 @@ namespace FeatureTunableWhite
         /// <summary>
         /// The configuration by XY Method
         /// </summary>
-        public const int CONFIGURATION_BY_XY = (int)0;
+        public const int CONFIGURATION_BY_XY = 0;
 
         /// <summary>
         /// The configuration by TC Method
         /// </summary>
-        public const int CONFIGURATION_BY_TC = (int)1;
+        public const int CONFIGURATION_BY_TC = 1;
 
         /// <summary>
         /// Light output is constant over Tc
         /// </summary>
-        public const int LIGHT_OUTPUT_CONSTANT = (int)0;
+        public const int LIGHT_OUTPUT_CONSTANT = 0;
 
         /// <summary>
         /// Light output is flexible over Tc
         /// </summary>
-        public const int LIGHT_OUTPUT_FLEXIBLE = (int)1;
+        public const int LIGHT_OUTPUT_FLEXIBLE = 1;
 
         /// <summary>
         /// Number of duty cycles
         /// </summary>
-        public const int NUM_DUTY_CYCLES = (int)21;
+        public const int NUM_DUTY_CYCLES = 21;
 
         /// <summary>
         /// Minimum Tc value
         /// </summary>
-        public const int MIN_TC_VALUE = (int)2116;
+        public const int MIN_TC_VALUE = 2116;
 
         /// <summary>
         /// Extend minimum Tc value
         /// </summary>
-        public const int EXTEND_MIN_TC_VALUE = (int)1625;
+        public const int EXTEND_MIN_TC_VALUE = 1625;
 
         /// <summary>
         /// Extend maximum Tc value
         /// </summary>
-        public const int EXTEND_MAX_TC_VALUE = (int)9999;
+        public const int EXTEND_MAX_TC_VALUE = 9999;
 
         /// <summary>
         /// Maximum Tc value
         /// </summary>
-        public const int MAX_TC_VALUE = (int)7042;
+        public const int MAX_TC_VALUE = 7042;
 
         /// <summary>
         /// Minimum xy value
         /// </summary>
-        public const int MIN_XY_VALUE = (int)1000;
+        public const int MIN_XY_VALUE = 1000;
 
         /// <summary>
         /// Maximum xy value
         /// </summary>
-        public const int MAX_XY_VALUE = (int)10000;
+        public const int MAX_XY_VALUE = 10000;
 
         /// <summary>
         /// Gets the extend minimum xy value
         /// </summary>
-        public const int EXTEND_MIN_XY_VALUE = (int)1500;
+        public const int EXTEND_MIN_XY_VALUE = 1500;
 
         /// <summary>
         /// Gets the extend maximum xy value
         /// </summary>
-        public const int EXTEND_MAX_XY_VALUE = (int)9999;
+        public const int EXTEND_MAX_XY_VALUE = 9999;
 
         /// <summary>
         /// Minimum duty cycle value
         /// </summary>
-        public const int MIN_DUTY_CYCLE_VALUE = (int)0;
+        public const int MIN_DUTY_CYCLE_VALUE = 0;
 
         /// <summary>
         /// Maximum duty cycle value
         /// </summary>
-        public const int MAX_DUTY_CYCLE_VALUE = (int)100;
+        public const int MAX_DUTY_CYCLE_VALUE = 100;
 
         /// <summary>
         /// The minimum decimirek value
         /// </summary>
-        public const int MIN_DECIMIREK_VALUE = (int)1000;
+        public const int MIN_DECIMIREK_VALUE = 1000;
 
         /// <summary>
         /// The maximum decimirek value
         /// </summary>
-        public const int MAX_DECIMIREK_VALUE = (int)10000;
+        public const int MAX_DECIMIREK_VALUE = 10000;
 
         /// <summary>
         /// The Extend maximum decimirek value
         /// </summary>
-        public const int EXTEND_MAX_DECIMIREK_VALUE = (int)6666;
+        public const int EXTEND_MAX_DECIMIREK_VALUE = 6666;
 
         /// <summary>
         /// Configuration method list
