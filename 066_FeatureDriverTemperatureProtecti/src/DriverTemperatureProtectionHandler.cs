@@ -54,8 +54,7 @@ internal class DriverTemperatureProtectionHandler : FeatureDataHandlerBase, IFil
     /// </returns>
     public bool IsDataValidForSaving()
     {
-        bool isValid = Model.IsValid;
-        return isValid;
+        return Model.IsValid;
     }
 
     /// <summary>
