@@ -12,8 +12,7 @@ internal partial class EmergencyBatteryHandler : NetworkLayoutFeature {
     /// Reads and writes below all go through this single memory bank.
     /// </summary>
     public override List<ushort> UsedMemoryBanks() {
-        List<ushort> b = new List<ushort> { (ushort)ConstantTable.mn(7) };
-        return b;
+        return new List<ushort> { (ushort)ConstantTable.mn(7) };
     }
 
     protected override void OnNodeRefreshed(NetworkNode node) {
