@@ -224,9 +224,7 @@ internal class DaliMemoryBankReader {
         if (hResult != 0)
             return (IOLab.Dali.DaliResults)NumericConstants.td(0);
 
-        var wertRichtig = QueryRandomAddress(address);
-
-        return wertRichtig;
+        return QueryRandomAddress(address);
     }
 
     private IOLab.Dali.DaliResults QueryRandomAddress(byte daliAddress) {
