@@ -43,7 +43,7 @@ internal class ComBoxDeviceInfoReader : ComBoxReadOnlyScriptBase
 
     public override List<ushort> UsedMemoryBanks()
     {
-        return new List<ushort> { 21248 };
+        return new List<ushort> { COMBOX_MB };
     }
 
     /// <summary>
@@ -55,11 +55,11 @@ internal class ComBoxDeviceInfoReader : ComBoxReadOnlyScriptBase
         ResetDeviceInfo();
         // Each read asks for a fixed byte count at a fixed start address, e.g. 12 bytes from
         // address 4 for the ID; the reply's address selects the field in HandleDeviceInfoMessage.
-        ReadMemoryBank(21248, 4, 12, HandleDeviceInfoMessage, node);
-        ReadMemoryBank(21248, 33, 14, HandleDeviceInfoMessage, node);
-        ReadMemoryBank(21248, 49, 14, HandleDeviceInfoMessage, node);
-        ReadMemoryBank(21248, 82, 17, HandleDeviceInfoMessage, node);
-        ReadMemoryBank(21248, 110, 14, HandleDeviceInfoMessage, node);
+        ReadMemoryBank(COMBOX_MB, CTC_ID_ADDRESS, 12, HandleDeviceInfoMessage, node);
+        ReadMemoryBank(COMBOX_MB, COMMERCIAL_DESIGNATION10_NC_ADDRESS, 14, HandleDeviceInfoMessage, node);
+        ReadMemoryBank(COMBOX_MB, COMMERCIAL_DESIGNATIONLLC_ADDRESS, 14, HandleDeviceInfoMessage, node);
+        ReadMemoryBank(COMBOX_MB, SWVERSION_ADDRESS, 17, HandleDeviceInfoMessage, node);
+        ReadMemoryBank(COMBOX_MB, MODEM_HW_SW_VERSION_ADDRESS, 14, HandleDeviceInfoMessage, node);
     }
 
     /// <summary>
@@ -71,22 +71,22 @@ internal class ComBoxDeviceInfoReader : ComBoxReadOnlyScriptBase
         var addr = message.Addr;
         switch (addr)
         {
-            case 4:
+            case CTC_ID_ADDRESS:
                 _ctcId = Encoding.ASCII.GetString(message.Data);
                 break;
-            case 33:
+            case COMMERCIAL_DESIGNATION10_NC_ADDRESS:
                 _10Nc = Encoding.ASCII.GetString(message.Data);
                 break;
-            case 82:
+            case SWVERSION_ADDRESS:
                 _swVersion = Encoding.ASCII.GetString(message.Data);
                 break;
             // The row is added only when the address-110 reply arrives, which assumes the other
             // four replies came earlier; any that have not stay empty.
-            case 110:
+            case MODEM_HW_SW_VERSION_ADDRESS:
                 _modemHwSwVersion = Encoding.ASCII.GetString(message.Data);
                 AddDeviceInfoRow(_ctcId, _10Nc, _llc, _swVersion, _modemHwSwVersion);
                 break;
-            case 49:
+            case COMMERCIAL_DESIGNATIONLLC_ADDRESS:
                 _llc = Encoding.ASCII.GetString(message.Data);
                 break;
         }
