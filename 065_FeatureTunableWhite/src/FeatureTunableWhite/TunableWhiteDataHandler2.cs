@@ -81,7 +81,7 @@ namespace FeatureTunableWhite
         {
             // Works on a clone so the live model stays untouched when conversion fails or a cast
             // throws partway through loading.
-            var data1 = (TunableWhiteViewModelData)vm.Clone();
+            var clone = (TunableWhiteViewModelData)vm.Clone();
 
             // Conversion runs before any values are read, so the version checks below see the
             // converted feature data.
@@ -98,103 +98,103 @@ namespace FeatureTunableWhite
             {
                 // Events stay suspended while the fields are filled one by one, so listeners see
                 // the finished set rather than half-loaded values.
-                data1.SuspendEvents();
+                clone.SuspendEvents();
 
                 // Each item is expected to hold at least one row; a missing key or an empty table
                 // throws here.
-                var data4 = data.ItemData[FeatureSet.TunableWhite.ConfigurationMethod];
-                data1.ConfigurationMethod.Value = (byte)data4.FeatureData.Rows[0][FeatureSet.TunableWhite.ConfigurationMethod];
+                var configurationMethodItem = data.ItemData[FeatureSet.TunableWhite.ConfigurationMethod];
+                clone.ConfigurationMethod.Value = (byte)configurationMethodItem.FeatureData.Rows[0][FeatureSet.TunableWhite.ConfigurationMethod];
 
-                var data10 = data.ItemData[FeatureSet.TunableWhite.CoolX];
-                data1.CoolX.Value = (ushort)data10.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolX];
+                var coolXItem = data.ItemData[FeatureSet.TunableWhite.CoolX];
+                clone.CoolX.Value = (ushort)coolXItem.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolX];
 
-                var data11 = data.ItemData[FeatureSet.TunableWhite.CoolY];
-                data1.CoolY.Value = (ushort)data11.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolY];
+                var coolYItem = data.ItemData[FeatureSet.TunableWhite.CoolY];
+                clone.CoolY.Value = (ushort)coolYItem.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolY];
 
-                var data3 = data.ItemData[FeatureSet.TunableWhite.TcPhysicalCoolest];
+                var tcPhysicalCoolestItem = data.ItemData[FeatureSet.TunableWhite.TcPhysicalCoolest];
                 // The column is stored as ushort, and a boxed ushort must be unboxed to ushort
                 // first. A direct (int) cast would throw InvalidCastException.
-                data1.TcPhysicalCoolest.Value = (int)(ushort)data3.FeatureData.Rows[0][FeatureSet.TunableWhite.TcPhysicalCoolest];
+                clone.TcPhysicalCoolest.Value = (int)(ushort)tcPhysicalCoolestItem.FeatureData.Rows[0][FeatureSet.TunableWhite.TcPhysicalCoolest];
 
-                var data9 = data.ItemData[FeatureSet.TunableWhite.CoolRatedLm];
-                data1.CoolRatedLm.Value = (int)(ushort)data9.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolRatedLm];
+                var coolRatedLmItem = data.ItemData[FeatureSet.TunableWhite.CoolRatedLm];
+                clone.CoolRatedLm.Value = (int)(ushort)coolRatedLmItem.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolRatedLm];
 
-                var data8 = data.ItemData[FeatureSet.TunableWhite.CoolRatedCurrent];
-                data1.CoolRatedCurrent.Value = (int)(ushort)data8.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolRatedCurrent];
+                var coolRatedCurrentItem = data.ItemData[FeatureSet.TunableWhite.CoolRatedCurrent];
+                clone.CoolRatedCurrent.Value = (int)(ushort)coolRatedCurrentItem.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolRatedCurrent];
 
-                var data14 = data.ItemData[FeatureSet.TunableWhite.WarmX];
-                data1.WarmX.Value = (ushort)data14.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmX];
+                var warmXItem = data.ItemData[FeatureSet.TunableWhite.WarmX];
+                clone.WarmX.Value = (ushort)warmXItem.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmX];
 
-                var data15 = data.ItemData[FeatureSet.TunableWhite.WarmY];
-                data1.WarmY.Value = (ushort)data15.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmY];
+                var warmYItem = data.ItemData[FeatureSet.TunableWhite.WarmY];
+                clone.WarmY.Value = (ushort)warmYItem.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmY];
 
-                var data13 = data.ItemData[FeatureSet.TunableWhite.TcPhysicalWarmest];
-                data1.TcPhysicalWarmest.Value = (int)(ushort)data13.FeatureData.Rows[0][FeatureSet.TunableWhite.TcPhysicalWarmest];
+                var tcPhysicalWarmestItem = data.ItemData[FeatureSet.TunableWhite.TcPhysicalWarmest];
+                clone.TcPhysicalWarmest.Value = (int)(ushort)tcPhysicalWarmestItem.FeatureData.Rows[0][FeatureSet.TunableWhite.TcPhysicalWarmest];
 
-                var data16 = data.ItemData[FeatureSet.TunableWhite.WarmRatedLm];
-                data1.WarmRatedLm.Value = (int)(ushort)data16.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmRatedLm];
+                var warmRatedLmItem = data.ItemData[FeatureSet.TunableWhite.WarmRatedLm];
+                clone.WarmRatedLm.Value = (int)(ushort)warmRatedLmItem.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmRatedLm];
 
-                var data7 = data.ItemData[FeatureSet.TunableWhite.WarmRatedCurrent];
-                data1.WarmRatedCurrent.Value = (int)(ushort)data7.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmRatedCurrent];
+                var warmRatedCurrentItem = data.ItemData[FeatureSet.TunableWhite.WarmRatedCurrent];
+                clone.WarmRatedCurrent.Value = (int)(ushort)warmRatedCurrentItem.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmRatedCurrent];
 
-                var data17 = data.ItemData[FeatureSet.TunableWhite.LightOutputOverTc];
-                data1.LightOutputOverTc.Value = (byte)data17.FeatureData.Rows[0][FeatureSet.TunableWhite.LightOutputOverTc];
+                var lightOutputOverTcItem = data.ItemData[FeatureSet.TunableWhite.LightOutputOverTc];
+                clone.LightOutputOverTc.Value = (byte)lightOutputOverTcItem.FeatureData.Rows[0][FeatureSet.TunableWhite.LightOutputOverTc];
 
                 // These four Tc values are written only for version 4 data, so other versions keep
                 // the values already in the model.
                 if (data.FeatureVersion == 4)
                 {
-                    var data2 = data.ItemData[FeatureSet.TunableWhite.PowerOnTc];
-                    data1.PowerOnTc.Value = (ushort)data2.FeatureData.Rows[0][FeatureSet.TunableWhite.PowerOnTc];
-                    var data5 = data.ItemData[FeatureSet.TunableWhite.TcCoolest];
-                    data1.TcCoolest.Value = (ushort)data5.FeatureData.Rows[0][FeatureSet.TunableWhite.TcCoolest];
-                    var data6 = data.ItemData[FeatureSet.TunableWhite.TcWarmest];
-                    data1.TcWarmest.Value = (ushort)data6.FeatureData.Rows[0][FeatureSet.TunableWhite.TcWarmest];
-                    var data12 = data.ItemData[FeatureSet.TunableWhite.SystemFailureTc];
-                    data1.SystemFailureTc.Value = (ushort)data12.FeatureData.Rows[0][FeatureSet.TunableWhite.SystemFailureTc];
+                    var powerOnTcItem = data.ItemData[FeatureSet.TunableWhite.PowerOnTc];
+                    clone.PowerOnTc.Value = (ushort)powerOnTcItem.FeatureData.Rows[0][FeatureSet.TunableWhite.PowerOnTc];
+                    var tcCoolestItem = data.ItemData[FeatureSet.TunableWhite.TcCoolest];
+                    clone.TcCoolest.Value = (ushort)tcCoolestItem.FeatureData.Rows[0][FeatureSet.TunableWhite.TcCoolest];
+                    var tcWarmestItem = data.ItemData[FeatureSet.TunableWhite.TcWarmest];
+                    clone.TcWarmest.Value = (ushort)tcWarmestItem.FeatureData.Rows[0][FeatureSet.TunableWhite.TcWarmest];
+                    var systemFailureTcItem = data.ItemData[FeatureSet.TunableWhite.SystemFailureTc];
+                    clone.SystemFailureTc.Value = (ushort)systemFailureTcItem.FeatureData.Rows[0][FeatureSet.TunableWhite.SystemFailureTc];
                 }
 
-                var item = data.ItemData[FeatureSet.TunableWhite.CoolAOC];
-                data1.CoolAOC.Value = (ushort)item.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolAOC];
+                var coolAOCItem = data.ItemData[FeatureSet.TunableWhite.CoolAOC];
+                clone.CoolAOC.Value = (ushort)coolAOCItem.FeatureData.Rows[0][FeatureSet.TunableWhite.CoolAOC];
 
-                var item2 = data.ItemData[FeatureSet.TunableWhite.WarmAOC];
-                data1.WarmAOC.Value = (ushort)item2.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmAOC];
+                var warmAOCItem = data.ItemData[FeatureSet.TunableWhite.WarmAOC];
+                clone.WarmAOC.Value = (ushort)warmAOCItem.FeatureData.Rows[0][FeatureSet.TunableWhite.WarmAOC];
 
                 // Files without this item load it as 0.
                 if (data.ItemData.ContainsKey(FeatureSet.TunableWhite.FlexTuneProperties))
                 {
-                    var item3 = data.ItemData[FeatureSet.TunableWhite.FlexTuneProperties];
+                    var flexTunePropertiesItem = data.ItemData[FeatureSet.TunableWhite.FlexTuneProperties];
 
                     // The stored column is int, matching the type written by GetFeatureData.
-                    data1.FlexTuneProperties.Value = (int)item3.FeatureData.Rows[0][FeatureSet.TunableWhite.FlexTuneProperties];
+                    clone.FlexTuneProperties.Value = (int)flexTunePropertiesItem.FeatureData.Rows[0][FeatureSet.TunableWhite.FlexTuneProperties];
                 }
                 else
                 {
-                    data1.FlexTuneProperties.Value = 0;
+                    clone.FlexTuneProperties.Value = 0;
                 }
 
                 // FlexTuneProperties must be set before this, because every duty cycle parameter
                 // is built with the current FlexTuneProperties value.
-                var item4 = data.ItemData[FeatureSet.TunableWhite.DutyCycles];
+                var dutyCyclesItem = data.ItemData[FeatureSet.TunableWhite.DutyCycles];
 
-                ConvertDutyCycleData(item4.FeatureData, data1);
+                ConvertDutyCycleData(dutyCyclesItem.FeatureData, clone);
 
-                var data18 = data.ItemData[FeatureSet.TunableWhite.TcOffset];
+                var tcOffsetItem = data.ItemData[FeatureSet.TunableWhite.TcOffset];
                 // TcOffset is signed and is unboxed as short, matching the short column written on
                 // save.
-                data1.TcOffset.Value = (short)data18.FeatureData.Rows[0][FeatureSet.TunableWhite.TcOffset];
+                clone.TcOffset.Value = (short)tcOffsetItem.FeatureData.Rows[0][FeatureSet.TunableWhite.TcOffset];
 
                 // Limits are updated only after the physical Tc values are loaded, since the
                 // version 4 ranges derive from them.
-                NumGreater(data1);
-                data1.ResumeEvents();
+                NumGreater(clone);
+                clone.ResumeEvents();
             }
 
             // Validation runs on both paths, so the caller always gets a model whose IsValid
             // reflects the returned values.
-            data1.Validate();
+            clone.Validate();
 
-            return data1;
+            return clone;
         }
 
         /// <inheritdoc />
