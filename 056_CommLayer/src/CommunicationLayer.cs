@@ -167,10 +167,9 @@ namespace CommLayer
         /// </param>
         public void SendControlCommand(byte cmd, byte[] data)
         {
-            CommunicationMessage cm;
             // Control commands are sent as direct control messages to a node of the fixed protocol
             // type, and they go through SendMessage so tracking counts them.
-            CommunicationMessage cmd2 = new CommunicationMessage
+            CommunicationMessage cm = new CommunicationMessage
             {
                 Type = MessageType.CTL_DIR,
                 Cmd = new int[] { cmd },
@@ -178,7 +177,6 @@ namespace CommLayer
                 Node = new NetworkNode(NetworkLayout.ProtocolType.TYPE_HOLADIRICKCHEN)
             };
 
-            cm = cmd2;
             SendMessage(cm);
         }
 
