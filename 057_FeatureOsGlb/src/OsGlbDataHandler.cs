@@ -53,7 +53,7 @@ internal class OsGlbDataHandler : FeatureDataHandlerBase, IFileDataHandler {
     public FeatureData GetFeatureData(bool allowSaving) {
         FeatureItemData featureItemData;
         DataTable dt;
-        FeatureItemData featureItemData1;
+        FeatureItemData groupLightBehaviorItemData;
 
         var result = new FeatureData(this.FeatureId, this.Model.FeatureIdExtension, this.Model.FeatureVersion);
 
@@ -72,13 +72,13 @@ internal class OsGlbDataHandler : FeatureDataHandlerBase, IFileDataHandler {
 
             dt = new DataTable(FeatureSet.OsGlb.GroupLightBehavior);
             dt.Columns.Add(FeatureSet.OsGlb.GroupLightBehavior, typeof(byte));
-            featureItemData1 = new FeatureItemData { ItemName = FeatureSet.OsGlb.GroupLightBehavior, FeatureData = dt };
-            featureItemData1.FeatureData.Rows.Add(new object[] { this.ModelData.GroupLightBehavior.Value });
+            groupLightBehaviorItemData = new FeatureItemData { ItemName = FeatureSet.OsGlb.GroupLightBehavior, FeatureData = dt };
+            groupLightBehaviorItemData.FeatureData.Rows.Add(new object[] { this.ModelData.GroupLightBehavior.Value });
 
             // Both items are added under their item names, matching the keys HasRequiredItems
             // expects when the file is loaded again.
             result.ItemData.Add(featureItemData.ItemName, featureItemData);
-            result.ItemData.Add(featureItemData1.ItemName, featureItemData1);
+            result.ItemData.Add(groupLightBehaviorItemData.ItemName, groupLightBehaviorItemData);
         }
 
         return result;
