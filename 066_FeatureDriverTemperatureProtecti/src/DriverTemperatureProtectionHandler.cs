@@ -244,12 +244,12 @@ internal class DriverTemperatureProtectionHandler : FeatureDataHandlerBase, IFil
             data.ItemData.Add(itemShutdown.ItemName, itemShutdown);
         }
 
-        var table1 = new DataTable(FeatureSet.DriverTemperatureProtection.DimLevel);
-        table1.Columns.Add(FeatureSet.DriverTemperatureProtection.DimLevel, typeof(byte));
-        table1.Rows.Add(Model.DimLevel.Value);
+        var tableDimLevel = new DataTable(FeatureSet.DriverTemperatureProtection.DimLevel);
+        tableDimLevel.Columns.Add(FeatureSet.DriverTemperatureProtection.DimLevel, typeof(byte));
+        tableDimLevel.Rows.Add(Model.DimLevel.Value);
 
-        var item1 = new FeatureItemData { ItemName = FeatureSet.DriverTemperatureProtection.DimLevel, FeatureData = table1 };
-        data.ItemData.Add(item1.ItemName, item1);
+        var itemDimLevel = new FeatureItemData { ItemName = FeatureSet.DriverTemperatureProtection.DimLevel, FeatureData = tableDimLevel };
+        data.ItemData.Add(itemDimLevel.ItemName, itemDimLevel);
 
         return data;
     }
