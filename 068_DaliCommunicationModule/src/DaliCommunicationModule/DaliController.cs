@@ -813,7 +813,7 @@ namespace DaliCommunicationModule
             commandsTable.Columns.Add (CMD_TYPE_COLUMN, typeof (string));
             commandsTable.Columns.Add (CMD_ADDRESS_COLUMN, typeof (string));
 
-            string address2;
+            string addressText;
 
             var value = DaliUtils.Convert (address, cmd); // Get string command type
             if (value == null)
@@ -824,15 +824,15 @@ namespace DaliCommunicationModule
             {
                 var type = value.Type;
                 var typestring = type.ToString ();
-                address2 = "-";
+                addressText = "-";
 
                 DaliAddress addr = 0;
                 if (DaliUtils.GetDaliAddress (value, ref addr))
                 {
-                    address2 = addr.ToString ();
+                    addressText = addr.ToString ();
                 }
 
-                commandsTable.Rows.Add ((int) Enum.Parse (typeof (DaliCommands), value.Command.ToString ()), value.Command.ToString (), typestring, address2);
+                commandsTable.Rows.Add ((int) Enum.Parse (typeof (DaliCommands), value.Command.ToString ()), value.Command.ToString (), typestring, addressText);
             }
 
             // The table holds exactly one row, so row 0 is always the row created here; an unknown
