@@ -155,41 +155,41 @@ namespace FeatureCloMultiChannel
 
             // The loaded values go into a clone, so the current model stays unchanged if a cast or
             // a missing channel key throws partway through.
-            CloMultiChannelViewModelData data1 = (CloMultiChannelViewModelData)viewModelData.Clone();
+            CloMultiChannelViewModelData clone = (CloMultiChannelViewModelData)viewModelData.Clone();
             FeatureItemData featureItem;
             if (allowLoadingEnabled)
             {
                 featureItem = data.ItemData[FeatureSet.CloMultiChannel.Enabled];
-                data1.FeatureEnabled =
+                clone.FeatureEnabled =
                     (bool)
                         featureItem.FeatureData.Rows[0][
                             FeatureSet.CloMultiChannel.Enabled];
             }
             featureItem = data.ItemData[FeatureSet.CloMultiChannel.NumberOfActiveChannels];
-            data1.NumberOfActiveChannels.Value =
+            clone.NumberOfActiveChannels.Value =
                 (int)
                     featureItem.FeatureData.Rows[0][
                         FeatureSet.CloMultiChannel.NumberOfActiveChannels];
             // StepValue is checked on the clone before the tables are read back, because the
             // schedule conversion divides and multiplies by it.
-            if (data1.StepValue == 0)
+            if (clone.StepValue == 0)
             {
                 throw new InvalidOperationException(ViewModelStrings.ViewModelData_Error_StepValueCannotBeZero);
             }
             // Only the enabled and channel-count keys are checked above; a missing channel key
             // throws KeyNotFoundException here.
-            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelOneSettings].FeatureData, data1.ChannelOneSchedule);
-            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelTwoSettings].FeatureData, data1.ChannelTwoSchedule);
-            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelThreeSettings].FeatureData, data1.ChannelThreeSchedule);
+            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelOneSettings].FeatureData, clone.ChannelOneSchedule);
+            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelTwoSettings].FeatureData, clone.ChannelTwoSchedule);
+            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelThreeSettings].FeatureData, clone.ChannelThreeSchedule);
             ConvertDataTableToSchedule(
                 data.ItemData[FeatureSet.CloMultiChannel.ChannelFourSettings].FeatureData,
-                data1.ChannelFourSchedule);
-            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelFiveSettings].FeatureData, data1.ChannelFiveSchedule);
-            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelSixSettings].FeatureData, data1.ChannelSixSchedule);
+                clone.ChannelFourSchedule);
+            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelFiveSettings].FeatureData, clone.ChannelFiveSchedule);
+            ConvertDataTableToSchedule(data.ItemData[FeatureSet.CloMultiChannel.ChannelSixSettings].FeatureData, clone.ChannelSixSchedule);
             // The values are checked against the model's ranges after all six schedules are
             // filled, so the rules see the complete data.
-            data1.Validate();
-            return data1;
+            clone.Validate();
+            return clone;
         }
 
         /// <see cref="FeatureGenerics.DataHandler.IDataHandler.ReadConfiguration"/>
