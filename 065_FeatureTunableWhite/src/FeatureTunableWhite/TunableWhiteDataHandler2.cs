@@ -226,233 +226,233 @@ namespace FeatureTunableWhite
 
             // Every column type here must match the unboxing cast in SetFeatureData, or loading
             // the file throws InvalidCastException.
-            var dataTable = new DataTable(FeatureSet.TunableWhite.ConfigurationMethod);
-            dataTable.Columns.Add(FeatureSet.TunableWhite.ConfigurationMethod, typeof(byte));
-            dataTable.Rows.Add(vm.ConfigurationMethod.Value);
-            var item = new FeatureItemData
+            var configurationMethodTable = new DataTable(FeatureSet.TunableWhite.ConfigurationMethod);
+            configurationMethodTable.Columns.Add(FeatureSet.TunableWhite.ConfigurationMethod, typeof(byte));
+            configurationMethodTable.Rows.Add(vm.ConfigurationMethod.Value);
+            var configurationMethodItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.ConfigurationMethod,
-                FeatureData = dataTable
+                FeatureData = configurationMethodTable
             };
-            featureData.ItemData.Add(item.ItemName, item);
+            featureData.ItemData.Add(configurationMethodItem.ItemName, configurationMethodItem);
 
-            var dataTable2 = new DataTable(FeatureSet.TunableWhite.CoolX);
-            dataTable2.Columns.Add(FeatureSet.TunableWhite.CoolX, typeof(ushort));
-            dataTable2.Rows.Add(vm.CoolX.Value);
-            var item2 = new FeatureItemData
+            var coolXTable = new DataTable(FeatureSet.TunableWhite.CoolX);
+            coolXTable.Columns.Add(FeatureSet.TunableWhite.CoolX, typeof(ushort));
+            coolXTable.Rows.Add(vm.CoolX.Value);
+            var coolXItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.CoolX,
-                FeatureData = dataTable2
+                FeatureData = coolXTable
             };
-            featureData.ItemData.Add(item2.ItemName, item2);
+            featureData.ItemData.Add(coolXItem.ItemName, coolXItem);
 
-            var dataTable3 = new DataTable(FeatureSet.TunableWhite.CoolY);
-            dataTable3.Columns.Add(FeatureSet.TunableWhite.CoolY, typeof(ushort));
-            dataTable3.Rows.Add(vm.CoolY.Value);
-            var item3 = new FeatureItemData
+            var coolYTable = new DataTable(FeatureSet.TunableWhite.CoolY);
+            coolYTable.Columns.Add(FeatureSet.TunableWhite.CoolY, typeof(ushort));
+            coolYTable.Rows.Add(vm.CoolY.Value);
+            var coolYItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.CoolY,
-                FeatureData = dataTable3
+                FeatureData = coolYTable
             };
-            featureData.ItemData.Add(item3.ItemName, item3);
+            featureData.ItemData.Add(coolYItem.ItemName, coolYItem);
 
-            var dataTable4 = new DataTable(FeatureSet.TunableWhite.TcPhysicalCoolest);
-            dataTable4.Columns.Add(FeatureSet.TunableWhite.TcPhysicalCoolest, typeof(ushort));
-            dataTable4.Rows.Add(vm.TcPhysicalCoolest.Value);
-            var item4 = new FeatureItemData
+            var tcPhysicalCoolestTable = new DataTable(FeatureSet.TunableWhite.TcPhysicalCoolest);
+            tcPhysicalCoolestTable.Columns.Add(FeatureSet.TunableWhite.TcPhysicalCoolest, typeof(ushort));
+            tcPhysicalCoolestTable.Rows.Add(vm.TcPhysicalCoolest.Value);
+            var tcPhysicalCoolestItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.TcPhysicalCoolest,
-                FeatureData = dataTable4
+                FeatureData = tcPhysicalCoolestTable
             };
-            featureData.ItemData.Add(item4.ItemName, item4);
+            featureData.ItemData.Add(tcPhysicalCoolestItem.ItemName, tcPhysicalCoolestItem);
 
-            var dataTable5 = new DataTable(FeatureSet.TunableWhite.CoolRatedLm);
-            dataTable5.Columns.Add(FeatureSet.TunableWhite.CoolRatedLm, typeof(ushort));
-            dataTable5.Rows.Add(vm.CoolRatedLm.Value);
-            var item5 = new FeatureItemData
+            var coolRatedLmTable = new DataTable(FeatureSet.TunableWhite.CoolRatedLm);
+            coolRatedLmTable.Columns.Add(FeatureSet.TunableWhite.CoolRatedLm, typeof(ushort));
+            coolRatedLmTable.Rows.Add(vm.CoolRatedLm.Value);
+            var coolRatedLmItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.CoolRatedLm,
-                FeatureData = dataTable5
+                FeatureData = coolRatedLmTable
             };
-            featureData.ItemData.Add(item5.ItemName, item5);
+            featureData.ItemData.Add(coolRatedLmItem.ItemName, coolRatedLmItem);
 
-            var dataTable6 = new DataTable(FeatureSet.TunableWhite.CoolRatedCurrent);
-            dataTable6.Columns.Add(FeatureSet.TunableWhite.CoolRatedCurrent, typeof(ushort));
-            dataTable6.Rows.Add(vm.CoolRatedCurrent.Value);
-            var item6 = new FeatureItemData
+            var coolRatedCurrentTable = new DataTable(FeatureSet.TunableWhite.CoolRatedCurrent);
+            coolRatedCurrentTable.Columns.Add(FeatureSet.TunableWhite.CoolRatedCurrent, typeof(ushort));
+            coolRatedCurrentTable.Rows.Add(vm.CoolRatedCurrent.Value);
+            var coolRatedCurrentItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.CoolRatedCurrent,
-                FeatureData = dataTable6
+                FeatureData = coolRatedCurrentTable
             };
-            featureData.ItemData.Add(item6.ItemName, item6);
+            featureData.ItemData.Add(coolRatedCurrentItem.ItemName, coolRatedCurrentItem);
 
-            var dataTable7 = new DataTable(FeatureSet.TunableWhite.WarmX);
-            dataTable7.Columns.Add(FeatureSet.TunableWhite.WarmX, typeof(ushort));
-            dataTable7.Rows.Add(vm.WarmX.Value);
-            var item7 = new FeatureItemData
+            var warmXTable = new DataTable(FeatureSet.TunableWhite.WarmX);
+            warmXTable.Columns.Add(FeatureSet.TunableWhite.WarmX, typeof(ushort));
+            warmXTable.Rows.Add(vm.WarmX.Value);
+            var warmXItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.WarmX,
-                FeatureData = dataTable7
+                FeatureData = warmXTable
             };
-            featureData.ItemData.Add(item7.ItemName, item7);
+            featureData.ItemData.Add(warmXItem.ItemName, warmXItem);
 
-            var dataTable8 = new DataTable(FeatureSet.TunableWhite.WarmY);
-            dataTable8.Columns.Add(FeatureSet.TunableWhite.WarmY, typeof(ushort));
-            dataTable8.Rows.Add(vm.WarmY.Value);
-            var item8 = new FeatureItemData
+            var warmYTable = new DataTable(FeatureSet.TunableWhite.WarmY);
+            warmYTable.Columns.Add(FeatureSet.TunableWhite.WarmY, typeof(ushort));
+            warmYTable.Rows.Add(vm.WarmY.Value);
+            var warmYItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.WarmY,
-                FeatureData = dataTable8
+                FeatureData = warmYTable
             };
-            featureData.ItemData.Add(item8.ItemName, item8);
+            featureData.ItemData.Add(warmYItem.ItemName, warmYItem);
 
-            var dataTable9 = new DataTable(FeatureSet.TunableWhite.TcPhysicalWarmest);
-            dataTable9.Columns.Add(FeatureSet.TunableWhite.TcPhysicalWarmest, typeof(ushort));
-            dataTable9.Rows.Add(vm.TcPhysicalWarmest.Value);
-            var item9 = new FeatureItemData
+            var tcPhysicalWarmestTable = new DataTable(FeatureSet.TunableWhite.TcPhysicalWarmest);
+            tcPhysicalWarmestTable.Columns.Add(FeatureSet.TunableWhite.TcPhysicalWarmest, typeof(ushort));
+            tcPhysicalWarmestTable.Rows.Add(vm.TcPhysicalWarmest.Value);
+            var tcPhysicalWarmestItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.TcPhysicalWarmest,
-                FeatureData = dataTable9
+                FeatureData = tcPhysicalWarmestTable
             };
-            featureData.ItemData.Add(item9.ItemName, item9);
+            featureData.ItemData.Add(tcPhysicalWarmestItem.ItemName, tcPhysicalWarmestItem);
 
-            var dataTable10 = new DataTable(FeatureSet.TunableWhite.WarmRatedLm);
-            dataTable10.Columns.Add(FeatureSet.TunableWhite.WarmRatedLm, typeof(ushort));
-            dataTable10.Rows.Add(vm.WarmRatedLm.Value);
-            var item10 = new FeatureItemData
+            var warmRatedLmTable = new DataTable(FeatureSet.TunableWhite.WarmRatedLm);
+            warmRatedLmTable.Columns.Add(FeatureSet.TunableWhite.WarmRatedLm, typeof(ushort));
+            warmRatedLmTable.Rows.Add(vm.WarmRatedLm.Value);
+            var warmRatedLmItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.WarmRatedLm,
-                FeatureData = dataTable10
+                FeatureData = warmRatedLmTable
             };
-            featureData.ItemData.Add(item10.ItemName, item10);
+            featureData.ItemData.Add(warmRatedLmItem.ItemName, warmRatedLmItem);
 
-            var dataTable11 = new DataTable(FeatureSet.TunableWhite.WarmRatedCurrent);
-            dataTable11.Columns.Add(FeatureSet.TunableWhite.WarmRatedCurrent, typeof(ushort));
-            dataTable11.Rows.Add(vm.WarmRatedCurrent.Value);
-            var item11 = new FeatureItemData
+            var warmRatedCurrentTable = new DataTable(FeatureSet.TunableWhite.WarmRatedCurrent);
+            warmRatedCurrentTable.Columns.Add(FeatureSet.TunableWhite.WarmRatedCurrent, typeof(ushort));
+            warmRatedCurrentTable.Rows.Add(vm.WarmRatedCurrent.Value);
+            var warmRatedCurrentItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.WarmRatedCurrent,
-                FeatureData = dataTable11
+                FeatureData = warmRatedCurrentTable
             };
-            featureData.ItemData.Add(item11.ItemName, item11);
+            featureData.ItemData.Add(warmRatedCurrentItem.ItemName, warmRatedCurrentItem);
 
-            var dataTable12 = new DataTable(FeatureSet.TunableWhite.LightOutputOverTc);
-            dataTable12.Columns.Add(FeatureSet.TunableWhite.LightOutputOverTc, typeof(byte));
-            dataTable12.Rows.Add(vm.LightOutputOverTc.Value);
-            var item12 = new FeatureItemData
+            var lightOutputOverTcTable = new DataTable(FeatureSet.TunableWhite.LightOutputOverTc);
+            lightOutputOverTcTable.Columns.Add(FeatureSet.TunableWhite.LightOutputOverTc, typeof(byte));
+            lightOutputOverTcTable.Rows.Add(vm.LightOutputOverTc.Value);
+            var lightOutputOverTcItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.LightOutputOverTc,
-                FeatureData = dataTable12
+                FeatureData = lightOutputOverTcTable
             };
-            featureData.ItemData.Add(item12.ItemName, item12);
+            featureData.ItemData.Add(lightOutputOverTcItem.ItemName, lightOutputOverTcItem);
 
             // Only version 4 files carry these four items, which mirrors the load path in
             // SetFeatureData.
             if (featureData.FeatureVersion == 4)
             {
-                var dataTable13 = new DataTable(FeatureSet.TunableWhite.PowerOnTc);
-                dataTable13.Columns.Add(FeatureSet.TunableWhite.PowerOnTc, typeof(ushort));
-                dataTable13.Rows.Add(vm.PowerOnTc.Value);
-                var item13 = new FeatureItemData
+                var powerOnTcTable = new DataTable(FeatureSet.TunableWhite.PowerOnTc);
+                powerOnTcTable.Columns.Add(FeatureSet.TunableWhite.PowerOnTc, typeof(ushort));
+                powerOnTcTable.Rows.Add(vm.PowerOnTc.Value);
+                var powerOnTcItem = new FeatureItemData
                 {
                     ItemName = FeatureSet.TunableWhite.PowerOnTc,
-                    FeatureData = dataTable13
+                    FeatureData = powerOnTcTable
                 };
-                featureData.ItemData.Add(item13.ItemName, item13);
+                featureData.ItemData.Add(powerOnTcItem.ItemName, powerOnTcItem);
 
-                var dataTable14 = new DataTable(FeatureSet.TunableWhite.TcCoolest);
-                dataTable14.Columns.Add(FeatureSet.TunableWhite.TcCoolest, typeof(ushort));
-                dataTable14.Rows.Add(vm.TcCoolest.Value);
-                var item14 = new FeatureItemData
+                var tcCoolestTable = new DataTable(FeatureSet.TunableWhite.TcCoolest);
+                tcCoolestTable.Columns.Add(FeatureSet.TunableWhite.TcCoolest, typeof(ushort));
+                tcCoolestTable.Rows.Add(vm.TcCoolest.Value);
+                var tcCoolestItem = new FeatureItemData
                 {
                     ItemName = FeatureSet.TunableWhite.TcCoolest,
-                    FeatureData = dataTable14
+                    FeatureData = tcCoolestTable
                 };
-                featureData.ItemData.Add(item14.ItemName, item14);
+                featureData.ItemData.Add(tcCoolestItem.ItemName, tcCoolestItem);
 
-                var dataTable15 = new DataTable(FeatureSet.TunableWhite.TcWarmest);
-                dataTable15.Columns.Add(FeatureSet.TunableWhite.TcWarmest, typeof(ushort));
-                dataTable15.Rows.Add(vm.TcWarmest.Value);
-                var item15 = new FeatureItemData
+                var tcWarmestTable = new DataTable(FeatureSet.TunableWhite.TcWarmest);
+                tcWarmestTable.Columns.Add(FeatureSet.TunableWhite.TcWarmest, typeof(ushort));
+                tcWarmestTable.Rows.Add(vm.TcWarmest.Value);
+                var tcWarmestItem = new FeatureItemData
                 {
                     ItemName = FeatureSet.TunableWhite.TcWarmest,
-                    FeatureData = dataTable15
+                    FeatureData = tcWarmestTable
                 };
-                featureData.ItemData.Add(item15.ItemName, item15);
+                featureData.ItemData.Add(tcWarmestItem.ItemName, tcWarmestItem);
 
-                var dataTable16 = new DataTable(FeatureSet.TunableWhite.SystemFailureTc);
-                dataTable16.Columns.Add(FeatureSet.TunableWhite.SystemFailureTc, typeof(ushort));
-                dataTable16.Rows.Add(vm.SystemFailureTc.Value);
-                var item16 = new FeatureItemData
+                var systemFailureTcTable = new DataTable(FeatureSet.TunableWhite.SystemFailureTc);
+                systemFailureTcTable.Columns.Add(FeatureSet.TunableWhite.SystemFailureTc, typeof(ushort));
+                systemFailureTcTable.Rows.Add(vm.SystemFailureTc.Value);
+                var systemFailureTcItem = new FeatureItemData
                 {
                     ItemName = FeatureSet.TunableWhite.SystemFailureTc,
-                    FeatureData = dataTable16
+                    FeatureData = systemFailureTcTable
                 };
-                featureData.ItemData.Add(item16.ItemName, item16);
+                featureData.ItemData.Add(systemFailureTcItem.ItemName, systemFailureTcItem);
             }
 
-            var dataTable17 = new DataTable(FeatureSet.TunableWhite.CoolAOC);
-            dataTable17.Columns.Add(FeatureSet.TunableWhite.CoolAOC, typeof(ushort));
-            dataTable17.Rows.Add(vm.CoolAOC.Value);
-            var item17 = new FeatureItemData
+            var coolAOCTable = new DataTable(FeatureSet.TunableWhite.CoolAOC);
+            coolAOCTable.Columns.Add(FeatureSet.TunableWhite.CoolAOC, typeof(ushort));
+            coolAOCTable.Rows.Add(vm.CoolAOC.Value);
+            var coolAOCItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.CoolAOC,
-                FeatureData = dataTable17
+                FeatureData = coolAOCTable
             };
-            featureData.ItemData.Add(item17.ItemName, item17);
+            featureData.ItemData.Add(coolAOCItem.ItemName, coolAOCItem);
 
-            var dataTable18 = new DataTable(FeatureSet.TunableWhite.WarmAOC);
-            dataTable18.Columns.Add(FeatureSet.TunableWhite.WarmAOC, typeof(ushort));
-            dataTable18.Rows.Add(vm.WarmAOC.Value);
-            var item18 = new FeatureItemData
+            var warmAOCTable = new DataTable(FeatureSet.TunableWhite.WarmAOC);
+            warmAOCTable.Columns.Add(FeatureSet.TunableWhite.WarmAOC, typeof(ushort));
+            warmAOCTable.Rows.Add(vm.WarmAOC.Value);
+            var warmAOCItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.WarmAOC,
-                FeatureData = dataTable18
+                FeatureData = warmAOCTable
             };
-            featureData.ItemData.Add(item18.ItemName, item18);
+            featureData.ItemData.Add(warmAOCItem.ItemName, warmAOCItem);
 
             // Column order matters: ConvertDutyCycleData reads DutyCycle as row[0] and Mirek as
             // row[1] by position.
-            var dataTable19 = new DataTable();
-            dataTable19.Columns.Add(FeatureSet.TunableWhite.DutyCycle, typeof(byte));
-            dataTable19.Columns.Add(FeatureSet.TunableWhite.Mirek, typeof(ushort));
+            var dutyCyclesTable = new DataTable();
+            dutyCyclesTable.Columns.Add(FeatureSet.TunableWhite.DutyCycle, typeof(byte));
+            dutyCyclesTable.Columns.Add(FeatureSet.TunableWhite.Mirek, typeof(ushort));
 
             // One row is written per parameter, so the file holds exactly as many duty cycles as
             // the model.
             foreach (var parameter in vm.DutyCycles.Parameters)
             {
-                var dataRow = dataTable19.NewRow();
+                var dataRow = dutyCyclesTable.NewRow();
                 dataRow[FeatureSet.TunableWhite.DutyCycle] = parameter.DutyCycle.Value;
                 dataRow[FeatureSet.TunableWhite.Mirek] = parameter.Mirek.Value;
-                dataTable19.Rows.Add(dataRow);
+                dutyCyclesTable.Rows.Add(dataRow);
             }
 
-            var item19 = new FeatureItemData
+            var dutyCyclesItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.DutyCycles,
-                FeatureData = dataTable19
+                FeatureData = dutyCyclesTable
             };
-            featureData.ItemData.Add(item19.ItemName, item19);
+            featureData.ItemData.Add(dutyCyclesItem.ItemName, dutyCyclesItem);
 
-            var dataTable20 = new DataTable(FeatureSet.TunableWhite.TcOffset);
-            dataTable20.Columns.Add(FeatureSet.TunableWhite.TcOffset, typeof(short));
-            dataTable20.Rows.Add(vm.TcOffset.Value);
-            var item20 = new FeatureItemData
+            var tcOffsetTable = new DataTable(FeatureSet.TunableWhite.TcOffset);
+            tcOffsetTable.Columns.Add(FeatureSet.TunableWhite.TcOffset, typeof(short));
+            tcOffsetTable.Rows.Add(vm.TcOffset.Value);
+            var tcOffsetItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.TcOffset,
-                FeatureData = dataTable20
+                FeatureData = tcOffsetTable
             };
-            featureData.ItemData.Add(item20.ItemName, item20);
+            featureData.ItemData.Add(tcOffsetItem.ItemName, tcOffsetItem);
 
-            var dataTable21 = new DataTable(FeatureSet.TunableWhite.FlexTuneProperties);
-            dataTable21.Columns.Add(FeatureSet.TunableWhite.FlexTuneProperties, typeof(int));
-            dataTable21.Rows.Add(vm.FlexTuneProperties.Value);
-            var item21 = new FeatureItemData
+            var flexTunePropertiesTable = new DataTable(FeatureSet.TunableWhite.FlexTuneProperties);
+            flexTunePropertiesTable.Columns.Add(FeatureSet.TunableWhite.FlexTuneProperties, typeof(int));
+            flexTunePropertiesTable.Rows.Add(vm.FlexTuneProperties.Value);
+            var flexTunePropertiesItem = new FeatureItemData
             {
                 ItemName = FeatureSet.TunableWhite.FlexTuneProperties,
-                FeatureData = dataTable21
+                FeatureData = flexTunePropertiesTable
             };
-            featureData.ItemData.Add(item21.ItemName, item21);
+            featureData.ItemData.Add(flexTunePropertiesItem.ItemName, flexTunePropertiesItem);
 
             return featureData;
         }
