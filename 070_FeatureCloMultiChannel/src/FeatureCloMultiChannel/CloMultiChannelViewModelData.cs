@@ -138,7 +138,7 @@ namespace FeatureCloMultiChannel
             {
                 { 
                     CLOMultiChannelParameters.NumberOfActiveChannels, 
-                    new Parameter<int>(CLOMultiChannelParameters.NumberOfActiveChannels, String.Empty) { Min = (int)MIN_NUMBER_CHANNELS_SUPPORTED, Max = (int)MAX_NUMBER_CHANNELS_SUPPORTED, Value = (int)DEFAULT_MAX_NUMBER_ACTIVE_CHANNELS } 
+                    new Parameter<int>(CLOMultiChannelParameters.NumberOfActiveChannels, String.Empty) { Min = MIN_NUMBER_CHANNELS_SUPPORTED, Max = MAX_NUMBER_CHANNELS_SUPPORTED, Value = DEFAULT_MAX_NUMBER_ACTIVE_CHANNELS } 
                 }, 
                 { 
                     Utility.FeatureSet.CloMultiChannel.ChannelOneSettings, 
