@@ -186,7 +186,7 @@ namespace FeatureTunableWhite
 
                 // Limits are updated only after the physical Tc values are loaded, since the
                 // version 4 ranges derive from them.
-                NumGreater(clone);
+                UpdateLimits(clone);
                 clone.ResumeEvents();
             }
 
@@ -627,7 +627,7 @@ namespace FeatureTunableWhite
             }
 
             // Runs last, so the version 4 Tc limits follow the physical Tc values just received.
-            NumGreater(tunableWhiteModel);
+            UpdateLimits(tunableWhiteModel);
         }
 
         /// <summary>
@@ -767,7 +767,7 @@ namespace FeatureTunableWhite
         /// Updates the minimum and maximum limits of the view model values.
         /// </summary>
         /// <param name="model">The view model.</param>
-        private void NumGreater(TunableWhiteViewModelData model)
+        private void UpdateLimits(TunableWhiteViewModelData model)
         {
             // The AOC limits are applied for every feature version, before the version 4 check.
             model.CoolAOC.Max = model.CctMaximumAoc;
