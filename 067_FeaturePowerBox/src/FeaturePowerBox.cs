@@ -202,19 +202,19 @@ internal class DeviceInfoScript : PowerBoxScript
         ResetFields();
         // Fields are reset first so a previous read cannot leak into this row; a block that never
         // arrives leaves its value empty.
-        ReadMemoryBank(POWERBOX_MB, SERIAL_NUMBER_ADDRESS, 6, IGSetField, node);
-        ReadMemoryBank(POWERBOX_MB, COMMERCIAL_DESIGNATION10_NC_ADDRESS, 16, IGSetField, node);
-        ReadMemoryBank(POWERBOX_MB, COMMERCIAL_DESIGNATIONLLC_ADDRESS, 16, IGSetField, node);
+        ReadMemoryBank(POWERBOX_MB, SERIAL_NUMBER_ADDRESS, 6, HandleDeviceInfoMessage, node);
+        ReadMemoryBank(POWERBOX_MB, COMMERCIAL_DESIGNATION10_NC_ADDRESS, 16, HandleDeviceInfoMessage, node);
+        ReadMemoryBank(POWERBOX_MB, COMMERCIAL_DESIGNATIONLLC_ADDRESS, 16, HandleDeviceInfoMessage, node);
         // Keep this read last: its reply triggers adding the row with the values collected from
         // the earlier blocks.
-        ReadMemoryBank(POWERBOX_MB, SWVERSION_ADDRESS, 6, IGSetField, node);
+        ReadMemoryBank(POWERBOX_MB, SWVERSION_ADDRESS, 6, HandleDeviceInfoMessage, node);
     }
 
     /// <summary>
     /// Dispatches each reply by its start address, so the addresses in the switch must match those
     /// passed to ReadMemoryBank.
     /// </summary>
-    private void IGSetField(CommunicationMessage message)
+    private void HandleDeviceInfoMessage(CommunicationMessage message)
     {
         byte address = message.Addr;
 
