@@ -14,10 +14,10 @@ namespace FeatureDali207DC
         throw new ArgumentException(FeatureGenericStrings.Validator_ViewModelIsNull);
       if (!(model is Dali207DCViewModelData viewModelData))
         throw new InvalidCastException(string.Format(FeatureGenericStrings.Validator_ViewModelTypeIncorrect, (object) model.FeatureId));
-      Dali207DCViewModelInitializer.Spi(properties as IPropertiesDali207DC, viewModelData);
+      Dali207DCViewModelInitializer.ApplyProperties(properties as IPropertiesDali207DC, viewModelData);
     }
 
-    private static void Spi(IPropertiesDali207DC properties, Dali207DCViewModelData model)
+    private static void ApplyProperties(IPropertiesDali207DC properties, Dali207DCViewModelData model)
     {
     }
   }
