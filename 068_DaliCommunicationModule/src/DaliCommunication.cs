@@ -151,7 +151,7 @@ class DaliCommunication : IDaliCommunicationModule
         _discovery.Commissioning += OnCommissioning;
         _daliIoHandlers.ForEach(x =>
         {
-            x.LoggingEvent += OnLoggingEvent1;
+            x.LoggingEvent += OnLogging;
             x.SniffingDataEvent += OnSniffing;
         });
     }
@@ -503,7 +503,7 @@ class DaliCommunication : IDaliCommunicationModule
         OnCommissioningEvent?.Invoke(this, args);
     }
 
-    private void OnLoggingEvent1(object sender, LoggingEventArgs e)
+    private void OnLogging(object sender, LoggingEventArgs e)
     {
         OnLoggingEvent?.Invoke(this, e);
     }
