@@ -18,20 +18,20 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
     public event EventHandler<StringEventArgs> UpdateProgress
     {
-        add { CombineHandler(ref stringEvent, value); }
-        remove { RemoveHandler(ref stringEvent, value); }
+        add { CombineHandler(ref updateProgressHandler, value); }
+        remove { RemoveHandler(ref updateProgressHandler, value); }
     }
 
     public event EventHandler<ConnectionEventArgs> ConnectionStatusChanged
     {
-        add { CombineHandler(ref connectionEvent, value); }
-        remove { RemoveHandler(ref connectionEvent, value); }
+        add { CombineHandler(ref connectionStatusChangedHandler, value); }
+        remove { RemoveHandler(ref connectionStatusChangedHandler, value); }
     }
 
     public event EventHandler<LogEventArgs> LogMessageEvent
     {
-        add { CombineHandler(ref logEvent, value); }
-        remove { RemoveHandler(ref logEvent, value); }
+        add { CombineHandler(ref logMessageHandler, value); }
+        remove { RemoveHandler(ref logMessageHandler, value); }
     }
 
     /// <summary>

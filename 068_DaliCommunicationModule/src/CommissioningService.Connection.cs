@@ -302,10 +302,10 @@ internal sealed partial class CommissioningService : ICommissioning
 
     private void FireConnectionChanged()
     {
-        if (connectionEvent == null)
+        if (connectionStatusChangedHandler == null)
             return;
 
-        connectionEvent(this, new ConnectionEventArgs(GetConnectionStatus().InterfaceConnectionStatus));
+        connectionStatusChangedHandler(this, new ConnectionEventArgs(GetConnectionStatus().InterfaceConnectionStatus));
     }
 
     private void ControlPowerSupply(CommunicationMessage message)
@@ -340,7 +340,7 @@ internal sealed partial class CommissioningService : ICommissioning
 
     private void Comm_LoggingEvent(object sender, DaliCommunicationModule.LoggingEventArgs e)
     {
-        if (logEvent == null)
+        if (logMessageHandler == null)
             return;
 
         var args = new LogEventArgs
@@ -348,7 +348,7 @@ internal sealed partial class CommissioningService : ICommissioning
             Message = e.Message,
             TimeStamp = e.TimeStamp
         };
-        logEvent(this, args);
+        logMessageHandler(this, args);
     }
 
     private void Comm_SniffingEvent(object sender, DaliCommunicationModule.SniffingEventArgs e)

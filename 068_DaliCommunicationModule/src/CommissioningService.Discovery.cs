@@ -47,24 +47,24 @@ sealed partial class CommissioningService : ICommissioning, ICommunicationInterf
     {
         add
         {
-            EventHandler<BooleanResultEventArgs> current = booleanResultEvent;
+            EventHandler<BooleanResultEventArgs> current = completeResetDoneHandler;
             EventHandler<BooleanResultEventArgs> previous;
             do
             {
                 previous = current;
                 var combined = (EventHandler<BooleanResultEventArgs>)Delegate.Combine(previous, value);
-                current = System.Threading.Interlocked.CompareExchange(ref booleanResultEvent, combined, previous);
+                current = System.Threading.Interlocked.CompareExchange(ref completeResetDoneHandler, combined, previous);
             } while (current != previous);
         }
         remove
         {
-            EventHandler<BooleanResultEventArgs> current = booleanResultEvent;
+            EventHandler<BooleanResultEventArgs> current = completeResetDoneHandler;
             EventHandler<BooleanResultEventArgs> previous;
             do
             {
                 previous = current;
                 var reduced = (EventHandler<BooleanResultEventArgs>)Delegate.Remove(previous, value);
-                current = System.Threading.Interlocked.CompareExchange(ref booleanResultEvent, reduced, previous);
+                current = System.Threading.Interlocked.CompareExchange(ref completeResetDoneHandler, reduced, previous);
             } while (current != previous);
         }
     }
@@ -235,7 +235,7 @@ sealed partial class CommissioningService : ICommissioning, ICommunicationInterf
 
     void OnCompleteResetDone(bool success)
     {
-        booleanResultEvent?.Invoke(this, new BooleanResultEventArgs(success));
+        completeResetDoneHandler?.Invoke(this, new BooleanResultEventArgs(success));
     }
 
     #endregion

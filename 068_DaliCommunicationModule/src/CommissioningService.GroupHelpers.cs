@@ -197,7 +197,7 @@ private void RaiseRevealingCompleted(bool result) {
 
     public event System.EventHandler<System.EventArgs> NodePropertiesChanged {
     add {
-        System.EventHandler<System.EventArgs> current = genericEvent;
+        System.EventHandler<System.EventArgs> current = nodePropertiesChangedHandler;
         System.EventHandler<System.EventArgs> original;
         // Lock-free update: the delegate is recombined and swapped in only if the field has not
         // changed. If another thread changed it, the loop retries with the new value, so no
@@ -205,16 +205,16 @@ private void RaiseRevealingCompleted(bool result) {
         do {
             original = current;
             System.EventHandler<System.EventArgs> combined = (System.EventHandler<System.EventArgs>)System.Delegate.Combine(original, value);
-            current = System.Threading.Interlocked.CompareExchange(ref genericEvent, combined, original);
+            current = System.Threading.Interlocked.CompareExchange(ref nodePropertiesChangedHandler, combined, original);
         } while ((object)current != (object)original);
     }
     remove {
-        System.EventHandler<System.EventArgs> current = genericEvent;
+        System.EventHandler<System.EventArgs> current = nodePropertiesChangedHandler;
         System.EventHandler<System.EventArgs> original;
         do {
             original = current;
             System.EventHandler<System.EventArgs> reduced = (System.EventHandler<System.EventArgs>)System.Delegate.Remove(original, value);
-            current = System.Threading.Interlocked.CompareExchange(ref genericEvent, reduced, original);
+            current = System.Threading.Interlocked.CompareExchange(ref nodePropertiesChangedHandler, reduced, original);
         } while ((object)current != (object)original);
     }
 }

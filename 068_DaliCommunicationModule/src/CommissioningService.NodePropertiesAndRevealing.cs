@@ -160,7 +160,7 @@ internal sealed partial class CommissioningService : ICommissioning
     {
         // Copied to a local so an unsubscribe between the null check and the call cannot cause a
         // null invocation.
-        EventHandler<EventArgs> handler = genericEvent;
+        EventHandler<EventArgs> handler = nodePropertiesChangedHandler;
         if (handler != null)
         {
             handler(this, new EventArgs());

@@ -43,9 +43,9 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
     private EventHandler<StatusEventArgs> commFinalizationDoneHandler;
     private EventHandler messageReceivedHandler;
-    private EventHandler<StringEventArgs> stringEvent;
-    private EventHandler<ConnectionEventArgs> connectionEvent;
-    private EventHandler<CommLayerInterface.LogEventArgs> logEvent;
+    private EventHandler<StringEventArgs> updateProgressHandler;
+    private EventHandler<ConnectionEventArgs> connectionStatusChangedHandler;
+    private EventHandler<CommLayerInterface.LogEventArgs> logMessageHandler;
     private EventHandler<SniffingDataEventArgs> sniffingDataHandler;
     private EventHandler deviceInitDoneHandler;
     private EventHandler<ResultEventArgs> allAddressesResetHandler;
@@ -55,13 +55,13 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
     private EventHandler<ScanByShortAddressEventArgs> scanByShortAddressEvent;
     private EventHandler<ScanByRandomAddressAndCommissionEventArgs> randomAddressScanHandler;
     private EventHandler<ScanSingleDeviceAndCommissionEventArgs> scanSingleDeviceEvent;
-    private EventHandler<BooleanResultEventArgs> booleanResultEvent;
+    private EventHandler<BooleanResultEventArgs> completeResetDoneHandler;
     private EventHandler<NetworkStatusEventArgs> networkStatusCheckDone;
     private EventHandler<ResultEventArgs> groupingCompleted;
     private EventHandler<ResultEventArgs> commandCompleted;
     private EventHandler<ResultEventArgs> addressingCompleted;
     private EventHandler<ResultEventArgs> groupRemovedHandler;
-    private EventHandler<EventArgs> genericEvent;
+    private EventHandler<EventArgs> nodePropertiesChangedHandler;
 
     public void CommissionSingleDevice()
     {
