@@ -43,7 +43,7 @@ namespace FeatureTunableWhite
         /// Gets the temporary model for the TunableWhite feature.
         /// </summary>
         /// <value>The temporary model.</value>
-        private TunableWhiteViewModelData vn => (TunableWhiteViewModelData)TempModel;
+        private TunableWhiteViewModelData tempVm => (TunableWhiteViewModelData)TempModel;
 
         /// <summary>
         /// Gets the view model data for the TunableWhite feature without DALI 209S/210S devices.
@@ -52,13 +52,13 @@ namespace FeatureTunableWhite
         /// Provides strongly typed access to the Model property.
         /// </remarks>
         /// <value>The view model data.</value>
-        private TunableWhiteWithoutDALI209ViewModelData vo => (TunableWhiteWithoutDALI209ViewModelData)Model;
+        private TunableWhiteWithoutDALI209ViewModelData vmWithoutDali209 => (TunableWhiteWithoutDALI209ViewModelData)Model;
 
         /// <summary>
         /// Gets the temporary model for the TunableWhite feature.
         /// </summary>
         /// <value>The temporary model.</value>
-        private TunableWhiteWithoutDALI209ViewModelData vp => (TunableWhiteWithoutDALI209ViewModelData)TempModel;
+        private TunableWhiteWithoutDALI209ViewModelData tempVmWithoutDali209 => (TunableWhiteWithoutDALI209ViewModelData)TempModel;
 
         #endregion
 
@@ -509,12 +509,12 @@ namespace FeatureTunableWhite
 
                 if (table.Rows.Count > 0)
                 {
-                    vn.FlexTuneProperties.Value = table.Rows[0].Field<int>(FeatureSet.TunableWhite.FlexTuneProperties);
+                    tempVm.FlexTuneProperties.Value = table.Rows[0].Field<int>(FeatureSet.TunableWhite.FlexTuneProperties);
 
                     // The duty cycles are rebuilt after FlexTuneProperties is updated, because
                     // each parameter takes that value in its constructor.
                     var dutyCycles = Script.GetData(FeatureSet.TunableWhite.DutyCycles);
-                    ConvertDutyCycleData(dutyCycles, vn);
+                    ConvertDutyCycleData(dutyCycles, tempVm);
                 }
             }
         }
@@ -529,7 +529,7 @@ namespace FeatureTunableWhite
         private void ConvertReceivedCalibrationValues()
         {
             // Received values go into the temporary model, not the live one.
-            var tunableWhiteModel = vn;
+            var tunableWhiteModel = tempVm;
             var table = Script.GetData(FeatureSet.TunableWhite.ConfigurationMethod);
 
             // Items guarded by a row count are optional in the reply and keep their previous value
@@ -637,7 +637,7 @@ namespace FeatureTunableWhite
         {
             var table = Script.GetData(FeatureSet.TunableWhite.TcOffset);
             // A reply without a row throws here.
-            vn.TcOffset.Value = table.Rows[0].Field<short>(FeatureSet.TunableWhite.TcOffset);
+            tempVm.TcOffset.Value = table.Rows[0].Field<short>(FeatureSet.TunableWhite.TcOffset);
         }
 
         /// <summary>
