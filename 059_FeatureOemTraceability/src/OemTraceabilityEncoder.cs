@@ -211,8 +211,8 @@ internal class OemTraceabilityEncoder : OemFieldCodec
         }
         else
         {
-            ushort num = (ushort)(input[ConstantTable.qz(3)] | input[ConstantTable.qz(2)] << ConstantTable.qz(11));
-            result = num.ToString().PadLeft(ConstantTable.qz(0), (char)ConstantTable.qz(8));
+            ushort number = (ushort)(input[ConstantTable.qz(3)] | input[ConstantTable.qz(2)] << ConstantTable.qz(11));
+            result = number.ToString().PadLeft(ConstantTable.qz(0), (char)ConstantTable.qz(8));
         }
         return result;
     }
