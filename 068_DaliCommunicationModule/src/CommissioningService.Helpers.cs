@@ -224,7 +224,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 		// Copying the handler to a local keeps a concurrent unsubscribe from nulling it between
 		// the check and the call.
 		System.EventHandler<StatusEventArgs> e = this.CommInitializationDone;
-		if ((e == null ? 0 : 1) == 0) {
+		if (e == null) {
 			return;
 		}
 
@@ -233,7 +233,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
 
 	private void RaiseSecondaryStatusChanged(bool result) {
 		System.EventHandler<StatusEventArgs> e = this.commFinalizationDoneHandler;
-		if ((e == null ? 0 : 1) == 0) {
+		if (e == null) {
 			return;
 		}
 
