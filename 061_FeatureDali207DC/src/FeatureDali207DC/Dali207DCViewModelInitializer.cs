@@ -13,7 +13,7 @@ namespace FeatureDali207DC
       if (model == null)
         throw new ArgumentException(FeatureGenericStrings.Validator_ViewModelIsNull);
       if (!(model is Dali207DCViewModelData viewModelData))
-        throw new InvalidCastException(string.Format(FeatureGenericStrings.Validator_ViewModelTypeIncorrect, (object) model.FeatureId));
+        throw new InvalidCastException(string.Format(FeatureGenericStrings.Validator_ViewModelTypeIncorrect, model.FeatureId));
       Dali207DCViewModelInitializer.ApplyProperties(properties as IPropertiesDali207DC, viewModelData);
     }
 

@@ -22,13 +22,13 @@ namespace FeatureDali207DC
     public FeatureScript GetScript(string scriptId, ICommunicationManager commManager, object specialParametersObject = null)
     {
       if (scriptId == "FeatureDali207DC.DALI207")
-        return (FeatureScript) new Dali207DCScriptV1(commManager);
-      return (FeatureScript) null;
+        return new Dali207DCScriptV1(commManager);
+      return null;
     }
 
     public FeatureViewModel GetViewModel(int featureVersion, string featureId = null, string readableName = null, object specialParametersObject = null)
     {
-      return (FeatureViewModel) new Dali207DCViewModel(FeatureSet.Dali207DC.FeatureId, FeatureSet.Dali207DC.ShortName, featureVersion, new int?());
+      return new Dali207DCViewModel(FeatureSet.Dali207DC.FeatureId, FeatureSet.Dali207DC.ShortName, featureVersion, new int?());
     }
 
     public void InitializeViewModel(IDeviceProperties properties, FeatureViewModel viewModel, NetworkNode readNode = null)
@@ -38,7 +38,7 @@ namespace FeatureDali207DC
 
     public FeatureDataHandlerBase GetDataHandler(FeatureViewModel viewModel, IFeatures featureSet = null, PrivilegesData privilegesData = null)
     {
-      return (FeatureDataHandlerBase) new Dali207DataHandler(viewModel);
+      return new Dali207DataHandler(viewModel);
     }
   }
 }
