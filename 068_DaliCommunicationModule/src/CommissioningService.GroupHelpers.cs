@@ -168,7 +168,7 @@ private void RaiseGroupingCompleted(bool result) {
     if (handler == null) {
         return;
     }
-    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, (string)null, (System.Exception)null));
+    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, null, null));
 }
 
 private void RaiseCommandCompleted(bool result) {
@@ -176,7 +176,7 @@ private void RaiseCommandCompleted(bool result) {
     if (handler == null) {
         return;
     }
-    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, (string)null, (System.Exception)null));
+    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, null, null));
 }
 
 private void RaiseAddressingCompleted(bool result) {
@@ -184,7 +184,7 @@ private void RaiseAddressingCompleted(bool result) {
     if (handler == null) {
         return;
     }
-    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, (string)null, (System.Exception)null));
+    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, null, null));
 }
 
 private void RaiseRevealingCompleted(bool result) {
@@ -192,7 +192,7 @@ private void RaiseRevealingCompleted(bool result) {
     if (handler == null) {
         return;
     }
-    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, (string)null, (System.Exception)null));
+    handler.Invoke(this, new Utility.EventArgs.ResultEventArgs(result, null, null));
 }
 
     public event System.EventHandler<System.EventArgs> NodePropertiesChanged {
