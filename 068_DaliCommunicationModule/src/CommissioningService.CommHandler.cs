@@ -232,7 +232,7 @@ internal sealed partial class CommissioningService :
         switch (data.Result)
         {
             case CommunicationResult.Success:
-                message.Result = (Result)1;
+                message.Result = Result.Success;
                 break;
             case CommunicationResult.NoDataAvail:
                 message.Result = (Result)NumericConstants.Get(12);
@@ -241,7 +241,7 @@ internal sealed partial class CommissioningService :
                 message.Result = (Result)NumericConstants.Get(13);
                 break;
             default:
-                message.Result = (Result)0;
+                message.Result = Result.Fail;
                 break;
         }
 
