@@ -685,7 +685,7 @@ namespace FeatureTunableWhite
 
             // The model must hold at least 21 duty cycle parameters or the indexing throws. Any
             // entries beyond 21 are not sent.
-            for (var i = 0; i < 21; i++)
+            for (var i = 0; i < TunableWhiteDefaults.NUM_DUTY_CYCLES; i++)
             {
                 values[index++] = vm.DutyCycles.Parameters[i].DutyCycle.Value;
                 AddWord(vm.DutyCycles.Parameters[i].Mirek.Value);
