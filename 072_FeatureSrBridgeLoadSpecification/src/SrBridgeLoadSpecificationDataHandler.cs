@@ -24,10 +24,10 @@ internal class SrBridgeLoadSpecificationDataHandler : FeatureDataHandlerBase, IF
         // and version is returned; no items are added even when saving is allowed.
         if (!ModelData.IsValid)
         {
-            string str1 = string.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, FeatureId);
-            string str2 = null;
+            string message = string.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, FeatureId);
+            string title = null;
 
-            InvokeErrorMessage(str1, str2);
+            InvokeErrorMessage(message, title);
 
             return data;
         }
