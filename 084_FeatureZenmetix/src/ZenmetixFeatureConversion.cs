@@ -36,9 +36,9 @@ internal class ZenmetixFeatureConversion : IFeatureConversion
     FeatureItemData featureItemData = data.ItemData[FeatureSet.Zenmetix.ActiveDimLevel];
     // The stored value must be a boxed double, or the cast throws. Convert.ToInt32 rounds halves
     // to even, so 5 becomes 2 and 7 becomes 4.
-    int num1 = Convert.ToInt32((double) featureItemData.FeatureData.Rows[0][FeatureSet.Zenmetix.ActiveDimLevel] * 0.5);
+    int activeDimLevel = Convert.ToInt32((double) featureItemData.FeatureData.Rows[0][FeatureSet.Zenmetix.ActiveDimLevel] * 0.5);
     FeatureItemData itemData2 = data.ItemData[FeatureSet.Zenmetix.InactiveDimLevel];
-    int num4 = Convert.ToInt32((double) itemData2.FeatureData.Rows[0][FeatureSet.Zenmetix.InactiveDimLevel] * 0.5);
+    int inactiveDimLevel = Convert.ToInt32((double) itemData2.FeatureData.Rows[0][FeatureSet.Zenmetix.InactiveDimLevel] * 0.5);
     // The old entries are removed first so that the keyed Add calls below don't meet the existing
     // names.
     data.ItemData.Remove(FeatureSet.Zenmetix.ActiveDimLevel);
@@ -46,14 +46,14 @@ internal class ZenmetixFeatureConversion : IFeatureConversion
     // Each level is rebuilt as a one-row table with an int column.
     DataTable dataTable1 = new DataTable(FeatureSet.Zenmetix.ActiveDimLevel);
     dataTable1.Columns.Add(FeatureSet.Zenmetix.ActiveDimLevel, typeof (int));
-    dataTable1.Rows.Add(num1);
+    dataTable1.Rows.Add(activeDimLevel);
     FeatureItemData itemData1 = new FeatureItemData();
     itemData1.ItemName = FeatureSet.Zenmetix.ActiveDimLevel;
     itemData1.FeatureData = dataTable1;
     data.ItemData.Add(itemData1.ItemName, itemData1);
     DataTable dataTable2 = new DataTable(FeatureSet.Zenmetix.InactiveDimLevel);
     dataTable2.Columns.Add(FeatureSet.Zenmetix.InactiveDimLevel, typeof (int));
-    dataTable2.Rows.Add(num4);
+    dataTable2.Rows.Add(inactiveDimLevel);
     FeatureItemData itemData3 = new FeatureItemData();
     itemData3.ItemName = FeatureSet.Zenmetix.InactiveDimLevel;
     itemData3.FeatureData = dataTable2;
