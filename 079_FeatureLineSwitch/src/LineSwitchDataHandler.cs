@@ -53,8 +53,8 @@ internal class LineSwitchDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // version is returned instead of failing.
         if (vm.IsValid == false)
         {
-            string str = string.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, FeatureId);
-            InvokeErrorMessage(str, null);
+            string msg = string.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, FeatureId);
+            InvokeErrorMessage(msg, null);
             return data;
         }
 
@@ -198,8 +198,8 @@ internal class LineSwitchDataHandler : FeatureDataHandlerBase, IFileDataHandler
         // required only when the model has them.
         if (data.ItemData.ContainsKey(FeatureSet.LineSwitch.Values) == false)
         {
-            string str = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
-            InvokeErrorMessage(str, null);
+            string msg = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
+            InvokeErrorMessage(msg, null);
             return null;
         }
 
@@ -211,8 +211,8 @@ internal class LineSwitchDataHandler : FeatureDataHandlerBase, IFileDataHandler
         {
             if (data.ItemData.ContainsKey(FeatureSet.LineSwitch.FadeValues) == false)
             {
-                string str = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
-                InvokeErrorMessage(str, null);
+                string msg = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
+                InvokeErrorMessage(msg, null);
                 return null;
             }
         }
@@ -221,8 +221,8 @@ internal class LineSwitchDataHandler : FeatureDataHandlerBase, IFileDataHandler
         {
             if (data.ItemData.ContainsKey(FeatureSet.LineSwitch.Enabled) == false)
             {
-                string str = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
-                InvokeErrorMessage(str, null);
+                string msg = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
+                InvokeErrorMessage(msg, null);
                 return null;
             }
         }
@@ -238,8 +238,8 @@ internal class LineSwitchDataHandler : FeatureDataHandlerBase, IFileDataHandler
                 bool enabled = (bool)data.ItemData[FeatureSet.LineSwitch.LevelTwoEnabled].FeatureData.Rows[0][FeatureSet.LineSwitch.LevelTwoEnabled];
                 if (enabled == true)
                 {
-                    string str = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
-                    InvokeErrorMessage(str, null);
+                    string msg = string.Format(FeatureGenericStrings.DataHandler_Error_WhileLoadingFeatureValues, FeatureId);
+                    InvokeErrorMessage(msg, null);
                     return null;
                 }
             }
