@@ -56,10 +56,10 @@ internal static class LineSwitchModelBinder
         int? switchNote1HighVoltageMaxValue = properties.LineSwitchNote1HighVoltageMaxValue;
         // The value 0 here means the device reported a maximum; a missing value leaves the current
         // maximum unchanged.
-        int num = switchNote1HighVoltageMaxValue.HasValue
+        int maxValueMissing = switchNote1HighVoltageMaxValue.HasValue
             ? 0
             : 1;
-        if (num == 0)
+        if (maxValueMissing == 0)
         {
             model.Note1HighVoltageMaxValue = properties.LineSwitchNote1HighVoltageMaxValue.Value;
         }
