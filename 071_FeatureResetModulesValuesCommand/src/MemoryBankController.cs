@@ -47,7 +47,7 @@ partial class MemoryBankController : ResetModulesValuesScript
 
     protected override void ProcessMessage(CommunicationMessage message)
     {
-        Boolean flag;
+        Boolean resetEnabled;
 
         // The four bytes at the ReadCommandAddressArray positions form a big-endian address, first
         // byte highest; bytes 01 02 03 04 give 0x01020304.
@@ -56,11 +56,11 @@ partial class MemoryBankController : ResetModulesValuesScript
                                ((uint)message.Data[DP15_Parameters.ReadCommandAddressArray[2]]) << 8 |
                                message.Data[DP15_Parameters.ReadCommandAddressArray[3]];
         // Any nonzero byte gives true and only zero gives false.
-        flag = Convert.ToBoolean(message.Data[DP15_Parameters.ReadCommandValue]);
+        resetEnabled = Convert.ToBoolean(message.Data[DP15_Parameters.ReadCommandValue]);
 
         // cache read values
         FeatureData[FeatureSet.ResetModulesValuesCommand.Values].Rows.Add(
             Address, 
-            flag);
+            resetEnabled);
     }
 }
