@@ -72,28 +72,28 @@ namespace FeatureWelvilor
         /// </summary>
         public void SetEnabledFeatures(List<string> enabledFeatureIds, bool featuresReadFromDevice = false)
         {
-            List<string> list = new List<string>();
+            List<string> enabledIds = new List<string>();
             foreach (string enabledFeatureId in enabledFeatureIds)
             {
-                if (!list.Contains(enabledFeatureId))
-                    list.Add(enabledFeatureId);
+                if (!enabledIds.Contains(enabledFeatureId))
+                    enabledIds.Add(enabledFeatureId);
                 if (enabledFeatureId == FeatureSet.Alo.FeatureId)
                 {
-                    if (!list.Contains(FeatureSet.AloMin.FeatureId))
-                        list.Add(FeatureSet.AloMin.FeatureId);
+                    if (!enabledIds.Contains(FeatureSet.AloMin.FeatureId))
+                        enabledIds.Add(FeatureSet.AloMin.FeatureId);
                 }
                 else if (enabledFeatureId == FeatureSet.AloMin.FeatureId)
                 {
-                    if (!list.Contains(FeatureSet.Alo.FeatureId))
-                        list.Add(FeatureSet.Alo.FeatureId);
+                    if (!enabledIds.Contains(FeatureSet.Alo.FeatureId))
+                        enabledIds.Add(FeatureSet.Alo.FeatureId);
                 }
             }
             foreach (WelvilorFeature feature in Features)
             {
-                feature.Selected = list.Contains(feature.FeatureId);
+                feature.Selected = enabledIds.Contains(feature.FeatureId);
                 // The Welvilor entry is forced on once any entry in Features is in the new list.
                 // The list is checked rather than Selected, so the result does not depend on list order.
-                if (feature.FeatureId == FeatureSet.Welvilor.FeatureId && Features.Any(x => list.Contains(x.FeatureId)))
+                if (feature.FeatureId == FeatureSet.Welvilor.FeatureId && Features.Any(x => enabledIds.Contains(x.FeatureId)))
                     feature.Selected = true;
             }
             // Listeners are notified only after every feature's Selected flag has been set, and
