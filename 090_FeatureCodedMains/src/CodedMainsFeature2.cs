@@ -35,10 +35,10 @@ class CodedMainsFeature2 : CodedMainsFeature
 	{
 		// Enabled is stored as nd(1) and disabled as nd(0). OnEnabledStateRead treats only nd(1)
 		// as enabled, so both sides must change together.
-		byte on1 = (byte)(enabled ? ConstantTable.nd(1) : ConstantTable.nd(0));
+		byte stateByte = (byte)(enabled ? ConstantTable.nd(1) : ConstantTable.nd(0));
 		{
 			UnlockMemoryBank((ushort)ConstantTable.nd(6), node);
-			WriteMemoryBank((ushort)ConstantTable.nd(6), (byte)ConstantTable.nd(5), SingleByte(on1), node);
+			WriteMemoryBank((ushort)ConstantTable.nd(6), (byte)ConstantTable.nd(5), SingleByte(stateByte), node);
 			LockMemoryBank((ushort)ConstantTable.nd(6), node);
 		}
 	}
@@ -52,10 +52,10 @@ class CodedMainsFeature2 : CodedMainsFeature
 	{
 		// The stored byte is inverted: overridden writes nd(0). OnOverrideStateRead maps nd(0)
 		// back to true, so the read and the write must stay in step.
-		byte on1 = (byte)(isOverridden ? ConstantTable.nd(0) : ConstantTable.nd(1));
+		byte stateByte = (byte)(isOverridden ? ConstantTable.nd(0) : ConstantTable.nd(1));
 		{
 			UnlockMemoryBank((ushort)ConstantTable.nd(6), node);
-			WriteMemoryBank((ushort)ConstantTable.nd(6), (byte)ConstantTable.nd(7), SingleByte(on1), node);
+			WriteMemoryBank((ushort)ConstantTable.nd(6), (byte)ConstantTable.nd(7), SingleByte(stateByte), node);
 			LockMemoryBank((ushort)ConstantTable.nd(6), node);
 		}
 	}
