@@ -85,7 +85,7 @@ internal abstract class OccupancyDaylightScriptBase : FeatureScript
     {
         // Values are added by position and must follow the column order set in the constructor.
         var rows = FeatureData[FeatureSet.OccupancyDaylight.Values].Rows;
-        rows.Add((int)holdTime, (int)prolongTime, (int)graceFading, (int)backgroundLightLevel, (bool)ledIndicator, (bool)occupancy, (bool)daylightBasedControl);
+        rows.Add(holdTime, prolongTime, graceFading, backgroundLightLevel, ledIndicator, occupancy, daylightBasedControl);
     }
 
     protected abstract void InterpretReadMessage(NetworkNode node);
