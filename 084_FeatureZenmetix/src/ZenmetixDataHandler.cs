@@ -287,8 +287,7 @@ internal class ZenmetixDataHandler : FeatureDataHandlerBase, IFileDataHandler
         else if (featureName == FeatureSet.Zenmetix.Mode)
         {
             int mode = (int)dataTable.Rows[0][FeatureSet.Zenmetix.Mode];
-            // mode is already an int, so this cast changes nothing.
-            _tempZenmetixViewModel.Mode.Value = (int)mode;
+            _tempZenmetixViewModel.Mode.Value = mode;
         }
         else if (featureName == FeatureSet.Zenmetix.ActiveDimLevel)
         {
