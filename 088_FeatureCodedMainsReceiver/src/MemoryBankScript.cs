@@ -37,17 +37,17 @@ internal class MemoryBankScript : CodedMainsReceiverScript
     protected override void OnReadNode(NetworkNode node)
     {
         // Reads one byte at the control output offset; ReceiveCompleted stores it.
-        ReadMemoryBank((ushort)FEATURE_MB, (byte)CONTROL_OUTPUT, 1, ReceiveCompleted, node);
+        ReadMemoryBank(FEATURE_MB, CONTROL_OUTPUT, 1, ReceiveCompleted, node);
     }
 
     protected override void OnWriteNode(byte data, NetworkNode node)
     {
         // The bank is unlocked before the write and locked again after it.
-        UnlockMemoryBank((ushort)FEATURE_MB, node);
+        UnlockMemoryBank(FEATURE_MB, node);
 
-        WriteMemoryBank((ushort)FEATURE_MB, (byte)CONTROL_OUTPUT, new[] { data }, node);
+        WriteMemoryBank(FEATURE_MB, CONTROL_OUTPUT, new[] { data }, node);
 
-        LockMemoryBank((ushort)FEATURE_MB, node);
+        LockMemoryBank(FEATURE_MB, node);
     }
 
     private void ReceiveCompleted(CommunicationMessage message)
