@@ -24,12 +24,12 @@ internal class OccupancyEcoController : OccupancyConfigurator
         // Clearing before queueing leaves only the value from this read in the table instead of
         // appending to an older row.
         FeatureData[FeatureSet.OccupancyDaylight.OccupancyMode].Clear();
-        QueueAction(() => ReadCorrectnessTest(node), FeatureSet.OccupancyDaylight.OccupancyMode, ReadWriteStatus.Read, node);
+        QueueAction(() => ReadOccupancyMode(node), FeatureSet.OccupancyDaylight.OccupancyMode, ReadWriteStatus.Read, node);
     }
     internal void ScheduleEcoLevelRead(NetworkNode node)
     {
         FeatureData[FeatureSet.OccupancyDaylight.EcoLevel].Clear();
-        QueueAction(() => ReadCorrectnessTest1(node), FeatureSet.OccupancyDaylight.EcoLevel, ReadWriteStatus.Read, node);
+        QueueAction(() => ReadEcoLevel(node), FeatureSet.OccupancyDaylight.EcoLevel, ReadWriteStatus.Read, node);
     }
     internal void ScheduleOccupancyWrite(byte occupancyMode, NetworkNode node)
     {
@@ -44,16 +44,16 @@ internal class OccupancyEcoController : OccupancyConfigurator
         , FeatureSet.OccupancyDaylight.EcoLevel, ReadWriteStatus.Write, node);
     }
 
-    private void ReadCorrectnessTest(NetworkNode node)
+    private void ReadOccupancyMode(NetworkNode node)
     {
-        // Offset 0x1B in bank 0xFB00 holds the occupancy mode; CorrectnessTest routes the reply by
+        // Offset 0x1B in bank 0xFB00 holds the occupancy mode; HandleReadReply routes the reply by
         // this same offset, so both must change together.
-        ReadMemoryBank(0xFB00, 0x1B, 1, CorrectnessTest, node);
+        ReadMemoryBank(0xFB00, 0x1B, 1, HandleReadReply, node);
     }
-    private void ReadCorrectnessTest1(NetworkNode node)
+    private void ReadEcoLevel(NetworkNode node)
     {
-        // Offset 0x18 holds the eco level and must match the 0x18 branch in CorrectnessTest.
-        ReadMemoryBank(0xFB00, 0x18, 1, CorrectnessTest, node);
+        // Offset 0x18 holds the eco level and must match the 0x18 branch in HandleReadReply.
+        ReadMemoryBank(0xFB00, 0x18, 1, HandleReadReply, node);
     }
     private void SetOccupancyMode(byte occupancyMode, NetworkNode node)
     {
@@ -73,7 +73,7 @@ internal class OccupancyEcoController : OccupancyConfigurator
     /// Reply handler shared by both reads: the message's address decides which table receives the
     /// single returned byte; any other address is ignored.
     /// </summary>
-    private void CorrectnessTest(CommunicationMessage message)
+    private void HandleReadReply(CommunicationMessage message)
     {
         byte address = message.Addr;
         if (address == 0x1B)
