@@ -19,7 +19,7 @@ internal abstract class DirtyByteWriterBase : NfcMemoryBankBase
 	/// <summary>
 	/// Writes the dirty bytes to their block on the tag.
 	/// </summary>
-	protected NfcCommunication.CommunicationResult dt(byte[] dirtyBytes)
+	protected NfcCommunication.CommunicationResult WriteDirtyBytes(byte[] dirtyBytes)
 	{
 		var written = NfcBlockHelper.WriteBlocks(MO_DIRTY_BYTES_BLOCK_ADDRESS, 1, dirtyBytes, _adapter);
 		return new NfcCommunication.CommunicationResult(written ? NfcCommunication.ResultValue.Success : NfcCommunication.ResultValue.InvalidParameter, dirtyBytes);

@@ -65,7 +65,7 @@ internal class DirtyByteWriterV2 : DirtyByteWriterBase
 		}
 
 			//Actually set the dirty bits.			
-		var result = dt(_nfcDataStructureV2.Signature);
+		var result = WriteDirtyBytes(_nfcDataStructureV2.Signature);
 
 				//If the operation is successfull, reset the dirty bit array.
 		if (result.Result == NfcCommunication.ResultValue.Success)

@@ -66,7 +66,7 @@ internal class DirtyByteWriterV4 : DirtyByteWriterBase
 		}
 
 		//Actually set the dirty bits.			
-		var result = dt(_nfcDataStructureV4.Attributes);
+		var result = WriteDirtyBytes(_nfcDataStructureV4.Attributes);
 
 		//If the operation is successfull, reset the dirty bit array.
 		if (result.Result == NfcCommunication.ResultValue.Success)
