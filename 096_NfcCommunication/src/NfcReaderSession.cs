@@ -37,7 +37,7 @@ internal partial class NfcReaderSession : INfcAdapter
         {
             return (NfcResult)NfcNativeConstants.qy(5);
         }
-        return (NfcResult)NfcNativeApi.iw();
+        return (NfcResult)NfcNativeApi.Connect();
     }
 
     public bool IsMultiDeviceUsingCr95Hf()
@@ -55,7 +55,7 @@ internal partial class NfcReaderSession : INfcAdapter
         {
             return false;
         }
-        return NfcNativeApi.xu() > 0;
+        return NfcNativeApi.IsReaderPresent() > 0;
     }
 
     public bool IsConnected()
@@ -64,7 +64,7 @@ internal partial class NfcReaderSession : INfcAdapter
         {
             return false;
         }
-        return NfcNativeApi.iy() > 0;
+        return NfcNativeApi.IsOpen() > 0;
     }
 
     public bool IsTagInField()
@@ -78,7 +78,7 @@ internal partial class NfcReaderSession : INfcAdapter
 
         // Only a return value greater than 0 counts as success. The stored UID is replaced even
         // when the call fails.
-        byte deviceTypeUtf = NfcNativeApi.iw(readerName);
+        byte deviceTypeUtf = NfcNativeApi.ReadUid(readerName);
         _deviceUid = readerName.ToString();
 
         return deviceTypeUtf > 0;
@@ -91,7 +91,7 @@ internal partial class NfcReaderSession : INfcAdapter
             return string.Empty;
         }
         StringBuilder productName = new StringBuilder();
-        NfcNativeApi.xy(productName);
+        NfcNativeApi.GetProductName(productName);
         return productName.ToString();
     }
 
@@ -102,7 +102,7 @@ internal partial class NfcReaderSession : INfcAdapter
             return string.Empty;
         }
         StringBuilder serialNumber = new StringBuilder();
-        NfcNativeApi.xx(serialNumber);
+        NfcNativeApi.GetFirmwareVersion(serialNumber);
         return serialNumber.ToString();
     }
 
@@ -112,7 +112,7 @@ internal partial class NfcReaderSession : INfcAdapter
         {
             return null;
         }
-        NfcNativeApi.iw(out byte deviceTypeId);
+        NfcNativeApi.GetHardwareVersion(out byte deviceTypeId);
         return deviceTypeId;
     }
 
@@ -133,7 +133,7 @@ internal partial class NfcReaderSession : INfcAdapter
         {
             return (NfcResult)NfcNativeConstants.qy(5);
         }
-        return (NfcResult)NfcNativeApi.xw();
+        return (NfcResult)NfcNativeApi.GetLastResult();
     }
 
     public ResultValue WriteBlock(int block, byte[] value)
@@ -153,7 +153,7 @@ internal partial class NfcReaderSession : INfcAdapter
                     Thread.Sleep(TIME_BETWEEN_RETRIES_IN_MS);
                 }
                 string text = Utility.Conversion.ParseByteArrayToHexString(value);
-                nfcResult = (NfcResult)NfcNativeApi.iw(block, text);
+                nfcResult = (NfcResult)NfcNativeApi.WriteBlock(block, text);
                 // On block 63 a result of code 4 resets the retry count, so that block is retried
                 // with no upper bound for as long as the reader keeps returning 4.
                 if (block == MO_DIRTY_BYTES_BLOCK_ADDRESS && nfcResult == (NfcResult)NfcNativeConstants.qy(4))
@@ -189,7 +189,7 @@ internal partial class NfcReaderSession : INfcAdapter
                     Thread.Sleep(TIME_BETWEEN_RETRIES_IN_MS);
                 }
                 StringBuilder stringBuilder = new StringBuilder();
-                nfcResult = (NfcResult)NfcNativeApi.iw(block, stringBuilder);
+                nfcResult = (NfcResult)NfcNativeApi.ReadBlock(block, stringBuilder);
                 if (nfcResult == 0)
                 {
                     nfcData = Utility.Conversion.ParseHexStringToByteArray(stringBuilder.ToString());
@@ -209,13 +209,13 @@ internal partial class NfcReaderSession : INfcAdapter
     /// </summary>
     public void SetConnection(NfcReader reader)
     {
-        NfcNativeApi.iw(reader.UniqueId, reader.ReaderName);
+        NfcNativeApi.SelectReader(reader.UniqueId, reader.ReaderName);
         _readerSelected = true;
     }
 
     public void SetConfigSubversion(int odmId)
     {
-        NfcNativeApi.iw(odmId);
+        NfcNativeApi.SetOdmId(odmId);
     }
 
     public bool Disconnect()
@@ -224,7 +224,7 @@ internal partial class NfcReaderSession : INfcAdapter
         // selected reader was released.
         if (_readerSelected)
         {
-            NfcNativeApi.xv();
+            NfcNativeApi.Release();
         }
         return _readerSelected;
     }

@@ -11,7 +11,7 @@ namespace NfcCommunication.NfcInterop
     internal static class NfcNativeApi
     {
         /// <summary>Opens the selected reader; gives its status code.</summary>
-        internal static int iw()
+        internal static int Connect()
         {
             return NativeReader.Connect();
         }
@@ -23,31 +23,31 @@ namespace NfcCommunication.NfcInterop
         }
 
         /// <summary>1 while the selected reader is connected, else 0.</summary>
-        internal static int iy()
+        internal static int IsOpen()
         {
             return NativeReader.IsOpen();
         }
 
         /// <summary>1 while the selected reader is plugged in, else 0.</summary>
-        internal static int xu()
+        internal static int IsReaderPresent()
         {
             return NativeReader.IsReaderPresent();
         }
 
         /// <summary>Writes the UID of the tag in the field; gives its length, 0 when no tag answers.</summary>
-        internal static byte iw(StringBuilder uid)
+        internal static byte ReadUid(StringBuilder uid)
         {
             return NativeReader.ReadUid(uid);
         }
 
         /// <summary>Writes the reader's product name.</summary>
-        internal static void xy(StringBuilder productName)
+        internal static void GetProductName(StringBuilder productName)
         {
             NativeReader.GetProductName(productName);
         }
 
         /// <summary>Writes the reader's firmware version.</summary>
-        internal static void xx(StringBuilder version)
+        internal static void GetFirmwareVersion(StringBuilder version)
         {
             NativeReader.GetFirmwareVersion(version);
         }
@@ -58,43 +58,43 @@ namespace NfcCommunication.NfcInterop
             NativeReader.GetHardwareId(hardwareIdentification);
         }
 
-        internal static void iw(out byte hardwareVersion)
+        internal static void GetHardwareVersion(out byte hardwareVersion)
         {
             NativeReader.GetHardwareVersion(out hardwareVersion);
         }
 
         /// <summary>The status code of the last call.</summary>
-        internal static int xw()
+        internal static int GetLastResult()
         {
             return NativeReader.GetLastResult();
         }
 
         /// <summary>Writes one block, given as hex; gives the status code.</summary>
-        internal static int iw(int block, string hex)
+        internal static int WriteBlock(int block, string hex)
         {
             return NativeReader.WriteBlock(block, hex);
         }
 
         /// <summary>Reads one block as hex; gives the status code.</summary>
-        internal static int iw(int block, StringBuilder hex)
+        internal static int ReadBlock(int block, StringBuilder hex)
         {
             return NativeReader.ReadBlock(block, hex);
         }
 
         /// <summary>Selects the reader with this unique id and name; gives the status code.</summary>
-        internal static int iw(string uniqueId, string readerName)
+        internal static int SelectReader(string uniqueId, string readerName)
         {
             return NativeReader.SelectReader(uniqueId, readerName);
         }
 
         /// <summary>Sets the ODM id (the tag's configuration subversion).</summary>
-        internal static void iw(int odmId)
+        internal static void SetOdmId(int odmId)
         {
             NativeReader.SetOdmId(odmId);
         }
 
         /// <summary>Closes the connection to the selected reader.</summary>
-        internal static void xv()
+        internal static void Release()
         {
             NativeReader.Release();
         }
