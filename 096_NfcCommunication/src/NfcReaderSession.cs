@@ -74,14 +74,14 @@ internal partial class NfcReaderSession : INfcAdapter
             return false;
         }
 
-        StringBuilder readerName = new StringBuilder();
+        StringBuilder uid = new StringBuilder();
 
         // Only a return value greater than 0 counts as success. The stored UID is replaced even
         // when the call fails.
-        byte deviceTypeUtf = NfcNativeApi.ReadUid(readerName);
-        _deviceUid = readerName.ToString();
+        byte uidLength = NfcNativeApi.ReadUid(uid);
+        _deviceUid = uid.ToString();
 
-        return deviceTypeUtf > 0;
+        return uidLength > 0;
     }
 
     public string GetHardwareType()
@@ -101,9 +101,9 @@ internal partial class NfcReaderSession : INfcAdapter
         {
             return string.Empty;
         }
-        StringBuilder serialNumber = new StringBuilder();
-        NfcNativeApi.GetFirmwareVersion(serialNumber);
-        return serialNumber.ToString();
+        StringBuilder firmwareVersion = new StringBuilder();
+        NfcNativeApi.GetFirmwareVersion(firmwareVersion);
+        return firmwareVersion.ToString();
     }
 
     public byte? GetHardwareVersion()
@@ -112,8 +112,8 @@ internal partial class NfcReaderSession : INfcAdapter
         {
             return null;
         }
-        NfcNativeApi.GetHardwareVersion(out byte deviceTypeId);
-        return deviceTypeId;
+        NfcNativeApi.GetHardwareVersion(out byte hardwareVersion);
+        return hardwareVersion;
     }
 
     public string GetSerialText()
