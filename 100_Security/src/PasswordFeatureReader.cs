@@ -120,21 +120,21 @@ internal class PasswordFeatureReader
 		{
 			return;
 		}
-		bool flag2 = false;
+		bool passwordEnabled = false;
 		if (!(_enabledName == FeatureSet.Welvilor.Enabled))
 		{
 			if (_enabledName == FeatureSet.Welvilor.EnabledFeatures)
 			{
-				List<string> list = new List<string>();
-				int num = 0;
-				while (num < data.Rows.Count)
+				List<string> enabledFeatureIds = new List<string>();
+				int rowIndex = 0;
+				while (rowIndex < data.Rows.Count)
 				{
 					// Each row's cell is cast to List<string>. Any other cell type throws
 					// InvalidCastException.
-					list.AddRange((List<string>)data.Rows[num][_enabledName]);
-					num++;
+					enabledFeatureIds.AddRange((List<string>)data.Rows[rowIndex][_enabledName]);
+					rowIndex++;
 				}
-				List<string>.Enumerator enumerator = list.GetEnumerator();
+				List<string>.Enumerator enumerator = enabledFeatureIds.GetEnumerator();
 				try
 				{
 					while (enumerator.MoveNext())
@@ -150,7 +150,7 @@ internal class PasswordFeatureReader
 								// protection stays off.
 								if ((current.Equals(current2.Feature.FeatureId) || current2.Feature.FeatureId == FeatureSet.Welvilor.FeatureId) && current2.Selected)
 								{
-									flag2 = true;
+									passwordEnabled = true;
 									break;
 								}
 							}
@@ -165,9 +165,9 @@ internal class PasswordFeatureReader
 		}
 		else
 		{
-			flag2 = (bool)data.Rows[0][_enabledName];
+			passwordEnabled = (bool)data.Rows[0][_enabledName];
 		}
-		if (flag2)
+		if (passwordEnabled)
 		{
 			_welvilorScript.FeatureReceived += OnPasswordFeatureReceived;
 			_welvilorScript.ReadPassword(_node);
@@ -187,18 +187,18 @@ internal class PasswordFeatureReader
 
 	private void RaisePasswordReceived(bool success)
 	{
-		byte[] array = null;
+		byte[] passwordData = null;
 		if (success)
 		{
 			// The password text is parsed as uint and turned into 4 bytes in machine byte order.
 			// On little-endian, "258" gives 02 01 00 00. Text that is non-numeric or above
 			// uint.MaxValue throws.
-			array = BitConverter.GetBytes(uint.Parse(_welvilorScript.GetData(_passwordFeatureName).Rows[0][_passwordFeatureName].ToString()));
+			passwordData = BitConverter.GetBytes(uint.Parse(_welvilorScript.GetData(_passwordFeatureName).Rows[0][_passwordFeatureName].ToString()));
 		}
 		EventHandler<WelvilorEventArgs> passwordReceived = PasswordReceived;
 		if (passwordReceived != null)
 		{
-			passwordReceived(this, new WelvilorEventArgs(success, true, array));
+			passwordReceived(this, new WelvilorEventArgs(success, true, passwordData));
 		}
 	}
 
