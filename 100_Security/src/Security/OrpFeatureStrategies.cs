@@ -27,7 +27,7 @@ namespace Security
         /// </summary>
         public override bool UserNeedToPresentPassword(ApplicationProfile profile)
         {
-            return (profile == ApplicationProfile.Service) ? false : true;
+            return profile != ApplicationProfile.Service;
         }
 
         public override void SetPassword(byte accessLevelId, byte[] password, ApplicationProfile profile, NetworkNode node)
@@ -97,7 +97,7 @@ namespace Security
 
         public override bool UserNeedToPresentPassword(ApplicationProfile profile)
         {
-            return (profile == ApplicationProfile.Service) ? false : true;
+            return profile != ApplicationProfile.Service;
         }
 
         public override void SetPassword(byte accessLevelId, byte[] password, ApplicationProfile profile, NetworkNode node)
