@@ -126,7 +126,7 @@ namespace StateMachineHandler.MultiOneBasicStateMachineFactories
 
             // Stored after the machine is built but before it runs; with the Basic profile this is
             // always false.
-            workflowStorage.ReadAocValue = ApplicationProfile == Utility.ApplicationProfile.Basic ? false : true;
+            workflowStorage.ReadAocValue = ApplicationProfile != Utility.ApplicationProfile.Basic;
 
             #endregion
 
