@@ -619,7 +619,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
         // For an odd count the parity bit is set, so the total number of set bits including parity
         // is always even. For example, 3 set bits give parity 1, for a total of 4. CheckDirtyBytes
         // relies on this same rule.
-        var parity = parityCount % 2 == 0 ? false : true;
+        var parity = parityCount % 2 != 0;
         bitArray.Set(bitArray.Length - 1, parity);
         bitArray.CopyTo(this._nfcDataStructure.Payload, 0);
         this._nfcDataStructure.Payload = this._nfcDataStructure.Payload.Reverse().ToArray();
