@@ -157,7 +157,7 @@ namespace CalleNia
         /// </summary>
         private void OnTextChanged(object sender, TextChangedEventArgs e)
         {
-            HasText = Text.Length > 0 ? true : false;
+            HasText = Text.Length > 0;
 
             /*
              if there is no data inside textbox (empty textbox),
