@@ -540,8 +540,8 @@ namespace Scheduler
         {
         	// Valid indexes run from 0 to Count - 1; anything outside makes the public methods do
         	// nothing.
-        	return (index >= ScheduleItems.Count ||
-        	        index < 0) ? false : true;
+        	return !(index >= ScheduleItems.Count ||
+        	        index < 0);
         }
 
         /// <summary>
