@@ -58,21 +58,21 @@ internal class DirtyByteWriterV2 : DirtyByteWriterBase
 			else
 			{
 				var dirtyBitPosition = bitIndex % NfcNativeConstants.qy(10);
-				_nfcDataStructureV2.Signature[dirtyByte] |= (byte)(NfcNativeConstants.qy(4) << (dirtyBitPosition & NfcNativeConstants.qy(38)));
+				_nfcDataStructureV2.DirtyBytesToSet[dirtyByte] |= (byte)(NfcNativeConstants.qy(4) << (dirtyBitPosition & NfcNativeConstants.qy(38)));
 
 			}
 
 		}
 
 			//Actually set the dirty bits.			
-		var result = WriteDirtyBytes(_nfcDataStructureV2.Signature);
+		var result = WriteDirtyBytes(_nfcDataStructureV2.DirtyBytesToSet);
 
 				//If the operation is successfull, reset the dirty bit array.
 		if (result.Result == NfcCommunication.ResultValue.Success)
 		{
 			// Bits are OR-ed into the existing array, so on failure they stay set and a retry
 			// resends them along with new ones.
-			_nfcDataStructureV2.Signature = new byte[NfcNativeConstants.qy(2)];
+			_nfcDataStructureV2.DirtyBytesToSet = new byte[NfcNativeConstants.qy(2)];
 		}
 				
 		return result;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// Same flow as the V2 writer, except bits go into Attributes and each bit index comes from the
+/// Same flow as the V2 writer, except bits go into DirtyBytesToSet and each bit index comes from the
 /// bank's SlotIndex.
 /// </summary>
 internal class DirtyByteWriterV4 : DirtyByteWriterBase
@@ -59,21 +59,21 @@ internal class DirtyByteWriterV4 : DirtyByteWriterBase
 			else
 			{
 				var dirtyBitPosition = bitIndex % NfcNativeConstants.qy(10);
-				_nfcDataStructureV4.Attributes[dirtyByte] |= (byte)(NfcNativeConstants.qy(4) << (dirtyBitPosition & NfcNativeConstants.qy(38)));
+				_nfcDataStructureV4.DirtyBytesToSet[dirtyByte] |= (byte)(NfcNativeConstants.qy(4) << (dirtyBitPosition & NfcNativeConstants.qy(38)));
 
 			}
 
 		}
 
 		//Actually set the dirty bits.			
-		var result = WriteDirtyBytes(_nfcDataStructureV4.Attributes);
+		var result = WriteDirtyBytes(_nfcDataStructureV4.DirtyBytesToSet);
 
 		//If the operation is successfull, reset the dirty bit array.
 		if (result.Result == NfcCommunication.ResultValue.Success)
 		{
 			// Replaced only after a successful write; on failure the OR-ed bits remain and are
 			// resent with the next request.
-			_nfcDataStructureV4.Attributes = new byte[NfcNativeConstants.qy(2)];
+			_nfcDataStructureV4.DirtyBytesToSet = new byte[NfcNativeConstants.qy(2)];
 		}
 
 		return result;

@@ -11,7 +11,7 @@ internal class ExtendedMemoryBankParser : MemoryBankParser
     protected override void ReadLayoutInfo(byte[] receivedData)
     {
         ((IndexedRegistry)Header).BankCount = (receivedData[NfcNativeConstants.Get(8)] << NfcNativeConstants.Get(MEMORYBANKID_OFFSET_V2)) + receivedData[NfcNativeConstants.Get(MEMORYBANKID_OFFSET_V2)];
-        Header.Revision = receivedData[NfcNativeConstants.Get(1)];
+        Header.NumberOfMemoryBanks = receivedData[NfcNativeConstants.Get(1)];
     }
     protected override byte[] NormalizePayload(byte[] receivedData)
     {
@@ -22,13 +22,13 @@ internal class ExtendedMemoryBankParser : MemoryBankParser
     protected override void StorePayload(byte[] receivedData)
     {
         SignedIndexedRegistry registry = (SignedIndexedRegistry)Header;
-        byte[] signature = new byte[NfcNativeConstants.Get(2)];
-        signature[NfcNativeConstants.Get(3)] = receivedData[NfcNativeConstants.Get(2)];
-        signature[NfcNativeConstants.Get(4)] = receivedData[NfcNativeConstants.Get(5)];
-        signature[NfcNativeConstants.Get(6)] = receivedData[NfcNativeConstants.Get(7)];
-        signature[NfcNativeConstants.Get(1)] = receivedData[NfcNativeConstants.Get(8)];
-        registry.Signature = signature;
-        for (int index = NfcNativeConstants.Get(3); index < Header.Revision; index += NfcNativeConstants.Get(4))
+        byte[] dirtyBytes = new byte[NfcNativeConstants.Get(2)];
+        dirtyBytes[NfcNativeConstants.Get(3)] = receivedData[NfcNativeConstants.Get(2)];
+        dirtyBytes[NfcNativeConstants.Get(4)] = receivedData[NfcNativeConstants.Get(5)];
+        dirtyBytes[NfcNativeConstants.Get(6)] = receivedData[NfcNativeConstants.Get(7)];
+        dirtyBytes[NfcNativeConstants.Get(1)] = receivedData[NfcNativeConstants.Get(8)];
+        registry.DirtyBytesToSet = dirtyBytes;
+        for (int index = NfcNativeConstants.Get(3); index < Header.NumberOfMemoryBanks; index += NfcNativeConstants.Get(4))
         {
             MemoryBank bank = new MemoryBank();
             ushort id = (ushort)(receivedData[index * NfcNativeConstants.Get(7) + NfcNativeConstants.Get(9)] << NfcNativeConstants.Get(MEMORYBANKID_OFFSET_V2));

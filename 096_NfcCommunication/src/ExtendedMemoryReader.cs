@@ -12,14 +12,14 @@ internal class ExtendedMemoryReader : LegacyMemoryReader
     protected override void StorePayload(byte[] receivedData)
     {
         PayloadRegistryExtension registry = (PayloadRegistryExtension)Header;
-        byte[] attributes = new byte[NfcNativeConstants.Get(2)];
-        attributes[NfcNativeConstants.Get(3)] = receivedData[NfcNativeConstants.Get(2)];
-        attributes[NfcNativeConstants.Get(4)] = receivedData[NfcNativeConstants.Get(5)];
-        attributes[NfcNativeConstants.Get(6)] = receivedData[NfcNativeConstants.Get(7)];
-        attributes[NfcNativeConstants.Get(1)] = receivedData[NfcNativeConstants.Get(8)];
-        registry.Attributes = attributes;
+        byte[] dirtyBytes = new byte[NfcNativeConstants.Get(2)];
+        dirtyBytes[NfcNativeConstants.Get(3)] = receivedData[NfcNativeConstants.Get(2)];
+        dirtyBytes[NfcNativeConstants.Get(4)] = receivedData[NfcNativeConstants.Get(5)];
+        dirtyBytes[NfcNativeConstants.Get(6)] = receivedData[NfcNativeConstants.Get(7)];
+        dirtyBytes[NfcNativeConstants.Get(1)] = receivedData[NfcNativeConstants.Get(8)];
+        registry.DirtyBytesToSet = dirtyBytes;
         int slotIndex = NfcNativeConstants.Get(3);
-        for (int index = NfcNativeConstants.Get(3); index < Header.Revision; index += NfcNativeConstants.Get(4))
+        for (int index = NfcNativeConstants.Get(3); index < Header.NumberOfMemoryBanks; index += NfcNativeConstants.Get(4))
         {
             MemoryBank bank = new MemoryBank() { Size = index };
             ushort id;
@@ -50,7 +50,7 @@ internal class ExtendedMemoryReader : LegacyMemoryReader
     }
     protected override byte[] ApplySectorLimit(byte[] receivedData, int maxNumberOfSector1Mbs)
     {
-        if (Header.Revision > maxNumberOfSector1Mbs)
+        if (Header.NumberOfMemoryBanks > maxNumberOfSector1Mbs)
         {
             return System.Linq.Enumerable.ToArray<byte>(System.Linq.Enumerable.Concat<byte>(System.Linq.Enumerable.Take<byte>((System.Collections.Generic.IEnumerable<byte>)receivedData, NfcNativeConstants.Get(19)), System.Linq.Enumerable.Skip<byte>((System.Collections.Generic.IEnumerable<byte>)receivedData, NfcNativeConstants.Get(20))));
         }

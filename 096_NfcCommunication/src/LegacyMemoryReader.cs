@@ -10,19 +10,19 @@ internal class LegacyMemoryReader : SimpleMemoryReader
     }
     protected override void ReadLayoutInfo(byte[] receivedData)
     {
-        Header.Revision = receivedData[NfcNativeConstants.Get(1)];
+        Header.NumberOfMemoryBanks = receivedData[NfcNativeConstants.Get(1)];
     }
     protected override void StorePayload(byte[] receivedData)
     {
         PayloadRegistry registry = (PayloadRegistry)Header;
-        byte[] attributes = new byte[NfcNativeConstants.Get(2)];
-        attributes[NfcNativeConstants.Get(3)] = receivedData[NfcNativeConstants.Get(2)];
-        attributes[NfcNativeConstants.Get(4)] = receivedData[NfcNativeConstants.Get(5)];
-        attributes[NfcNativeConstants.Get(6)] = receivedData[NfcNativeConstants.Get(7)];
-        attributes[NfcNativeConstants.Get(1)] = receivedData[NfcNativeConstants.Get(8)];
-        registry.Attributes = attributes;
+        byte[] dirtyBytes = new byte[NfcNativeConstants.Get(2)];
+        dirtyBytes[NfcNativeConstants.Get(3)] = receivedData[NfcNativeConstants.Get(2)];
+        dirtyBytes[NfcNativeConstants.Get(4)] = receivedData[NfcNativeConstants.Get(5)];
+        dirtyBytes[NfcNativeConstants.Get(6)] = receivedData[NfcNativeConstants.Get(7)];
+        dirtyBytes[NfcNativeConstants.Get(1)] = receivedData[NfcNativeConstants.Get(8)];
+        registry.DirtyBytesToSet = dirtyBytes;
         int slotIndex = NfcNativeConstants.Get(3);
-        for (int index = NfcNativeConstants.Get(3); index < Header.Revision; index += NfcNativeConstants.Get(4))
+        for (int index = NfcNativeConstants.Get(3); index < Header.NumberOfMemoryBanks; index += NfcNativeConstants.Get(4))
         {
             MemoryBank bank = new MemoryBank();
             ushort id = (ushort)(receivedData[index * NfcNativeConstants.Get(7) + NfcNativeConstants.Get(9)] << NfcNativeConstants.Get(10));

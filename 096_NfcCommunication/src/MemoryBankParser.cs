@@ -10,14 +10,14 @@ internal class MemoryBankParser : TagMemoryReader
     }
     protected override void ReadHeaderBlock(byte[] receivedData)
     {
-        Header.Status = receivedData[NfcNativeConstants.Get(3)];
-        Header.Flags = receivedData[NfcNativeConstants.Get(4)];
+        Header.Crc = receivedData[NfcNativeConstants.Get(3)];
+        Header.HeaderVersion = receivedData[NfcNativeConstants.Get(4)];
         Header.Version = receivedData[NfcNativeConstants.Get(6)];
     }
     protected override void ReadLayoutInfo(byte[] receivedData)
     {
         ((IndexedRegistry)Header).BankCount = (receivedData[NfcNativeConstants.Get(1)] << NfcNativeConstants.Get(MEMORYBANKMAJORVERSION_OFFSET_V1)) + receivedData[NfcNativeConstants.Get(2)];
-        Header.Revision = receivedData[NfcNativeConstants.Get(5)];
+        Header.NumberOfMemoryBanks = receivedData[NfcNativeConstants.Get(5)];
     }
     protected override byte[] NormalizePayload(byte[] receivedData)
     {
@@ -29,7 +29,7 @@ internal class MemoryBankParser : TagMemoryReader
     }
     protected override void StorePayload(byte[] receivedData)
     {
-        for (int index = NfcNativeConstants.Get(3); index < Header.Revision; index += NfcNativeConstants.Get(4))
+        for (int index = NfcNativeConstants.Get(3); index < Header.NumberOfMemoryBanks; index += NfcNativeConstants.Get(4))
         {
             MemoryBank bank = new MemoryBank();
             byte highId = receivedData[index * NfcNativeConstants.Get(7) + NfcNativeConstants.Get(7)];

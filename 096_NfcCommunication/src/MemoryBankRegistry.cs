@@ -2,24 +2,24 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// What a tag's header holds: its fields, the memory banks by id and the dirty bytes (Payload).
+/// What a tag's header holds: its fields, the memory banks by id and the dirty bytes (DirtyBytes).
 /// </summary>
 internal class MemoryBankRegistry
 {
     private readonly Dictionary<ushort, MemoryBank> _memoryBanks = new Dictionary<ushort, MemoryBank>();
 
     /// <summary>The header's checksum.</summary>
-    internal byte Status { get; set; }
+    internal byte Crc { get; set; }
 
     /// <summary>The header version.</summary>
-    internal byte Flags { get; set; }
+    internal byte HeaderVersion { get; set; }
 
     internal byte Version { get; set; }
 
     /// <summary>The number of memory bank entries.</summary>
-    internal int Revision { get; set; }
+    internal int NumberOfMemoryBanks { get; set; }
 
-    internal byte[] Payload { get; set; }
+    internal byte[] DirtyBytes { get; set; }
 
     internal void AddMemoryBank(ushort id, MemoryBank memoryBank)
     {
@@ -55,7 +55,7 @@ internal class IndexedRegistry : MemoryBankRegistry
 /// </summary>
 internal class SignedIndexedRegistry : IndexedRegistry
 {
-    internal byte[] Signature { get; set; }
+    internal byte[] DirtyBytesToSet { get; set; }
 }
 
 /// <summary>
@@ -70,7 +70,7 @@ internal class SignedIndexedRegistryExtension : SignedIndexedRegistry
 /// </summary>
 internal class PayloadRegistry : MemoryBankRegistry
 {
-    internal byte[] Attributes { get; set; }
+    internal byte[] DirtyBytesToSet { get; set; }
 }
 
 /// <summary>

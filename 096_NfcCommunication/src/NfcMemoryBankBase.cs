@@ -385,7 +385,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
         var isDirtyBytesValid = dirtyBytesValidity.Item1;
         if (!isDirtyBytesValid)
         {
-            invalidMemorybankIds = FindInvalidMemoryBankIds(this._nfcDataStructure.Payload);
+            invalidMemorybankIds = FindInvalidMemoryBankIds(this._nfcDataStructure.DirtyBytes);
         }
         // Returns false whenever a dirty bit is cleared, whatever the parity. When all bits are
         // set, the result is the parity check. The out list is empty unless some bit is cleared.
@@ -484,7 +484,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
         // every dirty bit. Nothing reaches the tag until FlushDirtyBytes runs.
         SetDirtyBits(indices, valueToSet);
         this.UpdateParityBit();
-        return new CommunicationResult(ResultValue.Success, this._nfcDataStructure.Payload);
+        return new CommunicationResult(ResultValue.Success, this._nfcDataStructure.DirtyBytes);
     }
 
     /// <summary>
@@ -493,7 +493,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
     /// <returns>CommunicationResult with the program state</returns>
     private CommunicationResult FlushDirtyBytes()
     {
-        var dirtyBytes = this._nfcDataStructure.Payload;
+        var dirtyBytes = this._nfcDataStructure.DirtyBytes;
 
         // The whole dirty-byte payload lives in block 63.
         var writeStatus = NfcBlockHelper.WriteBlocks(MO_DIRTY_BYTES_BLOCK_ADDRESS,
@@ -523,7 +523,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
         }
 
         // Keep what the tag actually holds
-        this._nfcDataStructure.Payload = readDirtyBytes;
+        this._nfcDataStructure.DirtyBytes = readDirtyBytes;
         return new CommunicationResult(ResultValue.InvalidParameter, readDirtyBytes);
     }
 
@@ -539,7 +539,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
         // the last payload byte and the final index is the highest bit of the first payload byte.
         // That final bit holds the parity. For a 2-byte payload, bits 0-7 come from payload[1],
         // bits 8-15 come from payload[0], and bit 15 is the parity.
-        var bitArray = new BitArray(this._nfcDataStructure.Payload.Reverse().ToArray());
+        var bitArray = new BitArray(this._nfcDataStructure.DirtyBytes.Reverse().ToArray());
 
         for (int i = 0; i < bitArray.Length - 1; i++)
         {
@@ -589,17 +589,17 @@ internal abstract class NfcMemoryBankBase : IDisposable
     /// <remarks>We don't directly write to the tag, instead we locally cache it and write during a Flush</remarks>
     private void SetDirtyBits(IEnumerable<Int32> dirtyBitIndices, Boolean valueToSet)
     {
-        var bitArray = new BitArray(this._nfcDataStructure.Payload.Reverse().ToArray());
+        var bitArray = new BitArray(this._nfcDataStructure.DirtyBytes.Reverse().ToArray());
         foreach (var indexToSet in dirtyBitIndices)
         {
             bitArray.Set(indexToSet, valueToSet);
         }
 
-        bitArray.CopyTo(this._nfcDataStructure.Payload, 0);
+        bitArray.CopyTo(this._nfcDataStructure.DirtyBytes, 0);
         // CopyTo wrote the bytes in reversed order into the existing array. Reversing again
         // restores payload order, so bit indices mean the same thing in SetDirtyBits,
         // UpdateParityBit, CheckDirtyBytes and FindInvalidMemoryBankIds.
-        this._nfcDataStructure.Payload = this._nfcDataStructure.Payload.Reverse().ToArray();
+        this._nfcDataStructure.DirtyBytes = this._nfcDataStructure.DirtyBytes.Reverse().ToArray();
     }
 
     /// <summary>
@@ -609,7 +609,7 @@ internal abstract class NfcMemoryBankBase : IDisposable
     private void UpdateParityBit()
     {
         int parityCount = 0;
-        var bitArray = new BitArray(this._nfcDataStructure.Payload.Reverse().ToArray());
+        var bitArray = new BitArray(this._nfcDataStructure.DirtyBytes.Reverse().ToArray());
         for (int scan_pos = 0; scan_pos < bitArray.Length - 1; scan_pos += 1)
         {
             if (bitArray.Get(scan_pos))
@@ -621,8 +621,8 @@ internal abstract class NfcMemoryBankBase : IDisposable
         // relies on this same rule.
         var parity = parityCount % 2 != 0;
         bitArray.Set(bitArray.Length - 1, parity);
-        bitArray.CopyTo(this._nfcDataStructure.Payload, 0);
-        this._nfcDataStructure.Payload = this._nfcDataStructure.Payload.Reverse().ToArray();
+        bitArray.CopyTo(this._nfcDataStructure.DirtyBytes, 0);
+        this._nfcDataStructure.DirtyBytes = this._nfcDataStructure.DirtyBytes.Reverse().ToArray();
     }
 
     /// <summary>

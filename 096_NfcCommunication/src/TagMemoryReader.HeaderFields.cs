@@ -19,6 +19,6 @@ internal abstract partial class TagMemoryReader
     /// </summary>
     private void ProcessCommonHeaderData(byte[] receivedData)
     {
-        Header.Payload = receivedData.Skip(MO_DIRTY_BYTES_SECTOR_1_START).Take(MO_DIRTY_BYTES_LENGTH_SECTOR_1).ToArray();
+        Header.DirtyBytes = receivedData.Skip(MO_DIRTY_BYTES_SECTOR_1_START).Take(MO_DIRTY_BYTES_LENGTH_SECTOR_1).ToArray();
     }
 }

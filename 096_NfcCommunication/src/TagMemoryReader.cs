@@ -53,13 +53,13 @@ internal abstract partial class TagMemoryReader
         CreateBuffer();
 
         ReadHeaderBlock(receivedData);
-        if (Header.Flags < NfcNativeConstants.Get(4) || Header.Flags > NfcNativeConstants.Get(5))
+        if (Header.HeaderVersion < NfcNativeConstants.Get(4) || Header.HeaderVersion > NfcNativeConstants.Get(5))
         {
             throw new NotSupportedException(String.Format(Strings.LocalizedText15));
         }
 
         ReadLayoutInfo(receivedData);
-        if (Header.Revision > MaxSectors)
+        if (Header.NumberOfMemoryBanks > MaxSectors)
         {
             throw new ArgumentException(String.Format(Strings.LocalizedText08));
         }
@@ -70,7 +70,7 @@ internal abstract partial class TagMemoryReader
 
         tlvData = ApplySectorLimit(tlvData, maxNumberOfSector1Mbs);
 
-        int lengthOfTLVDataWithHeader = Header.Revision * BlockSize + NfcNativeConstants.Get(5);
+        int lengthOfTLVDataWithHeader = Header.NumberOfMemoryBanks * BlockSize + NfcNativeConstants.Get(5);
         var tlvDataWithOutHeader = new byte[lengthOfTLVDataWithHeader];
         try
         {
@@ -86,7 +86,7 @@ internal abstract partial class TagMemoryReader
         }
 
         byte calculatedDataCrc = Calculation.CalculateCheckSum(tlvDataWithOutHeader);
-        if (!calculatedDataCrc.Equals(Header.Status))
+        if (!calculatedDataCrc.Equals(Header.Crc))
         {
             throw new ArgumentException(String.Format(Strings.LocalizedText03));
         }
@@ -98,7 +98,7 @@ internal abstract partial class TagMemoryReader
 
     private byte[] SimulateReceivingOfLinearBytes(byte[] receivedData, int maxNumberOfSector1Mbs)
     {
-        if (Header.Revision > maxNumberOfSector1Mbs)
+        if (Header.NumberOfMemoryBanks > maxNumberOfSector1Mbs)
         {
             return receivedData.Take(NfcNativeConstants.Get(MAX_ALLOWED_MBS_DEFAULT)).Concat(receivedData.Skip(NfcNativeConstants.Get(33))).ToArray();
         }
