@@ -53,7 +53,7 @@ namespace NfcCommunication
         private const int MEMORYBANK_INDIRECTION_ADDRESS_OFFSET = 2;
         private const int MEMORYBANK_INDIRECTION_BYTES_TO_READ_OFFSET = 4;
         private const int HEADER_MEMORYBANK_LENGTH = 6;
-        private const int MAX_HEADER_LENGTH_SECTOR_1 = RF_BLOCK_ADDRESS_PER_SECTOR_AMOUNT * 4;
+        private const int MAX_HEADER_LENGTH_SECTOR_1 = RF_BLOCK_ADDRESS_PER_SECTOR_AMOUNT * BYTES_PER_RF_BLOCK;
 
         private const int MAX_HEADER_VERSION = 5;
         private const int MAX_NUMBER_OF_MEMORYBANKS_SECTOR1 = 19; //Version 4
@@ -149,7 +149,7 @@ namespace NfcCommunication
             if (headerVersion > MAX_HEADER_VERSION) return null;
             // Only versions 4 and 5 extend the buffer through indirection. Versions 1 to 3 are
             // parsed from the 128 sector bytes alone.
-            if (((headerVersion == 4) && (bufferedDataStructure[1] > (uint)3)))
+            if (((headerVersion == 4) && (bufferedDataStructure[HEADER_VERSION_ADDRESS] > (uint)3)))
             {
                 // Version V4
                 if (!_BufferInitialRfSector(ref bufferedDataStructure, INDIRECTION_ADDRESS, INDIRECTION_BYTES_TO_READ_ADDRESS, MAX_HEADER_LENGTH_SECTOR_1, HEADER_MEMORYBANK_LENGTH))
@@ -157,7 +157,7 @@ namespace NfcCommunication
                     return null;
                 }
             } 
-            else if (((headerVersion == 5) && (bufferedDataStructure[1] > (uint)3)))
+            else if (((headerVersion == 5) && (bufferedDataStructure[HEADER_VERSION_ADDRESS] > (uint)3)))
             {
                 // Version V5
                 if (!_BufferInitialRfSector(ref bufferedDataStructure, INDIRECTION_ADDRESS_V5, INDIRECTION_BYTES_TO_READ_ADDRESS_V5, MAX_HEADER_LENGTH_SECTOR_1_V5, HEADER_MEMORYBANK_LENGTH_V5))
