@@ -139,16 +139,16 @@ internal class PasswordFeatureReader
 				{
 					while (enumerator.MoveNext())
 					{
-						string current = enumerator.Current;
+						string enabledFeatureId = enumerator.Current;
 						using (List<IFeatureInfo>.Enumerator enumerator2 = _featureInfos.GetEnumerator())
 						{
 							while (enumerator2.MoveNext())
 							{
-								IFeatureInfo current2 = enumerator2.Current;
+								IFeatureInfo featureInfo = enumerator2.Current;
 								// A selected entry whose id is the WELVILOR feature itself counts as
 								// enabled for any reported id. When no ids are reported,
 								// protection stays off.
-								if ((current.Equals(current2.Feature.FeatureId) || current2.Feature.FeatureId == FeatureSet.Welvilor.FeatureId) && current2.Selected)
+								if ((enabledFeatureId.Equals(featureInfo.Feature.FeatureId) || featureInfo.Feature.FeatureId == FeatureSet.Welvilor.FeatureId) && featureInfo.Selected)
 								{
 									passwordEnabled = true;
 									break;
