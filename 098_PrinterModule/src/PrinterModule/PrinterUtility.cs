@@ -20,10 +20,10 @@ namespace PrinterModule
             foreach (ManagementObject printer in pq.Get())
             {
                 string name = (string)printer.GetPropertyValue("Name");
-                bool detected = (bool)printer.GetPropertyValue("WorkOffline");
+                bool workOffline = (bool)printer.GetPropertyValue("WorkOffline");
                 if (name == printerName)
                 {
-                    if (detected)
+                    if (workOffline)
                         return false;
                     else
                         return true;
