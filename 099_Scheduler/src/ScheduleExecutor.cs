@@ -156,11 +156,11 @@ namespace Scheduler
             get
             {
                 // read the list and check if there is no transaction left. lock it while the check is being performed
-                ICollection<TransactionIdData> t = _transactionsList;
-                bool tLockTaken = false;
+                ICollection<TransactionIdData> transactions = _transactionsList;
+                bool lockTaken = false;
                 try
                 {
-                    Monitor.Enter(t, ref tLockTaken);
+                    Monitor.Enter(transactions, ref lockTaken);
                     // The session is finished only when no response is outstanding and the run
                     // loop has ended; both are checked under the list lock so a transaction cannot
                     // be added between the checks.
@@ -173,9 +173,9 @@ namespace Scheduler
                 }
                 finally
                 {
-                    if (tLockTaken)
+                    if (lockTaken)
                     {
-                        Monitor.Exit(t);
+                        Monitor.Exit(transactions);
                     }
                 }
             }
