@@ -65,7 +65,7 @@ namespace Security.Activity
                     // The cancellation source is recreated before subscribing, so a cancel from
                     // the user-action handler applies to this initialization only.
                     InitInteractiveActivity();
-                    _proxy.CommInitializationDone += ActionDone;
+                    _proxy.CommInitializationDone += OnCommInitializationDone;
                     _proxy.InitializeCommunication(_activityContent.WriteDevice.Node, ReadWriteStatus.OEMProtection);
                     // Completion arrives asynchronously through the StatusEventArgs handler, which
                     // unsubscribes itself.
@@ -96,7 +96,7 @@ namespace Security.Activity
                 _activityContent.CommunicationManager,
                 featureSettings.FeatureVersion, _activityContent.FeatureInfos);
 
-            welvilorStrategy.PasswordVerified += ActionDone;
+            welvilorStrategy.PasswordVerified += OnPasswordVerified;
             welvilorStrategy.VerifyPassword(_activityContent.OemWriteProtection?.Password,
                 ApplicationProfile.Update, _activityContent.CommunicationManager, true,
                 _activityContent.WriteDevice.Node);
@@ -106,7 +106,7 @@ namespace Security.Activity
         /// Handles the password verification result. Statuses not listed in the switch still reach
         /// ReportToUser with whatever exit code and message were set before.
         /// </summary>
-        private void ActionDone(object sender, OemProtectionEventArgs e)
+        private void OnPasswordVerified(object sender, OemProtectionEventArgs e)
         {
             if (e.Status == OemProtectionStatus.Success)
             {
@@ -138,10 +138,10 @@ namespace Security.Activity
         /// Handles the result of communication initialization. Both subscriptions are removed first
         /// so a repeated run does not receive duplicate callbacks.
         /// </summary>
-        private void ActionDone(object sender, CommLayerInterface.StatusEventArgs eventArgs)
+        private void OnCommInitializationDone(object sender, CommLayerInterface.StatusEventArgs eventArgs)
         {
-            _proxy.CommInitializationDone -= ActionDone;
-            _activityContent.StorageChangedEvent -= ActionDone;
+            _proxy.CommInitializationDone -= OnCommInitializationDone;
+            _activityContent.StorageChangedEvent -= OnUserAction;
             if (eventArgs.Cancelled)
             {
                 InvokeDone(new CancelPurpose());
@@ -164,7 +164,7 @@ namespace Security.Activity
                     // write protectable. Otherwise protection does not affect this update.
                     if (welvilorFeatureInfos.Exists(f => f.IsOemWriteProtectable))
                     {
-                        ActionDone(welvilor.FeatureResult);
+                        ReadWelvilorFeature(welvilor.FeatureResult);
                         return;
                     }
                 }
@@ -184,7 +184,7 @@ namespace Security.Activity
         /// Reads the WELVILOR feature from the device using the script returned by initialization, then
         /// checks its state in the MasterFeatureHandlerResultEventArgs handler.
         /// </summary>
-        private void ActionDone(CommLayerInterface.FeatureResult welvilor)
+        private void ReadWelvilorFeature(CommLayerInterface.FeatureResult welvilor)
         {
             _welvilorFeatureInfo = FeaturesHandler.FeatureFactories.FeatureFactoryFactory.GetFeatureFactory(ApplicationProfile.Update)
                 .InitializeFeatures(_activityContent.WriteDevice.Features, _activityContent.WriteDevice).ToList()
@@ -206,17 +206,17 @@ namespace Security.Activity
             _masterFeatureHandler = new MasterFeatureHandlerBase();
             _masterFeatureHandler.AddFeatureInfo(_welvilorFeatureInfo);
             _masterFeatureHandler.SetDataHandlerFacadeEvents(_welvilorFeatureInfo, null, null);
-            _masterFeatureHandler.ActionDone += ActionDone;
-            // OEMProtection read mode. Completion is delivered through ActionDone, which
+            _masterFeatureHandler.ActionDone += OnWelvilorFeatureRead;
+            // OEMProtection read mode. Completion is delivered through OnWelvilorFeatureRead, which
             // unsubscribes itself.
             _masterFeatureHandler.HandleFeatureInfos(ReadWriteStatus.OEMProtection, true, true, true, true);
         }
 
-        private void ActionDone(object sender, MasterFeatureHandlerResultEventArgs masterFeatureHandlerResultEventArgs)
+        private void OnWelvilorFeatureRead(object sender, MasterFeatureHandlerResultEventArgs masterFeatureHandlerResultEventArgs)
         {
             // Events are detached before the view model is inspected, so a late callback cannot
             // run this check twice.
-            _masterFeatureHandler.ActionDone -= ActionDone;
+            _masterFeatureHandler.ActionDone -= OnWelvilorFeatureRead;
             _masterFeatureHandler.RemoveDataHandlerFacadeEvents(_welvilorFeatureInfo, null, null);
             // Fails when protection is already active. For version 0 or less that means
             // FeatureEnabled. For later versions it means WelvilorSelectionDone reports a selection. In
@@ -273,7 +273,7 @@ namespace Security.Activity
         /// <summary>
         /// Cancels the pending initialization only when the user chose Cancel.
         /// </summary>
-        private void ActionDone(object sender, EventArgs e)
+        private void OnUserAction(object sender, EventArgs e)
         {
             if (_activityContent.UserAction == UserAction.Cancel)
             {
