@@ -82,7 +82,7 @@ namespace Security.Activity
                 // activity still ends as a success.
                 if (welvilor?.FeatureResult != null && updatedFeatures.Exists(f => f.IsOemWriteProtectable))
                 {
-                    _proxy_CommInitializationDone(welvilor.FeatureResult);
+                    ReadWelvilorFeature(welvilor.FeatureResult);
                     return;
                 }
             }
@@ -98,7 +98,7 @@ namespace Security.Activity
             }
             InvokeDone(new ActivitiesInterface.SuccessPurpose());
         }
-        private void _proxy_CommInitializationDone(CommLayerInterface.FeatureResult welvilor)
+        private void ReadWelvilorFeature(CommLayerInterface.FeatureResult welvilor)
         {
             //translate device features into readable MFH features that UI can accomodate
             FeaturesHandler.FeatureFactories.IFeatureFactory factory = FeaturesHandler.FeatureFactories.FeatureFactoryFactory.GetFeatureFactory(ApplicationProfile.SecurityForThinAndRich);
