@@ -331,7 +331,7 @@ namespace Scheduler
 			// Swapping a BEGINFOR up past its directly following ENDFOR, or an ENDFOR up past its
 			// BEGINFOR, would put the end above the begin, so such a move is refused without
 			// raising any event.
-			if (!DoMonitorFor(previous.Value, item)) return;
+			if (!CanSwap(previous.Value, item)) return;
 			
 			ScheduleItems.Remove(item);
 			ScheduleItems.AddBefore(previous, item);
@@ -357,7 +357,7 @@ namespace Scheduler
 				throw new ArgumentNullException(SchedulerResources.sp);
 			// Same rule going down: an item is never moved below the next one when that would put
 			// an ENDFOR above its BEGINFOR.
-			if (!DoMonitorFor(item, next.Value)) return;
+			if (!CanSwap(item, next.Value)) return;
 			
 	       	ScheduleItems.Remove(item);
 			ScheduleItems.AddAfter(next, item);
@@ -405,7 +405,7 @@ namespace Scheduler
 			// contain that id, otherwise the lookup throws.
 			item.CmdName = CommandsDictionary[item.CmdId];
 			
-			DoAddTestCommand(index, item);
+			DoAddItem(index, item);
 		}
 		
 		/// <summary>
@@ -418,11 +418,11 @@ namespace Scheduler
 			var item = new DcItem();
 			item.ShowMemoryBankDetails = ShowMemoryBankDetails;
 
-			DoAddTestCommand(index, item);
+			DoAddItem(index, item);
         }
 		
 		// Inserts the given item after the specified index and listens to its changes
-		private void DoAddTestCommand(Int32 index, ScheduleItem item)
+		private void DoAddItem(Int32 index, ScheduleItem item)
 		{
 
 			int loopIndex = index;
@@ -601,7 +601,7 @@ namespace Scheduler
 		///  Returns false when the first item is a BEGINFOR directly followed by an ENDFOR,
 		///  so that the two may not be swapped, true otherwise
 		/// </summary>
-		private Boolean DoMonitorFor(ScheduleItem firstItem, ScheduleItem secondItem)
+		private Boolean CanSwap(ScheduleItem firstItem, ScheduleItem secondItem)
 		{
 			if (firstItem is BeginForItem)
 			{
