@@ -719,7 +719,7 @@ namespace Scheduler
             TransactionIdData transactionData = data;
             string commType;
             string commName;
-            OnScheduleItemExecuted(transactionData, out commType, out commName);
+            GetCommandTypeAndName(transactionData, out commType, out commName);
 
             int cmdId = 0;
             if (commType == "CMD")
@@ -812,7 +812,7 @@ namespace Scheduler
         /// The outgoing name of the command. In the case that a Data Container was the executed item, it will
         /// return the Data Container Name.
         /// </param>
-        private void OnScheduleItemExecuted(TransactionIdData data, out string commandType, out string commandName)
+        private void GetCommandTypeAndName(TransactionIdData data, out string commandType, out string commandName)
         {
             // check if the current executed item is a command
             if (data.TransactionItem.GetType() == typeof(CmdItem))
