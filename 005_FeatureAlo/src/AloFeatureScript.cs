@@ -39,32 +39,32 @@ internal abstract class AloFeatureScript : FeatureScript {
 
 	protected AloFeatureScript(ICommunicationManager commManager)
 	: base(commManager) {
-		DataTable dataTable = new DataTable(FeatureSet.Alo.FeatureId);
-		dataTable.Columns.Add(FeatureSet.Alo.Enabled, typeof(bool));
-		base.FeatureData.Add(FeatureSet.Alo.Enabled, dataTable);
-		DataTable dataTable2 = new DataTable(FeatureSet.Alo.FeatureId);
-		dataTable2.Columns.Add(FeatureSet.Alo.Value, typeof(int));
-		base.FeatureData.Add(FeatureSet.Alo.Value, dataTable2);
+		DataTable enabledTable = new DataTable(FeatureSet.Alo.FeatureId);
+		enabledTable.Columns.Add(FeatureSet.Alo.Enabled, typeof(bool));
+		base.FeatureData.Add(FeatureSet.Alo.Enabled, enabledTable);
+		DataTable valueTable = new DataTable(FeatureSet.Alo.FeatureId);
+		valueTable.Columns.Add(FeatureSet.Alo.Value, typeof(int));
+		base.FeatureData.Add(FeatureSet.Alo.Value, valueTable);
 		// Unlike Enabled and Value, which share the FeatureId table name, the PWM and AOC tables
 		// are named after their own setting.
-		DataTable dataTable6 = new DataTable(FeatureSet.Alo.PwmPulseWidth);
-		dataTable6.Columns.Add(FeatureSet.Alo.PwmPulseWidth, typeof(int));
-		base.FeatureData.Add(FeatureSet.Alo.PwmPulseWidth, dataTable6);
-		DataTable dataTable7 = new DataTable(FeatureSet.Alo.PwmPeriod);
-		dataTable7.Columns.Add(FeatureSet.Alo.PwmPeriod, typeof(int));
-		base.FeatureData.Add(FeatureSet.Alo.PwmPeriod, dataTable7);
-		DataTable dataTable5 = new DataTable(FeatureSet.Alo.PwmEnabled);
-		dataTable5.Columns.Add(FeatureSet.Alo.PwmEnabled, typeof(bool));
-		base.FeatureData.Add(FeatureSet.Alo.PwmEnabled, dataTable5);
-		DataTable dataTable8 = new DataTable(FeatureSet.Alo.PwmCtrl);
-		dataTable8.Columns.Add(FeatureSet.Alo.PwmCtrl, typeof(bool));
-		base.FeatureData.Add(FeatureSet.Alo.PwmCtrl, dataTable8);
-		DataTable dataTable3 = new DataTable(FeatureSet.Alo.AocValue);
-		dataTable3.Columns.Add(FeatureSet.Alo.AocValue, typeof(int));
-		base.FeatureData.Add(FeatureSet.Alo.AocValue, dataTable3);
-		DataTable dataTable4 = new DataTable(FeatureSet.Alo.AocEnabled);
-		dataTable4.Columns.Add(FeatureSet.Alo.AocEnabled, typeof(bool));
-		base.FeatureData.Add(FeatureSet.Alo.AocEnabled, dataTable4);
+		DataTable pwmPulseWidthTable = new DataTable(FeatureSet.Alo.PwmPulseWidth);
+		pwmPulseWidthTable.Columns.Add(FeatureSet.Alo.PwmPulseWidth, typeof(int));
+		base.FeatureData.Add(FeatureSet.Alo.PwmPulseWidth, pwmPulseWidthTable);
+		DataTable pwmPeriodTable = new DataTable(FeatureSet.Alo.PwmPeriod);
+		pwmPeriodTable.Columns.Add(FeatureSet.Alo.PwmPeriod, typeof(int));
+		base.FeatureData.Add(FeatureSet.Alo.PwmPeriod, pwmPeriodTable);
+		DataTable pwmEnabledTable = new DataTable(FeatureSet.Alo.PwmEnabled);
+		pwmEnabledTable.Columns.Add(FeatureSet.Alo.PwmEnabled, typeof(bool));
+		base.FeatureData.Add(FeatureSet.Alo.PwmEnabled, pwmEnabledTable);
+		DataTable pwmCtrlTable = new DataTable(FeatureSet.Alo.PwmCtrl);
+		pwmCtrlTable.Columns.Add(FeatureSet.Alo.PwmCtrl, typeof(bool));
+		base.FeatureData.Add(FeatureSet.Alo.PwmCtrl, pwmCtrlTable);
+		DataTable aocValueTable = new DataTable(FeatureSet.Alo.AocValue);
+		aocValueTable.Columns.Add(FeatureSet.Alo.AocValue, typeof(int));
+		base.FeatureData.Add(FeatureSet.Alo.AocValue, aocValueTable);
+		DataTable aocEnabledTable = new DataTable(FeatureSet.Alo.AocEnabled);
+		aocEnabledTable.Columns.Add(FeatureSet.Alo.AocEnabled, typeof(bool));
+		base.FeatureData.Add(FeatureSet.Alo.AocEnabled, aocEnabledTable);
 	}
 
 	internal void SendAocState(NetworkNode node) {
