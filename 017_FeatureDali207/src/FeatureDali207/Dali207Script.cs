@@ -75,15 +75,15 @@ namespace FeatureDali207
         public Dali207Script(ICommunicationManager commManager) : base(commManager)
         {
             // Do not change, add or remove columns
-            DataTable dataTable0 = new DataTable(FeatureSet.Dali207.FastFadeTime);
+            DataTable fastFadeTimeTable = new DataTable(FeatureSet.Dali207.FastFadeTime);
             // Each table holds a single byte column named after its feature key, which the read
             // callback fills by position.
-            dataTable0.Columns.Add(FeatureSet.Dali207.FastFadeTime, typeof(byte));
-            FeatureData.Add(FeatureSet.Dali207.FastFadeTime, dataTable0);
+            fastFadeTimeTable.Columns.Add(FeatureSet.Dali207.FastFadeTime, typeof(byte));
+            FeatureData.Add(FeatureSet.Dali207.FastFadeTime, fastFadeTimeTable);
 
-            DataTable dataTable1 = new DataTable(FeatureSet.Dali207.DimmingCurve);
-            dataTable1.Columns.Add(FeatureSet.Dali207.DimmingCurve, typeof(byte));
-            FeatureData.Add(FeatureSet.Dali207.DimmingCurve, dataTable1);
+            DataTable dimmingCurveTable = new DataTable(FeatureSet.Dali207.DimmingCurve);
+            dimmingCurveTable.Columns.Add(FeatureSet.Dali207.DimmingCurve, typeof(byte));
+            FeatureData.Add(FeatureSet.Dali207.DimmingCurve, dimmingCurveTable);
         }
 
         public void ReadValues(NetworkNode node)
