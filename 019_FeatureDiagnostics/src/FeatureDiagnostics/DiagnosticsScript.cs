@@ -100,27 +100,27 @@ namespace FeatureDiagnostics
         internal List<DiagnosticsValueListItem> BuildBinHistogram(byte[] driverData, int numberOfBins, int numberOfBytesInBin,
             List<HistogramBinRange> displayableBinRanges)
         {
-            byte[] bytes;
+            byte[] binBytes;
 
-            var list = new List<DiagnosticsValueListItem>();
+            var histogram = new List<DiagnosticsValueListItem>();
             for (var i = 0; i < numberOfBins; i++)
             {
-                var item = new DiagnosticsValueListItem
+                var binItem = new DiagnosticsValueListItem
                 {
                     DisplayName = FormatBinNames(displayableBinRanges[i])
                 };
 
-                bytes = new byte[numberOfBytesInBin];
+                binBytes = new byte[numberOfBytesInBin];
                 // Bin i starts at byte i * numberOfBytesInBin. For example, with 2 bytes per bin,
                 // bin 3 is bytes 6 and 7. driverData must hold at least numberOfBins *
                 // numberOfBytesInBin bytes, or Array.Copy throws.
-                Array.Copy(driverData, i * numberOfBytesInBin, bytes, 0x00, numberOfBytesInBin);
+                Array.Copy(driverData, i * numberOfBytesInBin, binBytes, 0x00, numberOfBytesInBin);
 
-                item.DriverValue = (int)Utility.Conversion.ToUInt(bytes);
-                list.Add(item);
+                binItem.DriverValue = (int)Utility.Conversion.ToUInt(binBytes);
+                histogram.Add(binItem);
             }
 
-            return list;
+            return histogram;
 
         }
 
@@ -166,7 +166,7 @@ namespace FeatureDiagnostics
         {
             // Data counts as available unless every byte is 255. An empty array counts as not
             // available, because All is true for an empty sequence.
-            return data.All(byteValues => byteValues == FEATURE_NOT_AVAILABLE_VALUE_PER_BYTE) == false;
+            return data.All(byteValue => byteValue == FEATURE_NOT_AVAILABLE_VALUE_PER_BYTE) == false;
         }
 
         private string FormatBinNames(HistogramBinRange binRange)
