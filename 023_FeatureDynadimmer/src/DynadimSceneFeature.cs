@@ -77,20 +77,20 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
     {
         // Old rows are cleared so only the result of this write is reported.
         base.FeatureData[FeatureSet.Dynadim.TimeBased].Clear();
-        List<Action> list = new List<Action>();
+        List<Action> actions = new List<Action>();
         // Time-based and override share one mode byte. The current byte is read first so the
         // buffers hold the stored override flag, which is then written back unchanged.
-        list.Add(delegate
+        actions.Add(delegate
         {
             SetModeInternal(node);
         });
-        list.Add(delegate
+        actions.Add(delegate
         {
             // Runs after the read above, so _overrideModeBuffer reflects the device and not an
             // older value.
             SetModeInternal(node, timeBased, _overrideModeBuffer);
         });
-        base.QueueActions(list, FeatureSet.Dynadim.TimeBased, ReadWriteStatus.Writting, node);
+        base.QueueActions(actions, FeatureSet.Dynadim.TimeBased, ReadWriteStatus.Writting, node);
     }
 
     /// <summary>
@@ -138,18 +138,18 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
     {
         // Old rows are cleared so only the result of this write is reported.
         base.FeatureData[FeatureSet.Dynadim.Override].Clear();
-        List<Action> list = new List<Action>();
+        List<Action> actions = new List<Action>();
         // The mode byte is read first so _timeBasedBuffer holds the stored time-based flag, which
         // is written back unchanged.
-        list.Add(delegate
+        actions.Add(delegate
         {
             SetModeInternal(node);
         });
-        list.Add(delegate
+        actions.Add(delegate
         {
             SetModeInternal(node, _timeBasedBuffer, overrideEnabled);
         });
-        base.QueueActions(list, FeatureSet.Dynadim.Override, ReadWriteStatus.Writting, node);
+        base.QueueActions(actions, FeatureSet.Dynadim.Override, ReadWriteStatus.Writting, node);
     }
 
     /// <summary>
@@ -357,14 +357,14 @@ internal class DynadimSceneFeature : DynadimOverrideHandler
         // SceneCount.
         SceneCount = message.Data[ConfigValues.vc(1)];
         AddNumberOfScenesRow(SceneCount);
-        List<Action> list = new List<Action>();
-        list.Add(delegate
+        List<Action> actions = new List<Action>();
+        actions.Add(delegate
         {
             ReadSceneEntries(message.Node, maxNumberOfScenes);
         });
         // Added to the existing scenes sub-queue so the entry read follows the count read within
         // the same reading operation.
-        base.QueueActionsToExistingSubQueue(list, FeatureSet.Dynadim.Scenes, ReadWriteStatus.Reading, message.Node);
+        base.QueueActionsToExistingSubQueue(actions, FeatureSet.Dynadim.Scenes, ReadWriteStatus.Reading, message.Node);
     }
 
     /// <summary>
