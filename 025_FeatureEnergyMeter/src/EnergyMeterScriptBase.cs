@@ -54,9 +54,9 @@ internal abstract class EnergyMeterScriptBase : FeatureScript
     /// </summary>
     internal IList<EnergyMeterValue> CopyEnergyValues()
     {
-        List<EnergyMeterValue> list = new List<EnergyMeterValue>(EnergyValues.Count);
-        list.AddRange(EnergyValues);
-        return list;
+        List<EnergyMeterValue> snapshot = new List<EnergyMeterValue>(EnergyValues.Count);
+        snapshot.AddRange(EnergyValues);
+        return snapshot;
     }
     #endregion Public Interface
 
