@@ -85,19 +85,19 @@ internal static class FeatureInitializer
 
 	private static List<int> GetTestIds(List<byte> supportedTestMaskIds)
 	{
-		List<int> list = new List<int>();
+		List<int> testIds = new List<int>();
 		for (int i = 0; i < supportedTestMaskIds.Count; i++)
 		{
 			int offset = i * 12;
-			byte b = supportedTestMaskIds[i];
+			byte maskByte = supportedTestMaskIds[i];
 			for (int bit = 0; bit < 12; bit++)
 			{
-				if (Calculation.IsBitSet(bit, b))
+				if (Calculation.IsBitSet(bit, maskByte))
 				{
-					list.Add(offset + bit);
+					testIds.Add(offset + bit);
 				}
 			}
 		}
-		return list;
+		return testIds;
 	}
 }
