@@ -8,10 +8,10 @@ internal class CapabilityGroupCatalog : CurveCapabilityCatalog
 	/// </summary>
 	protected override List<AddressEntry> BuildCapabilities()
 	{
-		List<AddressEntry> list = new List<AddressEntry>();
-		AddCapabilities(list);
-		AddDimmerCapability(list);
-		return list;
+		List<AddressEntry> capabilityBytes = new List<AddressEntry>();
+		AddCapabilities(capabilityBytes);
+		AddDimmerCapability(capabilityBytes);
+		return capabilityBytes;
 	}
 
 	/// <summary>
