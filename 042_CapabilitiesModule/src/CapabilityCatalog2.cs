@@ -15,10 +15,10 @@ internal class CapabilityCatalog2 : IItemProvider
 	/// </summary>
 	protected List<AddressEntry> BuildCapabilityList()
 	{
-		List<AddressEntry> list = new List<AddressEntry>();
-		AddPrimaryCapability(list);
-		AddSecondaryCapability(list);
-		return list;
+		List<AddressEntry> capabilityBytes = new List<AddressEntry>();
+		AddPrimaryCapability(capabilityBytes);
+		AddSecondaryCapability(capabilityBytes);
+		return capabilityBytes;
 	}
 
 	protected void AddPrimaryCapability(List<AddressEntry> capabilityBytes)
