@@ -158,13 +158,13 @@ internal class CapabilityVersionReader
 
     private void RequeueSubCapabilityBeingRead()
     {
-        var list = _subCapabilitiesToRead.ToList();
+        var pendingSubCapabilities = _subCapabilitiesToRead.ToList();
         // Queue<T> has no positional insert, so the queue is copied to a list, the current
         // sub-capability is inserted at the position from ConstantTable.aaw(2), and the queue is
         // rebuilt. Where it lands sets when the retry happens relative to the sub-capabilities
         // still waiting.
-        list.Insert(ConstantTable.aaw(2), _subCapabilityBeingRead);
-        _subCapabilitiesToRead = new Queue<SubCapability>(list);
+        pendingSubCapabilities.Insert(ConstantTable.aaw(2), _subCapabilityBeingRead);
+        _subCapabilitiesToRead = new Queue<SubCapability>(pendingSubCapabilities);
     }
 
     private void OnSubCapabilitiesVersionsRead()
