@@ -39,8 +39,8 @@ internal class NodePropertyReader
         _node = node;
         _commManager = commManager;
         _properties = new Dictionary<ConfigurationParameter, List<byte>>();
-        var layout = new MemoryBankFilter(memoryBankVersions);
-        _layout = layout.FilterBanks(node, propertiesToFilter);
+        var bankFilter = new MemoryBankFilter(memoryBankVersions);
+        _layout = bankFilter.FilterBanks(node, propertiesToFilter);
         _keysToRead = new Queue<PendingRead>();
         _nonRespondingMemoryBanks = new List<ushort>();
         Cancellation = cancellationToken;
@@ -68,12 +68,12 @@ internal class NodePropertyReader
             var dc = blockIdentifier.Address;
             // Addresses are sent in ascending order within each bank; the address is then cut to
             // one byte.
-            var list = _layout.Banks[blockIdentifier].OrderBy(x=>x.Address).ToList();
+            var bankEntries = _layout.Banks[blockIdentifier].OrderBy(x=>x.Address).ToList();
 
-            foreach (var pair in list)
+            foreach (var entry in bankEntries)
             {
-                var addr = pair.Address;
-                var len = pair.Length;
+                var addr = entry.Address;
+                var len = entry.Length;
                 var key = new CommunicationMessage
                 {
                     Node = _node,
@@ -96,10 +96,10 @@ internal class NodePropertyReader
 
         if (_keysToRead.Any())
         {
-            var data = _keysToRead.Dequeue();
+            var pendingRead = _keysToRead.Dequeue();
 
-            var key = data.Message;
-            var responseLength = data.Length;
+            var key = pendingRead.Message;
+            var responseLength = pendingRead.Length;
 
             // Once any read in a bank fails, the remaining addresses of that bank are skipped
             // without a request, so each silent bank costs only one failed read.
@@ -134,13 +134,13 @@ internal class NodePropertyReader
 
         // Single throws if no bank, or more than one, matches the reply's DC, so bank addresses in
         // the layout must be unique.
-        var predicate = _layout.Banks.Where(x => x.Key.Address == message.DC).Select(x => x.Value).Single();
-        var description = predicate.Find(x => x.Address == message.Addr);
+        var bankEntries = _layout.Banks.Where(x => x.Key.Address == message.DC).Select(x => x.Value).Single();
+        var description = bankEntries.Find(x => x.Address == message.Addr);
         if (description is PropertyEntry)
         {
 
-            var desc = (PropertyEntry)description;
-            var property = desc.Property;
+            var propertyEntry = (PropertyEntry)description;
+            var property = propertyEntry.Property;
 
             var result = new List<byte>(message.Data);
             // Add throws on a duplicate parameter, so each parameter may appear in only one entry
@@ -150,12 +150,12 @@ internal class NodePropertyReader
         }
         else if (description is IndexedBankEntry)
         {
-            var descriptors = (IndexedBankEntry)description;
+            var indexedEntry = (IndexedBankEntry)description;
 
             // Bits are numbered from the least significant bit of the first byte, so index 9 is
             // bit 1 of the second byte; an index past the reply length throws.
             var bitsArray = new BitArray(message.Data);
-            foreach (var descriptor in descriptors.IndexMap)
+            foreach (var descriptor in indexedEntry.IndexMap)
             {
                 var bit = descriptor.Key;
                 var property = descriptor.Value;
