@@ -138,17 +138,17 @@ internal class StepDimmingDataHandler : FeatureDataHandlerBase, IFileDataHandler
 		{
 			if (Model.HasEnabled)
 			{
-				var dt = new DataTable(FeatureSet.StepDimming.Enabled);
-				dt.Columns.Add(FeatureSet.StepDimming.Enabled, typeof(bool));
-				dt.Rows.Add(modelData.FeatureEnabled);
+				var enabledDataTable = new DataTable(FeatureSet.StepDimming.Enabled);
+				enabledDataTable.Columns.Add(FeatureSet.StepDimming.Enabled, typeof(bool));
+				enabledDataTable.Rows.Add(modelData.FeatureEnabled);
 
-				var item = new FeatureItemData()
+				var enabledItem = new FeatureItemData()
 				{
 					ItemName = FeatureSet.StepDimming.Enabled,
-					FeatureData = dt
+					FeatureData = enabledDataTable
 				};
 
-				data.ItemData.Add(item.ItemName, item);
+				data.ItemData.Add(enabledItem.ItemName, enabledItem);
 			}
 		}
 
@@ -307,7 +307,7 @@ internal class StepDimmingDataHandler : FeatureDataHandlerBase, IFileDataHandler
 	/// <returns>True if all the data parameters are available, false otherwise.</returns>
 	private static bool ValidateFeatureData(FeatureData data, bool modelHasEnabled)
 	{
-		var list = new List<string>()
+		var requiredItems = new List<string>()
 		{
 			FeatureSet.StepDimming.BiLevelActiveDimLevel,
 			FeatureSet.StepDimming.Mode,
@@ -317,12 +317,12 @@ internal class StepDimmingDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
 		if (modelHasEnabled)
 		{
-			list.Add(FeatureSet.StepDimming.Enabled);
+			requiredItems.Add(FeatureSet.StepDimming.Enabled);
 		}
 
 		// Keys are matched exactly, so a file with any required item missing makes loading fail;
 		// extra items in the file are ignored.
-		return list.All(data.ItemData.ContainsKey);
+		return requiredItems.All(data.ItemData.ContainsKey);
 	}
 
 	#endregion
