@@ -122,7 +122,7 @@ internal class TraceabilityFeature : FeatureBase
 
         // This is the part 1 layout: five user-id bytes starting with the high byte, then
         // interface, programmer type, and the part marker last.
-        byte[] data0 = new byte[8] {
+        byte[] sessionDataPart1 = new byte[8] {
             userIdByte4,
             userIdByte3,
             userIdByte2,
@@ -134,7 +134,7 @@ internal class TraceabilityFeature : FeatureBase
 
         // This is the part 2 layout: the timestamp starting with its high part, then the packed
         // version high byte first, and the part marker last.
-        byte[] data1 = new byte[6]
+        byte[] sessionDataPart2 = new byte[6]
         {
             timeStampPart2,
             timeStampPart1,
@@ -143,8 +143,8 @@ internal class TraceabilityFeature : FeatureBase
         };
         // Each checksum covers its data block together with the command bytes. The same command
         // bytes are written to COMMAND_ADDRESS, so the two must stay identical.
-        byte checkSum0 = Utility.Calculation.CalculateCheckSum(data0, new byte[4] { START_CONFIGURING_SESSION_CMD, 0, 0, 0 });
-        byte checkSum1 = Utility.Calculation.CalculateCheckSum(data1, new byte[4] { START_CONFIGURING_SESSION_CMD, 0, 0, 0 });
+        byte checkSum0 = Utility.Calculation.CalculateCheckSum(sessionDataPart1, new byte[4] { START_CONFIGURING_SESSION_CMD, 0, 0, 0 });
+        byte checkSum1 = Utility.Calculation.CalculateCheckSum(sessionDataPart2, new byte[4] { START_CONFIGURING_SESSION_CMD, 0, 0, 0 });
 
         ushort controlCommandEntryMb = CONTROL_COMMAND_ENTRY_MB;
         // The control bank is unlocked only for the six writes below and locked again afterwards.
@@ -154,11 +154,11 @@ internal class TraceabilityFeature : FeatureBase
         // Each part is written in the order parameters, then command, then checksum. The checksum
         // write comes last, after the block it covers is complete. Both parts use the same command
         // code, and the two are told apart by their final byte.
-        WriteMemoryBank(controlCommandEntryMb, PARAMETER_7_ADDRESS, data0, node);
+        WriteMemoryBank(controlCommandEntryMb, PARAMETER_7_ADDRESS, sessionDataPart1, node);
         WriteMemoryBank(controlCommandEntryMb, COMMAND_ADDRESS, new byte[4] { START_CONFIGURING_SESSION_CMD, 0, 0, 0 }, node);
         WriteMemoryBank(controlCommandEntryMb, CHECKSUM_ADDR, new byte[4] { checkSum0, 0, 0, 0 }, node);
 
-        WriteMemoryBank(controlCommandEntryMb, PARAMETER_5_ADDRESS, data1, node);
+        WriteMemoryBank(controlCommandEntryMb, PARAMETER_5_ADDRESS, sessionDataPart2, node);
         WriteMemoryBank(controlCommandEntryMb, COMMAND_ADDRESS, new byte[4] { START_CONFIGURING_SESSION_CMD, 0, 0, 0 }, node);
         WriteMemoryBank(controlCommandEntryMb, CHECKSUM_ADDR, new byte[4] { checkSum1, 0, 0, 0 }, node);
 
