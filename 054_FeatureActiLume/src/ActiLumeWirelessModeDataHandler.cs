@@ -284,17 +284,17 @@ internal class ActiLumeWirelessModeDataHandler : FeatureDataHandlerBase, IFileDa
 
     private List<FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData> GetGroupModelData()
     {
-        var list = new List<FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData>();
-        foreach (var item in ModelData.GroupData.Parameters)
+        var groupDataList = new List<FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData>();
+        foreach (var group in ModelData.GroupData.Parameters)
         {
-            var data = new FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData
+            var groupData = new FeatureActiLume.Scripts.ActiLumeWirelessModeGroupData
             {
-                GroupOccupancyMode = item.OccupancyMode.Value
+                GroupOccupancyMode = group.OccupancyMode.Value
             };
 
-            list.Add(data);
+            groupDataList.Add(groupData);
         }
-        return list;
+        return groupDataList;
     }
 
 	#endregion
