@@ -605,11 +605,11 @@ namespace FeatureTunableWhite
             // does not read it.
             ConvertDutyCycleData(data, tunableWhiteModel);
 
-            var data3 = Script.GetData(FeatureSet.TunableWhite.TcCoolest);
+            var tcCoolestTable = Script.GetData(FeatureSet.TunableWhite.TcCoolest);
 
-            if (data3.Rows.Count > 0)
+            if (tcCoolestTable.Rows.Count > 0)
             {
-                tunableWhiteModel.TcCoolest.Value = data3.Rows[0].Field<ushort>(FeatureSet.TunableWhite.TcCoolest);
+                tunableWhiteModel.TcCoolest.Value = tcCoolestTable.Rows[0].Field<ushort>(FeatureSet.TunableWhite.TcCoolest);
             }
 
             table = Script.GetData(FeatureSet.TunableWhite.TcWarmest);
