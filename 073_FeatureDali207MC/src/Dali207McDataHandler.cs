@@ -100,36 +100,36 @@ internal class Dali207McDataHandler : FeatureDataHandlerBase, IFileDataHandler
         {
             // The table indexes 0 to 3 follow the order in which CreateDataSet adds the channel
             // tables.
-            var item1 = new FeatureItemData
+            var channelOneItem = new FeatureItemData
             {
                 ItemName = FeatureSet.Dali207MC.ChannelOneSettingsMC,
                 FeatureData = CreateDataSet(DataModel).Tables[0]
             };
 
-            var item2 = new FeatureItemData
+            var channelTwoItem = new FeatureItemData
             {
                 ItemName = FeatureSet.Dali207MC.ChannelTwoSettingsMC,
                 FeatureData = CreateDataSet(DataModel).Tables[1]
             };
 
-            var item3 = new FeatureItemData
+            var channelThreeItem = new FeatureItemData
             {
                 ItemName = FeatureSet.Dali207MC.ChannelThreeSettingsMC,
                 FeatureData = CreateDataSet(DataModel).Tables[2]
             };
 
-            data.ItemData.Add(item1.ItemName, item1);
-            data.ItemData.Add(item2.ItemName, item2);
-            data.ItemData.Add(item3.ItemName, item3);
+            data.ItemData.Add(channelOneItem.ItemName, channelOneItem);
+            data.ItemData.Add(channelTwoItem.ItemName, channelTwoItem);
+            data.ItemData.Add(channelThreeItem.ItemName, channelThreeItem);
 
             if (Model.FeatureVersion == 4)
             {
-                var item4 = new FeatureItemData
+                var channelFourItem = new FeatureItemData
                 {
                     ItemName = FeatureSet.Dali207MC.ChannelFourSettingsMC,
                     FeatureData = CreateDataSet(DataModel).Tables[3]
                 };
-                data.ItemData.Add(item4.ItemName, item4);
+                data.ItemData.Add(channelFourItem.ItemName, channelFourItem);
             }
         }
 
