@@ -33,30 +33,30 @@ internal class ZenmetixFeatureConversion : IFeatureConversion
   private static void ConvertFrom1(FeatureData data)
   {
     data.FeatureVersion = 2;
-    FeatureItemData featureItemData = data.ItemData[FeatureSet.Zenmetix.ActiveDimLevel];
+    FeatureItemData oldActiveDimLevelItem = data.ItemData[FeatureSet.Zenmetix.ActiveDimLevel];
     // The stored value must be a boxed double, or the cast throws. Convert.ToInt32 rounds halves
     // to even, so 5 becomes 2 and 7 becomes 4.
-    int activeDimLevel = Convert.ToInt32((double) featureItemData.FeatureData.Rows[0][FeatureSet.Zenmetix.ActiveDimLevel] * 0.5);
-    FeatureItemData itemData2 = data.ItemData[FeatureSet.Zenmetix.InactiveDimLevel];
-    int inactiveDimLevel = Convert.ToInt32((double) itemData2.FeatureData.Rows[0][FeatureSet.Zenmetix.InactiveDimLevel] * 0.5);
+    int activeDimLevel = Convert.ToInt32((double) oldActiveDimLevelItem.FeatureData.Rows[0][FeatureSet.Zenmetix.ActiveDimLevel] * 0.5);
+    FeatureItemData oldInactiveDimLevelItem = data.ItemData[FeatureSet.Zenmetix.InactiveDimLevel];
+    int inactiveDimLevel = Convert.ToInt32((double) oldInactiveDimLevelItem.FeatureData.Rows[0][FeatureSet.Zenmetix.InactiveDimLevel] * 0.5);
     // The old entries are removed first so that the keyed Add calls below don't meet the existing
     // names.
     data.ItemData.Remove(FeatureSet.Zenmetix.ActiveDimLevel);
     data.ItemData.Remove(FeatureSet.Zenmetix.InactiveDimLevel);
     // Each level is rebuilt as a one-row table with an int column.
-    DataTable dataTable1 = new DataTable(FeatureSet.Zenmetix.ActiveDimLevel);
-    dataTable1.Columns.Add(FeatureSet.Zenmetix.ActiveDimLevel, typeof (int));
-    dataTable1.Rows.Add(activeDimLevel);
-    FeatureItemData itemData1 = new FeatureItemData();
-    itemData1.ItemName = FeatureSet.Zenmetix.ActiveDimLevel;
-    itemData1.FeatureData = dataTable1;
-    data.ItemData.Add(itemData1.ItemName, itemData1);
-    DataTable dataTable2 = new DataTable(FeatureSet.Zenmetix.InactiveDimLevel);
-    dataTable2.Columns.Add(FeatureSet.Zenmetix.InactiveDimLevel, typeof (int));
-    dataTable2.Rows.Add(inactiveDimLevel);
-    FeatureItemData itemData3 = new FeatureItemData();
-    itemData3.ItemName = FeatureSet.Zenmetix.InactiveDimLevel;
-    itemData3.FeatureData = dataTable2;
-    data.ItemData.Add(itemData3.ItemName, itemData3);
+    DataTable activeDimLevelTable = new DataTable(FeatureSet.Zenmetix.ActiveDimLevel);
+    activeDimLevelTable.Columns.Add(FeatureSet.Zenmetix.ActiveDimLevel, typeof (int));
+    activeDimLevelTable.Rows.Add(activeDimLevel);
+    FeatureItemData activeDimLevelItem = new FeatureItemData();
+    activeDimLevelItem.ItemName = FeatureSet.Zenmetix.ActiveDimLevel;
+    activeDimLevelItem.FeatureData = activeDimLevelTable;
+    data.ItemData.Add(activeDimLevelItem.ItemName, activeDimLevelItem);
+    DataTable inactiveDimLevelTable = new DataTable(FeatureSet.Zenmetix.InactiveDimLevel);
+    inactiveDimLevelTable.Columns.Add(FeatureSet.Zenmetix.InactiveDimLevel, typeof (int));
+    inactiveDimLevelTable.Rows.Add(inactiveDimLevel);
+    FeatureItemData inactiveDimLevelItem = new FeatureItemData();
+    inactiveDimLevelItem.ItemName = FeatureSet.Zenmetix.InactiveDimLevel;
+    inactiveDimLevelItem.FeatureData = inactiveDimLevelTable;
+    data.ItemData.Add(inactiveDimLevelItem.ItemName, inactiveDimLevelItem);
   }
 }
