@@ -12,19 +12,19 @@ internal abstract class MtpOutdoorFeatureScript : FeatureScript
     {
         // One table per setting, each named by its FeatureSet key; the Values table holds three
         // int columns in the order AddValuesRow fills them.
-        System.Data.DataTable dataTable1 = new System.Data.DataTable(Utility.FeatureSet.MtpOutdoor.Values);
-        dataTable1.Columns.Add("Times on 44%", typeof(int));
-        dataTable1.Columns.Add("Start Dim at", typeof(int));
-        dataTable1.Columns.Add("Dim to 80%", typeof(int));
-        System.Data.DataTable dataTable2 = new System.Data.DataTable(Utility.FeatureSet.MtpOutdoor.Enabled);
-        dataTable2.Columns.Add(Utility.FeatureSet.MtpOutdoor.Enabled, typeof(bool));
-        System.Data.DataTable dataTable3 = new System.Data.DataTable(Utility.FeatureSet.MtpOutdoor.SelectedResistance);
-        dataTable3.Columns.Add(Utility.FeatureSet.MtpOutdoor.SelectedResistance, typeof(int));
+        System.Data.DataTable valuesTable = new System.Data.DataTable(Utility.FeatureSet.MtpOutdoor.Values);
+        valuesTable.Columns.Add("Times on 44%", typeof(int));
+        valuesTable.Columns.Add("Start Dim at", typeof(int));
+        valuesTable.Columns.Add("Dim to 80%", typeof(int));
+        System.Data.DataTable enabledTable = new System.Data.DataTable(Utility.FeatureSet.MtpOutdoor.Enabled);
+        enabledTable.Columns.Add(Utility.FeatureSet.MtpOutdoor.Enabled, typeof(bool));
+        System.Data.DataTable selectedResistanceTable = new System.Data.DataTable(Utility.FeatureSet.MtpOutdoor.SelectedResistance);
+        selectedResistanceTable.Columns.Add(Utility.FeatureSet.MtpOutdoor.SelectedResistance, typeof(int));
         // Tables are registered under the same keys the Reset and Write methods use to clear them,
         // so each key must match its table's name.
-        FeatureData.Add(Utility.FeatureSet.MtpOutdoor.Enabled, dataTable2);
-        FeatureData.Add(Utility.FeatureSet.MtpOutdoor.SelectedResistance, dataTable3);
-        FeatureData.Add(Utility.FeatureSet.MtpOutdoor.Values, dataTable1);
+        FeatureData.Add(Utility.FeatureSet.MtpOutdoor.Enabled, enabledTable);
+        FeatureData.Add(Utility.FeatureSet.MtpOutdoor.SelectedResistance, selectedResistanceTable);
+        FeatureData.Add(Utility.FeatureSet.MtpOutdoor.Values, valuesTable);
     }
 
     internal void ResetValues(NetworkLayout.NetworkNode node)
