@@ -41,40 +41,40 @@ partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
     private DataSet BuildDataSet(Dali102MCViewModelData model)
     {
         var dataSet = new DataSet();
-        DataTable table1 = new DataTable(FeatureSet.Dali102MC.ChannelOneSettings_MC);
-        table1.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_1, typeof(byte));
+        DataTable channelOneTable = new DataTable(FeatureSet.Dali102MC.ChannelOneSettings_MC);
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_1, typeof(byte));
         // Groups is the only two-byte column, sized to hold one flag per group as a ushort.
         // Passing a value that does not convert to ushort makes Rows.Add throw.
-        table1.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_1, typeof(ushort));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_1, typeof(byte));
-        table1.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_1, typeof(ushort));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_1, typeof(byte));
+        channelOneTable.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_1, typeof(byte));
         // Every value goes through .Value, so each model property has to hold a value before the
         // set is built. Each value must also convert to the column type. A byte column rejects
         // values outside 0 to 255 with an exception rather than truncating them.
-        table1.Rows.Add(
+        channelOneTable.Rows.Add(
         ModelData.PowerOnLevel.Value,
         ModelData.SystemFailureLevel.Value,
         ModelData.MinLevel.Value,
@@ -94,39 +94,39 @@ partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
         ModelData.Scene14.Value, ModelData.Scene15.Value);
         // The table is added only after its row is filled. If Rows.Add throws, the set returned so
         // far holds no half-built table.
-        dataSet.Tables.Add(table1);
+        dataSet.Tables.Add(channelOneTable);
 
         // Channel two repeats channel one's column layout. The column names carry the _MC_2
         // suffix, so they stay distinct from channel one's across the set.
-        DataTable table2 = new DataTable(FeatureSet.Dali102MC.ChannelTwoSettings_MC);
-        table2.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_2, typeof(ushort));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_2, typeof(byte));
-        table2.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_2, typeof(byte));
-        table2.Rows.Add(
+        DataTable channelTwoTable = new DataTable(FeatureSet.Dali102MC.ChannelTwoSettings_MC);
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_2, typeof(ushort));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_2, typeof(byte));
+        channelTwoTable.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_2, typeof(byte));
+        channelTwoTable.Rows.Add(
         ModelData.PowerOnLevel_MC_2.Value,
         ModelData.SystemFailureLevel_2.Value,
         ModelData.MinLevel_2.Value,
@@ -145,39 +145,39 @@ partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
         ModelData.Scene9_2.Value, ModelData.Scene10_2.Value, ModelData.Scene11_2.Value,
         ModelData.Scene12_2.Value, ModelData.Scene13_2.Value,
         ModelData.Scene14_2.Value, ModelData.Scene15_2.Value);
-        dataSet.Tables.Add(table2);
+        dataSet.Tables.Add(channelTwoTable);
 
         // Channel three has the same 27-column layout as channel one, with the _MC_3 suffix on
         // every column name.
-        DataTable table3 = new DataTable(FeatureSet.Dali102MC.ChannelThreeSettings_MC);
-        table3.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_3, typeof(ushort));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_3, typeof(byte));
-        table3.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_3, typeof(byte));
-        table3.Rows.Add(
+        DataTable channelThreeTable = new DataTable(FeatureSet.Dali102MC.ChannelThreeSettings_MC);
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_3, typeof(ushort));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_3, typeof(byte));
+        channelThreeTable.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_3, typeof(byte));
+        channelThreeTable.Rows.Add(
         ModelData.PowerOnLevel_MC_3.Value,
         ModelData.SystemFailureLevel_3.Value,
         ModelData.MinLevel_3.Value,
@@ -195,7 +195,7 @@ partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
         ModelData.Scene8_3.Value, ModelData.Scene9_3.Value, ModelData.Scene10_3.Value,
         ModelData.Scene11_3.Value, ModelData.Scene12_3.Value, ModelData.Scene13_3.Value,
         ModelData.Scene14_3.Value, ModelData.Scene15_3.Value);
-        dataSet.Tables.Add(table3);
+        dataSet.Tables.Add(channelThreeTable);
 
         // The fourth channel table exists only when the feature version is exactly 4. Any other
         // version, higher or lower, yields a data set with three tables, so consumers must look up
@@ -204,35 +204,35 @@ partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
         {
             // Channel four has the same 27-column layout as the other channels, with the _MC_4
             // suffix on every column name.
-            DataTable table4 = new DataTable(FeatureSet.Dali102MC.ChannelFourSettings_MC);
-            table4.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_4, typeof(ushort));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_4, typeof(byte));
-            table4.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_4, typeof(byte));
-            table4.Rows.Add(
+            DataTable channelFourTable = new DataTable(FeatureSet.Dali102MC.ChannelFourSettings_MC);
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.PowerOnLevel_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.SystemFailureLevel_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.MinLevel_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.MaxLevel_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.FadeRate_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.FadeTime_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeBase_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.ExtendedFadeTimeMultiplier_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.ShortAddress_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.OperatingMode_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.GearGroups_MC_4, typeof(ushort));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene0_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene1_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene2_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene3_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene4_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene5_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene6_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene7_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene8_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene9_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene10_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene11_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene12_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene13_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene14_MC_4, typeof(byte));
+            channelFourTable.Columns.Add(FeatureSet.Dali102MC.Scene15_MC_4, typeof(byte));
+            channelFourTable.Rows.Add(
             ModelData.PowerOnLevel_MC_4.Value,
             ModelData.SystemFailureLevel_4.Value,
             ModelData.MinLevel_4.Value,
@@ -250,7 +250,7 @@ partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
             ModelData.Scene8_4.Value, ModelData.Scene9_4.Value, ModelData.Scene10_4.Value,
             ModelData.Scene11_4.Value, ModelData.Scene12_4.Value, ModelData.Scene13_4.Value,
             ModelData.Scene14_4.Value, ModelData.Scene15_4.Value);
-            dataSet.Tables.Add(table4);
+            dataSet.Tables.Add(channelFourTable);
         }
         return dataSet;
     }
@@ -302,44 +302,44 @@ partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataHandler
     private sealed class WriteContext
     {
         public FeatureScriptBase daliScript;
-        public byte[] data;
+        public byte[] channelOneData;
         public Dali102MCDataHandler Handler;
-        public byte[] data2;
-        public byte[] data3;
-        public byte[] data4;
+        public byte[] channelTwoData;
+        public byte[] channelThreeData;
+        public byte[] channelFourData;
 
         /// <summary>
-        /// Sends the buffer in data to the channel-two write. data must be filled before this step
+        /// Sends the buffer in channelOneData to the channel-two write. channelOneData must be filled before this step
         /// runs.
         /// </summary>
         internal void RunWriteStepOne()
         {
-            daliScript.WriteChannelTwo(data, Handler.WriteNode);
+            daliScript.WriteChannelTwo(channelOneData, Handler.WriteNode);
         }
 
         /// <summary>
-        /// Sends the buffer in data2 to the channel-three write.
+        /// Sends the buffer in channelTwoData to the channel-three write.
         /// </summary>
         internal void RunWriteStepTwo()
         {
-            daliScript.WriteChannelThree(data2, Handler.WriteNode);
+            daliScript.WriteChannelThree(channelTwoData, Handler.WriteNode);
         }
 
         /// <summary>
-        /// Sends the buffer in data3 to the channel-four write. This step belongs only in a run for
+        /// Sends the buffer in channelThreeData to the channel-four write. This step belongs only in a run for
         /// a four-channel unit.
         /// </summary>
         internal void RunWriteStepThree()
         {
-            daliScript.WriteChannelFour(data3, Handler.WriteNode);
+            daliScript.WriteChannelFour(channelThreeData, Handler.WriteNode);
         }
 
         /// <summary>
-        /// Sends the buffer in data4 to the channel-one write.
+        /// Sends the buffer in channelFourData to the channel-one write.
         /// </summary>
         internal void RunWriteStepFour()
         {
-            daliScript.WriteChannelOne(data4, Handler.WriteNode);
+            daliScript.WriteChannelOne(channelFourData, Handler.WriteNode);
         }
     }
 }

@@ -282,10 +282,10 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
 
         // All four buffers are built before any write starts, so every channel's bytes come from
         // the same ModelData state.
-        writeContext.data = data;
-        writeContext.data2 = data2;
-        writeContext.data3 = data3;
-        writeContext.data4 = data4;
+        writeContext.channelOneData = data;
+        writeContext.channelTwoData = data2;
+        writeContext.channelThreeData = data3;
+        writeContext.channelFourData = data4;
 
         // Channels are written in order 1, 2, 3, then 4, each under its own item name, matching
         // the order used in ReadConfiguration.
