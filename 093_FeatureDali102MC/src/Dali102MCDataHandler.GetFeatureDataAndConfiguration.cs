@@ -22,8 +22,8 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
         // but holds no items.
         if (!this.ModelData.IsValid)
         {
-            string text = String.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, this.FeatureId);
-            this.InvokeErrorMessage(text, null);
+            string errorMessage = String.Format(FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid, this.FeatureId);
+            this.InvokeErrorMessage(errorMessage, null);
             return featureData;
         }
 
@@ -32,8 +32,8 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
         if (!allowSaving)
             return featureData;
 
-        DataTable dataTable = new DataTable(FeatureSet.Dali102MC.ChannelOneSettings_MC);
-        dataTable.Columns.Add(FeatureSet.Dali102MC.ChannelOneSettings_MC, typeof(Byte));
+        DataTable channelOneData = new DataTable(FeatureSet.Dali102MC.ChannelOneSettings_MC);
+        channelOneData.Columns.Add(FeatureSet.Dali102MC.ChannelOneSettings_MC, typeof(Byte));
 
         FeatureItemData itemDataOne = new FeatureItemData()
         {
@@ -113,7 +113,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
         writeContext.daliScript = (FeatureScriptBase)this.Script;
 
         //Data for Channel 1
-        byte[] data = new byte[]
+        byte[] channelOneData = new byte[]
                           {
                               this.ModelData.SystemFailureLevel.Value,
                               this.ModelData.PowerOnLevel.Value,
@@ -124,45 +124,45 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
 
         // Every channel block is 41 bytes. Resize keeps the leading values and zero-fills the
         // rest, so offsets 2, 6 and 30 to 40 go out as zero unless set below.
-        Array.Resize(ref data, 41);
+        Array.Resize(ref channelOneData, 41);
         
         // The fade rate is set after the resize, replacing the zero placeholder at offset 3 from
         // the initializer.
-        data[3] = this.ModelData.FadeRate.Value;
+        channelOneData[3] = this.ModelData.FadeRate.Value;
         // Channel 1's initializer stops at offset 4, so its max level is set here at offset 5, the
         // same slot the other channels fill in their initializers.
-        data[5] = this.ModelData.MaxLevel.Value;
-        data[7] = this.ModelData.FadeTime.Value;
-        data[8] = this.ModelData.ExtendedFadeTimeBase.Value;
-        data[9] = this.ModelData.ExtendedFadeTimeMultiplier.Value;
-        data[10] = this.ModelData.ShortAddress.Value;
-        data[11] = this.ModelData.OperatingMode.Value;
+        channelOneData[5] = this.ModelData.MaxLevel.Value;
+        channelOneData[7] = this.ModelData.FadeTime.Value;
+        channelOneData[8] = this.ModelData.ExtendedFadeTimeBase.Value;
+        channelOneData[9] = this.ModelData.ExtendedFadeTimeMultiplier.Value;
+        channelOneData[10] = this.ModelData.ShortAddress.Value;
+        channelOneData[11] = this.ModelData.OperatingMode.Value;
         // The group mask is split into two bytes with index 1 placed ahead of index 0. On a
         // little-endian machine the high byte goes first, so 0x0102 is written as 0x01 then 0x02.
         // The read side must use the same order.
-        data[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups.Value)[1];
-        data[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups.Value)[0];
+        channelOneData[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups.Value)[1];
+        channelOneData[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups.Value)[0];
         // Scenes 0 to 15 take consecutive offsets 14 to 29, one byte each.
-        data[14] = this.ModelData.Scene0.Value;
-        data[15] = this.ModelData.Scene1.Value;
-        data[16] = this.ModelData.Scene2.Value;
-        data[17] = this.ModelData.Scene3.Value;
-        data[18] = this.ModelData.Scene4.Value;
-        data[19] = this.ModelData.Scene5.Value;
-        data[20] = this.ModelData.Scene6.Value;
-        data[21] = this.ModelData.Scene7.Value;
-        data[22] = this.ModelData.Scene8.Value;
-        data[23] = this.ModelData.Scene9.Value;
-        data[24] = this.ModelData.Scene10.Value;
-        data[25] = this.ModelData.Scene11.Value;
-        data[26] = this.ModelData.Scene12.Value;
-        data[27] = this.ModelData.Scene13.Value;
-        data[28] = this.ModelData.Scene14.Value;
-        data[29] = this.ModelData.Scene15.Value;
+        channelOneData[14] = this.ModelData.Scene0.Value;
+        channelOneData[15] = this.ModelData.Scene1.Value;
+        channelOneData[16] = this.ModelData.Scene2.Value;
+        channelOneData[17] = this.ModelData.Scene3.Value;
+        channelOneData[18] = this.ModelData.Scene4.Value;
+        channelOneData[19] = this.ModelData.Scene5.Value;
+        channelOneData[20] = this.ModelData.Scene6.Value;
+        channelOneData[21] = this.ModelData.Scene7.Value;
+        channelOneData[22] = this.ModelData.Scene8.Value;
+        channelOneData[23] = this.ModelData.Scene9.Value;
+        channelOneData[24] = this.ModelData.Scene10.Value;
+        channelOneData[25] = this.ModelData.Scene11.Value;
+        channelOneData[26] = this.ModelData.Scene12.Value;
+        channelOneData[27] = this.ModelData.Scene13.Value;
+        channelOneData[28] = this.ModelData.Scene14.Value;
+        channelOneData[29] = this.ModelData.Scene15.Value;
 
 
         //Data for Channel 2
-        byte[] data2 = new byte[]
+        byte[] channelTwoData = new byte[]
                            {
                                this.ModelData.SystemFailureLevel_2.Value,
                                this.ModelData.PowerOnLevel_MC_2.Value,
@@ -172,36 +172,36 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                                this.ModelData.MaxLevel_2.Value,
                            };
 
-        Array.Resize(ref data2, 41);
+        Array.Resize(ref channelTwoData, 41);
         
-        data2[3] = this.ModelData.FadeRate_2.Value;
-        data2[7] = this.ModelData.FadeTime_2.Value;
-        data2[8] = this.ModelData.ExtendedFadeTimeBase_2.Value;
-        data2[9] = this.ModelData.ExtendedFadeTimeMultiplier_2.Value;
-        data2[10] = this.ModelData.ShortAddress_2.Value;
-        data2[11] = this.ModelData.OperatingMode_2.Value;
-        data2[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups2.Value)[1];
-        data2[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups2.Value)[0];
-        data2[14] = this.ModelData.Scene0_2.Value;
-        data2[15] = this.ModelData.Scene1_2.Value;
-        data2[16] = this.ModelData.Scene2_2.Value;
-        data2[17] = this.ModelData.Scene3_2.Value;
-        data2[18] = this.ModelData.Scene4_2.Value;
-        data2[19] = this.ModelData.Scene5_2.Value;
-        data2[20] = this.ModelData.Scene6_2.Value;
-        data2[21] = this.ModelData.Scene7_2.Value;
-        data2[22] = this.ModelData.Scene8_2.Value;
-        data2[23] = this.ModelData.Scene9_2.Value;
-        data2[24] = this.ModelData.Scene10_2.Value;
-        data2[25] = this.ModelData.Scene11_2.Value;
-        data2[26] = this.ModelData.Scene12_2.Value;
-        data2[27] = this.ModelData.Scene13_2.Value;
-        data2[28] = this.ModelData.Scene14_2.Value;
-        data2[29] = this.ModelData.Scene15_2.Value;
+        channelTwoData[3] = this.ModelData.FadeRate_2.Value;
+        channelTwoData[7] = this.ModelData.FadeTime_2.Value;
+        channelTwoData[8] = this.ModelData.ExtendedFadeTimeBase_2.Value;
+        channelTwoData[9] = this.ModelData.ExtendedFadeTimeMultiplier_2.Value;
+        channelTwoData[10] = this.ModelData.ShortAddress_2.Value;
+        channelTwoData[11] = this.ModelData.OperatingMode_2.Value;
+        channelTwoData[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups2.Value)[1];
+        channelTwoData[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups2.Value)[0];
+        channelTwoData[14] = this.ModelData.Scene0_2.Value;
+        channelTwoData[15] = this.ModelData.Scene1_2.Value;
+        channelTwoData[16] = this.ModelData.Scene2_2.Value;
+        channelTwoData[17] = this.ModelData.Scene3_2.Value;
+        channelTwoData[18] = this.ModelData.Scene4_2.Value;
+        channelTwoData[19] = this.ModelData.Scene5_2.Value;
+        channelTwoData[20] = this.ModelData.Scene6_2.Value;
+        channelTwoData[21] = this.ModelData.Scene7_2.Value;
+        channelTwoData[22] = this.ModelData.Scene8_2.Value;
+        channelTwoData[23] = this.ModelData.Scene9_2.Value;
+        channelTwoData[24] = this.ModelData.Scene10_2.Value;
+        channelTwoData[25] = this.ModelData.Scene11_2.Value;
+        channelTwoData[26] = this.ModelData.Scene12_2.Value;
+        channelTwoData[27] = this.ModelData.Scene13_2.Value;
+        channelTwoData[28] = this.ModelData.Scene14_2.Value;
+        channelTwoData[29] = this.ModelData.Scene15_2.Value;
 
 
         //Data for Channel 3
-        byte[] data3 = new byte[]
+        byte[] channelThreeData = new byte[]
                            {
                                this.ModelData.SystemFailureLevel_3.Value,
                                this.ModelData.PowerOnLevel_MC_3.Value,
@@ -210,40 +210,40 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                                this.ModelData.MinLevel_3.Value,
                                this.ModelData.MaxLevel_3.Value,
                            };
-        Array.Resize(ref data3, 41);
+        Array.Resize(ref channelThreeData, 41);
         
-        data3[3] = this.ModelData.FadeRate_3.Value;
-        data3[7] = this.ModelData.FadeTime_3.Value;
-        data3[8] = this.ModelData.ExtendedFadeTimeBase_3.Value;
-        data3[9] = this.ModelData.ExtendedFadeTimeMultiplier_3.Value;
-        data3[10] = this.ModelData.ShortAddress_3.Value;
-        data3[11] = this.ModelData.OperatingMode_3.Value;
-        data3[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups3.Value)[1];
-        data3[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups3.Value)[0];
-        data3[14] = this.ModelData.Scene0_3.Value;
-        data3[15] = this.ModelData.Scene1_3.Value;
-        data3[16] = this.ModelData.Scene2_3.Value;
-        data3[17] = this.ModelData.Scene3_3.Value;
-        data3[18] = this.ModelData.Scene4_3.Value;
-        data3[19] = this.ModelData.Scene5_3.Value;
-        data3[20] = this.ModelData.Scene6_3.Value;
-        data3[21] = this.ModelData.Scene7_3.Value;
-        data3[22] = this.ModelData.Scene8_3.Value;
-        data3[23] = this.ModelData.Scene9_3.Value;
-        data3[24] = this.ModelData.Scene10_3.Value;
-        data3[25] = this.ModelData.Scene11_3.Value;
-        data3[26] = this.ModelData.Scene12_3.Value;
-        data3[27] = this.ModelData.Scene13_3.Value;
-        data3[28] = this.ModelData.Scene14_3.Value;
-        data3[29] = this.ModelData.Scene15_3.Value;
+        channelThreeData[3] = this.ModelData.FadeRate_3.Value;
+        channelThreeData[7] = this.ModelData.FadeTime_3.Value;
+        channelThreeData[8] = this.ModelData.ExtendedFadeTimeBase_3.Value;
+        channelThreeData[9] = this.ModelData.ExtendedFadeTimeMultiplier_3.Value;
+        channelThreeData[10] = this.ModelData.ShortAddress_3.Value;
+        channelThreeData[11] = this.ModelData.OperatingMode_3.Value;
+        channelThreeData[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups3.Value)[1];
+        channelThreeData[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups3.Value)[0];
+        channelThreeData[14] = this.ModelData.Scene0_3.Value;
+        channelThreeData[15] = this.ModelData.Scene1_3.Value;
+        channelThreeData[16] = this.ModelData.Scene2_3.Value;
+        channelThreeData[17] = this.ModelData.Scene3_3.Value;
+        channelThreeData[18] = this.ModelData.Scene4_3.Value;
+        channelThreeData[19] = this.ModelData.Scene5_3.Value;
+        channelThreeData[20] = this.ModelData.Scene6_3.Value;
+        channelThreeData[21] = this.ModelData.Scene7_3.Value;
+        channelThreeData[22] = this.ModelData.Scene8_3.Value;
+        channelThreeData[23] = this.ModelData.Scene9_3.Value;
+        channelThreeData[24] = this.ModelData.Scene10_3.Value;
+        channelThreeData[25] = this.ModelData.Scene11_3.Value;
+        channelThreeData[26] = this.ModelData.Scene12_3.Value;
+        channelThreeData[27] = this.ModelData.Scene13_3.Value;
+        channelThreeData[28] = this.ModelData.Scene14_3.Value;
+        channelThreeData[29] = this.ModelData.Scene15_3.Value;
 
         //Data for Channel 4
-        byte[] data4 = new byte[41];
-        // Without feature version 3, data4 stays 41 zero bytes. It is still handed to the write
+        byte[] channelFourData = new byte[41];
+        // Without feature version 3, channelFourData stays 41 zero bytes. It is still handed to the write
         // context, but RunWriteStepFour is only called for version 3.
         if (this.Model.FeatureVersion == 3)
         {
-            data4 = new byte[]
+            channelFourData = new byte[]
                     {
                         this.ModelData.SystemFailureLevel_4.Value,
                         this.ModelData.PowerOnLevel_MC_4.Value,
@@ -252,40 +252,40 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                         this.ModelData.MinLevel_4.Value,
                         this.ModelData.MaxLevel_4.Value
                     };
-            Array.Resize(ref data4, 41);
+            Array.Resize(ref channelFourData, 41);
             
-            data4[3] = this.ModelData.FadeRate_4.Value;
-            data4[7] = this.ModelData.FadeTime_4.Value;
-            data4[8] = this.ModelData.ExtendedFadeTimeBase_4.Value;
-            data4[9] = this.ModelData.ExtendedFadeTimeMultiplier_4.Value;
-            data4[10] = this.ModelData.ShortAddress_4.Value;
-            data4[11] = this.ModelData.OperatingMode_4.Value;
-            data4[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups4.Value)[1];
-            data4[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups4.Value)[0];
-            data4[14] = this.ModelData.Scene0_4.Value;
-            data4[15] = this.ModelData.Scene1_4.Value;
-            data4[16] = this.ModelData.Scene2_4.Value;
-            data4[17] = this.ModelData.Scene3_4.Value;
-            data4[18] = this.ModelData.Scene4_4.Value;
-            data4[19] = this.ModelData.Scene5_4.Value;
-            data4[20] = this.ModelData.Scene6_4.Value;
-            data4[21] = this.ModelData.Scene7_4.Value;
-            data4[22] = this.ModelData.Scene8_4.Value;
-            data4[23] = this.ModelData.Scene9_4.Value;
-            data4[24] = this.ModelData.Scene10_4.Value;
-            data4[25] = this.ModelData.Scene11_4.Value;
-            data4[26] = this.ModelData.Scene12_4.Value;
-            data4[27] = this.ModelData.Scene13_4.Value;
-            data4[28] = this.ModelData.Scene14_4.Value;
-            data4[29] = this.ModelData.Scene15_4.Value;
+            channelFourData[3] = this.ModelData.FadeRate_4.Value;
+            channelFourData[7] = this.ModelData.FadeTime_4.Value;
+            channelFourData[8] = this.ModelData.ExtendedFadeTimeBase_4.Value;
+            channelFourData[9] = this.ModelData.ExtendedFadeTimeMultiplier_4.Value;
+            channelFourData[10] = this.ModelData.ShortAddress_4.Value;
+            channelFourData[11] = this.ModelData.OperatingMode_4.Value;
+            channelFourData[12] = System.BitConverter.GetBytes(this.ModelData.GearGroups4.Value)[1];
+            channelFourData[13] = System.BitConverter.GetBytes(this.ModelData.GearGroups4.Value)[0];
+            channelFourData[14] = this.ModelData.Scene0_4.Value;
+            channelFourData[15] = this.ModelData.Scene1_4.Value;
+            channelFourData[16] = this.ModelData.Scene2_4.Value;
+            channelFourData[17] = this.ModelData.Scene3_4.Value;
+            channelFourData[18] = this.ModelData.Scene4_4.Value;
+            channelFourData[19] = this.ModelData.Scene5_4.Value;
+            channelFourData[20] = this.ModelData.Scene6_4.Value;
+            channelFourData[21] = this.ModelData.Scene7_4.Value;
+            channelFourData[22] = this.ModelData.Scene8_4.Value;
+            channelFourData[23] = this.ModelData.Scene9_4.Value;
+            channelFourData[24] = this.ModelData.Scene10_4.Value;
+            channelFourData[25] = this.ModelData.Scene11_4.Value;
+            channelFourData[26] = this.ModelData.Scene12_4.Value;
+            channelFourData[27] = this.ModelData.Scene13_4.Value;
+            channelFourData[28] = this.ModelData.Scene14_4.Value;
+            channelFourData[29] = this.ModelData.Scene15_4.Value;
         }
 
         // All four buffers are built before any write starts, so every channel's bytes come from
         // the same ModelData state.
-        writeContext.channelOneData = data;
-        writeContext.channelTwoData = data2;
-        writeContext.channelThreeData = data3;
-        writeContext.channelFourData = data4;
+        writeContext.channelOneData = channelOneData;
+        writeContext.channelTwoData = channelTwoData;
+        writeContext.channelThreeData = channelThreeData;
+        writeContext.channelFourData = channelFourData;
 
         // Channels are written in order 1, 2, 3, then 4, each under its own item name, matching
         // the order used in ReadConfiguration.
@@ -294,7 +294,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
         this.ExecuteReadWriteFunction(writeContext.RunWriteStepThree, FeatureSet.Dali102MC.ChannelThreeSettings_MC);
         
         // The fourth channel exists only on feature version 3. This test must stay in step with
-        // the ones in GetFeatureData, ReadConfiguration and the data4 build above.
+        // the ones in GetFeatureData, ReadConfiguration and the channelFourData build above.
         if (this.Model.FeatureVersion == 3)
             this.ExecuteReadWriteFunction(writeContext.RunWriteStepFour, FeatureSet.Dali102MC.ChannelFourSettings_MC);
 
