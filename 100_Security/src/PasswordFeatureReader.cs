@@ -65,31 +65,31 @@ internal class PasswordFeatureReader
 		_welvilorScript.FeatureReceived += OnEnabledReceived;
 		// Version 1 scripts expose a single enabled flag, while later versions report enabled
 		// features. _enabledName records which column OnEnabledReceived must read.
-		if (!(_welvilorScript is WelvilorScriptV7 welvilorScriptV))
+		if (!(_welvilorScript is WelvilorScriptV7 welvilorScriptV7))
 		{
-			if (!(_welvilorScript is WelvilorScriptV6 welvilorScriptV2))
+			if (!(_welvilorScript is WelvilorScriptV6 welvilorScriptV6))
 			{
-				if (!(_welvilorScript is WelvilorScriptV5 welvilorScriptV3))
+				if (!(_welvilorScript is WelvilorScriptV5 welvilorScriptV5))
 				{
 					if (!(_welvilorScript is WelvilorScriptV4 welvilorScriptV4))
 					{
-						if (!(_welvilorScript is WelvilorScriptV3 welvilorScriptV5))
+						if (!(_welvilorScript is WelvilorScriptV3 welvilorScriptV3))
 						{
-							if (!(_welvilorScript is WelvilorScriptV2 welvilorScriptV6))
+							if (!(_welvilorScript is WelvilorScriptV2 welvilorScriptV2))
 							{
-								if (_welvilorScript is WelvilorScriptV1 welvilorScriptV7)
+								if (_welvilorScript is WelvilorScriptV1 welvilorScriptV1)
 								{
 									_enabledName = FeatureSet.Welvilor.Enabled;
-									welvilorScriptV7.ReadEnabled(_node);
+									welvilorScriptV1.ReadEnabled(_node);
 								}
 								return;
 							}
 							_enabledName = FeatureSet.Welvilor.EnabledFeatures;
-							welvilorScriptV6.ReadEnabledFeatures(_node, _features);
+							welvilorScriptV2.ReadEnabledFeatures(_node, _features);
 							return;
 						}
 						_enabledName = FeatureSet.Welvilor.EnabledFeatures;
-						welvilorScriptV5.ReadEnabledFeatures(_node, _features);
+						welvilorScriptV3.ReadEnabledFeatures(_node, _features);
 						return;
 					}
 					_enabledName = FeatureSet.Welvilor.EnabledFeatures;
@@ -97,16 +97,16 @@ internal class PasswordFeatureReader
 					return;
 				}
 				_enabledName = FeatureSet.Welvilor.EnabledFeatures;
-				welvilorScriptV3.ReadEnabledFeatures(_node, _features);
+				welvilorScriptV5.ReadEnabledFeatures(_node, _features);
 				return;
 			}
 			_enabledName = FeatureSet.Welvilor.EnabledFeatures;
-			welvilorScriptV2.ReadEnabledFeatures(_node, _features);
+			welvilorScriptV6.ReadEnabledFeatures(_node, _features);
 		}
 		else
 		{
 			_enabledName = FeatureSet.Welvilor.EnabledFeatures;
-			welvilorScriptV.ReadEnabledFeatures(_node, _features);
+			welvilorScriptV7.ReadEnabledFeatures(_node, _features);
 		}
 	}
 
@@ -140,11 +140,11 @@ internal class PasswordFeatureReader
 					while (enumerator.MoveNext())
 					{
 						string enabledFeatureId = enumerator.Current;
-						using (List<IFeatureInfo>.Enumerator enumerator2 = _featureInfos.GetEnumerator())
+						using (List<IFeatureInfo>.Enumerator featureInfoEnumerator = _featureInfos.GetEnumerator())
 						{
-							while (enumerator2.MoveNext())
+							while (featureInfoEnumerator.MoveNext())
 							{
-								IFeatureInfo featureInfo = enumerator2.Current;
+								IFeatureInfo featureInfo = featureInfoEnumerator.Current;
 								// A selected entry whose id is the WELVILOR feature itself counts as
 								// enabled for any reported id. When no ids are reported,
 								// protection stays off.
