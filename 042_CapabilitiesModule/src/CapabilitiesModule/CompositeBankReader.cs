@@ -73,12 +73,13 @@ namespace CapabilitiesModule
         {
             // Reset collected data
             _memoryBanksRead.Clear();
+            // The reader index is reset before any reader is started, as a reader may report during
+            // its ReadVersion. Handlers rely on reports arriving in the same order as _readerList,
+            // one report per reader.
+            _readersRead = ConstantTable.aaw(2);
 
             // Start reading on all readers
             _readerList.ForEach(s => s.ReadVersion(node, commManager, cancellationToken));
-            // The reader index is reset only after every reader has been started. Handlers rely on
-            // reports arriving in the same order as _readerList, one report per reader.
-            _readersRead = ConstantTable.aaw(2);
         }
 
         /// <summary>
