@@ -117,22 +117,22 @@ namespace FeatureFccRed
         /// <param name="viewModel"><see cref="FccRedViewModelData" /></param>
         private static void ValidateWirelessInterfaceAndChannels(FccRedViewModelData viewModel)
         {
-            // The valid channel range depends on the interface: interface 0 allows only 9 to 10,
-            // interface 1 allows up to 11, and other values are not checked here.
+            // The valid channel range depends on the interface: interface 0 (ZigBee) allows 11 to
+            // 26, interface 1 (BLE) up to 39, and other values are not checked here.
             if (viewModel.WirelessInterface.Value == 0)
             {
-                if (viewModel.Channel.Value < 9 || viewModel.Channel.Value > 10)
+                if (viewModel.Channel.Value < FccRedDefaults.ZIGBEE_CHANNEL_MIN || viewModel.Channel.Value > FccRedDefaults.ZIGBEE_CHANNEL_MAX)
                 {
                     viewModel.Channel.Status = ParameterStatus.OutOfRange;
                     viewModel.Channel.StatusMessage = string.Format(Strings.ResourceText06,
-                        Strings.ResourceText20, 9, 10);
+                        Strings.ResourceText20, FccRedDefaults.ZIGBEE_CHANNEL_MIN, FccRedDefaults.ZIGBEE_CHANNEL_MAX);
                 }
             }
-            else if (viewModel.WirelessInterface.Value == 1 && viewModel.Channel.Value > 11)
+            else if (viewModel.WirelessInterface.Value == 1 && viewModel.Channel.Value > FccRedDefaults.BLE_CHANNEL_MAX)
             {
                 viewModel.Channel.Status = ParameterStatus.OutOfRange;
                 viewModel.Channel.StatusMessage = string.Format(Strings.ResourceText06,
-                    Strings.ResourceText01, 0, 11);
+                    Strings.ResourceText01, FccRedDefaults.BLE_CHANNEL_MIN, FccRedDefaults.BLE_CHANNEL_MAX);
             }
         }
 
