@@ -88,9 +88,9 @@ internal static class FeatureInitializer
 		List<int> testIds = new List<int>();
 		for (int i = 0; i < supportedTestMaskIds.Count; i++)
 		{
-			int offset = i * 12;
+			int offset = i * 8;
 			byte maskByte = supportedTestMaskIds[i];
-			for (int bit = 0; bit < 12; bit++)
+			for (int bit = 0; bit < 8; bit++)
 			{
 				if (Calculation.IsBitSet(bit, maskByte))
 				{
