@@ -90,9 +90,9 @@ namespace FeatureFccRed
         private static void ValidateWritableParameters(FccRedViewModelData viewModel)
         {
             var isValid = true;
-            // Each supported mask covers 12 test ids, so id 27 maps to mask 2 and bit 3 of it (27
-            // % 12).
-            var maskIndex = viewModel.FrtTestId.Value / 12;
+            // Each supported mask covers 8 test ids, so id 27 maps to mask 3 and bit 3 of it (27
+            // % 8).
+            var maskIndex = viewModel.FrtTestId.Value / 8;
 
             // With no masks reported, every test id is accepted; the id is rejected only when
             // masks exist and its bit is clear or its mask index is past the list.
@@ -100,7 +100,7 @@ namespace FeatureFccRed
             {
                 // The index check comes first so the list is never read out of range.
                 isValid = maskIndex < viewModel.SupportedTestMaskIds.Count &&
-                          Utility.Calculation.IsBitSet(viewModel.FrtTestId.Value % 12,
+                          Utility.Calculation.IsBitSet(viewModel.FrtTestId.Value % 8,
                               viewModel.SupportedTestMaskIds[maskIndex]);
             }
 
