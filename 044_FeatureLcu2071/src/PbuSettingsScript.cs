@@ -49,16 +49,16 @@ internal class PbuSettingsScript : SceneSettingsScript
 
     protected override void WriteSettings(byte[] data, NetworkNode node)
     {
-        // The store command is issued between unlock and lock, and the two data bytes are written
-        // only after the bank is locked again; this order is kept as the device sequence.
+        // The two data bytes are written while the bank is unlocked, and the store command follows
+        // them before the bank is locked again.
         base.UnlockMemoryBank(FEATURE_MB, node);
+        // Data must be packed in the same nibble layout that ReadSettings splits.
+        base.WriteMemoryBank(FEATURE_MB, PBU_SETTINGS_START, data, node);
         base.WriteCommandEntry(
             CONTROLS_COMMAND_ENTRY_MB,
             PBU_2071_SETTINGS_CMD, new byte[] { Convert.ToByte(STORE_PBU_SETTINGS_PARAM) },
             node, true);
 
         base.LockMemoryBank(FEATURE_MB, node);
-        // Data must be packed in the same nibble layout that ReadSettings splits.
-        base.WriteMemoryBank(FEATURE_MB, PBU_SETTINGS_START, data, node);
     }
 }
