@@ -7,7 +7,7 @@ namespace FeatureEol
     public static class EOLModelValidator
     {
         /// <summary>
-        /// Only marks a value as an error when the model is already invalid and the value is not a
+        /// Marks a value as an error when the model is otherwise valid and the value is not a
         /// multiple of StepSize. A StepSize of zero throws DivideByZeroException.
         /// </summary>
         internal static void ValidateStepAlignment(FeatureViewModel viewModel)
@@ -18,7 +18,7 @@ namespace FeatureEol
                 throw new ArgumentException(string.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, nameof(EOLViewModel)));
             }
 
-            if (!model.IsValid)
+            if (model.IsValid)
             {
                 if (model.EOLValue.Value % model.StepSize != 0)
                 {
