@@ -30,8 +30,8 @@ namespace FeatureEol
         }
 
         /// <summary>
-        /// Rounds an invalid, misaligned value toward zero to a multiple of StepSize. For example,
-        /// 23 with step 5 becomes 20, and -23 becomes -20.
+        /// Rounds a misaligned value of an otherwise valid model toward zero to a multiple of
+        /// StepSize. For example, 23 with step 5 becomes 20, and -23 becomes -20.
         /// </summary>
         internal static void NormalizeModel(FeatureViewModel viewModel)
         {
@@ -41,7 +41,7 @@ namespace FeatureEol
                 throw new ArgumentException(string.Format(FeatureGenericStrings.Validator_IncorrectModelProvided, nameof(EOLViewModel)));
             }
 
-            if (!model.IsValid)
+            if (model.IsValid)
             {
                 if (model.EOLValue.Value % model.StepSize != 0)
                 {
