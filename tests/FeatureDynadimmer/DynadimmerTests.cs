@@ -25,5 +25,11 @@ namespace Tests.FeatureDynadimmerTests
             Assert.Equal("ConfigValues.vc(98)", read.Message);
             Assert.Equal("ConfigValues.vc(7)", scene.Message);
         }
+
+        [Fact]
+        public void ScenesFromDifferentSlotsAreNotEqual()
+        {
+            Assert.False(new DynadimScriptScene(2, 80, 22, 0, 3000, 1).Equals(new DynadimScriptScene(2, 80, 22, 0, 3000, 2)));
+        }
     }
 }

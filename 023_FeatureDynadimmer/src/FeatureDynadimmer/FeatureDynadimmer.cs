@@ -82,7 +82,7 @@ namespace FeatureDynadimmer
 
         public DynadimScriptScene(int fade, int dimLevel, int hour, int minute, int cct, int index)
         {
-            SceneIndex = 0;
+            SceneIndex = index;
             this.Cct = cct;
             this.Fade = fade;
             this.DimLevel = dimLevel;
