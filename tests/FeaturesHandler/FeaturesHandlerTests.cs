@@ -110,6 +110,22 @@ namespace Tests.FeaturesHandlerTests
         }
 
         [Fact]
+        public void AFeatureBesideAocInTheAocHandlerIsWrittenAndTheRunEnds()
+        {
+            var (info, _, _) = Alo();
+            var handler = new AocMasterFeatureHandler();
+            handler.AddFeatureInfo(info);
+            handler.SetDataHandlerFacadeEvents(info);
+            var done = new BlockingCollection<MasterFeatureHandlerResultEventArgs>();
+            handler.ActionDone += (s, e) => done.Add(e);
+
+            handler.HandleFeatureInfos(ReadWriteStatus.Writing, false, false);
+
+            Assert.Equal(Success.True, Take(done).ResultEventArgs.Single().Success);
+            Assert.NotEmpty(_bus.Writes);
+        }
+
+        [Fact]
         public void TheTraceabilityOfADeviceEndsAtTheHiddenAddressOfItsRecords()
         {
             CommunicationManager.Instance.InitProtocol(CommType.NetworkSerial, _bus);

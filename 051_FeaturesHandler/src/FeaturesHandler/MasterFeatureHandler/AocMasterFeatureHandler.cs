@@ -82,6 +82,10 @@ namespace FeaturesHandler.MasterFeatureHandler
                             WriteFeature(CurrentFeatureInfoHandled);
                         }
                     }
+                    else
+                    {
+                        WriteFeature(currentFeature);
+                    }
                     break;
                 case ReadWriteStatus.VerificationSucceeded:
                     currentFeature.DataHandlerFacade.Verify();
