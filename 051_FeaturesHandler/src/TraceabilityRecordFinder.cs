@@ -44,6 +44,7 @@ internal class TraceabilityRecordSearchScript : RecordSearchScript
 	private bool _reversedSearch;
 	private int? _determinedRecordIndex;
 	private int _readRecordIndex;
+	private int _retryCount;
 
 	internal TraceabilityRecordSearchScript(ICommunicationManager commManager) : base(commManager) { }
 
@@ -125,6 +126,7 @@ internal class TraceabilityRecordSearchScript : RecordSearchScript
 
 		if (foundMatchingTimeStamp)
 		{
+			_retryCount = 0;
 			// A match on the last timestamp byte (offset 2 with RecordSize 3) means all three
 			// bytes matched.
 			if (_currentAddress >= _recordAddresses[_currentRecord].RecordSize - 1)
@@ -138,13 +140,15 @@ internal class TraceabilityRecordSearchScript : RecordSearchScript
 			return;
 		}
 
-		// When there is no reply, the same byte is read again instead of moving to the next
-		// record, and there is no limit on these repeats.
-		if (message.Result == Result.READ_WRITE_NO_REPLY)
+		// When there is no reply, the same byte is read again, up to MAX_RETRY times; after that
+		// it counts as a mismatch.
+		if (message.Result == Result.READ_WRITE_NO_REPLY && _retryCount++ < MAX_RETRY)
 		{
 			QueueActionsToExistingSubQueue(new List<Action> { LoadNextTimeStampRecord }, ResourceStrings.LookupString(40286), ReadWriteStatus.READ_WRITE_ERROR, message.Node);
 			return;
 		}
+
+		_retryCount = 0;
 
 		// A mismatch drops the rest of this record, and the next record is compared again from its
 		// first byte.
