@@ -253,6 +253,28 @@ namespace Tests.DevLayerParts
             Assert.IsType<SuccessPurpose>(Assert.Single(done));
         }
 
+        // A cancel while the reader still waits for a tag aborts the initialization, which then ends as cancelled.
+        [Fact]
+        public void CancellingDuringInitializationAbortsItAndEndsAsCancel()
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            var reader = new WaitingReader();
+            manager.InitProtocol(CommType.NFC, reader);
+            manager.SwitchToProtocol(CommType.NFC);
+            var storage = new InitStorage { CommunicationManager = manager };
+            var activity = new InitializeNfcCommunicationActivity(storage, false);
+            var done = new BlockingCollection<IMessagePurpose>();
+            activity.Done += (s, e) => done.Add(e.Purpose);
+
+            activity.Run();
+            Assert.True(reader.Started.Wait(5000));
+            storage.UserAction = UserAction.Cancel;
+            storage.Changed();
+
+            Assert.IsType<CancelPurpose>(Take(done));
+        }
+
         /// <summary>The workflow storage as the comparison and wait activities see it.</summary>
         private class RunStorage : IIdenticalDeviceComparisonActivityContent, IWaitForDeviceActivityBaseContent
         {
@@ -293,6 +315,50 @@ namespace Tests.DevLayerParts
             public IDictionary<string, string> UnsupportedDevices { get; } = new Dictionary<string, string>();
             public IDevice ReadDevice { get; set; }
             public IDevice WriteDevice { get; set; }
+        }
+
+        /// <summary>The workflow storage as the communication initialization sees it.</summary>
+        private class InitStorage : IInitializeFinalizeCommunicationActivityContent
+        {
+            public event EventHandler StorageChangedEvent;
+            public void Changed() => StorageChangedEvent?.Invoke(this, EventArgs.Empty);
+            public UserAction UserAction { get; set; }
+            public bool EarlierActivityFailed { get; set; }
+            public ExitCode LastExitCode { get; set; }
+            public Tuple<string, string> StepAndGuiMessage { get; set; }
+            public Tuple<string, string, object[]> StepAndGuiMessageParams { get; set; }
+            public void SetCurrentStep(string step) { }
+            public ICommunicationManager CommunicationManager { get; set; }
+            public CommType CommunicationType => CommType.NFC;
+            public ReadWriteStatus ReadWriteStatus => ReadWriteStatus.Read;
+            public bool EnableDeviceSideAuthentication => true;
+            public IDevice WriteDevice => null;
+            public List<ushort> InvalidDirtyBitsMemoryBanks { get; set; }
+            public List<string> UniqueDeviceIds { get; } = new List<string>();
+            public uint BatchProgress { get; set; }
+        }
+
+        /// <summary>
+        /// Double of a reader's handler with no tag in its field: initialization polls until it is
+        /// aborted (then it reports cancelled) or until 5 s pass (then it reports failure).
+        /// </summary>
+        private class WaitingReader : MemoryBankBus, ICommInitialization
+        {
+            public readonly System.Threading.ManualResetEventSlim Started = new System.Threading.ManualResetEventSlim();
+            private readonly System.Threading.ManualResetEventSlim _aborted = new System.Threading.ManualResetEventSlim();
+            public event EventHandler<StatusEventArgs> CommInitializationDone;
+            public event EventHandler<StatusEventArgs> CommFinalizationDone;
+            public bool AbortInitializationSupported => true;
+            public bool InitializationRequiresUserAction(NetworkNode node, out string header, out string text) { header = text = null; return true; }
+            public bool InitializationRequired(NetworkNode node) => true;
+            public void InitializeCommunication(NetworkNode node, ReadWriteStatus status, bool setFactoryMode = true)
+            {
+                Started.Set();
+                var aborted = _aborted.Wait(5000);
+                CommInitializationDone?.Invoke(this, new StatusEventArgs(false, aborted));
+            }
+            public void FinalizeCommunication(NetworkNode node) { }
+            public void AbortInitialization() => _aborted.Set();
         }
 
         /// <summary>

@@ -67,6 +67,8 @@ namespace DevLayer.Activity
 #pragma warning disable S3655 // Value is verified through IF condition.
             _cancellationToken = _cancellationTokenSource.Token;
 #pragma warning restore S3655
+            // A cancel from OnStorageChanged aborts the running initialization.
+            _cancellationToken.Register(() => _proxy.AbortInitialization(ActivityContent.CommunicationType));
             // Handler is attached before the call so a synchronous completion is not missed.
             _proxy.CommInitializationDone += CommInitializationDone;
             _proxy.InitializeCommunication(root, ActivityContent.ReadWriteStatus, ActivityContent.EnableDeviceSideAuthentication);
