@@ -26,6 +26,7 @@ namespace Tests.SecurityTests
     internal sealed class WelvilorStorage : IHandleWelvilorActivityContent
     {
         public event EventHandler StorageChangedEvent;
+        public void Changed() => StorageChangedEvent?.Invoke(this, EventArgs.Empty);
         public UserAction UserAction { get; set; }
         public bool EarlierActivityFailed { get; set; }
         public ExitCode LastExitCode { get; set; }
@@ -78,6 +79,8 @@ namespace Tests.SecurityTests
         public StatusEventArgs Outcome;
         public Exception Thrown;
         public readonly System.Threading.ManualResetEventSlim Answered = new System.Threading.ManualResetEventSlim();
+        /// <summary>When set, initialization waits (up to 5 s) for AbortInitialization and then answers cancelled.</summary>
+        public System.Threading.ManualResetEventSlim Aborted;
         public event EventHandler<StatusEventArgs> CommInitializationDone;
         public event EventHandler<StatusEventArgs> CommFinalizationDone;
         public bool AbortInitializationSupported => false;
@@ -85,12 +88,13 @@ namespace Tests.SecurityTests
         public bool InitializationRequired(NetworkNode node) => true;
         public void InitializeCommunication(NetworkNode node, ReadWriteStatus status, bool setFactoryMode = true)
         {
+            if (Aborted != null) Outcome = new StatusEventArgs(false, Aborted.Wait(5000));
             try { CommInitializationDone?.Invoke(this, Outcome); }
             catch (Exception e) { Thrown = e; }
             finally { Answered.Set(); }
         }
         public void FinalizeCommunication(NetworkNode node) { }
-        public void AbortInitialization() { }
+        public void AbortInitialization() => Aborted?.Set();
     }
 
     [Collection("CommunicationManager")]
@@ -279,6 +283,31 @@ namespace Tests.SecurityTests
             Assert.True(bus.Answered.Wait(5000));
             Assert.Null(bus.Thrown);
             Assert.IsType<SuccessPurpose>(Assert.Single(done));
+        }
+
+        // A cancel while the device's initialization still runs aborts it, and the step ends as cancelled.
+        [Fact]
+        public void CancellingTheWelvilorInitializationAbortsIt()
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            var bus = new InitBus { Aborted = new System.Threading.ManualResetEventSlim() };
+            manager.InitProtocol(CommType.DALI, bus);
+            manager.InitProtocol(CommType.USB, new MemoryBankBus());
+            manager.SwitchToProtocol(CommType.USB);
+            var device = new WriteDevice { Node = Node() };
+            device.Features.Add(new FeatureSettings(FeatureSet.Welvilor.FeatureId, 2));
+            var storage = new WelvilorStorage { CommunicationManager = manager, WriteDevice = device };
+            var activity = new HandleWelvilorActivity(storage, false);
+            var done = new BlockingCollection<IMessagePurpose>();
+            activity.Done += (s, e) => done.Add(e.Purpose);
+
+            activity.Run();
+            storage.UserAction = UserAction.Cancel;
+            storage.Changed();
+
+            Assert.True(done.TryTake(out var purpose, 5000), "no end within 5 s");
+            Assert.IsType<CancelPurpose>(purpose);
         }
 
         // The simplified step initializes a device with WELVILOR: a read without a WELVILOR result

@@ -65,6 +65,8 @@ namespace Security.Activity
                     // The cancellation source is recreated before subscribing, so a cancel from
                     // the user-action handler applies to this initialization only.
                     InitInteractiveActivity();
+                    _activityContent.StorageChangedEvent += OnUserAction;
+                    _cancellationToken.Register(() => _proxy.AbortInitialization(CommLayer.CommunicationManager.ToCommType(_activityContent.WriteDevice.Node.Type)));
                     _proxy.CommInitializationDone += OnCommInitializationDone;
                     _proxy.InitializeCommunication(_activityContent.WriteDevice.Node, ReadWriteStatus.OEMProtection);
                     // Completion arrives asynchronously through the StatusEventArgs handler, which
