@@ -1,3 +1,4 @@
+using CommLayer;
 using FeatureAlo;
 using Tests.FeatureGenericsTests;
 using Utility;
@@ -45,6 +46,24 @@ namespace Tests.FeatureAloTests
             model.AocValue = 350;
 
             Assert.Equal(3000, AloUtility.CalculatePwmWidthValue(model));
+        }
+
+        [Fact]
+        public void PwmControlReadStoresWidthPeriodAndEnabledFromTheirTables()
+        {
+            var plugin = new global::FeatureAlo.FeatureAlo();
+            var model = (AloViewModel)plugin.GetViewModel(1);
+            var handler = plugin.GetDataHandler(model);
+            handler.Script = plugin.GetScript(FeatureAloScript.CLEANUP_SCRIPT_ID, CommunicationManager.Instance);
+            handler.TempModel = (AloViewModelData)model.Clone();
+            handler.Script.FeatureData[FeatureSet.Alo.PwmPeriod].Rows.Add(500);
+            handler.Script.FeatureData[FeatureSet.Alo.PwmPulseWidth].Rows.Add(120);
+            handler.Script.FeatureData[FeatureSet.Alo.PwmEnabled].Rows.Add(true);
+
+            handler.HandleFeatureDataReceived(FeatureSet.Alo.PwmCtrl);
+
+            var read = (AloViewModelData)handler.TempModel;
+            Assert.Equal((120, 500, true), (read.PwmWidth, read.PwmPeriod, read.PwmEnabled));
         }
     }
 }

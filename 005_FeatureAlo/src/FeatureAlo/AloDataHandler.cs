@@ -356,14 +356,13 @@ namespace FeatureAlo
          }
          else if (featureName == FeatureSet.Alo.PwmCtrl)
          {
-            // Both pulse width and period are read from the PwmPeriod table, so that table must
-            // hold both columns.
+            // Period and pulse width are each read from their own table.
             DataTable dataTable = this.Script.GetData(FeatureSet.Alo.PwmPeriod);
             
-            this.TempViewModelData.PwmWidth = (int)dataTable.Rows[0][FeatureSet.Alo.PwmPulseWidth];
             this.TempViewModelData.PwmPeriod = (int)dataTable.Rows[0][FeatureSet.Alo.PwmPeriod];
 
             dataTable = this.Script.GetData(FeatureSet.Alo.PwmPulseWidth);
+            this.TempViewModelData.PwmWidth = (int)dataTable.Rows[0][FeatureSet.Alo.PwmPulseWidth];
 
             dataTable = this.Script.GetData(FeatureSet.Alo.PwmEnabled);
             // The enabled flag comes from its own table, read by the PwmEnabled name.
