@@ -30,12 +30,16 @@ namespace FeatureAmpDim
         private readonly Parameter<int> _startLevel;
 
         /// <summary>
-        /// InitializeParameter runs first so the dictionary exists before the limits and values are
-        /// set, and events are connected last so setting these defaults raises no change
-        /// notifications.
+        /// The four settings are created and InitializeParameter runs first so the dictionary exists
+        /// before the limits and values are set, and events are connected last so setting these
+        /// defaults raises no change notifications.
         /// </summary>
         public AmpDimValuesParameter() : base(ParameterKeys.ValuesName, string.Empty)
         {
+            _stopVoltage = new Parameter<int>(ParameterKeys.StopVoltageKey);
+            _stopLevel = new Parameter<int>(ParameterKeys.StopLevelKey);
+            _startVoltage = new Parameter<int>(ParameterKeys.StartVoltageKey);
+            _startLevel = new Parameter<int>(ParameterKeys.StartLevelKey);
             InitializeParameter();
 
             // The limits and defaults come from IndexHelper.mr lookups rather than literals.
