@@ -1,4 +1,5 @@
 using System;
+using FeatureClo;
 using FeatureCloDualChannel;
 using Tests.FeatureGenericsTests;
 using Xunit;
@@ -29,6 +30,23 @@ namespace Tests.FeatureCloDualChannelTests
             Assert.Equal(new[] { "02:55", "04:01", "02:FF" }, bus.Writes);
             Assert.True(handler.TempModel.FeatureEnabled);
             Assert.Equal("FeatureCloScript.NUMBER_SUB_CHANNELS", Assert.Throws<NotSupportedException>(() => handler.ReadConfiguration()).Message);
+        }
+
+        [Fact]
+        public void ADeviceModelWithAnotherScheduleIsNotEqualButOneWithPaddingIs()
+        {
+            var plugin = new global::FeatureCloDualChannel.FeatureCloDualChannel();
+            var model = (CloDualChannelViewModelData)plugin.GetViewModel(1);
+            var read = (CloDualChannelViewModelData)plugin.GetViewModel(1);
+            model.NewSchedule(3, 50, 100, 80);
+            read.NewSchedule(3, 60, 100, 80);
+
+            Assert.False(model.EqualsViewModelFromDevice(read, true, true));
+
+            read.NewSchedule(3, 50, 100, 80);
+            read.ChannelOneSchedule.Parameters.Add(new CLOScene(read.ChannelOneSchedule.Parameters[2], read.StepValue));
+
+            Assert.True(model.EqualsViewModelFromDevice(read, true, true));
         }
     }
 }

@@ -302,8 +302,7 @@ namespace FeatureCloDualChannel
                 return false;
             }
 
-            // HasEnabled and FeatureVersion are always compared. The scene lists of the two
-            // channels are not part of this comparison.
+            // HasEnabled and FeatureVersion are always compared.
             bool result = this.HasEnabled == model.HasEnabled &&
                          this.FeatureVersion == model.FeatureVersion;
 
@@ -314,10 +313,12 @@ namespace FeatureCloDualChannel
 
             if (compareConfiguration)
             {
-                // Configuration equality here covers only StepValue, MaxBurningHours and
-                // MaxDimLevel.
+                // Configuration equality covers StepValue, MaxBurningHours, MaxDimLevel and both
+                // channel schedules, compared without repeated scenes as the device pads them.
                 result &= (this.StepValue == model.StepValue) &&
-                         (this.MaxBurningHours == model.MaxBurningHours) && (this.MaxDimLevel == model.MaxDimLevel);
+                         (this.MaxBurningHours == model.MaxBurningHours) && (this.MaxDimLevel == model.MaxDimLevel) &&
+                         CloUtility.RemoveDuplicateScenes(this.ChannelOneSchedule).Equals(CloUtility.RemoveDuplicateScenes(model.ChannelOneSchedule)) &&
+                         CloUtility.RemoveDuplicateScenes(this.ChannelTwoSchedule).Equals(CloUtility.RemoveDuplicateScenes(model.ChannelTwoSchedule));
             }
 
             return result;
