@@ -161,4 +161,29 @@ namespace FeatureDiagnosticsTests
             Assert.Equal("0.500" + DiagnosticsTextResource.Unit.Amperes, DiagnosticsValueConverter.ConvertSingleDiagnosticsValueToDisplayValue(current, DiagnosticsValueSpecification.Generic));
         }
     }
+
+    [Collection("CommunicationManager")]
+    public class LedDiagnosticsTests
+    {
+        [Fact]
+        public void AFailedRatingsRead_BuildsNoLedCurrentHistogram()
+        {
+            var device = new MemoryBankBus();
+            device.Banks[53005] = Enumerable.Repeat((byte)0xFF, 256).ToArray();
+            device.Banks[53005][84] = 0x05;
+            device.Failing.Add(0xCF06);
+            var plugin = new global::FeatureDiagnostics.FeatureDiagnostics();
+            var model = (DiagnosticsViewModel)plugin.GetViewModel(1);
+            var handler = plugin.GetDataHandler(model);
+            var dali = new FeatureBus(handler, device, m => plugin.GetScript("MotorControllerDiagnosticsV1_GetSetParameters", m));
+            handler.TempModel = (DiagnosticsViewModel)model.Clone();
+
+            handler.ReadConfiguration();
+            Assert.True(dali.Done.TryTake(out var read, 5000));
+            handler.HandleFeatureDataReceived(read.FeatureName);
+
+            Assert.False(read.Result);
+            Assert.Empty(((DiagnosticsViewModel)handler.TempModel).ListDiagnosticsValues);
+        }
+    }
 }

@@ -222,13 +222,14 @@ namespace FeatureDiagnostics
 
         private void ReadLedNominalCurrentAndVoltageResponse(CommunicationMessage message)
         {
-            if (message.Addr != CURRENT_AND_VOLTAGE_ADDRESS)
+            // A failed read or a reply for another address leaves the ratings and the histogram
+            // flags unchanged.
+            if (message.Result != Result.OK || message.Addr != CURRENT_AND_VOLTAGE_ADDRESS)
             {
                 return;
             }
 
-            // The flags are set before the ratings are parsed, and they are set for any reply at
-            // this address.
+            // The flags are set before the ratings are parsed.
             CanCreateLedCurrentHistogram = true;
             CanCreateLedVoltageHistogram = true;
             MaximumNominalCurrent = (message.Data[0x00] << 0x08) | message.Data[0x01];
