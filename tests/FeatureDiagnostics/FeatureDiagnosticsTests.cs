@@ -165,13 +165,27 @@ namespace FeatureDiagnosticsTests
     [Collection("CommunicationManager")]
     public class LedDiagnosticsTests
     {
-        [Fact]
-        public void AFailedRatingsRead_BuildsNoLedCurrentHistogram()
+        /// <summary>A bus whose reads of the Failing banks fail carrying no data.</summary>
+        private sealed class NoDataFailureBus : MemoryBankBus
         {
-            var device = new MemoryBankBus();
+            public override void Send(CommunicationMessage message)
+            {
+                if (!Failing.Contains(message.DC)) { base.Send(message); return; }
+                message.Result = Result.Failure;
+                Reply(message);
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AFailedRatingsOrNtcRead_EndsTheReadAndBuildsNoLedCurrentHistogram(bool ntcFails)
+        {
+            var device = new NoDataFailureBus();
+            device.Failing.Add(0xCF06);
+            if (ntcFails) device.Failing.Add(0xCF32);
             device.Banks[53005] = Enumerable.Repeat((byte)0xFF, 256).ToArray();
             device.Banks[53005][84] = 0x05;
-            device.Failing.Add(0xCF06);
             var plugin = new global::FeatureDiagnostics.FeatureDiagnostics();
             var model = (DiagnosticsViewModel)plugin.GetViewModel(1);
             var handler = plugin.GetDataHandler(model);

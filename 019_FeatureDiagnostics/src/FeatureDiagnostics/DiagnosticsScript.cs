@@ -209,9 +209,8 @@ namespace FeatureDiagnostics
 
         private void ReadLedProductPropertiesResponse(CommunicationMessage message)
         {
-            // Only the address is checked here, not message.Result, so the data of any reply for
-            // this address is used.
-            if (message.Addr != NTC_CHARACTERISTICS_ADDRESS)
+            // A failed read or a reply for another address leaves the NTC values unchanged.
+            if (message.Result != Result.OK || message.Addr != NTC_CHARACTERISTICS_ADDRESS)
             {
                 return;
             }
