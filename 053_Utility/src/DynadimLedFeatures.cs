@@ -14,8 +14,8 @@ namespace Utility
         public string Scenes => "Scenes";
         public string TimeBased => "TimeBased";
         public string MinDimLevel => "MinDimLevel";
-        public string SceneHour => "SceneHour";
-        public string SceneMinute => "SceneMinute";
-        public string SceneLevel => "SceneLevel";
+        public string SceneHour => "Hour";
+        public string SceneMinute => "Minute";
+        public string SceneLevel => "DimLevel";
     }
 }
