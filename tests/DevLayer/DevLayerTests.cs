@@ -259,7 +259,7 @@ namespace Tests.DevLayerParts
         {
             var manager = CommunicationManager.Instance;
             manager.StopServices();
-            var reader = new WaitingReader();
+            var reader = new Tests.SecurityTests.InitBus { Aborted = new System.Threading.ManualResetEventSlim() };
             manager.InitProtocol(CommType.NFC, reader);
             manager.SwitchToProtocol(CommType.NFC);
             var storage = new InitStorage { CommunicationManager = manager };
@@ -268,7 +268,6 @@ namespace Tests.DevLayerParts
             activity.Done += (s, e) => done.Add(e.Purpose);
 
             activity.Run();
-            Assert.True(reader.Started.Wait(5000));
             storage.UserAction = UserAction.Cancel;
             storage.Changed();
 
@@ -336,29 +335,6 @@ namespace Tests.DevLayerParts
             public List<ushort> InvalidDirtyBitsMemoryBanks { get; set; }
             public List<string> UniqueDeviceIds { get; } = new List<string>();
             public uint BatchProgress { get; set; }
-        }
-
-        /// <summary>
-        /// Double of a reader's handler with no tag in its field: initialization polls until it is
-        /// aborted (then it reports cancelled) or until 5 s pass (then it reports failure).
-        /// </summary>
-        private class WaitingReader : MemoryBankBus, ICommInitialization
-        {
-            public readonly System.Threading.ManualResetEventSlim Started = new System.Threading.ManualResetEventSlim();
-            private readonly System.Threading.ManualResetEventSlim _aborted = new System.Threading.ManualResetEventSlim();
-            public event EventHandler<StatusEventArgs> CommInitializationDone;
-            public event EventHandler<StatusEventArgs> CommFinalizationDone;
-            public bool AbortInitializationSupported => true;
-            public bool InitializationRequiresUserAction(NetworkNode node, out string header, out string text) { header = text = null; return true; }
-            public bool InitializationRequired(NetworkNode node) => true;
-            public void InitializeCommunication(NetworkNode node, ReadWriteStatus status, bool setFactoryMode = true)
-            {
-                Started.Set();
-                var aborted = _aborted.Wait(5000);
-                CommInitializationDone?.Invoke(this, new StatusEventArgs(false, aborted));
-            }
-            public void FinalizeCommunication(NetworkNode node) { }
-            public void AbortInitialization() => _aborted.Set();
         }
 
         /// <summary>

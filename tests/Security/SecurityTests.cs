@@ -266,15 +266,8 @@ namespace Tests.SecurityTests
         [Fact]
         public void WelvilorStepSucceedsWhenTheFileHoldsAFeatureTheDeviceDoesNotReport()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new InitBus { Outcome = new WelvilorInitializeEventArgs(true, new FeatureResult(null, null)) };
-            manager.InitProtocol(CommType.DALI, bus);
-            manager.InitProtocol(CommType.USB, new MemoryBankBus());
-            manager.SwitchToProtocol(CommType.USB);
-            var device = new WriteDevice { Node = Node() };
-            device.Features.Add(new FeatureSettings(FeatureSet.Welvilor.FeatureId, 2));
-            var storage = new WelvilorStorage { CommunicationManager = manager, WriteDevice = device };
+            var storage = WelvilorDeviceBehindUsb(bus);
             storage.ConvertedFeatureConfigFileData.Add(new FeatureSettings(FeatureSet.Alo.FeatureId, 1));
             var (activity, done) = Activity(storage);
 
@@ -289,25 +282,29 @@ namespace Tests.SecurityTests
         [Fact]
         public void CancellingTheWelvilorInitializationAbortsIt()
         {
-            var manager = CommunicationManager.Instance;
-            manager.StopServices();
             var bus = new InitBus { Aborted = new System.Threading.ManualResetEventSlim() };
-            manager.InitProtocol(CommType.DALI, bus);
-            manager.InitProtocol(CommType.USB, new MemoryBankBus());
-            manager.SwitchToProtocol(CommType.USB);
-            var device = new WriteDevice { Node = Node() };
-            device.Features.Add(new FeatureSettings(FeatureSet.Welvilor.FeatureId, 2));
-            var storage = new WelvilorStorage { CommunicationManager = manager, WriteDevice = device };
-            var activity = new HandleWelvilorActivity(storage, false);
-            var done = new BlockingCollection<IMessagePurpose>();
-            activity.Done += (s, e) => done.Add(e.Purpose);
+            var storage = WelvilorDeviceBehindUsb(bus);
+            var (activity, done) = Activity(storage);
 
             activity.Run();
             storage.UserAction = UserAction.Cancel;
             storage.Changed();
 
-            Assert.True(done.TryTake(out var purpose, 5000), "no end within 5 s");
-            Assert.IsType<CancelPurpose>(purpose);
+            Assert.True(bus.Answered.Wait(5000), "no end within 5 s");
+            Assert.IsType<CancelPurpose>(Assert.Single(done));
+        }
+
+        /// <summary>The storage of a WELVILOR device whose DALI bus is <paramref name="bus" />, reached through the USB interface.</summary>
+        private static WelvilorStorage WelvilorDeviceBehindUsb(InitBus bus)
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            manager.InitProtocol(CommType.DALI, bus);
+            manager.InitProtocol(CommType.USB, new MemoryBankBus());
+            manager.SwitchToProtocol(CommType.USB);
+            var device = new WriteDevice { Node = Node() };
+            device.Features.Add(new FeatureSettings(FeatureSet.Welvilor.FeatureId, 2));
+            return new WelvilorStorage { CommunicationManager = manager, WriteDevice = device };
         }
 
         // The simplified step initializes a device with WELVILOR: a read without a WELVILOR result
