@@ -165,23 +165,12 @@ namespace FeatureDiagnosticsTests
     [Collection("CommunicationManager")]
     public class LedDiagnosticsTests
     {
-        /// <summary>A bus whose reads of the Failing banks fail carrying no data.</summary>
-        private sealed class NoDataFailureBus : MemoryBankBus
-        {
-            public override void Send(CommunicationMessage message)
-            {
-                if (!Failing.Contains(message.DC)) { base.Send(message); return; }
-                message.Result = Result.Failure;
-                Reply(message);
-            }
-        }
-
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
         public void AFailedRatingsOrNtcRead_EndsTheReadAndBuildsNoLedCurrentHistogram(bool ntcFails)
         {
-            var device = new NoDataFailureBus();
+            var device = new MemoryBankBus { FailuresCarryNoData = true };
             device.Failing.Add(0xCF06);
             if (ntcFails) device.Failing.Add(0xCF32);
             device.Banks[53005] = Enumerable.Repeat((byte)0xFF, 256).ToArray();

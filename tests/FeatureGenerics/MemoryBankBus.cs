@@ -30,6 +30,8 @@ namespace Tests.FeatureGenericsTests
         public bool Answer = true;
         /// <summary>Writes records commands too ("command:data") and banks as "bank/address:data" rather than "address:data".</summary>
         public bool WritesWithBank;
+        /// <summary>A read of a bank listed in Failing answers its failure with no data, as a device that stopped replying.</summary>
+        public bool FailuresCarryNoData;
 
         public event EventHandler<ConnectionEventArgs> ConnectionStatusChanged;
         public event EventHandler<LogEventArgs> LogMessageEvent;
@@ -54,7 +56,7 @@ namespace Tests.FeatureGenericsTests
                     Array.Copy(message.Data, 0, bank, message.Addr, message.Data.Length);
                     Writes.Add((WritesWithBank ? $"{message.DC:X4}/" : "") + $"{message.Addr:X2}:{BitConverter.ToString(message.Data)}");
                 }
-                else
+                else if (!FailuresCarryNoData || !Failing.Contains(message.DC))
                 {
                     message.Data = new byte[message.NrOfBytes];
                     Array.Copy(bank, message.Addr, message.Data, 0, message.NrOfBytes);

@@ -134,7 +134,7 @@ namespace Tests.SchedulerTests
         [Fact]
         public void AVerifyWhoseReadFailsWithoutDataStopsTheSchedule()
         {
-            var bus = DaliChannel(new NoDataFailureBus());
+            var bus = DaliChannel(new MemoryBankBus { FailuresCarryNoData = true, Failing = { 5 } });
 
             var message = Run(Of(Dc(DcItem.DcItemType.Verify, "Level", "1:2"), Dc(DcItem.DcItemType.Write, "Level", "1:2")));
 
@@ -155,17 +155,6 @@ namespace Tests.SchedulerTests
 
             Assert.True(executed.TryTake(out _, 5000), "the read was not executed within 5 s");
             Assert.Equal(new[] { "10:00-00-00-00-00-00-00-00-01-02" }, bus.Writes);
-        }
-
-        /// <summary>A bus whose every answer is a failure carrying no data.</summary>
-        private sealed class NoDataFailureBus : MemoryBankBus
-        {
-            public override void Send(CommunicationMessage message)
-            {
-                Sent.Add(message);
-                message.Result = Result.Failure;
-                Reply(message);
-            }
         }
 
         [Fact]
