@@ -68,27 +68,22 @@ namespace Utility
         public string ShortAddress_MC_2 => "Short address_MC_2";
         public string OperatingMode_MC_2 => "Operating mode_MC_2";
         public string GearGroups_MC_2 => "Gear group_MC_2";
-        /// <summary>
-        /// Channel two scene keys do not follow the sceneN pattern used by the other channels, and
-        /// several repeat; for example Scene2, Scene8 and Scene13 all return "scene33_MC_2", so
-        /// those scenes resolve to one stored entry.
-        /// </summary>
-        public string Scene0_MC_2 => "scene00_MC_2";
-        public string Scene1_MC_2 => "scene22_MC_2";
-        public string Scene2_MC_2 => "scene33_MC_2";
-        public string Scene3_MC_2 => "scene44_MC_2";
-        public string Scene4_MC_2 => "scene55_MC_2";
-        public string Scene5_MC_2 => "scene66_MC_2";
-        public string Scene6_MC_2 => "scene77_MC_2";
-        public string Scene7_MC_2 => "scene11_MC_2";
-        public string Scene8_MC_2 => "scene33_MC_2";
-        public string Scene9_MC_2 => "scene77_MC_2";
-        public string Scene10_MC_2 => "scene666_MC_2";
-        public string Scene11_MC_2 => "scene55_MC_2";
-        public string Scene12_MC_2 => "scene44_MC_2";
-        public string Scene13_MC_2 => "scene33_MC_2";
-        public string Scene14_MC_2 => "scene22_MC_2";
-        public string Scene15_MC_2 => "scene11_MC_2";
+        public string Scene0_MC_2 => "scene0_MC_2";
+        public string Scene1_MC_2 => "scene1_MC_2";
+        public string Scene2_MC_2 => "scene2_MC_2";
+        public string Scene3_MC_2 => "scene3_MC_2";
+        public string Scene4_MC_2 => "scene4_MC_2";
+        public string Scene5_MC_2 => "scene5_MC_2";
+        public string Scene6_MC_2 => "scene6_MC_2";
+        public string Scene7_MC_2 => "scene7_MC_2";
+        public string Scene8_MC_2 => "scene8_MC_2";
+        public string Scene9_MC_2 => "scene9_MC_2";
+        public string Scene10_MC_2 => "scene10_MC_2";
+        public string Scene11_MC_2 => "scene11_MC_2";
+        public string Scene12_MC_2 => "scene12_MC_2";
+        public string Scene13_MC_2 => "scene13_MC_2";
+        public string Scene14_MC_2 => "scene14_MC_2";
+        public string Scene15_MC_2 => "scene15_MC_2";
         public string Values_2 => "Values_2";
         public string PowerOnLevel_MC_3 => "PowerOnLevel_MC_3";
         public string SystemFailureLevel_MC_3 => "SystemFailureLevel_MC_3";
