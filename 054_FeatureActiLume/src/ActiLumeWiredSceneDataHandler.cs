@@ -100,9 +100,9 @@ internal class ActiLumeWiredSceneDataHandler : FeatureDataHandlerBase, IFileData
         // caller decides whether to take the returned view model.
         ActiLumeWiredSceneViewModelData retVal = (ActiLumeWiredSceneViewModelData)this.Model.Clone();
 
-        retVal.Validate();
-
         this.ConvertDataTableTODeviceGroupData(featureItemData.FeatureData, retVal);
+
+        retVal.Validate();
 
         return retVal;
     }
