@@ -96,10 +96,10 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
             value.AddNode(node);
         }
 
-        // Completion is raised whether or not the add succeeded, and the return value does not
-        // reflect the outcome of the add.
+        // Completion is raised whether or not the add succeeded, and the return value reports the
+        // outcome of the add.
         RaiseCommandCompleted(added);
-        return NumericConstants.td(1) != 0;
+        return added;
     }
 
     public bool AddToGroup(NetworkNode node, NetworkNode group)
@@ -169,7 +169,7 @@ internal sealed partial class CommissioningService : ICommissioning, ICommunicat
         }
 
         RaiseAddressingCompleted(removed);
-        return NumericConstants.td(1) != 0;
+        return removed;
     }
 
     public bool MoveToGroup(NetworkNode node, NetworkNode originGroup, NetworkNode destinationGroup)
