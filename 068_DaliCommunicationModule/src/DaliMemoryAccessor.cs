@@ -104,8 +104,8 @@ internal class DaliMemoryAccessor : DaliDeviceBase
             (setDtr1 && dtr1 != 0) || (_dtr >= dtr2 && dtr1 > 0);
 
         DaliCommLayerBase committ = _comm.First(x => x.IsConnected);
-        // The cache is updated before the command is sent, so after a failure it can disagree with
-        // the device until ResetDataTransferRegisters is called.
+        // The cache is updated before the command is sent; a failure below clears it, so the next
+        // access sends all three registers again.
         if (setDtr1 || setDtr2)
         {
             _dtr1 = dtr0;
@@ -127,6 +127,8 @@ internal class DaliMemoryAccessor : DaliDeviceBase
             command = new Dali_DATA_TRANSFER_REGISTER();
             result = committ.Write(shortAddress, command, dtr2);
         }
+        if (result != DaliResults.Correct)
+            ResetDataTransferRegisters();
         return result;
     }
 

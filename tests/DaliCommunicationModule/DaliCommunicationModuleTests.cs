@@ -86,6 +86,23 @@ namespace Tests.DaliCommunicationTests
         }
 
         [Fact]
+        public void ABankWhoseRegistersFailedToSendIsSentAgainOnTheNextRead()
+        {
+            var module = Connect(Gear0);
+            var bus = Environment.GetEnvironmentVariable("DALI_BUS_FILE");
+            Assert.Equal(new byte[] { 0x10 }, module.Read(0, 0x0100, 3, 1).Data);
+
+            // Cancelling the interface selection leaves the interface stopped, so the registers fail.
+            Environment.SetEnvironmentVariable("DALI_BUS_FILE", bus + ".none");
+            module.ShowSettingsWindow();
+            Assert.NotEqual(CommunicationResult.Success, module.Read(0, 0x0200, 3, 1).Result);
+
+            Environment.SetEnvironmentVariable("DALI_BUS_FILE", bus);
+            module.Connect();
+            Assert.Equal(new byte[] { 0x21 }, module.Read(0, 0x0200, 4, 1).Data);
+        }
+
+        [Fact]
         public void QueryAnsweredByTwoGearIsACollision()
         {
             // QUERY CONTROL GEAR PRESENT (0x91): one gear answers at its short address, both at broadcast.
