@@ -52,11 +52,11 @@ namespace FeatureFcc
             // set the correct model
             CorrectModelDelegate = FccViewModelValidator.ResetToDefaultsAndValidate;
 
-            //Copy (deep)
-            base.Copy(model);
-
             // initializes the parameter dictionary
             InitializeParameterDictionary();
+
+            //Copy (deep)
+            base.Copy(model);
             
         }
 
@@ -127,9 +127,9 @@ namespace FeatureFcc
         /// <returns> cloned FccViewModelData</returns>
         public override object Clone()
         {
-            // The private copy constructor sets the validator delegates, deep copies through the
-            // base class and rebuilds the parameter dictionary; it does not apply the default
-            // configuration, so copied values are kept.
+            // The private copy constructor sets the validator delegates, builds the parameter
+            // dictionary and then deep copies into it through the base class; it does not apply
+            // the default configuration, so copied values are kept.
             var clonedModel = new FccViewModelData(this);
             return clonedModel;
         }
