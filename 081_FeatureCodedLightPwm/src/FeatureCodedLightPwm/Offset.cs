@@ -26,6 +26,12 @@ namespace FeatureCodedLightPwm
 
             public Offset() : base(Strings.ResourceText28, "")
             {
+                _minusOne = new Parameter<short>(FeatureSet.CodedLightPwm.PwmOffsetMinusOne);
+                _minusH = new Parameter<short>(FeatureSet.CodedLightPwm.PwmOffsetMinusH);
+                _zero = new Parameter<short>(FeatureSet.CodedLightPwm.PwmOffsetZero);
+                _plusH = new Parameter<short>(FeatureSet.CodedLightPwm.PwmOffsetPlusH);
+                _plusOne = new Parameter<short>(FeatureSet.CodedLightPwm.PwmOffsetPlusOne);
+
                 InitializeParameterList();
                 EnableParameterChangedNotifications();
 
