@@ -19,12 +19,16 @@ namespace FeatureMtpIndoor.Outdoor
         private readonly Parameter<int> _dimLevel;
 
         /// <summary>
-        /// Creates a schedule with empty fields and registers them as they stand; only the copy
-        /// constructor fills the three fields.
+        /// Creates a schedule with three new parameters; their limits and values are set by the
+        /// view model that holds the schedule.
         /// </summary>
         public MTPOutdoorSchedule()
             : base(Strings.ResourceString24, "")
         {
+            _tempStartDim = new Parameter<int>(MTPOutdoorParameters.TempStartDim);
+            _tempStopDim = new Parameter<int>(MTPOutdoorParameters.TempStopDim);
+            _dimLevel = new Parameter<int>(MTPOutdoorParameters.DimLevel);
+
             InitializeScheduleParameters();
             RegisterParameterHandlers();
         }
