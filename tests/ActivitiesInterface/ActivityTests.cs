@@ -6,7 +6,7 @@ using Xunit;
 namespace ActivitiesInterfaceTests
 {
     /// <summary>The storage an activity works on; a new user action raises StorageChangedEvent as the workflow storage does.</summary>
-    internal sealed class Content : IActivityContent
+    internal class Content : IActivityContent
     {
         private UserAction _userAction;
         public event EventHandler StorageChangedEvent;

@@ -269,7 +269,6 @@ namespace Tests.DevLayerParts
 
             activity.Run();
             storage.UserAction = UserAction.Cancel;
-            storage.Changed();
 
             Assert.IsType<CancelPurpose>(Take(done));
         }
@@ -317,16 +316,8 @@ namespace Tests.DevLayerParts
         }
 
         /// <summary>The workflow storage as the communication initialization sees it.</summary>
-        private class InitStorage : IInitializeFinalizeCommunicationActivityContent
+        private class InitStorage : ActivitiesInterfaceTests.Content, IInitializeFinalizeCommunicationActivityContent
         {
-            public event EventHandler StorageChangedEvent;
-            public void Changed() => StorageChangedEvent?.Invoke(this, EventArgs.Empty);
-            public UserAction UserAction { get; set; }
-            public bool EarlierActivityFailed { get; set; }
-            public ExitCode LastExitCode { get; set; }
-            public Tuple<string, string> StepAndGuiMessage { get; set; }
-            public Tuple<string, string, object[]> StepAndGuiMessageParams { get; set; }
-            public void SetCurrentStep(string step) { }
             public ICommunicationManager CommunicationManager { get; set; }
             public CommType CommunicationType => CommType.NFC;
             public ReadWriteStatus ReadWriteStatus => ReadWriteStatus.Read;

@@ -23,16 +23,8 @@ using Xunit;
 namespace Tests.SecurityTests
 {
     /// <summary>The workflow storage as the WELVILOR activities read it.</summary>
-    internal sealed class WelvilorStorage : IHandleWelvilorActivityContent
+    internal sealed class WelvilorStorage : ActivitiesInterfaceTests.Content, IHandleWelvilorActivityContent
     {
-        public event EventHandler StorageChangedEvent;
-        public void Changed() => StorageChangedEvent?.Invoke(this, EventArgs.Empty);
-        public UserAction UserAction { get; set; }
-        public bool EarlierActivityFailed { get; set; }
-        public ExitCode LastExitCode { get; set; }
-        public Tuple<string, string> StepAndGuiMessage { get; set; }
-        public Tuple<string, string, object[]> StepAndGuiMessageParams { get; set; }
-        public void SetCurrentStep(string step) { }
         public OemWriteProtection OemWriteProtection { get; set; }
         public List<IFeatureSettings> ConvertedFeatureConfigFileData { get; } = new List<IFeatureSettings>();
         public ICommunicationManager CommunicationManager { get; set; }
@@ -288,7 +280,6 @@ namespace Tests.SecurityTests
 
             activity.Run();
             storage.UserAction = UserAction.Cancel;
-            storage.Changed();
 
             Assert.True(bus.Answered.Wait(5000), "no end within 5 s");
             Assert.IsType<CancelPurpose>(Assert.Single(done));
