@@ -73,8 +73,11 @@ namespace FeatureDriverTemperatureProtection
             this.StopDimMaxValue = model.StopDimMaxValue;
 
             // A fresh dictionary is built so the clone does not share Parameter instances with the
-            // source. base.Copy then fills it from the model.
+            // source, and stop-dim and shutdown are marked present as the device properties do, so
+            // values loaded or read into the clone are kept. base.Copy then fills it from the model.
             InitializeParameterDictionary();
+            StopDim.SetHasParameter(HasStopDim);
+            ShutDown.SetHasParameter(HasShutdown);
             base.Copy(model);
         }
 
