@@ -160,8 +160,8 @@ class DynadimSceneFeature2 : DynadimSceneFeature
             // every row.
             object[] row = new object[ConfigValues.vc(13)];
             row[ConfigValues.vc(1)] = scene.Fade;
-            row[ConfigValues.vc(0)] = scene.DimLevel;
-            row[ConfigValues.vc(2)] = scene.Hour;
+            row[ConfigValues.vc(0)] = scene.Hour;
+            row[ConfigValues.vc(2)] = scene.DimLevel;
             row[ConfigValues.vc(6)] = scene.Minute;
             row[ConfigValues.vc(3)] = configurationValid;
             row[ConfigValues.vc(4)] = scene.Cct;
