@@ -54,8 +54,10 @@ internal partial class DynadimmerLedFeature : DynadimScript
         }
 
         // Unused slots are filled with the last scene so the device holds no stale entries after
-        // it. Reading back drops these repeats again.
-        while (sceneIndex < ConfigValues.vc(4))
+        // it. Reading back drops these repeats again. An empty list has no last scene: nothing is
+        // queued, and QueueActions refuses the empty set with an ArgumentException, as a scene
+        // out of range is refused above.
+        while (scenesSorted.Count > 0 && sceneIndex < ConfigValues.vc(4))
         {
             var lastScene = scenesSorted.Last();
             var lastIndex = sceneIndex;
