@@ -17,6 +17,9 @@ namespace FeatureDynadimmerDualChannel
         public DynadimmerDualChannelScene(DynadimExtendedFadeTime exFadeTime = DynadimExtendedFadeTime.Off)
             :base(Strings.LocalizedText04, "")
         {
+            _time = new Parameter<DateTime>(DynadimmerDualChannelParameters.ScheduleTime);
+            _fadeTime = new Parameter<int>(DynadimmerDualChannelParameters.ScheduleFade);
+            _dimLevel = new Parameter<int>(DynadimmerDualChannelParameters.ScheduleLevel);
             Init();
 
             // Set up the scene dependent validation rules
