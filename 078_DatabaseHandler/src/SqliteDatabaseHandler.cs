@@ -574,8 +574,11 @@ namespace DatabaseHandler
             }
 
             // This clause is appended after the profile filter and refers to the alias ssp. That
-            // alias is joined only when the profile is not Expert.
-            commandText.Append(ConvertArrayToString(profileVisibility));
+            // alias is joined only when the profile is not Expert, so Expert gets no such clause.
+            if (profile != ApplicationProfile.Expert)
+            {
+                commandText.Append(ConvertArrayToString(profileVisibility));
+            }
 
             using (SQLiteCommand command = new SQLiteCommand(commandText.ToString(), _connection))
             {

@@ -101,6 +101,15 @@ namespace DatabaseHandlerTests
         }
 
         [Fact]
+        public void SupportedDriversByProtocol_ForExpert_ListsEveryVersion()
+        {
+            DataTable drivers = OpenDatabase().GetSupportedDriversByProtocol("DALI", ApplicationProfile.Expert, new[] { 0 });
+
+            Assert.Equal(new[] { "LED40 DALI/2", "LED40 DALI/3" },
+                drivers.Rows.Cast<DataRow>().Select(r => $"{r["DeviceName"]}/{r["Version"]}").OrderBy(s => s));
+        }
+
+        [Fact]
         public void MemoryBankLayout_IsFoundPerBankAndVersion()
         {
             IMemoryBanksDatabaseHandler memoryBanks = MemoryBanksDatabaseHandler.Instance;
