@@ -24,7 +24,7 @@ namespace CapabilitiesModule
             {
                 // Builds a new MemoryBankVersion on every get from the ContentVersion the base
                 // reader holds, so callers never share one instance between reads.
-                return new MemoryBankVersion(ContentVersion, ConstantTable.aaw(2));
+                return new MemoryBankVersion(ConstantTable.aaw(2), ContentVersion);
             }
         }
     }
