@@ -236,7 +236,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 dali_data = this.Script.GetData(FeatureSet.Dali102MC.Values_2);
                 TempModelData.FadeRate_2.Value = Convert.ToByte(dali_data.Rows[3].ItemArray[1]);
             }
-            if ((TempModelData.IsFadeRate_MC_2 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite)
+            if ((TempModelData.IsFadeTime_MC_2 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite)
             {
                 dali_data = this.Script.GetData(FeatureSet.Dali102MC.Values_2);
                 TempModelData.FadeTime_2.Value = Convert.ToByte(dali_data.Rows[7].ItemArray[1]);
