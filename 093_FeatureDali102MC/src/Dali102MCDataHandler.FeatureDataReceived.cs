@@ -109,7 +109,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 // Convert.ToByte in the other fields would have converted it. DBNull also throws.
                 group_bytes[1] = (byte)dali_data.Rows[12][1];
                 group_bytes[0] = (byte)dali_data.Rows[13][1];
-                groups = BitConverter.ToUInt16(group_bytes, 1);
+                groups = BitConverter.ToUInt16(group_bytes, 0);
                 TempModelData.GearGroups.Value = groups;
             }
             if ((TempModelData.IsScene0_MC_1 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite) 
@@ -271,7 +271,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 // System.Byte values.
                 group_bytes[1] = (byte)dali_data.Rows[12][1];
                 group_bytes[0] = (byte)dali_data.Rows[13][1];
-                groups = BitConverter.ToUInt16(group_bytes, 1);
+                groups = BitConverter.ToUInt16(group_bytes, 0);
                 TempModelData.GearGroups2.Value = groups;
             }
             if ((TempModelData.IsScene0_MC_2 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite) 
@@ -423,7 +423,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 // to succeed.
                 group_bytes[1] = (byte)dali_data.Rows[12][1];
                 group_bytes[0] = (byte)dali_data.Rows[13][1];
-                groups = BitConverter.ToUInt16(group_bytes, 1);
+                groups = BitConverter.ToUInt16(group_bytes, 0);
                 TempModelData.GearGroups3.Value = groups;
             }
             if ((TempModelData.IsScene0_MC_3 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite)
@@ -577,7 +577,7 @@ internal partial class Dali102MCDataHandler : FeatureDataHandlerBase, IFileDataH
                 // to succeed.
                 group_bytes[1] = (byte)dali_data.Rows[12][1];
                 group_bytes[0] = (byte)dali_data.Rows[13][1];
-                groups = BitConverter.ToUInt16(group_bytes, 1);
+                groups = BitConverter.ToUInt16(group_bytes, 0);
                 TempModelData.GearGroups4.Value = groups;
             }
             if ((TempModelData.IsScene0_MC_4 && TempModelData.IsPartialWrite) || !TempModelData.IsReadingDuringPartialWrite)
