@@ -50,11 +50,6 @@ internal static class ViewModelBinder
 
         if (properties.MinimumDimLevel.HasValue)
         {
-            // The device value is overwritten with nf(1) before it is used, so every limit below
-            // comes from that value and not from what the device reported; the properties object
-            // passed in is also changed.
-            properties.MinimumDimLevel = ConstantValues.nf(1);
-
             // The lower bound of MinLevel is the arc power conversion of the dim level, while its
             // value is the raw dim level cast to byte, so the two can differ; both casts truncate
             // to the low eight bits.

@@ -44,7 +44,6 @@ static class DeviceFeatureInitializer
 		}
 		else
 		{
-			properties.MinimumDimLevel = ConfigValues.oi(1);
 			model.MinLevel.Min = (byte)Utility.Dali.LightLevelToArcPower(properties.MinimumDimLevel.Value);
 			model.MinLevel.Max = model.MaxLevel.Value;
 			model.MinLevel.Value = (byte)properties.MinimumDimLevel.Value;
