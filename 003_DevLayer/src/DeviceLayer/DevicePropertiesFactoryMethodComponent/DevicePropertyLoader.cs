@@ -832,12 +832,11 @@ namespace DeviceLayer.DevicePropertiesFactoryMethodComponent
             if (features.ContainsKey(FeatureSet.Dali102.FeatureId))
             {
                 var aocParameters = features[FeatureSet.Dali102.FeatureId];
-                // Reads the value stored under the clip-interval key of the Dali102 table into
-                // MinimumDimLevel. The zero check used by the Clo readers is not applied here, so
-                // zero is accepted.
-                if (aocParameters.ContainsKey(CLO_CLIP_INTERVAL))
+                // Reads the minimum dim level of the Dali102 table into MinimumDimLevel. The zero
+                // check used by the Clo readers is not applied here, so zero is accepted.
+                if (aocParameters.ContainsKey(MIN_DIM_LEVEL))
                 {
-                    deviceProperties.MinimumDimLevel = int.Parse(aocParameters[CLO_CLIP_INTERVAL]);
+                    deviceProperties.MinimumDimLevel = int.Parse(aocParameters[MIN_DIM_LEVEL]);
                 }
             }
         }
