@@ -65,9 +65,9 @@ internal class Dali207McDataHandler : FeatureDataHandlerBase, IFileDataHandler
             temp.DimmingCurve3.Value = (byte)channelThreeSettings.FeatureData.Rows[0][1];
 
 
-            // Whether channel four is read depends on the current model's version, not on the
-            // version stored in the loaded data.
-            if (Model.FeatureVersion == 4)
+            // Channel four is read only when both the current model and the loaded data are
+            // version 4; version 3 data holds no channel-four item.
+            if (Model.FeatureVersion == 4 && data.FeatureVersion == 4)
             {
                 var channelFourSettings = data.ItemData[FeatureSet.Dali207MC.ChannelFourSettingsMC];
 
