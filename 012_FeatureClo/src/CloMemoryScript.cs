@@ -59,10 +59,9 @@ internal class CloMemoryScript : CloScript
           // receives nothing.
           if(scene.Time < 0)
               throw new ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Script_FeatureValueNotWithinRange, Strings.MDLL_Time_Seconds, "0s"));
-          // The upper limit is 840 (14 * 60), which is above 255, so Convert.ToByte throws
-          // OverflowException for times from 256 to 840.
-          if(scene.Time > 14 * 60)
-              throw new ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Script_FeatureValueNotWithinRange, Strings.MDLL_Time_Seconds, "14m"));
+          // The time is stored in one byte, as HandleValuesData reads it back, so 255 is the limit.
+          if(scene.Time > Byte.MaxValue)
+              throw new ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Script_FeatureValueNotWithinRange, Strings.MDLL_Time_Seconds, "255s"));
           if(scene.DimLevel > 10 || scene.DimLevel < 0)
               throw new ArgumentException(string.Format(FeatureGenerics.FeatureGenericStrings.Script_FeatureValueNotWithinRange, Strings.ColorSmart_DimLevel_Unlimited_Name, "1-10"));
           // Bytes for steps that are not supplied stay zero.

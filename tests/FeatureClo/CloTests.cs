@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Data;
 using CommLayer;
 using CommLayerInterface;
@@ -68,6 +69,17 @@ namespace Tests.FeatureCloTests
             Assert.True(received.TryTake(out var read, 5000) && read.Result);
             DataTable values = script.GetData(read.FeatureName);
             Assert.Equal(new object[] { 5, 7 }, values.Rows[1].ItemArray);
+        }
+
+        [Fact]
+        public void AStepTimeTheScheduleByteCannotHoldIsRefusedAsOutOfRange()
+        {
+            var manager = CommunicationManager.Instance;
+            manager.StopServices();
+            manager.InitProtocol(CommType.DALI, new MemoryBankBus());
+            var script = (CloScript)new global::FeatureClo.FeatureClo().GetScript(Scripts.Execute, manager);
+
+            Assert.Throws<ArgumentException>(() => script.WriteValues(new List<CloScene> { new CloScene(300, 5) }, manager.GetNetworkLayout(CommType.DALI).Root));
         }
 
         [Fact]
