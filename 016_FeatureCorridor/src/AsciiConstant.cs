@@ -7,6 +7,6 @@ namespace Constant
     {
         internal const string FUNC_TYPE_STR = "Corridor mode";
 
-        internal const string FADE_TIME_DELAY_STR = "fade time delay (0 to 1830)";
+        internal const string FADE_TIME_DELAY_STR = "fade time delay (0 to 255)";
     }
 }

@@ -122,9 +122,9 @@ internal class CorridorLightingController : LightingController
     /// <param name="node">Node which the command should be sent to</param>
     internal void QueueFadeDelayWrite(int fadeDelayTime, NetworkNode node)
     {
-        // The range 0..1830 is inclusive. A value outside it throws before any data is cleared or
-        // any write is queued.
-        if (fadeDelayTime < 0 || fadeDelayTime > 1830) // Time Duration Constant
+        // The range 0..255, one byte, is inclusive. A value outside it throws before any data is
+        // cleared or any write is queued.
+        if (fadeDelayTime < 0 || fadeDelayTime > byte.MaxValue)
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, AsciiConstant.FUNC_TYPE_STR, AsciiConstant.FADE_TIME_DELAY_STR));
         }
