@@ -173,6 +173,32 @@ namespace Tests.CommLayerTests
         }
 
         [Fact]
+        public void SniffingForwardsEachFrameOnceAndStopsTheSnifferOfTheProtocolLeft()
+        {
+            var manager = FreshManager();
+            var dali = new FakeSnifferHandler();
+            var nfc = new FakeSnifferHandler();
+            manager.InitProtocol(CommType.DALI, dali);
+            manager.InitProtocol(CommType.NFC, nfc);
+            var proxy = new SniffingProxy(manager);
+            int forwarded = 0;
+            proxy.SniffingDataEvent += (s, e) => forwarded++;
+
+            proxy.StartSniffing(ProtocolType.DaliNetwork);
+            proxy.StopSniffing();
+            proxy.StartSniffing(ProtocolType.DaliNetwork);
+            dali.Frame();
+            proxy.StartSniffing(ProtocolType.Nfc);
+            dali.Frame();
+            nfc.Frame();
+            proxy.StopSniffing();
+
+            Assert.Equal(2, forwarded);
+            Assert.False(dali.Running);
+            Assert.False(nfc.Running);
+        }
+
+        [Fact]
         public void SenderHandsMessagesOnInOrderAndAbortDropsTheWaitingOnes()
         {
             var handler = new FakeCommHandler { Gate = new ManualResetEventSlim(false) };

@@ -70,4 +70,15 @@ namespace Tests.CommLayerTests
         public bool RemoveGroup(NetworkNode network, NetworkNode group) => true;
         public void ClearGroups(NetworkNode network) { }
     }
+
+    /// <summary>A handler that can sniff; Frame raises one sniffed frame.</summary>
+    internal class FakeSnifferHandler : FakeCommHandler, ISniffer
+    {
+        public bool Running;
+        public event EventHandler<SniffingDataEventArgs> SniffingDataEvent;
+
+        public void StartSniffer() => Running = true;
+        public void StopSniffer() => Running = false;
+        public void Frame() => SniffingDataEvent?.Invoke(this, new SniffingDataEventArgs());
+    }
 }

@@ -17,17 +17,24 @@ namespace CommLayer.InterfaceProxy
         public event EventHandler<SniffingDataEventArgs> SniffingDataEvent;
 
         /// <summary>
-        /// Returns false without subscribing when the protocol has no sniffer. Each successful
-        /// start adds another subscription.
+        /// Returns false without subscribing when the protocol has no sniffer. A sniffer started
+        /// before for another protocol is stopped first; a repeated start subscribes only once.
         /// </summary>
         public bool StartSniffing(ProtocolType type)
         {
-            _sniffer = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(type)) as ISniffer;
+            var sniffer = _commManager.GetCommunicationHandler(CommunicationManager.ToCommType(type)) as ISniffer;
+            if (_sniffer != null && _sniffer != sniffer)
+            {
+                StopSniffing();
+            }
+
+            _sniffer = sniffer;
             if (_sniffer == null)
             {
                 return false;
             }
 
+            _sniffer.SniffingDataEvent -= _sniffer_SniffingDataEvent;
             _sniffer.SniffingDataEvent += _sniffer_SniffingDataEvent;
             _sniffer.StartSniffer();
 
@@ -39,6 +46,7 @@ namespace CommLayer.InterfaceProxy
         /// </summary>
         public void StopSniffing()
         {
+            _sniffer.SniffingDataEvent -= _sniffer_SniffingDataEvent;
             _sniffer.StopSniffer();
         }
 
