@@ -371,6 +371,7 @@ namespace CommLayer
             // sniffing is reported as available.
             if (_commHandler is ISniffer sniffer)
             {
+                sniffer.SniffingDataEvent -= OnSniffingDataEvent;
                 sniffer.SniffingDataEvent += OnSniffingDataEvent;
                 sniffer.StartSniffer();
             }

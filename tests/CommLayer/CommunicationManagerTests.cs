@@ -199,6 +199,23 @@ namespace Tests.CommLayerTests
         }
 
         [Fact]
+        public void TheLayerForwardsEachSniffedFrameOnceWhenSniffingIsStartedTwice()
+        {
+            var manager = FreshManager();
+            var dali = new FakeSnifferHandler();
+            manager.InitProtocol(CommType.DALI, dali);
+            var layer = manager.SwitchToProtocol(CommType.DALI);
+            int forwarded = 0;
+            layer.SniffingDataEvent += (s, e) => forwarded++;
+
+            layer.StartSniffing();
+            layer.StartSniffing();
+            dali.Frame();
+
+            Assert.Equal(1, forwarded);
+        }
+
+        [Fact]
         public void SenderHandsMessagesOnInOrderAndAbortDropsTheWaitingOnes()
         {
             var handler = new FakeCommHandler { Gate = new ManualResetEventSlim(false) };

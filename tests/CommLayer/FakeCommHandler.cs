@@ -71,10 +71,11 @@ namespace Tests.CommLayerTests
         public void ClearGroups(NetworkNode network) { }
     }
 
-    /// <summary>A handler that can sniff; Frame raises one sniffed frame.</summary>
-    internal class FakeSnifferHandler : FakeCommHandler, ISniffer
+    /// <summary>A handler that can sniff and says so; Frame raises one sniffed frame.</summary>
+    internal class FakeSnifferHandler : FakeCommHandler, ICommHandler, ISniffer
     {
         public bool Running;
+        public new bool SniffingAvailable => true;
         public event EventHandler<SniffingDataEventArgs> SniffingDataEvent;
 
         public void StartSniffer() => Running = true;
