@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CommLayerInterface;
 using NetworkLayout;
 using NfcCommunication;
@@ -95,6 +96,19 @@ namespace Tests.NfcCommunicationTests
             handler.CommInitializationDone += (s, e) => done = e;
 
             handler.InitializeCommunication(new DeviceNode(ProtocolType.Nfc), ReadWriteStatus.Read);
+
+            Assert.False(done.Result);
+        }
+
+        [Fact]
+        public void CapabilitiesAskedBeforeAnyLayoutReadReportFailure()
+        {
+            var handler = NfcCommunicationFactory.CreateNfcCommHandler();
+            var manager = (INfcMemoryManager)handler.GetType().GetField("_memoryManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(handler);
+            StatusEventArgs done = null;
+            manager.ReadWelvilorCapabilitiesDone += (s, e) => done = e;
+
+            manager.ReadWelvilorCapabilities(new DeviceNode(ProtocolType.Nfc), ReadWriteStatus.Read);
 
             Assert.False(done.Result);
         }

@@ -108,6 +108,12 @@ namespace NfcCommunication
         }
         public void ReadWelvilorCapabilities(NetworkNode node, ReadWriteStatus status)
         {
+            // Without a handler from a successful layout read the request fails at once.
+            if (_nfcMemoryBankHandler == null)
+            {
+                ReadWelvilorCapabilitiesDone?.Invoke(this, new StatusEventArgs(false));
+                return;
+            }
             // Each call attaches the handler event again. The event is wired to the handler that
             // exists at the time of the call.
             _nfcMemoryBankHandler.WelvilorCapabilitiesDone += ReadWelvilorCapabilitiesDone;
