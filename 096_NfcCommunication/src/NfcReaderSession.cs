@@ -338,9 +338,8 @@ internal static class NfcBlockHelper
     }
 
     /// <summary>
-    /// writeData must hold at least numberOfBlocksToWrite * 4 bytes, or Array.Copy throws. Every
-    /// block is written even after a failure, and only the last block's result decides the return
-    /// value.
+    /// writeData must hold at least numberOfBlocksToWrite * 4 bytes, or Array.Copy throws. It stops
+    /// at the first result that is not 0, so any failed block makes the write fail.
     /// </summary>
     internal static bool WriteBlocks(int blockNumberToWrite, int numberOfBlocksToWrite, byte[] writeData, INfcAdapter adapter)
     {
@@ -350,6 +349,10 @@ internal static class NfcBlockHelper
             byte[] blockData = new byte[BYTES_PER_RF_BLOCK];
             Array.Copy(writeData, blockOffset * BYTES_PER_RF_BLOCK, blockData, 0, BYTES_PER_RF_BLOCK);
             resultValue = adapter.WriteBlock(blockNumberToWrite + blockOffset, blockData);
+            if (resultValue != 0)
+            {
+                break;
+            }
         }
         return (int)resultValue == 0;
     }
