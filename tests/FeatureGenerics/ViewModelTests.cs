@@ -90,6 +90,15 @@ namespace Tests.FeatureGenericsTests
         }
 
         [Fact]
+        public void TextParameterHoldingTheMaskTextIsValid()
+        {
+            var name = new Parameter<string>("Name", maskValue: 255) { Min = "1", Max = "2", Value = "255" };
+
+            name.Validate();
+            Assert.True(name.IsValid);
+        }
+
+        [Fact]
         public void ParametersAreEqualByValueAndNotifyOnlyRealChanges()
         {
             var a = new Parameter<int>("A") { Max = 10, Value = 5 };

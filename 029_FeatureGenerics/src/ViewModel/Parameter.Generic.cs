@@ -256,6 +256,8 @@ namespace FeatureGenerics.ViewModel
                 {
                     if (_mask.ToString().CompareTo(Value) == 0)
                     {
+                        _status = ParameterStatus.Valid;
+                        _message = string.Empty;
                         return;
                     }
 
