@@ -300,7 +300,7 @@ internal class MinDimLevelConverter : IFeatureConversion
 	}
 
 	/// <summary>
-	///   <para>Removes the curve selection and resets the enabled setting.</para>
+	///   <para>Removes the curve selection and keeps the enabled setting.</para>
 	/// </summary>
 	/// <param name="data">The data.</param>
 	private static void DecrementFromCurveSelectionVersion(FeatureData data)
@@ -309,9 +309,10 @@ internal class MinDimLevelConverter : IFeatureConversion
 
 		//remove added value.
 		data.ItemData.Remove(FeatureSet.MinDimLevelOneToTenVolt.CurveSelection);
-		// Enabled is removed and then recreated as true, so the qd(13) data always starts enabled.
-		data.ItemData.Remove(FeatureSet.MinDimLevelOneToTenVolt.Enabled);
-		AddEnabledValue(data);
+		// Enabled belongs to qd(13) too, so it is kept as it is and only added, as true, when
+		// missing.
+		if (!data.ItemData.ContainsKey(FeatureSet.MinDimLevelOneToTenVolt.Enabled))
+			AddEnabledValue(data);
 	}
 
 	/// <summary>
