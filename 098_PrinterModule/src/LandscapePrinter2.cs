@@ -7,7 +7,7 @@ internal class LandscapePrinter2 : LabelPrinter
     internal LandscapePrinter2(string printerName)
         : base(printerName)
     {
-        PrintSettings.DefaultPageSettings.Landscape = false;
+        PrintSettings.DefaultPageSettings.Landscape = true;
     }
 
     internal override int HorizontalPadding
