@@ -141,9 +141,9 @@ internal sealed partial class CommissioningService : ICommissioning
         _comm.Disconnect();
         FireConnectionChanged();
 
-        // Returns true when the interface is still connected, so a successful disconnect yields
+        // Returns true when the interface is no longer connected, so a failed disconnect yields
         // false.
-        return _comm.IsConnected;
+        return !_comm.IsConnected;
     }
 
     public ConnectionStatus GetConnectionStatus()

@@ -60,6 +60,17 @@ namespace Tests.DaliCommunicationTests
         }
 
         [Fact]
+        public void HandlerDisconnectReportsTrueOnceDisconnected()
+        {
+            UseBus(Gear0);
+            var handler = DaliCommunicationFactory.CreateDaliCommHandler();
+            handler.ShowSettingsWindow();
+            Assert.Equal(InterfaceConnectionStatus.DEVICE_CONNECTED, handler.Connect());
+
+            Assert.True(handler.Disconnect());
+        }
+
+        [Fact]
         public void MemoryBankIsWrittenAndReadBack()
         {
             var module = Connect(Gear0, Gear1);
