@@ -236,15 +236,16 @@ INSERT INTO SupportedFeatureLinks VALUES (1, 1, NULL, NULL, 2), (2, 2, NULL, NUL
 
 INSERT INTO LevelVisibility VALUES (0, 0), (1, 1);
 
--- LED40 DALI: the firmware update needs level 2 (password FwUpd02 in ASCII).
-INSERT INTO DeviceFeatureLevelLinks VALUES (1, 8, 1, '70:119:85:112:100:48:50');
+-- LED40 DALI: the firmware update needs level 2 (password FwUpd02 in ASCII). LED75 NFC: the min
+-- dim level needs level 1 (password Oem0075).
+INSERT INTO DeviceFeatureLevelLinks VALUES (1, 8, 1, '70:119:85:112:100:48:50'), (2, 4, 2, '79:101:109:48:48:55:53');
 
-INSERT INTO DeviceConfigurationLevelLinks VALUES (1, 1, 1, 2);
+INSERT INTO DeviceConfigurationLevelLinks VALUES (1, 1, 1, 2), (2, 2, 2, 1);
 
 -- Device info is shown in Engineering only.
 INSERT INTO SupportedFeatureLevelVisibility VALUES
     (1, NULL, 1, 1),
-    (2, NULL, 1, 1),
+    (2, 2, 1, 1),
     (3, NULL, 1, 0);
 
 -- LED25 DALI (no package, so no supported-driver list shows it): the device layer's example of a

@@ -1323,7 +1323,7 @@ namespace DatabaseHandler
             commandText.Append("ON al.DeviceParameterLevelId = fv.DeviceParameterLink ");
             commandText.Append("AND al.DeviceConfigurationId = d.Id ");
             commandText.Append("AND al.LevelId IS NOT NULL ");
-            commandText.Append("AND al.LevelId IS NULL ");
+            commandText.Append("AND al.LevelId IS NOT NULL ");
             commandText.Append("INNER JOIN LevelVisibility a ");
             commandText.Append("ON a.Id = fv." + visibility + " ");
             commandText.Append("WHERE DF.DeviceId = " + deviceId.ToString(CultureInfo.InvariantCulture) + " ");

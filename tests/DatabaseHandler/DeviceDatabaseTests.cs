@@ -87,6 +87,15 @@ namespace DatabaseHandlerTests
         }
 
         [Fact]
+        public void FeatureWithAnAccessLevelLink_RequiresAPassword()
+        {
+            DataTable features = OpenDatabase().GetFeaturesForDeviceExpert(2, "");
+
+            Assert.Equal("MinDimLevel/True DevInfo/False",
+                string.Join(" ", features.Rows.Cast<DataRow>().Select(r => $"{r["Name"]}/{r["PasswordRequired"]}").OrderByDescending(s => s)));
+        }
+
+        [Fact]
         public void SupportedDrivers_FollowTheProfileVisibility()
         {
             SqliteDatabaseHandler database = OpenDatabase();
