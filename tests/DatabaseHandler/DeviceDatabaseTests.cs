@@ -110,6 +110,15 @@ namespace DatabaseHandlerTests
         }
 
         [Fact]
+        public void SupportedDriversAndFeatures_CarryProtocolPackageAndReleaseDate()
+        {
+            DataRow nfc = OpenDatabase().GetSupportedDriversAndItsSupportedFeatures(ApplicationProfile.Education).Rows.Cast<DataRow>()
+                .Single(r => (string)r["SupportedFeatures"] == "SupportsReadProtection");
+
+            Assert.Equal((2L, 2001L, new DateTime(2021, 9, 30)), ((long)nfc["ProtocolId"], (long)nfc["PackageId"], (DateTime)nfc["ReleaseDate"]));
+        }
+
+        [Fact]
         public void SupportedDriversByProtocol_ForExpert_ListsEveryVersion()
         {
             DataTable drivers = OpenDatabase().GetSupportedDriversByProtocol("DALI", ApplicationProfile.Expert, new[] { 0 });
