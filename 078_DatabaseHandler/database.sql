@@ -219,6 +219,7 @@ INSERT INTO SupportedDeviceFeatures VALUES (1, 1), (1, 2), (1, 3), (1, 4), (1, 6
 INSERT INTO SupportedFeatureParameterValues VALUES
     (1, '150'), (2, '700'), (3, '350'), (4, 'True'), (5, '10'), (6, '2');
 
+-- The read-out protection's level has no read value.
 INSERT INTO SupportedFeatureParameters VALUES
     (1, 1, 10, 1),
     (2, 1, 11, 2),
@@ -227,7 +228,8 @@ INSERT INTO SupportedFeatureParameters VALUES
     (5, 3, 13, 4),
     (6, 4, 13, 4),
     (7, 5, 13, 4),
-    (8, 6, 15, 6);
+    (8, 6, 15, 6),
+    (9, 5, 14, NULL);
 
 INSERT INTO SupportedFeatureParameterTypes VALUES (1, 1, 'Version 1'), (2, 2, 'Version 2');
 

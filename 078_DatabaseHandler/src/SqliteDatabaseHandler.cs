@@ -807,6 +807,7 @@ namespace DatabaseHandler
             commandText.Append("LEFT OUTER JOIN SupportedFeatureParameterValues fp ");
             commandText.Append("ON fp.Id = sfp.ParameterReadValue ");
             commandText.Append("WHERE sdf.DeviceId = @DeviceId ");
+            commandText.Append("AND sfp.ParameterReadValue IS NOT NULL ");
             // The second select lists the parameters that have no read value and gives each an
             // empty string as its value.
             commandText.Append("Union ");

@@ -87,6 +87,14 @@ namespace DatabaseHandlerTests
         }
 
         [Fact]
+        public void FeatureParameterWithoutReadValue_IsReadAsEmpty()
+        {
+            var protection = OpenDatabase().GetFeatureParameters(2)["SupportsReadProtection"];
+
+            Assert.Equal(("True", ""), (protection["Enabled"], protection["Level"]));
+        }
+
+        [Fact]
         public void FeatureWithAnAccessLevelLink_RequiresAPassword()
         {
             DataTable features = OpenDatabase().GetFeaturesForDeviceExpert(2, "");
